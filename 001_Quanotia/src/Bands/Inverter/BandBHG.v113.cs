@@ -1,0 +1,14 @@
+namespace Quanotia.Bands.Inverter
+{
+    /// <summary>
+    /// BSD-PVonGrid-GUI Deviceinformation GXBBG3.0
+    /// </summary>
+    public interface IBandBHG : IBand
+    {
+        /// <summary>
+        /// Set fixed active power
+        /// Percentage
+        /// </summary>
+        decimal FixedActivePower { get; }
+    }
+}

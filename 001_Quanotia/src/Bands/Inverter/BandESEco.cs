@@ -1,0 +1,16 @@
+using System.CodeDom.Compiler;
+using Quanotia.Bands.BandCore;
+using StringProcessors = Quanotia.Bands.BandCore.StringProcessors;
+
+namespace Quanotia.Bands.Inverter {
+    [GeneratedCode("Quanotia.Tools.BandGenerator", "1.0.0.0")]
+    public class BandESEco : DataBackedBand {
+        public BandESEco() : base(BandForge.GetMetadataFor<BandESEco>(), false) {
+        }
+        public BandESEco(byte[] bytes) : base(bytes, BandForge.GetMetadataFor<BandESEco>()) {
+        }
+        public BandESEco(string encodedBytes) : base(encodedBytes, BandForge.GetMetadataFor<BandESEco>()) {
+        }
+        
+    }
+}

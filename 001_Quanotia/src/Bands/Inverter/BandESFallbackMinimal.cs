@@ -1,0 +1,24 @@
+using System.CodeDom.Compiler;
+using Quanotia.Bands.BandCore;
+using StringProcessors = Quanotia.Bands.BandCore.StringProcessors;
+
+namespace Quanotia.Bands.Inverter {
+    [GeneratedCode("Quanotia.Tools.BandGenerator", "1.0.0.0")]
+    public class BandESFallbackMinimal : DataBackedBand, IPrimaryBand {
+        public BandESFallbackMinimal() : base(BandForge.GetMetadataFor<BandESFallbackMinimal>(), false) {
+        }
+        public BandESFallbackMinimal(byte[] bytes) : base(bytes, BandForge.GetMetadataFor<BandESFallbackMinimal>()) {
+        }
+        public BandESFallbackMinimal(string encodedBytes) : base(encodedBytes, BandForge.GetMetadataFor<BandESFallbackMinimal>()) {
+        }
+
+        public string FirmwareVersionString => GetBufS(0, 5, StringProcessors.GoodweDecode);
+        public string ModelName => GetBufS(5, 10, StringProcessors.GoodweDecode);
+        public string ManufacturerInfo => GetBufS(15, 16, StringProcessors.GoodweDecode);
+        public string SerialNumber => GetBufS(31, 16, StringProcessors.GoodweDecode);
+        public string NominalVpv => GetBufS(47, 4, StringProcessors.GoodweDecode);
+        public string InternalVersionDSP => GetBufS(51, 12, StringProcessors.GoodweDecode);
+        public byte SafteyCountry => GetU8(63);
+        public string GetFirmwareVersionString() => FirmwareVersionString;
+    }
+}

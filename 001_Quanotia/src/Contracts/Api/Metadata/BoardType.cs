@@ -1,0 +1,19 @@
+using System.ComponentModel.DataAnnotations;
+using Quanotia.Bands.Inverter;
+using Quanotia.Contracts.Api.DeviceSettings;
+using Quanotia.Contracts.Api.Inverter;
+using Quanotia.Contracts.Telemetry;
+using Quanotia.Public.Contracts.V20250301;
+
+namespace Quanotia.Contracts.Api.Metadata
+{
+    public enum BoardType
+    {
+        /// <summary>
+        /// Values carry no explicit numbers, so their order defines stored integers.
+        /// </summary>
+        Ouija,          // SPI inverter
+        EMS,            // ET inverter
+        EMSPro          // ET Hybrid Grid Tie inverter.
+    }
+}

@@ -1,0 +1,10 @@
+namespace Quanotia.Contracts.Api.Settings
+{
+    public class ThirdPartyCtElectionRequestDto : SettingChangeRequestDto
+    {
+        /// <summary>
+        /// Null leaves the third-party export CT unspecified.
+        /// </summary>
+        public ThirdPartyExportCt? CtAlignedWithThirdPartyExport { get; set; }
+    }
+}

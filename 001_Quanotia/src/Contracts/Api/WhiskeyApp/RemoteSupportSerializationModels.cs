@@ -1,0 +1,7 @@
+using System.ComponentModel.DataAnnotations;
+using Quanotia.Contracts.Api.VPP;
+using Quanotia.Contracts.Telemetry;
+
+namespace Quanotia.Contracts.Api.WhiskeyApp
+{
+}

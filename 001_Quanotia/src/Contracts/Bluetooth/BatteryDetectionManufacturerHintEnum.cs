@@ -1,0 +1,10 @@
+namespace Quanotia.Contracts.Bluetooth
+{
+    public enum BatteryDetectionManufacturerHintEnum
+    {
+        None,
+        Pylontech,
+        LG,
+        Quanotia
+    }
+}

@@ -1,0 +1,12 @@
+namespace Quanotia.Contracts.Bluetooth.MeterTest
+{
+    public enum MeterTestStateEnum
+    {
+        Queued,
+        Running,
+        Cancelled,
+        Aborted,
+        Complete,
+        Faulted
+    }
+}

@@ -1,0 +1,9 @@
+namespace Quanotia.Contracts.Bluetooth
+{
+    public enum SettingConfigurationState
+    {
+        Unconfigured,
+        Default,
+        Configured
+    }
+}

@@ -1,0 +1,9 @@
+namespace Quanotia.Contracts.DeviceManagement
+{
+    public enum DeviceEventTypes
+    {
+        Unknown,
+        Ross2Migration,
+        RossUpdate
+    }
+}

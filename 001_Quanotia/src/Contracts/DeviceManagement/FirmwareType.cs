@@ -1,0 +1,11 @@
+namespace Quanotia.Contracts.DeviceManagement
+{
+    public enum FirmwareType
+    {
+        Unknown,
+        Software,
+        Inverter,
+        Meter,
+        Battery
+    }
+}

@@ -1,0 +1,8 @@
+namespace Quanotia.Data.Models
+{
+    public enum DeviceApplicationName
+    {
+        Ross,
+        Watchdog
+    }
+}

@@ -1,0 +1,15 @@
+namespace Quanotia.Extensions.Logging;
+
+/// <summary>
+/// Members have no explicit values, so inserting or reordering them renumbers the ones that follow.
+/// </summary>
+public enum LogIndicator
+{
+    ElectricalConfiguration,
+    SystemStatus,
+    DeviceControl,
+    MessageToIoTHubDevice,
+    SystemActivity,
+    SystemStatusTelemetry,
+    ReferenceTableProcessor,
+}

@@ -1,0 +1,50 @@
+using Quanotia.Bands.Inverter;
+using Quanotia.Contracts.Communication;
+using Quanotia.Contracts.Communication.Bands;
+using Quanotia.Contracts.DeviceSettings;
+using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
+using Quanotia.Contracts.ExtensionMethods;
+using Quanotia.Contracts.Telemetry;
+using Quanotia.Contracts.Telemetry.Enums;
+using Quanotia.Contracts.Utilities;
+using FeatureToggle;
+using Quanotia.Bands;
+using Quanotia.Controllers;
+using Quanotia.Controllers.Alarms;
+using Quanotia.Analysis.LostMetering;
+using Quanotia.Contracts;
+using Quanotia.Contracts.Locale;
+using Quanotia.Contracts.Locale.Configuration;
+using Quanotia.Contracts.Telemetry.Compounds;
+using Quanotia.Inverter.InverterCapacitySignal.DorisCap;
+using Quanotia.Inverter.InverterControl.SiteExport.Doris;
+using Quanotia.Inverter.InverterControl.SiteExport.Doris.Calibration;
+using TimeZoneConverter;
+using Quanotia.Contracts.Systems.Services;
+using CloudPlatform = Quanotia.Contracts.Communication.CloudPlatform;
+using Quanotia.Common.Helpers;
+
+namespace Quanotia.Goodwe
+{
+    /// <summary>
+    /// Reader for the ES9 generation. It adds the grid safety band and the LED band to the base ES
+    /// reader's bands.
+    /// </summary>
+    public class GoodweES9InverterReader : GoodweESInverterReader
+    {
+        public GoodweES9InverterReader(IInverterBridge inverterBridge) : this("ES9", inverterBridge) { }
+
+        protected GoodweES9InverterReader(string hardwareConfigName, IInverterBridge inverterBridge) : base(hardwareConfigName, inverterBridge)
+        {
+            // Grid safety settings are decoded from raw counts. Voltages come in tenths of a volt,
+            // frequencies in hundredths of a hertz, and trip times in 20 ms steps, so a count of
+            // 50 means one second.
+            InverterBridge.SetupBand<BandESGridSafety>(false);
+            // The LED band is set up with true, while every other band set up in these readers
+            // passes false.
+            InverterBridge.SetupBand<BandESLed>(true);
+        }
+
+    }
+
+}

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+
+namespace Quanotia.Public.Api.EnergyData
+{
+    /// <summary>
+    /// Same envelope as InverterSiteEnergyData, holding 2_21 readings.
+    /// </summary>
+    public class InverterSiteEnergyData2_21
+    {
+        public InverterSiteEnergyData2_21(string id, InverterSiteStaticData staticData, List<InverterSiteDynamicData2_21> dynamicData, List<IEnergyNode> nodes)
+        {
+            Id = id;
+            StaticData = staticData;
+            DynamicData = dynamicData;
+            Nodes = nodes;
+        }
+
+        public string Id { get; }
+
+        public InverterSiteStaticData StaticData { get; }
+      
+        public List<InverterSiteDynamicData2_21> DynamicData { get; }
+      
+        public List<IEnergyNode> Nodes { get; }
+    }
+}

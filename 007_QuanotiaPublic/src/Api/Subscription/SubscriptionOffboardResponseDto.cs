@@ -1,0 +1,19 @@
+namespace Quanotia.Public.Api.Subscription
+{
+    /// <summary>
+    /// Subscription state for the site after offboarding.
+    /// </summary>
+    public class SubscriptionOffboardResponseDto
+    {
+        public SubscriptionOffboardResponseDto(string siteId, bool isActive, bool isPartnerOnboarded)
+        {
+            SiteId = siteId;
+            IsActive = isActive;
+            IsPartnerOnboarded = isPartnerOnboarded;
+        }
+
+        public string SiteId { get; }
+        public bool IsActive { get; }
+        public bool IsPartnerOnboarded { get; }
+    }
+}
