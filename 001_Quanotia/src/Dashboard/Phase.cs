@@ -17,6 +17,7 @@ namespace Quanotia.Dashboard
         Coordinator = 1,
         Worker = 2,
         Incompatible = 3,
-        GridTie = 4
+        GridTie = 4,
+        SecondaryCoordinator = 5
     }
 }

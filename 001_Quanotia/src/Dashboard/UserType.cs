@@ -52,5 +52,11 @@ namespace Quanotia.Dashboard
         /// </summary>
         [Display(Name = "Factory App", Order = 6)]
         FactoryApp,
+
+        /// <summary>
+        /// A user allowed the settings changes that other users are refused.
+        /// </summary>
+        [Display(Name = "Super User", Order = 7)]
+        SuperUser,
     }
 }

@@ -27,5 +27,31 @@ namespace Quanotia.Subscriptions
         PartnerCompleteOffboarding = 9,
 
         DeactivateSubscription = 10,
+
+        /// <summary>
+        /// Events of the subscription state machine: None is no event yet; each side's onboarding
+        /// or offboarding comes first or after the other side's.
+        /// </summary>
+        None = 11,
+
+        QuanotiaOnboardedEvent = 12,
+
+        PartnerOnboardedEvent = 13,
+
+        QuanotiaOnboardedAfterPartnerEvent = 14,
+
+        PartnerOnboardedAfterQuanotiaEvent = 15,
+
+        ProductUserCanLoginEvent = 16,
+
+        QuanotiaOffboardedEvent = 17,
+
+        PartnerOffboardedEvent = 18,
+
+        QuanotiaOffboardedAfterPartnerEvent = 19,
+
+        PartnerOffboardedAfterQuanotiaEvent = 20,
+
+        SubscriptionDeactivatedEvent = 21,
     }
 }

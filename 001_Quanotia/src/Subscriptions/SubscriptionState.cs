@@ -43,5 +43,21 @@ namespace Quanotia.Subscriptions
         /// Normal State: Subscription has been offboarded for a while
         /// </summary>
         Offboarded,
+
+        /// <summary>
+        /// Steps the subscription event processing acts on: each side completing on- or
+        /// offboarding, and the site being activated or deactivated.
+        /// </summary>
+        PartnerCompletetOnboarding,
+
+        QuanotiaCompletetOnboarding,
+
+        SiteActive,
+
+        PartnerCompletetOffboarding,
+
+        QuanotiaCompletetOffboarding,
+
+        SiteInactive,
     }
 }

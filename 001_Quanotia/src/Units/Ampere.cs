@@ -9,6 +9,7 @@ namespace Quanotia.Units
     public struct Ampere : IUnit, IEquatable<Ampere>, IComparable<Ampere>
     {
         public const string Symbol = "A";
+        public const string Abbreviation = Symbol;
         /// <summary>
         /// The scale constants are plain amperes, so Kilo is 1000 A and Milli is 0.001 A. They are
         /// meant to be passed as the unit to the As… methods.

@@ -7,6 +7,7 @@ namespace Quanotia.Units
     public struct Capacity : IUnit, IEquatable<Capacity>, IComparable<Capacity>
     {
         public const string Symbol = "Ah";
+        public const string Abbreviation = Symbol;
 
         /// <summary>
         /// Dividing ampere-hours by a duration gives amperes; 10 Ah over 2 h gives 5 A. A zero

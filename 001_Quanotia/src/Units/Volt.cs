@@ -10,6 +10,7 @@ namespace Quanotia.Units
     public struct Volt : IUnit, IEquatable<Volt>, IComparable<Volt>
     {
         public const string Symbol = "V";
+        public const string Abbreviation = Symbol;
         public static readonly Volt Unit = 1;
         public static readonly Volt Zero = 0;
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using Quanotia.Units.Extensions;
 namespace Quanotia.Units
 {
     /// <summary>

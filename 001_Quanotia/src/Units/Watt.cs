@@ -10,6 +10,7 @@ namespace Quanotia.Units
     public struct Watt : IUnit, IEquatable<Watt>, IComparable<Watt>
     {
         public const string Symbol = "W";
+        public const string Abbreviation = Symbol;
 
         /// <summary>
         /// Power divided by current gives voltage; 60 W / 5 A gives 12 V. A zero current throws

@@ -51,6 +51,7 @@ namespace Quanotia.Units
         #region Symbol
 
         public const string Symbol = "Wh";
+        public const string Abbreviation = Symbol;
 
         #endregion
         #region Value

@@ -1,7 +1,6 @@
 using Quanotia.Bands;
 using Quanotia.Bands.Inverter;
 using Quanotia.Units;
-using Quanotia.Parsing;
 
 namespace Quanotia.Utils
 {

@@ -40,5 +40,11 @@ namespace Quanotia.Utils
         
         [Display(Name = "GEN3")]
         GEN3 = 9,
+
+        /// <summary>
+        /// Stands for a device whose serial number cannot be parsed.
+        /// </summary>
+        [Display(Name = "Green")]
+        Green = 10,
     }
 }

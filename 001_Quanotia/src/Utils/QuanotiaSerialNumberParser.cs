@@ -66,7 +66,7 @@ namespace Quanotia.Utils
 
                     case "0210":
                         // Revisions below 7 of this product belong to the earlier generation.
-                        bosGeneration = rev < 7 ? BosGenerationEnum.One_One : BosGenerationEnum.One_Two;
+                        bosGeneration = rev < 7 ? BosGenerationEnum.One_One : BosGenerationEnum.Two_Zero;
                         break;
 
                     case "0220":

@@ -11,7 +11,7 @@ namespace Quanotia.Api.Public
 {
     /// <summary>
     /// Maps telemetry to a site status. Offline is checked before errors, so a stale site with
-    /// errors reports Offline, not Warning.
+    /// errors reports Offline, not Fault.
     /// </summary>
     public static class SiteStatusHelper
     {
@@ -19,7 +19,7 @@ namespace Quanotia.Api.Public
         /// Returns the non power status of the site.
         /// No telem => offline
         /// No recent data => offline
-        /// Errors => Warning
+        /// Errors => Fault
         /// </summary>
         public static SiteStatus GetSiteStatusForInstaller(Telemetries telemetries, List<ErrorMappingModel> errorMappings,
                                                             Instant? nowUtc, Duration? howOldIsOffline)
@@ -48,13 +48,13 @@ namespace Quanotia.Api.Public
             // Only mappings with an installer level are used; a null mapping gives a null level
             // instead of throwing.
             var level2Errors = GetSiteStatus(telemetries, errorMappings, em => em?.LevelInstaller);
-            // Errors in any energy node => Warning
+            // Errors in any energy node => Fault
             if (level2Errors != null && level2Errors.Any())
             {
-                return SiteStatus.Warning;
+                return SiteStatus.Fault;
             }
 
-            return SiteStatus.Normal;
+            return SiteStatus.OK;
         }
         /// <summary>
         /// This is the NON energy status of the site. i.e. does it have errors etc, 

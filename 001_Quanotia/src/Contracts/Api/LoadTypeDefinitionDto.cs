@@ -3,6 +3,7 @@ using NodaTime;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Extensions;
 using Quanotia.Units;
+using Quanotia.Utils;
 
 namespace Quanotia.Contracts.Api
 {

@@ -7,7 +7,8 @@ namespace Quanotia.Data.Services;
 public enum CloudPlatformType
 {
     Azure,
-    Tuya
+    Tuya,
+    Quanotia
 }
 
 public interface IIotHubServiceNoAzureModels : IIotHubServiceBasic

@@ -10,7 +10,7 @@ public interface IRbLogger
     /// </summary>
     void TrackTrace(string message, LogSeverityLevel severityLevel, IDictionary<string, string> properties);
     
-    void TrackTrace(string message, IDictionary<string, string> properties);
+    void TrackTrace(string message, IDictionary<string, string> properties = null);
     
     void TrackTrace(string message, LogSeverityLevel severityLevel);
     

@@ -90,6 +90,11 @@ namespace Quanotia.Public.Api.Schedule
         /// </summary>
         ForceDischargeBattery = 12,
         /// <summary>
+        /// Modes a schedule read back from a device may carry; neither can be scheduled.
+        /// </summary>
+        Default = 13,
+        Unknown = 14,
+        /// <summary>
         /// Stop takes 255, the largest value a byte can hold, well away from the 0 to 12 run of the
         /// other modes. New modes must fit in a byte and not collide with 255.
         /// </summary>

@@ -25,7 +25,7 @@ namespace Quanotia.Data.Models.DOEComplianceReport
 
     /// <summary>
     /// One compliance report run. Status moves from Pending to InProgress, then ends as Failed,
-    /// PartialSucceed or Succeed.
+    /// CompleteWithError or Completed.
     /// </summary>
     public class DOEComplianceReportRun
     {
@@ -87,7 +87,7 @@ namespace Quanotia.Data.Models.DOEComplianceReport
         /// <summary>
         /// The final status depends only on the Completed and Failed counts. With zero completed
         /// nodes the run is Failed even if no node failed. For example, 3 completed and 1 failed
-        /// gives PartialSucceed.
+        /// gives CompleteWithError.
         /// </summary>
         public void Finish(Uri uri, double executionTime)
         {
@@ -97,11 +97,11 @@ namespace Quanotia.Data.Models.DOEComplianceReport
             }
             else if (Result.Failed.Count > 0)
             {
-                Status = JobRunStatus.PartialSucceed;
+                Status = JobRunStatus.CompleteWithError;
             }
             else
             {
-                Status = JobRunStatus.Succeed;
+                Status = JobRunStatus.Completed;
             }
             // Accumulates in seconds, the same as Fail.
             ExecutionTimeSeconds += executionTime;
