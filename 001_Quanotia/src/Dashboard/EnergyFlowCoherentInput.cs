@@ -1,5 +1,4 @@
 using Quanotia.Contracts.Dashboard;
-using Quanotia.Public.Dashboard;
 using Quanotia.Units;
 using System;
 using System.Collections.Generic;

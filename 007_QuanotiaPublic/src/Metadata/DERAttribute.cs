@@ -1,5 +1,4 @@
 using System;
-using Quanotia.Public.Enumerations;
 
 namespace Quanotia.Public.Metadata
 {
@@ -15,7 +14,7 @@ namespace Quanotia.Public.Metadata
 
         public bool NotInDER { get; set; }
         
-        public DERAttribute(string name)
+        public DERAttribute(string name = null)
         {
             Name = name;
         }

@@ -1,4 +1,5 @@
 using Quanotia.Contracts.Product;
+using Quanotia.Contracts.Api;
 using Quanotia.Dashboard;
 
 namespace Quanotia.Data.Models
@@ -13,7 +14,7 @@ namespace Quanotia.Data.Models
 
         public string ProductFriendlyName { get; set; }
 
-        public AddressDTO InstallationAddress { get; set; }
+        public AddressDto InstallationAddress { get; set; }
 
         public bool IsOnline { get; set; }
 

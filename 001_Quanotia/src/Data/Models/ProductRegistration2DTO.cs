@@ -1,3 +1,4 @@
+using Quanotia.Contracts.Api;
 using Quanotia.Dashboard;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
@@ -14,7 +15,7 @@ namespace Quanotia.Data.Models
         public string SerialNumber { get; set; }
 
         [Required]
-        public AddressDTO InstallationAddress { get; set; }
+        public AddressDto InstallationAddress { get; set; }
 
         [Required]
         public string NewOwnerId { get; set; }

@@ -1,4 +1,5 @@
 using Quanotia.Public.Api.Schedule;
+using Quanotia.Contracts.DeviceSettings;
 using System;
 
 namespace Quanotia.Public.Api.Relays

@@ -1,3 +1,4 @@
+using Quanotia.Contracts.DeviceSettings;
 using System;
 
 namespace Quanotia.Public.Api.Schedule
