@@ -75,17 +75,17 @@ namespace Quanotia.Contracts.Dashboard
 
         public static GridStatusValue DeduceGridStatus(Watt? negativeIsImportW)
         {
-            // No reading means Unknown; exactly zero means Neither; negative means Importing and
-            // positive Exporting.
+            // No reading means Unknown; exactly zero means Idle; negative means Import and positive
+            // Export.
             return
                 !negativeIsImportW.HasValue
                     ? GridStatusValue.Unknown
                     : (
                         negativeIsImportW == (Watt)0
-                            ? GridStatusValue.Neither
+                            ? GridStatusValue.Idle
                             : (negativeIsImportW < (Watt)0
-                                ? GridStatusValue.Importing
-                                : GridStatusValue.Exporting)
+                                ? GridStatusValue.Import
+                                : GridStatusValue.Export)
                     );
         }
     }

@@ -9,6 +9,10 @@ namespace Quanotia.Contracts.Network
         None,
         LocalAccess,
         ConstrainedInternetAccess,
-        InternetAccess
+        InternetAccess,
+        Connected,
+        NoInternet,
+        ConfiguredMode,
+        ValidateFailed
     }
 }

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using Quanotia.Contracts.Configuration;
 using Quanotia.Contracts.SiteSnapshot;
-using Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
+using static Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
 using Quanotia.Units;
 
 namespace Quanotia.Contracts.SiteSnapshot

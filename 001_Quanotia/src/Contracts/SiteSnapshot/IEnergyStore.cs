@@ -1,5 +1,5 @@
 using Quanotia.Contracts.Configuration;
-using Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
+using static Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
 using Quanotia.Units;
 
 namespace Quanotia.Contracts.SiteSnapshot

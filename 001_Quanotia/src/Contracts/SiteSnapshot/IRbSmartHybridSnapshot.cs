@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using NodaTime;
-using Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
+using static Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
 using Quanotia.Units;
 
 namespace Quanotia.Contracts.SiteSnapshot

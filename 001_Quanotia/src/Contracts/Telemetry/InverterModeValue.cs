@@ -1,7 +1,7 @@
 namespace Quanotia.Contracts.Telemetry
 {
     /// <summary>
-    /// Mode codes, not flags; 255 is a sentinel for Stop after codes 0 to 12.
+    /// Mode codes, not flags; 255 is a sentinel for Stop after codes 0 to 14.
     /// </summary>
     public enum InverterModeValue : byte
     {
@@ -18,6 +18,8 @@ namespace Quanotia.Contracts.Telemetry
         SellPower = 10,
         ForceChargeBattery = 11,
         ForceDischargeBattery = 12,
+        Default = 13,
+        Unknown = 14,
         Stop = 255
     }
 }

@@ -17,6 +17,12 @@ namespace Quanotia.Contracts.Telemetry
         /// Auto is displayed as Smart Load Control.
         /// </summary>
         [Display(Name = "Smart Load Control")]
-        Auto = 0x0003
+        Auto = 0x0003,
+        [Display(Name = "Manual")]
+        Manual = 0x0004,
+        [Display(Name = "Disabled")]
+        Disabled = 0x0005,
+        [Display(Name = "Meter Check")]
+        MeterCheck = 0x0006
     }
 }

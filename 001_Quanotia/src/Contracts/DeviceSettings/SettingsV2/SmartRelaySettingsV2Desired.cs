@@ -108,7 +108,7 @@ namespace Quanotia.Contracts.DeviceSettings.SettingsV2
         /// <summary>
         /// Only the exact, case-sensitive strings "Relay 1" to "Relay 4" match. Any other value,
         /// including null, sets nothing, so every property stays null. A match also forces that
-        /// relay's control mode to Automatic, whatever `installed` is.
+        /// relay's control mode to Auto, whatever `installed` is.
         /// </summary>
         public SmartRelaySettingsV2Desired(string relayName, bool? installed)
         {
@@ -116,19 +116,19 @@ namespace Quanotia.Contracts.DeviceSettings.SettingsV2
             {
                 case "Relay 1":
                     Relay1Installed = installed;
-                    Relay1ControlMode = SmartRelayMode.Automatic;
+                    Relay1ControlMode = SmartRelayMode.Auto;
                     break;
                 case "Relay 2":
                     Relay2Installed = installed;
-                    Relay2ControlMode = SmartRelayMode.Automatic;
+                    Relay2ControlMode = SmartRelayMode.Auto;
                     break;
                 case "Relay 3":
                     Relay3Installed = installed;
-                    Relay3ControlMode = SmartRelayMode.Automatic;
+                    Relay3ControlMode = SmartRelayMode.Auto;
                     break;
                 case "Relay 4":
                     Relay4Installed = installed;
-                    Relay4ControlMode = SmartRelayMode.Automatic;
+                    Relay4ControlMode = SmartRelayMode.Auto;
                     break;
             }
         }

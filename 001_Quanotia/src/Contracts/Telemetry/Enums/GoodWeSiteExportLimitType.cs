@@ -14,6 +14,8 @@ namespace Quanotia.Contracts.Telemetry.Enums
         /// Special set by goodwe for strategy
         GoodWeSpecial = 3,
         /// Flexible Soft Limit Export, an experimental feature that may cause issues
-        FlexibleSoftLimit = 4
+        FlexibleSoftLimit = 4,
+        /// Limit Export by apparent power (VA)
+        ApparentPower_VA = 5
     }
 }

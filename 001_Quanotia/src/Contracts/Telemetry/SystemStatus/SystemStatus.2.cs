@@ -448,7 +448,7 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
         internal static RelayWorkingMode GetRelayWorkingMode(RelayTelemetry telemetry)
         {
             // A relay with no reason is treated as Auto. Only DesiredOverride uses the relay
-            // state, mapping it to ForceON or ForceOFF.
+            // state, mapping it to On or Off.
             if (!telemetry.Reason.HasValue)
             {
                 return RelayWorkingMode.Auto;
@@ -457,7 +457,7 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
             switch (telemetry.Reason.Value)
             {
             case RelayReason.DesiredOverride:
-                return telemetry.State ? RelayWorkingMode.ForceON : RelayWorkingMode.ForceOFF;
+                return telemetry.State ? RelayWorkingMode.On : RelayWorkingMode.Off;
             case RelayReason.Schedule:
                 return RelayWorkingMode.Schedule;
 

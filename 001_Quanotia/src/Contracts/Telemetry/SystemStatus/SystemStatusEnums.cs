@@ -62,6 +62,23 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
             [Display(Name = "Sell Power")]            SellPower = 10,
             [Display(Name = "Force Charge Battery")]  ForceChargeBattery = 11,
             [Display(Name = "Force Discharge Battery")]   ForceDischargeBattery = 12,
+            [Display(Name = "Solar Power")]           SolarPower = 13,
+            [Display(Name = "Loading Grid")]          Loadinggrid = 14,
+            [Display(Name = "Waiting Mode")]          Waitingmode = 15,
+            [Display(Name = "Standby Mode")]          Standbymode = 16,
+            [Display(Name = "Loading Battery")]       Loadingbattery = 17,
+            [Display(Name = "Loading Load")]          Loadingload = 18,
+            [Display(Name = "Standing By")]           Standingby = 19,
+            [Display(Name = "No Working")]            Noworking = 20,
+            [Display(Name = "No Work PV Without Load Output")] Noworkpvwithoutloadoutput = 21,
+            [Display(Name = "Balance Plan")]          Balanceplan = 22,
+            [Display(Name = "Balance Model")]         BalanceModel = 23,
+            [Display(Name = "Fault Mode")]            Faultmode = 24,
+            [Display(Name = "N/A")]                   NA = 25,
+            [Display(Name = "Start")]                 Start = 26,
+            [Display(Name = "Off")]                   Off = 27,
+            [Display(Name = "SI Off")]                SIOFF = 28,
+            [Display(Name = "SF Standby")]            SF_STANDBY = 29,
             /// <summary>
             /// Stop sits at 0xFF (255), well apart from the consecutive 0 to 12 range, so new modes
             /// can be added below it without a clash.
@@ -76,7 +93,9 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
         {
             Generating,
             NotGenerating,
-            NotConnected
+            NotConnected,
+            NA,
+            Invalid
         }
 
         /// <summary>
@@ -88,7 +107,15 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
             Discharging,
             Idle,
             Disconnected,
-            Disabled
+            Disabled,
+            Offline,
+            NA,
+            NoClock,
+            Maintenance,
+            Partial,
+            Low,
+            Unknown,
+            Invalid
         }
 
         /// <summary>
@@ -99,7 +126,13 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
             Import,
             Export,
             Disconnected,
-            Idle
+            Idle,
+            Unknown,
+            Offline,
+            NA,
+            NoGrid,
+            LowVoltage,
+            Invalid
         }
 
         /// <summary>
@@ -219,8 +252,8 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
         public enum ESWorkModeValue
         {
             /// <summary>
-            /// Only NoMode to Battery are implicit (0 to 4); Bypass, Fault and VFStart jump to 8,
-            /// 16 and 32, and Unknown is 0xFFFF (65535).
+            /// NoMode to Battery are implicit (0 to 4); Bypass, Fault and VFStart jump to 8,
+            /// 16 and 32, Chargingstate to NA follow on from 33, and Unknown is 0xFFFF (65535).
             /// </summary>
             NoMode,
             Wait,
@@ -230,6 +263,14 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
             Bypass=8,
             Fault=16,
             VFStart=32,
+            Chargingstate,
+            CompleteChargeState,
+            Dischargestate,
+            CompleteDischargeState,
+            Standbymodestate,
+            Startupstate,
+            PowerDownstate,
+            NA,
             Unknown = 0xFFFF
         }
         /// <summary>
@@ -303,7 +344,7 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
             CONNNECT_4G
         }
 
-        public enum Status { On, Off, Connected, Disconnected }
+        public enum Status { On, Off, Connected, Disconnected, Normal, Fault, NA, OK }
 
         /// <summary>
         /// Members are listed in text order, not by number, so DRM18 has the value 2 and INACTIVE
@@ -318,7 +359,9 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
             PVMeetingBackupLoad,
             PVAndBatteryMeetingBackupLoad,
             BatteryMeetingBackupLoad,
-            NoBatteries
+            NoBatteries,
+            Offline,
+            NoConnection
         }
         #endregion
 

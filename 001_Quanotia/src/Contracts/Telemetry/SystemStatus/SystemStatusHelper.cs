@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
+using static Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
 using Quanotia.Dashboard;
 #pragma warning disable 1591
 

@@ -934,12 +934,12 @@ public class ESGen2SettingsBuilder : SettingsBuilder<ESGen2SettingsReader, ESGen
     /// <inheritdoc />
     public override ICommonSettingsBuilder AddPowerMode(int mode, decimal powerInWatts)
     {
-        // Off always forces the power to 0, whatever power was requested.
+        // Stop always forces the power to 0, whatever power was requested.
         AddValue(DesiredPatch, $"v2.inverterControl.{ESGen2SettingPaths.InverterModeSettingName}", mode);
         AddValue(
             DesiredPatch,
             $"v2.inverterControl.{ESGen2SettingPaths.InverterModePowerSettingName}",
-            mode == (int)ESInverterMode.Off ? 0m : powerInWatts);
+            mode == (int)InverterModeValue.Stop ? 0m : powerInWatts);
 
         return this;
     }

@@ -10,7 +10,7 @@ using Quanotia.Contracts.References;
 using Quanotia.Domain.Constants;
 using Quanotia.FeatureServices;
 using Quanotia.Utils.Interface;
-using Quanotia.Utils.Serialization;
+using static Quanotia.Utils.Serialization;
 using System;
 using System.Collections.Generic;
 using System.Linq;

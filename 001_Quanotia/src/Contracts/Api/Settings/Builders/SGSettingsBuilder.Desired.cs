@@ -19,7 +19,7 @@ using Quanotia.Extensions;
 using Quanotia.Public.Api.Relays;
 using Quanotia.Units;
 using Quanotia.Utils;
-using Quanotia.Utils.Serialization;
+using static Quanotia.Utils.Serialization;
 
 namespace Quanotia.Contracts.Api.Settings.Builders
 {

@@ -417,13 +417,13 @@ namespace Quanotia.Contracts.Api.Settings.Readers
 			if (gridReferenceCt.GetValueOrDefault() == 1)
 			{
 				remainingCts.Add(new CtDto(1, CtRole.Grid, flips.IsCt1Flipped));
-				var role = isACCoupled ? CtRole.ACCoupled : CtRole.ExternalCt;
+				var role = isACCoupled ? CtRole.ThirdParty : CtRole.None;
 				remainingCts.Add(new CtDto(2, role, flips.IsCt2Flipped));
 			}
 			else if (gridReferenceCt.GetValueOrDefault() == 2)
 			{
 				remainingCts.Add(new CtDto(2, CtRole.Grid, flips.IsCt2Flipped));
-				var role2 = isACCoupled ? CtRole.ACCoupled : CtRole.ExternalCt;
+				var role2 = isACCoupled ? CtRole.ThirdParty : CtRole.None;
 				remainingCts.Add(new CtDto(1, role2, flips.IsCt1Flipped));
 			}
 			else

@@ -834,13 +834,13 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             if (gridRefCt == 1)
             {
                 list.Add(new CtDto(1, CtRole.Grid, flips.IsCt1Flipped));
-                var ctRole = isAcCoupled ? CtRole.PV : CtRole.Inverter;
+                var ctRole = isAcCoupled ? CtRole.ThirdParty : CtRole.None;
                 list.Add(new CtDto(2, ctRole, flips.IsCt2Flipped));
             }
             else if (gridRefCt == 2)
             {
                 list.Add(new CtDto(2, CtRole.Grid, flips.IsCt2Flipped));
-                var ctRole = isAcCoupled ? CtRole.PV : CtRole.Inverter;
+                var ctRole = isAcCoupled ? CtRole.ThirdParty : CtRole.None;
                 list.Add(new CtDto(1, ctRole, flips.IsCt1Flipped));
             }
             else

@@ -529,13 +529,13 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             if (gridCtNumber == 1)
             {
                 meters.Add(new CtDto(1, CtRole.Grid, flips.IsCt1Flipped));
-                var role = isAcCouplingEnabled ? CtRole.ACCoupled : CtRole.Unused;
+                var role = isAcCouplingEnabled ? CtRole.ThirdParty : CtRole.None;
                 meters.Add(new CtDto(2, role, flips.IsCt2Flipped));
             }
             else if (gridCtNumber == 2)
             {
                 meters.Add(new CtDto(2, CtRole.Grid, flips.IsCt2Flipped));
-                var role = isAcCouplingEnabled ? CtRole.ACCoupled : CtRole.Unused;
+                var role = isAcCouplingEnabled ? CtRole.ThirdParty : CtRole.None;
                 meters.Add(new CtDto(1, role, flips.IsCt1Flipped));
             }
             else

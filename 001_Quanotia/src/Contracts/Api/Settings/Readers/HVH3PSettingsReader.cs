@@ -753,13 +753,13 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             if (gridReferenceCt == 1)
             {
                 meterCts.Add(new CtDto(1, CtRole.Grid, flips.IsCt1Flipped));
-                var role = isAcCoupled ? CtRole.PvInverter : CtRole.NonGeneratingLoad;
+                var role = isAcCoupled ? CtRole.ThirdParty : CtRole.None;
                 meterCts.Add(new CtDto(2, role, flips.IsCt2Flipped));
             }
             else if (gridReferenceCt == 2)
             {
                 meterCts.Add(new CtDto(2, CtRole.Grid, flips.IsCt2Flipped));
-                var role = isAcCoupled ? CtRole.PvInverter : CtRole.NonGeneratingLoad;
+                var role = isAcCoupled ? CtRole.ThirdParty : CtRole.None;
                 meterCts.Add(new CtDto(1, role, flips.IsCt1Flipped));
             }
             else
