@@ -119,7 +119,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                 // Only when AC-coupled mode is being enabled and the device has not reported a CT
                 // number does this default the third-party export CT to CT1. A CT already reported
                 // by the device is left unchanged.
-                int? currentAlignment = this.DeviceSettings.ReadInt(isDeviceReported: true, EH1PSettingPaths.ACCoupledCtNumber);
+                int? currentAlignment = Readers.SettingsReader.ReadInt(this.DeviceSettings, isDesired: false, EH1PSettingPaths.ACCoupledCtNumber);
 
                 if (currentAlignment == null)
                 {
@@ -543,9 +543,9 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             // desired, and treated as 0 when neither has it. The encoder is given null for the
             // first and last fields, so those bits are carried over from the current word and only
             // CT1 and CT2 can change.
-            var ctFlipCurrentValue = this.DeviceSettings.ReadIntByPath(isDeviceReported: true, EH1PSettingPaths.CtFlipSettingPath)
-                                     ?? this.DeviceSettings.ReadIntByPath(
-                                         isDeviceReported: false,
+            var ctFlipCurrentValue = Readers.SettingsReader.ReadIntByPath(this.DeviceSettings, isDesired: false, EH1PSettingPaths.CtFlipSettingPath)
+                                     ?? Readers.SettingsReader.ReadIntByPath(
+                                         this.DeviceSettings, isDesired: true,
                                          EH1PSettingPaths.CtFlipSettingPath);
 
             var decodedCtFlipAttributes =
@@ -963,7 +963,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         /// </summary>
         private void AddValueIfNotSet(JToken subsection, V2Setting setting, JToken value)
         {
-            var update = this.DeviceSettings.ReadObject(isDeviceReported: true, section: setting.Section, key: setting.Key) == null;
+            var update = Readers.SettingsReader.ReadObject(this.DeviceSettings, isDesired: false, section: setting.Section, key: setting.Key) == null;
 
             if (update)
             {

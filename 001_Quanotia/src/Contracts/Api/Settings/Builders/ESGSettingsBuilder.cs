@@ -97,7 +97,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             {
                 // Only when no AC-coupled CT number is found is CT1 elected as the CT aligned with
                 // third-party export.
-                var ctNumber = SettingsReader.ReadInt(this.DeviceSettings,
+                var ctNumber = Readers.SettingsReader.ReadInt(this.DeviceSettings,
                     true,
                     ESGSettingPaths.ACCoupledCtNumber);
                 if (!ctNumber.HasValue)
@@ -442,11 +442,11 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         {
             // Reads the desired value first and falls back to the reported one, so the new
             // encoding starts from the most recent requested bits.
-            var existingCtFlipSettingPath = SettingsReader.ReadIntByPath(
+            var existingCtFlipSettingPath = Readers.SettingsReader.ReadIntByPath(
                     this.DeviceSettings,
                     true,
                     ESGSettingPaths.CtFlipSettingPath) ??
-                SettingsReader.ReadIntByPath(
+                Readers.SettingsReader.ReadIntByPath(
                     this.DeviceSettings,
                     false,
                     ESGSettingPaths.CtFlipSettingPath);
@@ -809,7 +809,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         private void AddValueIfNotSet(JToken subsection, V2Setting setting, JToken value)
         {
             // differentiate between desired not set as achieved and achieved not set
-            var desiredValue = SettingsReader.ReadObject(this.DeviceSettings, true, setting.Section, setting.Key);
+            var desiredValue = Readers.SettingsReader.ReadObject(this.DeviceSettings, true, setting.Section, setting.Key);
             // Only writes a default when the desired document lacks the value, so existing desired
             // battery ratings are never overwritten.
             if (desiredValue == null)

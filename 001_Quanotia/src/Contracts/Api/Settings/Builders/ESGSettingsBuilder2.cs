@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Quanotia.Contracts.Api.Common;
 using Quanotia.Contracts.Api.Settings.Paths;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.DeviceSettings.SettingsV2;
@@ -94,9 +93,9 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             }
 
             var j = new JObject();
-            j.AddValue("priority", priority);
-            j.AddValue("startAtUtc", c.StartAtUtc);
-            j.AddValue("endAtUtc", c.EndAtUtc);
+            SettingsBuilderHelper.AddValue(j, "priority", priority);
+            SettingsBuilderHelper.AddValue(j, "startAtUtc", c.StartAtUtc);
+            SettingsBuilderHelper.AddValue(j, "endAtUtc", c.EndAtUtc);
             AddValueIfAny(j, "settings.batteryManager", batteryManagerSettings);
             AddValueIfAny(j, "settings.constraints", constraints);
             return j;
@@ -150,7 +149,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         {
             if (values != null && values.Any())
             {
-                j.AddValue(path, JToken.FromObject(values));
+                SettingsBuilderHelper.AddValue(j, path, JToken.FromObject(values));
             }
         }
     }

@@ -129,7 +129,7 @@ public class ESGen2SettingsBuilder : SettingsBuilder<ESGen2SettingsReader, ESGen
         {
             // CT1 is chosen as the default only when the desired twin holds no CT selection. An
             // existing choice is left as it is.
-            var selectedCt = SettingsReader.ReadInt(DeviceSettings, isDesired: true, ESGen2SettingPaths.ACCoupledCtNumber);
+            var selectedCt = Readers.SettingsReader.ReadInt(DeviceSettings, isDesired: true, ESGen2SettingPaths.ACCoupledCtNumber);
             if (!selectedCt.HasValue)
             {
                 var ctSelection = new ThirdPartyCtElectionRequestDto
@@ -763,8 +763,8 @@ public class ESGen2SettingsBuilder : SettingsBuilder<ESGen2SettingsReader, ESGen
     {
         // The current bitfield is taken from the desired twin first, then from the reported twin.
         // With neither, encoding starts from 0.
-        var existing = SettingsReader.ReadIntByPath(DeviceSettings, isDesired: true, ESGen2SettingPaths.CtFlipSettingPath)
-            ?? SettingsReader.ReadIntByPath(DeviceSettings, isDesired: false, ESGen2SettingPaths.CtFlipSettingPath);
+        var existing = Readers.SettingsReader.ReadIntByPath(DeviceSettings, isDesired: true, ESGen2SettingPaths.CtFlipSettingPath)
+            ?? Readers.SettingsReader.ReadIntByPath(DeviceSettings, isDesired: false, ESGen2SettingPaths.CtFlipSettingPath);
         var request = new CtFlipStatusEncoder.CtFlipThreeCtNeutralDecoded(
             AttemptedToEnableCtFlip: null,
             IsCt1Flipped: flipCt1,
@@ -1188,7 +1188,7 @@ public class ESGen2SettingsBuilder : SettingsBuilder<ESGen2SettingsReader, ESGen
         JToken value)
     {
         // Read existing values
-        var existingValue = SettingsReader.ReadObject(DeviceSettings, isDesired: true, setting.Section, setting.Key);
+        var existingValue = Readers.SettingsReader.ReadObject(DeviceSettings, isDesired: true, setting.Section, setting.Key);
         // Only the desired twin is checked, not values already added to this patch. A value
         // already present in desired settings is kept, so an earlier request is not overwritten by
         // the default.

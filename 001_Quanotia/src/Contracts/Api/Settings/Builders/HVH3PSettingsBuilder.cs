@@ -117,7 +117,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             // This only seeds CT1 when no desired CT number exists yet, so an earlier election is
             // never overwritten when AC coupling is switched on again.
             if (enableACCoupledMode)
-                if (!SettingsReader.ReadInt(DeviceSettings, isDesired: true, HVH3PSettingPaths.ACCoupledCtNumber)
+                if (!Readers.SettingsReader.ReadInt(DeviceSettings, isDesired: true, HVH3PSettingPaths.ACCoupledCtNumber)
                         .HasValue)
                 {
                     ThirdPartyCtElectionRequestDto ctElectionRequest = new ThirdPartyCtElectionRequestDto
@@ -547,8 +547,8 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         {
             // Get the current device value for CT flip statuses
             int? ctFlipSetting = 
-                SettingsReader.ReadIntByPath(DeviceSettings, isDesired: true, HVH3PSettingPaths.CtFlipSettingPath)
-                ?? SettingsReader.ReadIntByPath(DeviceSettings, isDesired: false, HVH3PSettingPaths.CtFlipSettingPath);
+                Readers.SettingsReader.ReadIntByPath(DeviceSettings, isDesired: true, HVH3PSettingPaths.CtFlipSettingPath)
+                ?? Readers.SettingsReader.ReadIntByPath(DeviceSettings, isDesired: false, HVH3PSettingPaths.CtFlipSettingPath);
 
             // Encode the device values for the nominated CT flips and original CT2 follow
             var ctNeutralSettings = 
@@ -930,7 +930,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         /// </summary>
         void AddValueIfNotSet(JToken subsection, V2Setting setting, JToken value)
         {
-            var desiredSetting = SettingsReader.ReadObject(this.DeviceSettings, isDesired: true, setting.Section, setting.Key);
+            var desiredSetting = Readers.SettingsReader.ReadObject(this.DeviceSettings, isDesired: true, setting.Section, setting.Key);
             if (desiredSetting == null)
             {
                 AddValue(subsection, setting, value);
@@ -939,7 +939,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
 
         void AddValueIfNotSet(JToken subsection, string settingPath, JToken value)
         {
-            var desiredSetting = SettingsReader.ReadObjectByPath<dynamic>(this.DeviceSettings, isDesired: true, settingPath);
+            var desiredSetting = Readers.SettingsReader.ReadObjectByPath<dynamic>(this.DeviceSettings, isDesired: true, settingPath);
             if (desiredSetting == null)
             {
                 AddValue(subsection, settingPath, value);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Quanotia.Common.Extensions;
 using Quanotia.Contracts.Api.Settings.Paths;
 using Quanotia.Contracts.ApiDtoInterfaces.Sites;
 using Quanotia.Contracts.DeviceSettings;

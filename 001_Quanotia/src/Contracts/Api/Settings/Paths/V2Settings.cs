@@ -1,0 +1,12 @@
+namespace Quanotia.Contracts.Api.Settings.Paths
+{
+    /// <summary>
+    /// Property names, after the band name, of the settings V2 managed inverter settings that limit how
+    /// fast power may change.
+    /// </summary>
+    public static class V2Settings
+    {
+        public const string PowerRateLimitGenerateKey = "PowerRateLimitGenerate";
+        public const string Powerchangerate = "Powerchangerate";
+    }
+}
