@@ -4,11 +4,8 @@ using System.CodeDom.Compiler;
 using System.Collections.Concurrent;
 using Newtonsoft.Json;
 using NodaTime;
-using Quanotia.Bands.Analytics;
-using Quanotia.Bands.DataParsers;
 using Quanotia.Bands.Inverter;
 using Quanotia.Bands.Batteries;
-using Quanotia.Bands.Meters;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Utils;
 
@@ -58,6 +55,8 @@ namespace Quanotia.Bands
                     return new BandMetadata(typeof(BandSGInverterVRT), s => DataBackedBand.CreateBand<BandSGInverterVRT>(s), (f, i) => f.RehydrateFrameFor<BandSGInverterVRT>(i), 0, BandReadMethod.ModbusRegister, "0", 0, 30208, 6, 2, Endianness.Big, true, false, NodaTime.Duration.FromSeconds(600), NodaTime.Duration.FromSeconds(300), NodaTime.Duration.FromSeconds(300));
                 case nameof(BandSGInverterWarningInfo):
                     return new BandMetadata(typeof(BandSGInverterWarningInfo), s => DataBackedBand.CreateBand<BandSGInverterWarningInfo>(s), (f, i) => f.RehydrateFrameFor<BandSGInverterWarningInfo>(i), 0, BandReadMethod.ModbusRegister, "0", 0, 46080, 66, 2, Endianness.Big, true, false, NodaTime.Duration.FromSeconds(600), NodaTime.Duration.FromSeconds(300), NodaTime.Duration.FromSeconds(300));
+                case nameof(BandSGInverterRebootReason):
+                    return new BandMetadata(typeof(BandSGInverterRebootReason), s => DataBackedBand.CreateBand<BandSGInverterRebootReason>(s), (f, i) => f.RehydrateFrameFor<BandSGInverterRebootReason>(i), 0, BandReadMethod.ModbusRegister, "0", 0, 0, 60, 2, Endianness.Big, true, false, NodaTime.Duration.FromSeconds(600), NodaTime.Duration.FromSeconds(300), NodaTime.Duration.FromSeconds(300));
                 case nameof(BandSGFirmware):
                     return new BandMetadata(typeof(BandSGFirmware), s => DataBackedBand.CreateBand<BandSGFirmware>(s), (f, i) => f.RehydrateFrameFor<BandSGFirmware>(i), 0, BandReadMethod.ModbusRegister, "0", 0, 0, 50, 2, Endianness.Big, true, false, NodaTime.Duration.FromSeconds(600), NodaTime.Duration.FromSeconds(300), NodaTime.Duration.FromSeconds(300));
                 case nameof(BandSGMeterStatus):

@@ -126,9 +126,9 @@ namespace Quanotia.Bands
             return decoder(this.Bytes, start, length);
         }
 
-        protected byte GetU8(int pos)
+        protected byte GetU8(int offset)
         {
-            return this.Bytes[pos];
+            return this.Bytes[offset];
         }
 
         protected short GetS16(int start)
@@ -137,9 +137,9 @@ namespace Quanotia.Bands
             return this.Bytes.GetInt16(start, this.BandRecipe.MsgEndianness);
         }
 
-        protected ushort GetU16(int start)
+        protected ushort GetU16(int offset)
         {
-            return this.Bytes.GetUInt16(start, this.BandRecipe.MsgEndianness);
+            return this.Bytes.GetUInt16(offset, this.BandRecipe.MsgEndianness);
         }
 
         protected uint GetU24(int start)
@@ -191,18 +191,18 @@ namespace Quanotia.Bands
             return new T { Value = (decimal)this.GetFloat(start) * unit.Value };
         }
 
-        protected T GetU16<T>(int start, T unit)
+        protected T GetU16<T>(int offset, T factor)
             where T : IUnit, new()
         {
             // The raw value is multiplied by the unit's scale, e.g. raw 2305 with a unit value of
             // 0.1 gives 230.5.
-            return new T { Value = (decimal)this.GetU16(start) * unit.Value };
+            return new T { Value = (decimal)this.GetU16(offset) * factor.Value };
         }
 
-        protected T GetU24<T>(int start, T unit)
+        protected T GetU24<T>(int offset, T factor)
             where T : IUnit, new()
         {
-            return new T { Value = (decimal)this.GetU24(start) * unit.Value };
+            return new T { Value = (decimal)this.GetU24(offset) * factor.Value };
         }
 
         protected T GetU32<T>(int start, T unit)
@@ -241,10 +241,10 @@ namespace Quanotia.Bands
             return TimeSpan.FromTicks(this.GetU32(start) * unit.Ticks);
         }
 
-        protected T GetS16<T>(int start, T unit)
+        protected T GetS16<T>(int offset, T factor)
             where T : IUnit, new()
         {
-            return new T { Value = (decimal)this.GetS16(start) * unit.Value };
+            return new T { Value = (decimal)this.GetS16(offset) * factor.Value };
         }
 
         protected T GetS32<T>(int start, T unit)
@@ -290,13 +290,21 @@ namespace Quanotia.Bands
                 : new T { Value = (decimal)raw * unit.Value };
         }
 
-        protected bool GetBool<T>(T current, T valIfTrue, T valIfFalse, bool resultIfUnknown)
+        protected bool GetBool<T>(T current, T valIfTrue, T valIfFalse, bool defaultValue = false)
             where T : IEquatable<T>
         {
-            // With resultIfUnknown set, any value other than valIfFalse counts as true. Without
+            // With defaultValue set, any value other than valIfFalse counts as true. Without
             // it, only valIfTrue counts as true. So a value matching neither gives
-            // resultIfUnknown.
-            return resultIfUnknown ? !current.Equals(valIfFalse) : current.Equals(valIfTrue);
+            // defaultValue.
+            return defaultValue ? !current.Equals(valIfFalse) : current.Equals(valIfTrue);
+        }
+
+        /// <summary>
+        /// On is 1 and off is 0, and any other value counts as on.
+        /// </summary>
+        protected bool GetBool(ushort current)
+        {
+            return this.GetBool(current, (ushort)1, (ushort)0, defaultValue: true);
         }
 
         protected DateTime GetDateTime(int start)

@@ -94,6 +94,11 @@ namespace Quanotia.Bands
         /// <summary>
         /// Lets the compiler infer T from the value, so callers need not write the type argument.
         /// </summary>
-        public static TimestampedData<T> FromValue<T>(T value, Duration at) => new TimestampedData<T>(value, at);
+        public static TimestampedData<T> FromValue<T>(T value, Duration creationUptime) => new TimestampedData<T>(value, creationUptime);
+
+        /// <summary>
+        /// Pairs the value with the frame's creation uptime.
+        /// </summary>
+        public static TimestampedData<T> ToTimestampedData<T>(this IFrame frame, T value) => FromValue(value, frame.CreationUptime);
     }
 }

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Quanotia.Bands.ES;
+using Quanotia.Bands;
 using Quanotia.Bands.Inverter;
-using Quanotia.Contracts.Communication;
-using Quanotia.Contracts.Communication.Bands;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 using Quanotia.Contracts.Telemetry;
@@ -46,7 +44,7 @@ namespace Quanotia.Goodwe
         /// Settings are ready only when both band C and band R have data. Without them the
         /// export-limit type cannot be worked out, so the caller gets false and a reason.
         /// </summary>
-        public override (bool, string) IsReadyForSettings()
+        public override (bool Ready, string WaitingReason) IsReadyForSettings()
         {
             // Check Bands C and R for site export limit settings
             BandESR bandAR = InverterBridge.GetLatestBandDataFor<BandESR>(true);
@@ -93,7 +91,7 @@ namespace Quanotia.Goodwe
                 isShadowScanEnabled: baseSettings.IsShadowScanEnabled,
                 siteExportLimitW: baseSettings.SiteExportLimitW,
                 doesSiteRequireExportLimit: baseSettings.DoesSiteRequireExportLimit,
-                inverterExportLimit: timestampedExportLimit,
+                siteExportLimitType: timestampedExportLimit,
                 powerFactor: baseSettings.PowerFactor,
                 battOfflineSOCUnderMin0to1: baseSettings.BattOfflineSOCUnderMin0to1,
                 upsStdVoltType: baseSettings.UpsStdVoltType

@@ -1,28 +1,12 @@
 using Quanotia.Bands.Inverter;
-using Quanotia.Contracts.Communication;
-using Quanotia.Contracts.Communication.Bands;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
-using Quanotia.Contracts.ExtensionMethods;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Contracts.Telemetry.Enums;
-using Quanotia.Contracts.Utilities;
-using FeatureToggle;
 using Quanotia.Bands;
-using Quanotia.Controllers;
-using Quanotia.Controllers.Alarms;
-using Quanotia.Analysis.LostMetering;
 using Quanotia.Contracts;
-using Quanotia.Contracts.Locale;
-using Quanotia.Contracts.Locale.Configuration;
-using Quanotia.Contracts.Telemetry.Compounds;
-using Quanotia.Inverter.InverterCapacitySignal.DorisCap;
-using Quanotia.Inverter.InverterControl.SiteExport.Doris;
-using Quanotia.Inverter.InverterControl.SiteExport.Doris.Calibration;
 using TimeZoneConverter;
-using Quanotia.Contracts.Systems.Services;
 using CloudPlatform = Quanotia.Contracts.Communication.CloudPlatform;
-using Quanotia.Common.Helpers;
 
 namespace Quanotia.Goodwe
 {

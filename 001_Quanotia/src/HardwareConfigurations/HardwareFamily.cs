@@ -29,7 +29,13 @@ public enum HardwareFamily : byte
     Inverter_Goodwe_BH = 3,
 
     /// <summary>
-    /// Senergy starts at 51, leaving 4–50 unused. An existing number must never be reassigned to
+    /// A device kept for compatibility, whose load and PV daily caches are wrong in AC coupled
+    /// mode. No supported configuration is of this family.
+    /// </summary>
+    CompatibilityDevice = 4,
+
+    /// <summary>
+    /// Senergy starts at 51, leaving 5–50 unused. An existing number must never be reassigned to
     /// another model.
     /// </summary>
     [Quanotia.Contracts.Api.Metadata.HardwareFamily("Grid-Tie")]

@@ -448,7 +448,7 @@ namespace Quanotia.Bands.Batteries {
         /// </summary>
         public string SNCode {
             get {
-                return this.GetBufS(160, 32, global::Quanotia.Bands.Batteries.StringProcessors.PylonHVDecode);
+                return this.GetBufS(160, 32, global::Quanotia.Bands.StringProcessors.PylonHVDecode);
             }
         }
     }

@@ -7,7 +7,7 @@ namespace Quanotia.Bands.Batteries
 	/// Represents the Pylon LV battery pack-specific bits to be used as a base class for all Pylon Band42_nnnn revisions (these contain the data bits only to make Pack from bytes; all others are aliases to these properties and contain the mapping for the older bits to these bits only).
 	/// </summary>
     [GeneratedCodeAttribute("Quanotia.Tools.BandGenerator", "1.0.0.0")]
-    public class BandPylon42_5000 : DataBackedBand, Quanotia.Bands.IBandPylon42
+    public class BandPylon42_5000 : DataBackedBand, Quanotia.Bands.Batteries.IBandPylon42
     {
         /// <summary><inheritdoc /></summary>
         public BandPylon42_5000() : base(BandForge.GetMetadataFor<BandPylon42_5000>(), false)

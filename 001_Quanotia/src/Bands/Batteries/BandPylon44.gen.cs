@@ -7,7 +7,7 @@ namespace Quanotia.Bands.Batteries
 	/// Represents the Pylon LV battery pack alarm bits to be used as a base class for all Pylon Band44_* revisions.
 	/// </summary>
     [GeneratedCodeAttribute("Quanotia.Tools.BandGenerator", "1.0.0.0")]
-    public class BandPylon44 : DataBackedBand, Quanotia.Bands.IBandPylon44Alarms
+    public class BandPylon44 : DataBackedBand, Quanotia.Bands.Batteries.IBandPylon44Alarms
     {
         /// <summary><inheritdoc /></summary>
         public BandPylon44() : base(BandForge.GetMetadataFor<BandPylon44>(), false)

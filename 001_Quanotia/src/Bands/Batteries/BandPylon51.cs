@@ -19,7 +19,7 @@ namespace Quanotia.Bands.Batteries
 
         public string DeviceNameRaw
         {
-            get { return GetBufS(0, 10, Processors.StringProcessors.GoodweDecode); }
+            get { return GetBufS(0, 10, StringProcessors.GoodweDecode); }
         }
 
         public byte VersionMajor
@@ -34,7 +34,7 @@ namespace Quanotia.Bands.Batteries
 
         public string ManufacturerRaw
         {
-            get { return GetBufS(12, 20, Processors.StringProcessors.GoodweDecode); }
+            get { return GetBufS(12, 20, StringProcessors.GoodweDecode); }
         }
 
         public virtual string DeviceName

@@ -25,7 +25,7 @@ namespace Quanotia.Bands.Batteries
 
         public string Serial
         {
-            get { return GetBufS(1, 16, Processors.StringProcessors.GoodweDecode); }
+            get { return GetBufS(1, 16, StringProcessors.GoodweDecode); }
         }
 
         public virtual int PackIndex

@@ -1,6 +1,5 @@
 using Quanotia.Contracts;
 using Quanotia.Contracts.Batteries.PylonLV;
-using Quanotia.Telemetry;
 using Quanotia.Units;
 
 namespace Quanotia.Bands.Batteries

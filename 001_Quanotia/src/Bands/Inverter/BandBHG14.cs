@@ -2,7 +2,6 @@ namespace Quanotia.Bands.Inverter
 {
     using System;
 
-    using Quanotia.Common;
     using Quanotia.Contracts.Telemetry;
     using Quanotia.Units;
 
@@ -59,9 +58,9 @@ namespace Quanotia.Bands.Inverter
         public TimeSpan PowerRateLimitGenerate { get => this.GetU16(56, TimeSpan.FromSeconds(1d)); }
         public TimeSpan PowerRateLimitReconnect { get => this.GetU16(58, TimeSpan.FromSeconds(1d)); }
         public TimeSpan PowerRateLimitReduction { get => this.GetU16(60, TimeSpan.FromSeconds(1d)); }
-        public bool GridProtect { get => this.GetBool(this.GetU16(62), onValue:1, offValue:0, offValueIsDefault:true); }
-        public bool PowerSlopeEnable { get => this.GetBool(this.GetU16(64), onValue:1, offValue:0, offValueIsDefault:true); }
-        public bool CosPhiEnableCurve { get => this.GetBool(this.GetU16(66), onValue:1, offValue:0, offValueIsDefault:false); }
+        public bool GridProtect { get => this.GetBool(this.GetU16(62), 1, 0, true); }
+        public bool PowerSlopeEnable { get => this.GetBool(this.GetU16(64), 1, 0, true); }
+        public bool CosPhiEnableCurve { get => this.GetBool(this.GetU16(66), 1, 0, false); }
         public decimal CosPhiPointAPowerPercent { get => this.GetU16(68) * 0.001m; }
         public decimal CosPhiPointAPowerFactor { get => this.GetU16(70) * 0.01m; }
         public decimal CosPhiPointBPowerPercent { get => this.GetU16(72) * 0.001m; }
@@ -71,7 +70,7 @@ namespace Quanotia.Bands.Inverter
         public Volt CosPhiLockinVoltage { get => this.GetU16<Volt>(80, Volt.Deci); }
         public Volt CosPhiLockoutVoltage { get => this.GetU16<Volt>(82, Volt.Deci); }
         public decimal CosPhiLockoutPowerPercent { get => this.GetS16(84) * 0.001m; }
-        public bool PowerAndFrequencyCurveEnabled { get => this.GetBool(this.GetU16(86), onValue:1, offValue:0, offValueIsDefault:true); }
+        public bool PowerAndFrequencyCurveEnabled { get => this.GetBool(this.GetU16(86), 1, 0, true); }
         public Frequency FfrozenDCHFrequencyOfPm { get => this.GetU16<Frequency>(88, Frequency.Centi); }
         public Frequency FfrozenCHFrequencyOfPm { get => this.GetU16<Frequency>(90, Frequency.Centi); }
         public Frequency FstopDCH { get => this.GetU16<Frequency>(92, Frequency.Centi); }
@@ -84,7 +83,7 @@ namespace Quanotia.Bands.Inverter
         public decimal OverFrequencySlopePercHz { get => this.GetS16(106) * 0.001m; }
         public decimal UnderFrequencySlopePercHz { get => this.GetS16(108) * 0.001m; }
         public decimal FPrecoverPowerPerc { get => this.GetS16(110) * 0.001m; }
-        public bool QUCurveEnable { get => this.GetBool(this.GetU16(112), onValue:1, offValue:0, offValueIsDefault:false); }
+        public bool QUCurveEnable { get => this.GetBool(this.GetU16(112), 1, 0, false); }
         public decimal QULockInPowerPerc { get => this.GetU16(114) * 0.001m; }
         public decimal QULockOutPowerPerc { get => this.GetU16(116) * 0.001m; }
         public Volt QUV1Voltage { get => this.GetU16<Volt>(118, Volt.Deci); }
@@ -100,7 +99,7 @@ namespace Quanotia.Bands.Inverter
         public ushort Miscellaneous { get => this.GetU16(138); }
         public ushort RatedVoltageKorea { get => this.GetU16(140); }
         public ushort ResponseTimeKorea { get => this.GetU16(142); }
-        public bool PUcurveEnabled { get => this.GetBool(this.GetU16(144), onValue:1, offValue:0, offValueIsDefault:true); }
+        public bool PUcurveEnabled { get => this.GetBool(this.GetU16(144), 1, 0, true); }
         public TimeSpan Powerchangerate { get => this.GetU16(146, TimeSpan.FromSeconds(1d)); }
         public Volt PUV1Voltage { get => this.GetU16<Volt>(148, Volt.Deci); }
         public decimal PUV1ValuePDividedByPn { get => this.GetS16(150) * 0.001m; }
@@ -116,10 +115,10 @@ namespace Quanotia.Bands.Inverter
         public Volt GridLimitByVolStartVol { get => this.GetU16<Volt>(170, Volt.Deci); }
         public decimal GridLimitByVolStartPer { get => this.GetU16(172) * 0.01m; }
         public ushort GridLimitByVolSlope { get => this.GetU16(174); }
-        public bool AutotestEnable { get => this.GetBool(this.GetU16(176), onValue:1, offValue:0, offValueIsDefault:false); }
+        public bool AutotestEnable { get => this.GetBool(this.GetU16(176), 1, 0, false); }
         public ushort AutoTeststep { get => this.GetU16(178); }
         public ushort UwItalyFreqMode { get => this.GetU16(180); }
-        public bool AllPowerCurveDisable { get => this.GetBool(this.GetU16(182), onValue:1, offValue:0, offValueIsDefault:false); }
+        public bool AllPowerCurveDisable { get => this.GetBool(this.GetU16(182), 1, 0, false); }
         public decimal L1phasefixedactivePower { get => this.GetU16(184) * 0.001m; }
         public decimal L2phasefixedactivePower { get => this.GetU16(186) * 0.001m; }
         public decimal L3phasefixedactivePower { get => this.GetU16(188) * 0.001m; }

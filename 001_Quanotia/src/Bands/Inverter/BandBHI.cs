@@ -9,7 +9,7 @@ namespace Quanotia.Bands.Inverter
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Quanotia.Tools.BandGenerator", "1.0.0.0")]
     public class BandBHI : DataBackedBand
     {
-        public BandBHI() : base(BandForge.GetMetadataFor<BandBHI>(), createOnEmpty: false)
+        public BandBHI() : base(BandForge.GetMetadataFor<BandBHI>(), false)
         {
 
         }

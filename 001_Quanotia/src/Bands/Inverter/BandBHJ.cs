@@ -7,7 +7,7 @@ namespace Quanotia.Bands.Inverter
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Quanotia.Tools.BandGenerator", "1.0.0.0")]
     public class BandBHJ : DataBackedBand
     {
-        public BandBHJ() : base(BandForge.GetMetadataFor<BandBHJ>(), createOnEmpty: false)
+        public BandBHJ() : base(BandForge.GetMetadataFor<BandBHJ>(), false)
         {
 
         }

@@ -6,7 +6,7 @@ namespace Quanotia.Bands.Inverter
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Quanotia.Tools.BandGenerator", "1.0.0.0")]
     public class BandBHK : DataBackedBand
     {
-        public BandBHK() : base(BandForge.GetMetadataFor<BandBHK>(), createOnEmpty: false)
+        public BandBHK() : base(BandForge.GetMetadataFor<BandBHK>(), false)
         {
 
         }

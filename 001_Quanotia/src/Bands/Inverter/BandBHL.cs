@@ -1,6 +1,5 @@
 namespace Quanotia.Bands.Inverter
 {
-    using Quanotia.Common;
     using Quanotia.Units;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Quanotia.Tools.BandGenerator", "1.0.0.0")]

@@ -1,4 +1,3 @@
-using Quanotia.Contracts.Bands;
 using Quanotia.Contracts.Telemetry;
 
 namespace Quanotia.Bands.Inverter

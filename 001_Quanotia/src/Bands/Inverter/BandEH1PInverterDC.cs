@@ -5,8 +5,6 @@ namespace Quanotia.Bands.Inverter {
     using Quanotia.Extensions;
     using Quanotia.Units;
     using Quanotia.Units.Extensions;
-    using Quanotia.DataAccess;
-    using Quanotia.CoreContracts;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Quanotia.Tools.BandGenerator", "1.0.0.0")]
     public class BandEH1PInverterDC:DataBackedBand {

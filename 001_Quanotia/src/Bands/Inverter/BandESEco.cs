@@ -1,6 +1,5 @@
 using System.CodeDom.Compiler;
-using Quanotia.Bands.BandCore;
-using StringProcessors = Quanotia.Bands.BandCore.StringProcessors;
+using StringProcessors = Quanotia.Bands.StringProcessors;
 
 namespace Quanotia.Bands.Inverter {
     [GeneratedCode("Quanotia.Tools.BandGenerator", "1.0.0.0")]

@@ -10,7 +10,7 @@ namespace Quanotia.Bands.Inverter
     public class BandESGBattControl : DataBackedBand
     {
         public BandESGBattControl()
-            : base(BandForge.GetMetadataFor<BandESGBattControl>(), hasBrandAndModel: false)
+            : base(BandForge.GetMetadataFor<BandESGBattControl>(), false)
         {
         }
 

@@ -11,7 +11,7 @@ namespace Quanotia.Bands.Inverter
     public class BandESGInverterAnalytics : DataBackedBand
     {
         public BandESGInverterAnalytics()
-            : base(BandForge.GetMetadataFor<BandESGInverterAnalytics>(), hasBrandAndModel: false)
+            : base(BandForge.GetMetadataFor<BandESGInverterAnalytics>(), false)
         {
         }
 

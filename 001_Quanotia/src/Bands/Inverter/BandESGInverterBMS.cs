@@ -11,7 +11,7 @@ namespace Quanotia.Bands.Inverter
     public class BandESGInverterBMS : DataBackedBand
     {
         public BandESGInverterBMS()
-            : base(BandForge.GetMetadataFor<BandESGInverterBMS>(), hasBrandAndModel: false)
+            : base(BandForge.GetMetadataFor<BandESGInverterBMS>(), false)
         {
         }
 

@@ -1,6 +1,5 @@
 using System;
 using Quanotia.Contracts.Telemetry;
-using Quanotia.Contracts.Utilities;
 using Quanotia.Units;
 
 namespace Quanotia.Bands.Inverter

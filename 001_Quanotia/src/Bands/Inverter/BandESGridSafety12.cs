@@ -630,7 +630,7 @@ namespace Quanotia.Bands.Inverter
         /// </summary>
         public decimal FixedPowerFactor
         {
-            get => Quanotia.Units.ConversionHelpers.ConvertToPowerFactor(GetU16(164));
+            get => ConversionHelpers.ConvertToPowerFactor(GetU16(164));
         }
         /// <summary>
         /// fixed reactive power (var), unit of Var

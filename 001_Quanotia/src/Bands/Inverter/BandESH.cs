@@ -1,8 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
-using Quanotia.Bands.BandCore;
 using Quanotia.Units;
-using StringProcessors = Quanotia.Bands.BandCore.StringProcessors;
+using StringProcessors = Quanotia.Bands.StringProcessors;
 
 namespace Quanotia.Bands.Inverter {
     [GeneratedCode("Quanotia.Tools.BandGenerator", "1.0.0.0")]

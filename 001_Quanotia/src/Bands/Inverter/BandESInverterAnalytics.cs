@@ -1,7 +1,6 @@
 using System;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Units;
-using Quanotia.Contracts.Utilities;
 
 namespace Quanotia.Bands.Inverter
 {

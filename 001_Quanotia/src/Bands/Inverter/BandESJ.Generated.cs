@@ -3,7 +3,6 @@ namespace Quanotia.Bands.Inverter
     using System;
     using NodaTime;
     using Quanotia.Bands;
-    using Quanotia.Bands.Conversions;
     using Quanotia.Public.Metadata;
     using Quanotia.Units;
     

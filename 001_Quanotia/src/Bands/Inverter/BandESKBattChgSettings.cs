@@ -1,7 +1,4 @@
 namespace Quanotia.Bands.Inverter {
-    using Quanotia.Core.Bands;
-    using Quanotia.Core.Support;
-    using Quanotia.Core.Serialization;
     using System.ComponentModel.DataAnnotations;
     using System.Runtime.CompilerServices;
     using Quanotia.Units;

@@ -1,6 +1,5 @@
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Units;
-using Quanotia.Contracts.Utilities;
 
 namespace Quanotia.Bands.Inverter
 {

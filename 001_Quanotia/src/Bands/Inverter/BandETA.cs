@@ -2,7 +2,6 @@ using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel.DataAnnotations;
 using Quanotia.Contracts.Telemetry;
-using Quanotia.Galaxy.BandDefinitions;
 using Quanotia.Units;
 
 #pragma warning disable 1591

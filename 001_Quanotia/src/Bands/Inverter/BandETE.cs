@@ -111,15 +111,15 @@ namespace Quanotia.Bands.Inverter
 
         public UInt16 Reserved0xB0CA => this.GetU16(116);
 
-        public bool BurnInMode => this.GetBool(GetU16(118), mask: 1, shift: 0);
+        public bool BurnInMode => this.GetBool(GetU16(118), 1, 0);
 
         public TimeSpan Backupoverloaddelay => GetU16(120, TimeSpan.FromSeconds(1d));
 
-        public bool UpsPhaseType => this.GetBool(GetU16(122), mask: 0, shift: 1, defaultValue: true);
+        public bool UpsPhaseType => this.GetBool(GetU16(122), 0, 1, defaultValue: true);
 
         public UInt16 DerateRateVDE => this.GetU16(126);
 
-        public bool ThreePhaseUnbalancedoutput => this.GetBool(GetU16(128), mask: 1, shift: 0);
+        public bool ThreePhaseUnbalancedoutput => this.GetBool(GetU16(128), 1, 0);
 
         public bool PreRelayCheckEnable => this.GetBool(this.GetU16(130), 1, 0, defaultValue: true);
 

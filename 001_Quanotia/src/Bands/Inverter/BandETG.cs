@@ -86,11 +86,11 @@ namespace Quanotia.Bands.Inverter
 
         public TimeSpan PowerRateLimitReduction => GetU16(60, TimeSpan.FromSeconds(1d));
 
-        public bool GridProtect => this.GetBool(GetU16(62), mask: 1, shift: 0, defaultValue: true);
+        public bool GridProtect => this.GetBool(GetU16(62), 1, 0, defaultValue: true);
 
         public bool PowerSlopeEnable => this.GetBool(GetU16(64), 1, 0, defaultValue: true);
 
-        public bool CosPhiEnableCurve => this.GetBool(GetU16(66), mask: 1, shift: 0);
+        public bool CosPhiEnableCurve => this.GetBool(GetU16(66), 1, 0);
 
         public decimal CosPhiPointAPowerPercent => GetU16(68) * 0.001m;
 
@@ -136,7 +136,7 @@ namespace Quanotia.Bands.Inverter
 
         public decimal FPrecoverPowerPerc => GetS16(110) * 0.001m;
 
-        public bool QUCurveEnable => this.GetBool(GetU16(112), mask: 1, shift: 0);
+        public bool QUCurveEnable => this.GetBool(GetU16(112), 1, 0);
 
         public decimal QULockInPowerPerc => GetU16(114) * 0.001m;
 
@@ -168,7 +168,7 @@ namespace Quanotia.Bands.Inverter
 
         public ushort ResponseTimeKorea => GetU16(142);
 
-        public bool PUcurveEnabled => this.GetBool(GetU16(144), mask: 1, shift: 0, defaultValue: true);
+        public bool PUcurveEnabled => this.GetBool(GetU16(144), 1, 0, defaultValue: true);
 
         public TimeSpan Powerchangerate => GetU16(146, TimeSpan.FromSeconds(1d));
 
@@ -200,13 +200,13 @@ namespace Quanotia.Bands.Inverter
 
         public ushort GridLimitByVolSlope => GetU16(174);
 
-        public bool AutotestEnable => this.GetBool(GetU16(176), mask: 1, shift: 0);
+        public bool AutotestEnable => this.GetBool(GetU16(176), 1, 0);
 
         public ushort AutoTeststep => GetU16(178);
 
         public ushort UwItalyFreqMode => GetU16(180);
 
-        public bool AllPowerCurveDisable => this.GetBool(GetU16(182), mask: 1, shift: 0);
+        public bool AllPowerCurveDisable => this.GetBool(GetU16(182), 1, 0);
 
         public decimal L1phasefixedactivePower => GetU16(184) * 0.001m;
 

@@ -32,23 +32,23 @@ namespace Quanotia.Bands.Inverter
 
         public MeterConnectStatus MeterCheckValueL3 => (MeterConnectStatus)GetMaskedU16(2, 768, 8);
 
-        public bool MeterConnectCheckFlag => this.GetBool(GetU16(4), mask: 1, shift: 0);
+        public bool MeterConnectCheckFlag => this.GetBool(GetU16(4), 1, 0);
 
         public Watt SimulateMeterPower => this.GetU16<Watt>(6, Watt.Unit);
 
-        public bool BreezeOnOff => this.GetBool(GetU16(8), mask: 1, shift: 0);
+        public bool BreezeOnOff => this.GetBool(GetU16(8), 1, 0);
 
-        public bool LogDataEnable => this.GetBool(GetU16(10), mask: 1, shift: 0);
+        public bool LogDataEnable => this.GetBool(GetU16(10), 1, 0);
 
         public TimeSpan DataSendInterval => GetU16(12, TimeSpan.FromSeconds(1d));
 
         public ushort DREDcmd => GetU16(14);
 
-        public bool Ledtestflag => this.GetBool(GetU16(16), mask: 1, shift: 0);
+        public bool Ledtestflag => this.GetBool(GetU16(16), 1, 0);
 
         public ushort WiFiOrLANSwitch => GetU16(18);
 
-        public bool DredOffGridCheck => this.GetBool(GetU16(20), mask: 1, shift: 0, defaultValue: true);
+        public bool DredOffGridCheck => this.GetBool(GetU16(20), 1, 0, defaultValue: true);
 
         public TimeSpan CommsTimeout => GetU16(24, TimeSpan.FromSeconds(1d));
 

@@ -1,6 +1,5 @@
 using Quanotia.Units;
 using Quanotia.Contracts.Telemetry;
-using Quanotia.BandAttributes;
 using System.CodeDom.Compiler;
 
 namespace Quanotia.Bands.Inverter
@@ -9,7 +8,7 @@ namespace Quanotia.Bands.Inverter
 	public class BandH2InverterRunningData3 : DataBackedBand
 	{
 		public BandH2InverterRunningData3()
-			: base(BandForge.GetMetadataFor<BandH2InverterRunningData3>(), isDummy: false)
+			: base(BandForge.GetMetadataFor<BandH2InverterRunningData3>(), false)
 		{
 		}
 		public BandH2InverterRunningData3(byte[] bytes)

@@ -1,6 +1,5 @@
 using Quanotia.Units;
 using Quanotia.Contracts.Telemetry;
-using Quanotia.BandAttributes;
 using System.CodeDom.Compiler;
 
 namespace Quanotia.Bands.Inverter
@@ -9,7 +8,7 @@ namespace Quanotia.Bands.Inverter
 	public class BandH2InverterRunningData4 : DataBackedBand
 	{
 		public BandH2InverterRunningData4()
-			: base(BandForge.GetMetadataFor<BandH2InverterRunningData4>(), isDummy: false)
+			: base(BandForge.GetMetadataFor<BandH2InverterRunningData4>(), false)
 		{
 		}
 		public BandH2InverterRunningData4(byte[] bytes)

@@ -1,6 +1,5 @@
 using Quanotia.Units;
 using Quanotia.Contracts.Telemetry;
-using Quanotia.BandAttributes;
 using System.CodeDom.Compiler;
 
 namespace Quanotia.Bands.Inverter
@@ -9,7 +8,7 @@ namespace Quanotia.Bands.Inverter
 	public class BandH2InverterSettingData : DataBackedBand
 	{
 		public BandH2InverterSettingData()
-			: base(BandForge.GetMetadataFor<BandH2InverterSettingData>(), isDummy: false)
+			: base(BandForge.GetMetadataFor<BandH2InverterSettingData>(), false)
 		{
 		}
 		public BandH2InverterSettingData(byte[] bytes)

@@ -1,6 +1,5 @@
 using Quanotia.Units;
 using Quanotia.Contracts.Telemetry;
-using Quanotia.BandAttributes;
 using System.CodeDom.Compiler;
 
 namespace Quanotia.Bands.Inverter
@@ -9,7 +8,7 @@ namespace Quanotia.Bands.Inverter
 	public class BandH2InverterSettings10W : DataBackedBand
 	{
 		public BandH2InverterSettings10W()
-			: base(BandForge.GetMetadataFor<BandH2InverterSettings10W>(), isDummy: false)
+			: base(BandForge.GetMetadataFor<BandH2InverterSettings10W>(), false)
 		{
 		}
 		public BandH2InverterSettings10W(byte[] bytes)

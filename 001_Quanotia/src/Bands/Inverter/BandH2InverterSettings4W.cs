@@ -1,6 +1,5 @@
 using Quanotia.Units;
 using Quanotia.Contracts.Telemetry;
-using Quanotia.BandAttributes;
 using System.CodeDom.Compiler;
 
 namespace Quanotia.Bands.Inverter
@@ -9,7 +8,7 @@ namespace Quanotia.Bands.Inverter
 	public class BandH2InverterSettings4W : DataBackedBand
 	{
 		public BandH2InverterSettings4W()
-			: base(BandForge.GetMetadataFor<BandH2InverterSettings4W>(), isDummy: false)
+			: base(BandForge.GetMetadataFor<BandH2InverterSettings4W>(), false)
 		{
 		}
 		public BandH2InverterSettings4W(byte[] bytes)

@@ -1,6 +1,5 @@
 using Quanotia.Units;
 using Quanotia.Contracts.Telemetry;
-using Quanotia.BandAttributes;
 using System.CodeDom.Compiler;
 
 namespace Quanotia.Bands.Inverter
@@ -9,7 +8,7 @@ namespace Quanotia.Bands.Inverter
 	public class BandH2InverterSettings8W : DataBackedBand
 	{
 		public BandH2InverterSettings8W()
-			: base(BandForge.GetMetadataFor<BandH2InverterSettings8W>(), isDummy: false)
+			: base(BandForge.GetMetadataFor<BandH2InverterSettings8W>(), false)
 		{
 		}
 		public BandH2InverterSettings8W(byte[] bytes)

@@ -1,6 +1,5 @@
 using System.Linq;
 using NodaTime;
-using Quanotia.Contracts.JavascriptProcessing;
 
 namespace Quanotia.Bands.Inverter
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using NodaTime;
-using Quanotia.Contracts.JavascriptProcessing;
 
 namespace Quanotia.Bands.Inverter
 {

@@ -36,7 +36,7 @@ namespace Quanotia.Bands.Inverter
             return false;
         }
 
-        public override (Instant? time, Duration? InverterTimeOutdatedFor, Duration? InverterTimeIdleFor) GetInverterTimeData()
+        public override (Instant? timeUtc, Duration? latencyServerToInverter, Duration? latencyNetwork) GetInverterTimeData()
         {
             return (null, null, null);
         }
@@ -53,7 +53,7 @@ namespace Quanotia.Bands.Inverter
         }
 
 
-        public override (bool ready, string reason) IsReadyForSettings()
+        public override (bool Ready, string WaitingReason) IsReadyForSettings()
         {
             return (false, "Not Implemented");
         }
@@ -106,9 +106,9 @@ namespace Quanotia.Bands.Inverter
             var runningData = InverterBridge.GetLatestBandDataFor<BandESGInverterRunningData>();
             // Offgrid and Fault both count as disconnected and OnGrid does not. Missing running
             // data or any other mode also gives false.
-            return runningData is { GridMode: GridMode.Offgrid }
+            return runningData is { GridMode: GridMode.Loss }
                      ? true
-                     : runningData?.GridMode == GridMode.OnGrid
+                     : runningData?.GridMode == GridMode.OK
                          ? false
                          : runningData?.GridMode == GridMode.Fault;
         }
@@ -154,12 +154,12 @@ namespace Quanotia.Bands.Inverter
             return null;
         }
 
-        public override (Duration time, Watt backupPower)? GetTotalBackupCircuitPower()
+        public override (Duration, Watt)? GetTotalBackupCircuitPower()
         {
             return null;
         }
 
-        public override (Duration time, Watt generationPower)? GetTotalPVGenerationPower()
+        public override (Duration, Watt)? GetTotalPVGenerationPower()
         {
             var frame = InverterBridge.GetLatestFrameFor<BandESGInverterRunningData>(false);
             // With no running-data frame yet, no generation is reported at all rather than a zero

@@ -5,6 +5,7 @@ using Quanotia.Bands;
 using Quanotia.Bands.Inverter;
 using Quanotia.Contracts;
 using Quanotia.Contracts.DeviceSettings;
+using ManagedInverterSettings = Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Contracts.Telemetry.Enums;
 using Quanotia.Public;
@@ -65,7 +66,7 @@ public class ESGInverterReader : InverterReader
 
     // No support for AC coupled systems on an ES-G
     /// <inheritdoc />
-    public override (bool ok, string details) IsReadyForSettings()
+    public override (bool Ready, string WaitingReason) IsReadyForSettings()
     {
         // Returning false keeps callers from pushing settings to this family.
         return (false, "Not Implemented");
@@ -84,14 +85,14 @@ public class ESGInverterReader : InverterReader
         // Every field is null, which tells callers that no environment setting is known for this
         // family, rather than giving a default value.
         var goWeEnvSettings = new InverterEnvironmentSettings(
-            CountryCode: null,
-            IsMppt2Disabled: null, 
-            RampUpTimePerMinute: null, 
-            HasSafetyInfo: null,
-            GoodWeSiteExportLimitType: null,
-            ExportLimitAcCouplePcc2ActivePowerOverride: null,
-            ExportLimitAcCouplePcc2Stage2Override: null,
-            UpsStdVoltType: null);
+            safetyCountry: null,
+            isShadowScanEnabled: null, 
+            siteExportLimitW: null, 
+            doesSiteRequireExportLimit: null,
+            siteExportLimitType: null,
+            powerFactor: null,
+            battOfflineSOCUnderMin0to1: null,
+            upsStdVoltType: null);
 
         return goWeEnvSettings;
     }
@@ -114,13 +115,13 @@ public class ESGInverterReader : InverterReader
 
         // A missing frame is treated as still connected, so having no data never reports a grid
         // disconnection.
-        if (latestEsgInverterRunningData == null || latestEsgInverterRunningData.GridMode == GridMode.OnGrid)
+        if (latestEsgInverterRunningData == null || latestEsgInverterRunningData.GridMode == GridMode.OK)
         {
             return false;
         }
 
         // ReSharper disable once ConditionIsAlwaysTrueOrFalse : explicit code safety
-        return latestEsgInverterRunningData == null || latestEsgInverterRunningData.GridMode == GridMode.Off ||
+        return latestEsgInverterRunningData == null || latestEsgInverterRunningData.GridMode == GridMode.Loss ||
                latestEsgInverterRunningData?.GridMode == GridMode.Fault;
     }
 
@@ -179,14 +180,14 @@ public class ESGInverterReader : InverterReader
     }
 
     /// <inheritdoc />
-    public override (Duration updateAge, Watt backupPower)? GetTotalBackupCircuitPower()
+    public override (Duration, Watt)? GetTotalBackupCircuitPower()
     {
         // The ES-G has no UPS or Backup circuit
         return null;
     }
 
     /// <inheritdoc />
-    public override (Duration updateAge, Watt pvGeneration)? GetTotalPVGenerationPower()
+    public override (Duration, Watt)? GetTotalPVGenerationPower()
     {
         // Passing false here, where HasInverterComms passes true, changes which frame is fetched.
         // Keep the two calls as they are unless that flag's meaning is checked.

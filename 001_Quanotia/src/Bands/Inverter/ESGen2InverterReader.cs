@@ -7,7 +7,6 @@ using Quanotia.Contracts;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 using Quanotia.Contracts.Telemetry;
-using Quanotia.Infrastructure;
 using Quanotia.Units;
 
 namespace Quanotia.Bands.Inverter;
@@ -33,14 +32,14 @@ public class ESGen2InverterReader : InverterReader
         return false;
     }
 
-    public override (Instant? inverterReportsTime, Duration? packetAge, Duration? delayTime) GetInverterTimeData()
+    public override (Instant? timeUtc, Duration? latencyServerToInverter, Duration? latencyNetwork) GetInverterTimeData()
     {
         return (null, null, null);
     }
     
     public override bool HasInverterComms()
     {
-        var dataFrame = InverterBridge.GetLatestFrameFor<BandESBHybridInv>(onlyRecent: true);
+        var dataFrame = InverterBridge.GetLatestFrameFor<BandESBHybridInv>(includeStale: false);
         // Both checks must pass: some frame within the last 70 seconds and a recent frame for this
         // band. Either one alone gives false.
         var recentPacket = InverterBridge.HasRecentFrames(Duration.FromSeconds(70));
@@ -49,7 +48,7 @@ public class ESGen2InverterReader : InverterReader
         return recentPacket && currentDataExists;
     }
 
-    public override (bool configurable, string reason) IsReadyForSettings()
+    public override (bool Ready, string WaitingReason) IsReadyForSettings()
     {
         return (false, "Not Implemented");
     }
@@ -86,7 +85,7 @@ public class ESGen2InverterReader : InverterReader
         var data = InverterBridge.GetLatestBandDataFor<BandESBHybridInv>(true);
         // Missing band data reads as connected. Only the off-grid and fault modes count as
         // disconnected.
-        return data != null && (data.GridMode == GridMode.OffGrid || data.GridMode == GridMode.Fault);
+        return data != null && (data.GridMode == GridMode.Loss || data.GridMode == GridMode.Fault);
     }
 
     public override bool HasGroundFault()
@@ -130,7 +129,7 @@ public class ESGen2InverterReader : InverterReader
         return null;
     }
 
-    public override (Duration startupTime, Watt backupPower)? GetTotalBackupCircuitPower()
+    public override (Duration, Watt)? GetTotalBackupCircuitPower()
     {
         return null;
     }
@@ -140,7 +139,7 @@ public class ESGen2InverterReader : InverterReader
     {
         // Stale frames are accepted here. The frame's creation uptime is returned with the power
         // so the caller can judge its age.
-        var data = InverterBridge.GetLatestFrameFor<BandESBHybridInv>(onlyRecent: false);
+        var data = InverterBridge.GetLatestFrameFor<BandESBHybridInv>(includeStale: true);
         if (data is null) return null;
 
         // Sum of the three PV inputs, e.g. 1500 W + 700 W + 0 W gives 2200 W.

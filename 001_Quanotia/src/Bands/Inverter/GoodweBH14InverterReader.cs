@@ -56,7 +56,7 @@ namespace Quanotia.Bands.Inverter
             return hasComm && hasData;
         }
 
-        public override (bool ready, string reason) IsReadyForSettings()
+        public override (bool Ready, string WaitingReason) IsReadyForSettings()
         {
             var frameB = InverterBridge.GetLatestBandDataFor<BandBHB>();
             var frameE = InverterBridge.GetLatestBandDataFor<BandBHE>();

@@ -4,7 +4,6 @@ namespace Quanotia.Bands.Inverter
     using Contracts.DeviceSettings;
     using Contracts.DeviceSettings.ManagedInverterSettings;
     using NodaTime;
-    using Settings;
 
     /// <summary>
     /// Reader for BH19 inverters: keeps the BH14 setup and adds bands R, grid safety B, analytics,
@@ -44,7 +43,7 @@ namespace Quanotia.Bands.Inverter
             return base.HasInverterComms();
         }
 
-        public override (bool ready, string reason) IsReadyForSettings()
+        public override (bool Ready, string WaitingReason) IsReadyForSettings()
         {
             var frameR = InverterBridge.GetLatestBandDataFor<BandBHR>();
             var frameI = InverterBridge.GetLatestBandDataFor<BandBHI>();

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using NodaTime;
-using Quanotia.Contracts.Bands;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 using Quanotia.Contracts.Telemetry;
@@ -29,17 +28,17 @@ namespace Quanotia.Bands.Inverter
         protected GoodweBHInverterReader(string hardwareConfigName, IInverterBridge inverterBridge) : base(hardwareConfigName, inverterBridge)
         {
             // All eleven bands are registered as non-transient before any of the reads below.
-            InverterBridge.SetupBand<BandBHA>(isTransient: false);
-            InverterBridge.SetupBand<BandBHB>(isTransient: false);
-            InverterBridge.SetupBand<BandBHC>(isTransient: false);
-            InverterBridge.SetupBand<BandBHD>(isTransient: false);
-            InverterBridge.SetupBand<BandBHE>(isTransient: false);
-            InverterBridge.SetupBand<BandBHF>(isTransient: false);
-            InverterBridge.SetupBand<BandBHG>(isTransient: false);
-            InverterBridge.SetupBand<BandBHH>(isTransient: false);
-            InverterBridge.SetupBand<BandBHI>(isTransient: false);
-            InverterBridge.SetupBand<BandBHJ>(isTransient: false);
-            InverterBridge.SetupBand<BandBHK>(isTransient: false);
+            InverterBridge.SetupBand<BandBHA>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandBHB>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandBHC>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandBHD>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandBHE>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandBHF>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandBHG>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandBHH>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandBHI>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandBHJ>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandBHK>(writeOnlyBand: false);
         }
 
         public override bool SupportHighVoltageBatteries()
@@ -48,7 +47,7 @@ namespace Quanotia.Bands.Inverter
             return true;
         }
 
-        public override (NodaTime.Instant? rtcTime, Duration? instrumentUptime, Duration? delayInMeasurement) GetInverterTimeData()
+        public override (Instant? timeUtc, Duration? latencyServerToInverter, Duration? latencyNetwork) GetInverterTimeData()
         {
             var rawBandData = InverterBridge.GetLatestFrameFor<BandBHB>();
 
@@ -95,7 +94,7 @@ namespace Quanotia.Bands.Inverter
         /// Only reports readiness. Success needs decoded data for bands B, E, G and I, and a null
         /// failure message goes with success.
         /// </summary>
-        public override (bool success, string failureMessage) IsReadyForSettings()
+        public override (bool Ready, string WaitingReason) IsReadyForSettings()
         {
             // bands b,e,g,i are required to get and set settings.
             var rawBandDataB = InverterBridge.GetLatestBandDataFor<BandBHB>();
@@ -144,14 +143,14 @@ namespace Quanotia.Bands.Inverter
             var batteryFaultTimer = rawBandDataF == null ? (TimestampedData<decimal>?)null : TimestampedDataBuilder.FromValue(rawBandDataF.Data.BattOfflineSOCUnderMin, rawBandDataF.CreationUptime);
             var batteryBatVoltValue = rawBandDataE == null ? default(TimestampedData<UpsStdVoltType>?) : TimestampedDataBuilder.FromValue(rawBandDataE.Data.UpsStdVoltType, creationUptime: rawBandDataE.CreationUptime);
 
-            return new InverterEnvironmentSettings(country: country,
-                enableShadowMpptValue: enableShadowMpptValue,
-                exportDefaultPower: exportDefaultPower,
-                bidirectionalFeedinEnable: bidirectionalFeedinEnable,
-                bidirectionalFeedinEnableType: bidirectionalFeedinEnableType,
-                rpControlValue: rpControlValue,
-                batteryFaultTimer: batteryFaultTimer,
-                batteryBatVoltValue: batteryBatVoltValue);
+            return new InverterEnvironmentSettings(safetyCountry: country,
+                isShadowScanEnabled: enableShadowMpptValue,
+                siteExportLimitW: exportDefaultPower,
+                doesSiteRequireExportLimit: bidirectionalFeedinEnable,
+                siteExportLimitType: bidirectionalFeedinEnableType,
+                powerFactor: rpControlValue,
+                battOfflineSOCUnderMin0to1: batteryFaultTimer,
+                upsStdVoltType: batteryBatVoltValue);
         }
 
         public override bool HasRequiredBatteryDataLoaded()
@@ -167,7 +166,7 @@ namespace Quanotia.Bands.Inverter
 
             // Both Idle and Fault grid modes count as disconnected. With no band B data this
             // returns false, not unknown.
-            return (rawBandDataB != null && rawBandDataB.GridMode == GridMode.Idle) ||
+            return (rawBandDataB != null && rawBandDataB.GridMode == GridMode.Loss) ||
                     (rawBandDataB != null && rawBandDataB.GridMode == GridMode.Fault);
         }
 
@@ -181,7 +180,7 @@ namespace Quanotia.Bands.Inverter
                                     (1 << 10) ^                 //Bus 2 voltage too low
                                     (1 << 18));                 //Pv Over current
             var rawBandDataB = InverterBridge.GetLatestBandDataFor<BandBHB>();
-            if (rawBandDataB != null && (rawBandDataB.ErrorMessage & checkBits) != 0)
+            if (rawBandDataB != null && ((uint)rawBandDataB.ErrorMessage & checkBits) != 0)
             {
                 hasGroundFault = true;
             }
@@ -256,7 +255,7 @@ namespace Quanotia.Bands.Inverter
         {
             // Validation is skipped so that backup state can still be read from data that fails
             // validation.
-            var telemetryData = InverterBridge.GetLatestBandDataFor<BandBHB>(validateData: false);
+            var telemetryData = InverterBridge.GetLatestBandDataFor<BandBHB>(includeStale: true);
 
             if (telemetryData == null)
             {
@@ -274,9 +273,9 @@ namespace Quanotia.Bands.Inverter
         /// Returns null when no band B frame exists. The age returned is the frame's creation
         /// uptime.
         /// </summary>
-        public override (NodaTime.Duration measurementAge, Watt dischargeWatts)? GetTotalBackupCircuitPower()
+        public override (Duration, Watt)? GetTotalBackupCircuitPower()
         {
-            var telemetryData = InverterBridge.GetLatestFrameFor<BandBHB>(validateData: false);
+            var telemetryData = InverterBridge.GetLatestFrameFor<BandBHB>(includeStale: true);
 
             if (telemetryData == null)
             {
@@ -289,9 +288,9 @@ namespace Quanotia.Bands.Inverter
             return (telemetryData.CreationUptime, dischargeWatts);
         }
 
-        public override (NodaTime.Duration measurementAge, Watt totalPVPower)? GetTotalPVGenerationPower()
+        public override (Duration, Watt)? GetTotalPVGenerationPower()
         {
-            var telemetryData = InverterBridge.GetLatestFrameFor<BandBHB>(validateData: false);
+            var telemetryData = InverterBridge.GetLatestFrameFor<BandBHB>(includeStale: true);
 
             if (telemetryData == null)
             {
@@ -306,7 +305,7 @@ namespace Quanotia.Bands.Inverter
 
         public override bool? HasAnyPV()
         {
-            var telemetryData = InverterBridge.GetLatestBandDataFor<BandBHB>(validateData: false);
+            var telemetryData = InverterBridge.GetLatestBandDataFor<BandBHB>(includeStale: true);
 
             if (telemetryData == null)
             {
@@ -323,7 +322,7 @@ namespace Quanotia.Bands.Inverter
 
         public override Ampere? GetBatteryCurrentPositiveIsCharging()
         {
-            var telemetryData = InverterBridge.GetLatestBandDataFor<BandBHB>(validateData: false);
+            var telemetryData = InverterBridge.GetLatestBandDataFor<BandBHB>(includeStale: true);
 
             // The sign is flipped so that positive means charging. For example, a raw Ibattery of
             // -5 A is reported as +5 A.
@@ -332,7 +331,7 @@ namespace Quanotia.Bands.Inverter
 
         public override Volt? GetBatteryVoltageMeasuredByInverter()
         {
-            var telemetryData = InverterBridge.GetLatestBandDataFor<BandBHB>(validateData: false);
+            var telemetryData = InverterBridge.GetLatestBandDataFor<BandBHB>(includeStale: true);
 
             return telemetryData?.Vbattery;
         }
@@ -348,7 +347,7 @@ namespace Quanotia.Bands.Inverter
         public override InverterEnergySources GetPossibleEnergySources() => InverterEnergySources.AC | InverterEnergySources.Battery;
         public override bool CanPossiblyChargeBatteries()
         {
-            var telemetryData = InverterBridge.GetLatestBandDataFor<BandBHB>(validateData: false);
+            var telemetryData = InverterBridge.GetLatestBandDataFor<BandBHB>(includeStale: true);
             // Only a Fault work mode or missing data rules out charging. Every other mode,
             // including Offline and Stop, is treated as possibly able to charge.
             return telemetryData?.WorkMode switch
@@ -366,7 +365,7 @@ namespace Quanotia.Bands.Inverter
         /// Decodes the inverter's power-factor code. ConvertFromPowerFactor maps the same ranges
         /// back.
         /// </summary>
-        public static decimal ConvertToPowerFactor(ushort powerFactorIndicator)
+        public static decimal ConvertToPowerFactor(this ushort powerFactorIndicator)
         {
             // Codes 0 to 20 map to a positive power factor of 1.00 down to 0.80. For example, code
             // 5 gives (100 - 5) / 100 = 0.95.

@@ -1,4 +1,5 @@
 using Quanotia.Contracts.Telemetry;
+using Quanotia.Goodwe;
 
 namespace Quanotia.Bands.Inverter
 {

@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
 using NodaTime;
-using Quanotia.Bands.Conversions;
 using Quanotia.Contracts.DeviceSettings;
+using ManagedInverterSettings = Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Contracts.Telemetry.Enums;
-using Quanotia.Contracts.Telemetry.Visitor;
 using Quanotia.Units;
 using Quanotia.Utils;
 using GoodWePowerFactor = Quanotia.Units.GoodWePowerFactor;
@@ -39,7 +38,7 @@ namespace Quanotia.Bands.Inverter
         /// </summary>
         public override bool SupportHighVoltageBatteries() => false;
 
-        public override (Instant? inverterTimeUtc, Duration? uptimeAtQuery, Duration? uptimeAtEvent) GetInverterTimeData()
+        public override (Instant? timeUtc, Duration? latencyServerToInverter, Duration? latencyNetwork) GetInverterTimeData()
         {
             // Band G carries the inverter clock. The frame's own timestamp and creation uptime
             // come from the same frame, so all three values refer to one reading.
@@ -69,7 +68,7 @@ namespace Quanotia.Bands.Inverter
             return recent && allBandsLoaded;
         }
 
-        public override (bool ok, string problem) IsReadyForSettings()
+        public override (bool Ready, string WaitingReason) IsReadyForSettings()
         {
             var bandEsC = this.InverterBridge.GetLatestBandDataFor<IBandESC>(true);
             // Band C holds the settings registers, so settings work cannot begin until it has been
@@ -95,13 +94,13 @@ namespace Quanotia.Bands.Inverter
             if (frame == null)
                 return new InverterEnvironmentSettings (
                     safetyCountry: default,
-                    enableMPPT4Shadow: default,
-                    feedPower: default,
-                    feedPowerEnable: default,
-                    idRequireExportLimitting: default,
-                    gridRPControlPowerFactor: default,
+                    isShadowScanEnabled: default,
+                    siteExportLimitW: default,
+                    doesSiteRequireExportLimit: default,
+                    siteExportLimitType: default,
+                    powerFactor: default,
                     battOfflineSOCUnderMin0to1: default,
-                    upsStandardVoltageType: default);
+                    upsStdVoltType: default);
 
             var data = frame.Data;
             var creationUptime = frame.CreationUptime;
@@ -113,13 +112,13 @@ namespace Quanotia.Bands.Inverter
             // Every value shares the band C frame's creation uptime, so they all age together.
             return new InverterEnvironmentSettings (
                 safetyCountry: TimestampedDataBuilder.FromValue(data.SafetyCountry, creationUptime),
-                enableMPPT4Shadow: TimestampedDataBuilder.FromValue(data.EnableMPPT4Shadow, creationUptime),
-                feedPower: TimestampedDataBuilder.FromValue(data.FeedPowerPara, creationUptime),
-                feedPowerEnable: TimestampedDataBuilder.FromValue(data.FeedPowerEnable, creationUptime),
-                idRequireExportLimitting: default, // Not found on GoodWe ES Inverters
-                gridRPControlPowerFactor: gridRPControlPowerFactor == null ? default(TimestampedData<decimal>?) : TimestampedDataBuilder.FromValue(gridRPControlPowerFactor.Value, creationUptime), 
+                isShadowScanEnabled: TimestampedDataBuilder.FromValue(data.EnableMPPT4Shadow, creationUptime),
+                siteExportLimitW: TimestampedDataBuilder.FromValue(data.FeedPowerPara, creationUptime),
+                doesSiteRequireExportLimit: TimestampedDataBuilder.FromValue(data.FeedPowerEnable, creationUptime),
+                siteExportLimitType: default, // Not found on GoodWe ES Inverters
+                powerFactor: gridRPControlPowerFactor == null ? default(TimestampedData<decimal>?) : TimestampedDataBuilder.FromValue(gridRPControlPowerFactor.Value, creationUptime), 
                 battOfflineSOCUnderMin0to1: TimestampedDataBuilder.FromValue(data.BattOfflineSOCUnderMin0to1, creationUptime),
-                upsStandardVoltageType: TimestampedDataBuilder.FromValue(data.UpsStdVoltType, creationUptime));
+                upsStdVoltType: TimestampedDataBuilder.FromValue(data.UpsStdVoltType, creationUptime));
         }
 
         public override bool HasRequiredBatteryDataLoaded()
@@ -139,7 +138,7 @@ namespace Quanotia.Bands.Inverter
 
             // Both checks require band B data, so with no frame this method always returns false.
             var gridInFaultMode = bandESB != null && (bandESB.GridMode == GridMode.Fault);
-            var gridModeIs0 = bandESB != null && bandESB.GridMode == GridMode.OnGrid;
+            var gridModeIs0 = bandESB != null && bandESB.GridMode == GridMode.Loss;
 
             // The result is true for either grid mode, so callers cannot tell from it which of the
             // two was seen.
@@ -304,7 +303,7 @@ namespace Quanotia.Bands.Inverter
             return backupCircuitIsOn;
         }
 
-        public override (Duration uptime, Watt totalPower)? GetTotalBackupCircuitPower()
+        public override (Duration, Watt)? GetTotalBackupCircuitPower()
         {
             var telemetryFrame = InverterBridge.GetLatestFrameFor<BandESB>(false);
             if (telemetryFrame == null) return null;
@@ -312,7 +311,7 @@ namespace Quanotia.Bands.Inverter
             return (telemetryFrame.CreationUptime, telemetryFrame.Data.BackupLoadPower);
         }
 
-        public override (Duration uptime, Watt totalPower)? GetTotalPVGenerationPower()
+        public override (Duration, Watt)? GetTotalPVGenerationPower()
         {
             var telemetryFrame = this.InverterBridge.GetLatestFrameFor<BandESB>(false);
             if (telemetryFrame == null) return null;

@@ -2,10 +2,9 @@ using System.Collections.Generic;
 using Quanotia.Bands.Inverter;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
-using Quanotia.Contracts.Diagnostics;
-using Quanotia.Contracts.DiagnosticsAndMetrics;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Contracts.Telemetry.Enums;
+using Quanotia.Devices.Inverter.GoodweET;
 using Quanotia.Units;
 
 namespace Quanotia.Bands.Inverter
@@ -41,10 +40,10 @@ namespace Quanotia.Bands.Inverter
         /// This hook allows us to gate the readiness of the inverter, depending on pre-conditions.
         /// </summary>
         /// <returns>Whether the inverter is Ready for Settings, and why it isn't so.</returns>
-        public override (bool inverterIsReady, string failingReason) IsReadyForSettings()
+        public override (bool Ready, string WaitingReason) IsReadyForSettings()
         {
-            var r = InverterBridge.GetLatestBandDataFor<BandETR>(onlyFresh: true);
-            var ee = InverterBridge.GetLatestBandDataFor<BandETI>(onlyFresh: true);
+            var r = InverterBridge.GetLatestBandDataFor<BandETR>(includeStale: false);
+            var ee = InverterBridge.GetLatestBandDataFor<BandETI>(includeStale: false);
             if (ee == null || r == null)
                 return (false, "No data for bands I and/or R");
 
@@ -55,8 +54,8 @@ namespace Quanotia.Bands.Inverter
         {
             var regularSettings = base.GetInverterEnvironmentSettings();
 
-            var bandR = InverterBridge.GetLatestFrameFor<BandETR>(onlyFresh: true);
-            var bandI = InverterBridge.GetLatestFrameFor<BandETI>(onlyFresh: true);
+            var bandR = InverterBridge.GetLatestFrameFor<BandETR>(includeStale: false);
+            var bandI = InverterBridge.GetLatestFrameFor<BandETI>(includeStale: false);
             // If either band has no fresh frame, the base settings are returned unchanged and
             // carry no hardware export-limit data.
             if (bandI == null || bandR == null)

@@ -26,19 +26,19 @@ namespace Quanotia.Bands.Inverter
         /// </summary>
         protected GoodweETInverterReader(string hardwareConfigName, IInverterBridge inverterBridge) : base(hardwareConfigName, inverterBridge)
         {
-            // Every band is registered with autoQueryContinuously set to false, so none of them is
-            // queried automatically in a loop by this setup.
-            InverterBridge.SetupBand<BandETA>(autoQueryContinuously: false);
-            InverterBridge.SetupBand<BandETB>(autoQueryContinuously: false);
-            InverterBridge.SetupBand<BandETC>(autoQueryContinuously: false);
-            InverterBridge.SetupBand<BandETD>(autoQueryContinuously: false);
-            InverterBridge.SetupBand<BandETE>(autoQueryContinuously: false);
-            InverterBridge.SetupBand<BandETF>(autoQueryContinuously: false);
-            InverterBridge.SetupBand<BandETG>(autoQueryContinuously: false);
-            InverterBridge.SetupBand<BandETH>(autoQueryContinuously: false);
-            InverterBridge.SetupBand<BandETI>(autoQueryContinuously: false);
-            InverterBridge.SetupBand<BandETJ>(autoQueryContinuously: false);
-            InverterBridge.SetupBand<BandETK>(autoQueryContinuously: false);
+            // Every band is registered as a read band, not write-only, so HasReadAllKnownBands
+            // waits for each of them.
+            InverterBridge.SetupBand<BandETA>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandETB>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandETC>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandETD>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandETE>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandETF>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandETG>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandETH>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandETI>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandETJ>(writeOnlyBand: false);
+            InverterBridge.SetupBand<BandETK>(writeOnlyBand: false);
         }
 
         public override bool SupportHighVoltageBatteries()
@@ -46,7 +46,7 @@ namespace Quanotia.Bands.Inverter
             return true;
         }
 
-        public override (Instant? lastTime, Duration? delta, Duration? lag) GetInverterTimeData()
+        public override (Instant? timeUtc, Duration? latencyServerToInverter, Duration? latencyNetwork) GetInverterTimeData()
         {
             var latestFrame = InverterBridge.GetLatestFrameFor<BandETB>();
 
@@ -106,7 +106,7 @@ namespace Quanotia.Bands.Inverter
             return result;
         }
 
-        public override (bool result,string whyNot) IsReadyForSettings()
+        public override (bool Ready, string WaitingReason) IsReadyForSettings()
         {
             var frameB = InverterBridge.GetLatestBandDataFor<BandETB>();
             var frameE = InverterBridge.GetLatestBandDataFor<BandETE>();
@@ -183,7 +183,7 @@ namespace Quanotia.Bands.Inverter
             if (frameB == null) return false;
 
             // Both the OffGrid mode and the Fault mode count as disconnected.
-            return (frameB.GridMode == Quanotia.Contracts.Telemetry.GridMode.OffGrid || (frameB?.GridMode == Quanotia.Contracts.Telemetry.GridMode.Fault));
+            return (frameB.GridMode == Quanotia.Contracts.Telemetry.GridMode.Loss || (frameB?.GridMode == Quanotia.Contracts.Telemetry.GridMode.Fault));
         }
 
         public override bool HasGroundFault()
@@ -309,14 +309,14 @@ namespace Quanotia.Bands.Inverter
         {
             // Recalculation is turned off here, so the answer rests only on data already held for
             // band B. A null result means no data, as opposed to false for no active circuit.
-            var frameB = InverterBridge.GetLatestBandDataFor<BandETB>(allowRecalculation:false);
+            var frameB = InverterBridge.GetLatestBandDataFor<BandETB>(includeStale: true);
 
             return frameB == null ? (bool?)null : (GridStateHelper.IsActiveAustralia(frameB.BackUpVloadL1) || GridStateHelper.IsActiveAustralia(frameB.BackUpVloadL2) || GridStateHelper.IsActiveAustralia(frameB.BackUpVloadL3));
         }
 
-        public override (Duration time, Watt power)? GetTotalBackupCircuitPower()
+        public override (Duration, Watt)? GetTotalBackupCircuitPower()
         {
-            var frameEtB = InverterBridge.GetLatestFrameFor<BandETB>(allowRecalculation: false);
+            var frameEtB = InverterBridge.GetLatestFrameFor<BandETB>(includeStale: true);
             if (frameEtB == null) return null;
 
             // This is the sum of the three phase backup loads. The result carries the frame's
@@ -325,9 +325,9 @@ namespace Quanotia.Bands.Inverter
             return (frameEtB.CreationUptime, buPower);
         }
 
-        public override (Duration time, Watt power)? GetTotalPVGenerationPower()
+        public override (Duration, Watt)? GetTotalPVGenerationPower()
         {
-            var frameEtB = InverterBridge.GetLatestFrameFor<BandETB>(allowRecalculation: false);
+            var frameEtB = InverterBridge.GetLatestFrameFor<BandETB>(includeStale: true);
             if (frameEtB == null) return null;
 
             // This is the sum of the four PV input powers, and it is included whether or not each
@@ -338,7 +338,7 @@ namespace Quanotia.Bands.Inverter
 
         public override bool? HasAnyPV()
         {
-            var  frameB = InverterBridge.GetLatestBandDataFor<BandETB>(allowRecalculation: false);
+            var  frameB = InverterBridge.GetLatestBandDataFor<BandETB>(includeStale: true);
 
             // With no data this returns null. Otherwise it is true if any of the four PV inputs is
             // in Working mode.
@@ -351,12 +351,12 @@ namespace Quanotia.Bands.Inverter
             // The method name says positive means charging. Negating Ibattery implies the band
             // reports current as positive when discharging. Example: a band value of 5 A becomes
             // -5 A, meaning a 5 A discharge.
-            var frameB = InverterBridge.GetLatestBandDataFor<BandETB>(allowRecalculation: false);
+            var frameB = InverterBridge.GetLatestBandDataFor<BandETB>(includeStale: true);
             return frameB == null ? (Ampere?)null : frameB.Ibattery * -1;
         }
         public override Volt? GetBatteryVoltageMeasuredByInverter()
         {
-            var frameB = InverterBridge.GetLatestBandDataFor<BandETB>(allowRecalculation: false);
+            var frameB = InverterBridge.GetLatestBandDataFor<BandETB>(includeStale: true);
             return frameB == null ? (Volt?)null : frameB.Vbattery;
         }
 
@@ -368,7 +368,7 @@ namespace Quanotia.Bands.Inverter
         {
             // Only a missing frame or the Fault work mode rule out charging. Every other work mode
             // returns true, which means charging is possible, not that it is happening.
-            return InverterBridge.GetLatestBandDataFor<BandETB>(allowRecalculation: false)?.WorkMode switch
+            return InverterBridge.GetLatestBandDataFor<BandETB>(includeStale: true)?.WorkMode switch
             {
                 // No data, so it cannot be relied upon to be charging.
                 null => false,

@@ -1,5 +1,6 @@
 using NodaTime;
 using Quanotia.Contracts.DeviceSettings;
+using ManagedInverterSettings = Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Contracts.Telemetry.Enums;
 using Quanotia.Units;
@@ -27,7 +28,7 @@ namespace Quanotia.Bands.Inverter
             return false;
         }
 
-        public override (Instant? time, Duration? drift, Duration? transitDelay) GetInverterTimeData()
+        public override (Instant? timeUtc, Duration? latencyServerToInverter, Duration? latencyNetwork) GetInverterTimeData()
         {
             // default yields null for time, drift and transit delay.
             return default;
@@ -43,7 +44,7 @@ namespace Quanotia.Bands.Inverter
             return hasComms && hasRunningData;
         }
 
-        public override (bool Success, string Message) IsReadyForSettings()
+        public override (bool Ready, string WaitingReason) IsReadyForSettings()
         {
             return (false, "Not Implemented");
         }
@@ -56,7 +57,7 @@ namespace Quanotia.Bands.Inverter
         public override InverterEnvironmentSettings GetInverterEnvironmentSettings()
         {
             // Every setting is null, meaning unknown for this model.
-            return new InverterEnvironmentSettings(GridConnectionType: null, MultiInverterSupport: null, GridExportLimitW: null, ZeroExportModeEnabled: null, SiteLimitControlConfig: null, RampRatePositive: null, RampRateNegative: null, StdVoltType: null);
+            return new InverterEnvironmentSettings(safetyCountry: null, isShadowScanEnabled: null, siteExportLimitW: null, doesSiteRequireExportLimit: null, siteExportLimitType: null, powerFactor: null, battOfflineSOCUnderMin0to1: null, upsStdVoltType: null);
         }
 
         public override bool HasRequiredBatteryDataLoaded()
@@ -102,9 +103,9 @@ namespace Quanotia.Bands.Inverter
 
         public override bool? IsAnyBackupCircuitActiveVeryRecently() => null;
 
-        public override (Duration howLongAgo, Watt power)? GetTotalBackupCircuitPower() => null;
+        public override (Duration, Watt)? GetTotalBackupCircuitPower() => null;
 
-        public override (Duration howLongAgo, Watt power)? GetTotalPVGenerationPower()
+        public override (Duration, Watt)? GetTotalPVGenerationPower()
         {
             var pvData = InverterBridge.GetLatestFrameFor<BandH2InverterPVData>(false);
             // With no PV frame the result is null rather than 0 W, so callers can tell "unknown"

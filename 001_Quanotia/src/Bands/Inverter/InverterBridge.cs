@@ -3,22 +3,15 @@ using NodaTime;
 using Quanotia.Bands.Batteries;
 using Quanotia.Bands.Inverter;
 using Quanotia.Contracts.Api.GridSafety;
-using Quanotia.Contracts.Api.Inverter;
 using Quanotia.Contracts.Api.Settings;
-using Quanotia.Contracts.Api.Temperature;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Extensions;
-using Quanotia.Parsing;
-using Quanotia.Public.Contracts.V20250301;
-using Quanotia.Telemetry;
 using Quanotia.Units;
 using Quanotia.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static Quanotia.Bands.Error.BandBFA;
-using static Quanotia.Bands.Inverter.BandBAA;
 using DateTime = System.DateTime;
 
 namespace Quanotia.Bands.Inverter
@@ -137,11 +130,11 @@ namespace Quanotia.Bands.Inverter
 
         bool SupportHighVoltageBatteries();
 
-        (Instant?, Duration?, Duration?) GetInverterTimeData();
+        (Instant? timeUtc, Duration? latencyServerToInverter, Duration? latencyNetwork) GetInverterTimeData();
 
         bool HasInverterComms();
 
-        (bool, string) IsReadyForSettings();
+        (bool Ready, string WaitingReason) IsReadyForSettings();
 
         decimal? GetGoodwePowerFactorFromRPControlValue();
 

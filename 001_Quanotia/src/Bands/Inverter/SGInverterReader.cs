@@ -4,19 +4,10 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using NodaTime.TimeZones;
-using Quanotia.Bands.Inverter.Hv;
-using Quanotia.Bands.Inverter.PowerWall;
-using Quanotia.Configuration;
 using Quanotia.Contracts.DeviceSettings;
-using Quanotia.Contracts.DeviceSettings.DeviceConfigurations;
 using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
-using Quanotia.Contracts.JavascriptProcessing;
-using Quanotia.Contracts.Legacy;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Contracts.Telemetry.Enums;
-using Quanotia.Interfaces;
-using Quanotia.Models.Battery.Tesla;
-using Quanotia.Time;
 using Quanotia.Units;
 using NodaTime;
 using NodaTime.Extensions;
@@ -42,17 +33,17 @@ namespace Quanotia.Bands.Inverter
         {
             // HasInverterComms and HasGroundFault read BandSGInverterData, so that band must stay
             // registered here.
-            InverterBridge.SetupBand<BandSGEMSStatus>(expectedFromDevice: false);
-            InverterBridge.SetupBand<BandSGInverterData>(expectedFromDevice: false);
-            InverterBridge.SetupBand<BandSGMeterData>(expectedFromDevice: false);
-            InverterBridge.SetupBand<BandSGInverterIsolation>(expectedFromDevice: false);
-            InverterBridge.SetupBand<BandSGInverterPowerSystem>(expectedFromDevice: false);
-            InverterBridge.SetupBand<BandSGInverterAnalytics>(expectedFromDevice: false);
-            InverterBridge.SetupBand<BandSGInverterBooleans>(expectedFromDevice: false);
-            InverterBridge.SetupBand<BandSGInverterVRT>(expectedFromDevice: false);
-            InverterBridge.SetupBand<BandSGInverterRebootReason>(expectedFromDevice: false);
-            InverterBridge.SetupBand<BandSGInverterWarningInfo>(expectedFromDevice: false);
-            InverterBridge.SetupBand<BandSGMeterCommsStats>(expectedFromDevice: false);
+            InverterBridge.SetupBand<BandSGEMSStatus>(writeOnlyBand: true);
+            InverterBridge.SetupBand<BandSGInverterData>(writeOnlyBand: true);
+            InverterBridge.SetupBand<BandSGMeterData>(writeOnlyBand: true);
+            InverterBridge.SetupBand<BandSGInverterIsolation>(writeOnlyBand: true);
+            InverterBridge.SetupBand<BandSGInverterPowerSystem>(writeOnlyBand: true);
+            InverterBridge.SetupBand<BandSGInverterAnalytics>(writeOnlyBand: true);
+            InverterBridge.SetupBand<BandSGInverterBooleans>(writeOnlyBand: true);
+            InverterBridge.SetupBand<BandSGInverterVRT>(writeOnlyBand: true);
+            InverterBridge.SetupBand<BandSGInverterRebootReason>(writeOnlyBand: true);
+            InverterBridge.SetupBand<BandSGInverterWarningInfo>(writeOnlyBand: true);
+            InverterBridge.SetupBand<BandSGMeterCommsStats>(writeOnlyBand: true);
         }
 
         /// <summary>
@@ -66,7 +57,7 @@ namespace Quanotia.Bands.Inverter
         /// <summary>
         /// Retrieve SGReader specific inverter time and offset for MP syncing.
         /// </summary>
-        public override (Instant?, Duration?, Duration?) GetInverterTimeData()
+        public override (Instant? timeUtc, Duration? latencyServerToInverter, Duration? latencyNetwork) GetInverterTimeData()
         {
             // All three parts are null, so no inverter time or offset is available for syncing.
             return (null, null, null);
@@ -82,7 +73,7 @@ namespace Quanotia.Bands.Inverter
         }
 
         ///<inheritdoc />
-        public override (bool, string) IsReadyForSettings()
+        public override (bool Ready, string WaitingReason) IsReadyForSettings()
         {
             // There is no precondition; settings may be sent at any time, and no reason string is
             // given.
@@ -114,13 +105,13 @@ namespace Quanotia.Bands.Inverter
             TimestampedData<decimal>? exportPowerOffsetPercentage = null;
             TimestampedData<UpsStdVoltType>? upsStdVoltType = null;
             var environmentSettings = new InverterEnvironmentSettings(
-                country: country,
-                solarNetwork: solarNetwork,
-                batteryStandbyPower: batteryStandbyPower,
-                ametekLowVoltageFaultRecloser: ametekLowVoltageFaultRecloser,
-                externalExportLimit: externalExportLimit,
-                exportPowerLimitPercentage: exportPowerLimitPercentage,
-                exportPowerOffsetPercentage: exportPowerOffsetPercentage,
+                safetyCountry: country,
+                isShadowScanEnabled: solarNetwork,
+                siteExportLimitW: batteryStandbyPower,
+                doesSiteRequireExportLimit: ametekLowVoltageFaultRecloser,
+                siteExportLimitType: externalExportLimit,
+                powerFactor: exportPowerLimitPercentage,
+                battOfflineSOCUnderMin0to1: exportPowerOffsetPercentage,
                 upsStdVoltType: upsStdVoltType);
             return environmentSettings;
         }
@@ -155,7 +146,7 @@ namespace Quanotia.Bands.Inverter
                                           || dataBand.ErrorCode.HasFlag(SGErrorCode.GFCI);
             // The PV insulation warning counts as a ground fault too, so a warning alone is enough
             // to return true.
-            var hasWarningCodeGroundFault = dataBand.WarnCode05.HasFlag(SGWarningCode05.PVInsulationAbnormal);
+            var hasWarningCodeGroundFault = dataBand.WarningCode.HasFlag(SGWarningCode.PVInsulationAbnormal);
 
             return hasErrorcodeGroundFault || hasWarningCodeGroundFault;
         }
@@ -205,7 +196,7 @@ namespace Quanotia.Bands.Inverter
         }
 
         /// <inheritdoc />
-        public override (Duration MaxBufferTime, Watt Watt)? GetTotalPVGenerationPower()
+        public override (Duration, Watt)? GetTotalPVGenerationPower()
         {
             return null;
         }

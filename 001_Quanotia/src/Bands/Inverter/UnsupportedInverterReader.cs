@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Quanotia.Contracts.DeviceSettings;
+using ManagedInverterSettings = Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 using Quanotia.HardwareConfigurations;
 
 namespace Quanotia.Bands.Inverter
@@ -28,14 +29,14 @@ namespace Quanotia.Bands.Inverter
 
         public override bool SupportHighVoltageBatteries() => false;
 
-        public override (NodaTime.Instant? DeviceTime, NodaTime.Duration? GoodWeTimeDiff, NodaTime.Duration? SystemTimeDiff) GetInverterTimeData() => (null, null, null);
+        public override (NodaTime.Instant? timeUtc, NodaTime.Duration? latencyServerToInverter, NodaTime.Duration? latencyNetwork) GetInverterTimeData() => (null, null, null);
 
         public override bool HasInverterComms() => false;
 
         /// <summary>
         /// Always reports not ready, so settings are never pushed through this reader.
         /// </summary>
-        public override (bool IsReady, string Reason) IsReadyForSettings() => (false, "UnsupportedInverterReader is never ready");
+        public override (bool Ready, string WaitingReason) IsReadyForSettings() => (false, "UnsupportedInverterReader is never ready");
 
         public override decimal? GetGoodwePowerFactorFromRPControlValue() => null;
 

@@ -3,11 +3,12 @@ using System;
 namespace Quanotia.Contracts.Telemetry
 {
     /// <summary>
-    /// Bit 0 is not defined and there is no zero member.
+    /// There is no zero member.
     /// </summary>
     [Flags]
     public enum SGWarningCode : uint
     {
+        PVInsulationAbnormal = 0x00000001,
         LoggerEEPROMFail = 0x00000002,
         ArcFaultDetection = 0x00000004,
         SingleTrackerDetect = 0x00000008,

@@ -1,11 +1,11 @@
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using NodaTime;
+using Quanotia.Bands;
 using Quanotia.Bands.Inverter;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Contracts.Telemetry.Enums;
-using Quanotia.PublicAPI.Telegrams.Lib.Commands;
 using Quanotia.Units;
 
 namespace Quanotia.Devices.Inverter.GoodweET
@@ -46,7 +46,7 @@ namespace Quanotia.Devices.Inverter.GoodweET
             return recent && allPresent;
         }
 
-        public override (bool isReady, string reasonNotReady) IsReadyForSettings()
+        public override (bool Ready, string WaitingReason) IsReadyForSettings()
         {
             var bandBFrame = InverterBridge.GetLatestBandDataFor<BandETB>();
             var bandEFrame = InverterBridge.GetLatestBandDataFor<BandETE>();
