@@ -10,7 +10,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Dapper;
 using Dapper.Contrib.Extensions;
-using Quanotia.Extensions.Extensions;
 using Quanotia.Extensions.Logging;
 using System.Data;
 using System.Linq.Expressions;
