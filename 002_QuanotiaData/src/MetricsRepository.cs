@@ -3,7 +3,6 @@ using Quanotia.Contracts.Product;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Quanotia.Contracts.Communication;
 using Quanotia.Contracts.Metrics;
 using Quanotia.Data.Models;
 using Quanotia.Extensions.Logging;

@@ -4,7 +4,6 @@ using Quanotia.Contracts.Bluetooth.MeterTest;
 using Quanotia.Contracts.Telemetry.SystemStatus;
 using Quanotia.Data.Repositories;
 using Quanotia.Extensions.Logging;
-using Quanotia.Services.IoTHub;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -11,5 +11,6 @@ namespace Quanotia.MeterCheck
 		WrongCtDirection,
 		BatteryBelowMinSoc,
 		NoDataFromStep,
+		PowerDetectedFromHousehold,
 	}
 }

@@ -98,7 +98,7 @@ namespace Quanotia.MeterCheck
                 var mcRun = new MeterCheckRun(
                     0,
                     serialNumber,
-                    MeterTestStateEnum.Waiting,
+                    MeterTestStateEnum.Queued,
                     GetNextSecondUtc(),
                     null,
                     null,
@@ -171,26 +171,26 @@ namespace Quanotia.MeterCheck
             // A status older than two minutes counts as offline, as does a status with neither LAN
             // nor WiFi reachable.
             if (ss == null || dt == null || ss.Date < currentTimeUtc.AddMinutes(-2) || (!ss.ConnectionStatus.IsLANAccessable && !ss.ConnectionStatus.IsWIFIAccessable))
-                return MeterTestErrorCode.OfflineInverter;
+                return MeterTestErrorCode.NoCloudCommunication;
             if (ss.OuijaBoard?.InverterComms != true)
-                return MeterTestErrorCode.UnableToCommunicateInverterHardware;
+                return MeterTestErrorCode.NoInverterCommunication;
             if (ss.OuijaBoard?.BMSComms != true)
-                return MeterTestErrorCode.UnableToCommunicateBattery;
+                return MeterTestErrorCode.NoBmsCommunication;
             if (ss.OuijaBoard?.CTComms != true)
-                return MeterTestErrorCode.UnableToCommunicateCTs;
+                return MeterTestErrorCode.NoCtCommunication;
             if (ss.Grid?.P == null)
-                return MeterTestErrorCode.NoGridPowerData;
+                return MeterTestErrorCode.NoGridConnection;
             // Solar output above 100 W only matters when non-blocking issues are wanted; run start
             // passes onlyShowStoppers = true and skips this check.
             if (!onlyShowStoppers && ss.PV?.P > 100)
-                return MeterTestErrorCode.PowerDetectedFromSolarPv;
+                return MeterTestErrorCode.NeedsNoSolarQuanotia;
             var deviceTwin = dt.DeviceTwin.Desired.ToObject<SettingsV2Desired>();
             // When the twin has no ModuleRatedMinSOC entry, or the entry is not a decimal, the
             // minimum defaults to 5/100M, which is 0.05.
             var minSoC = deviceTwin?.BatteryManagerSettings?.FirstOrDefault(x => x.Key == "ModuleRatedMinSOC")
                 .Value as decimal? ?? 5 / 100M;
             if (ss.Battery?.SoC == null || Convert.ToDecimal(ss.Battery.SoC) < minSoC)
-                return MeterTestErrorCode.BatterySocOutOfRange;
+                return MeterTestErrorCode.BatteriesNotReady;
             return null;
         }
 
@@ -232,10 +232,10 @@ namespace Quanotia.MeterCheck
             // create the first schedule - for step 0
             var schedule = new CreateScheduleRequestBySerialNumberDto(
                 serialNumber: mcRun.SerialNumber,
-                siteId: null, 
-                startDate: mcRun.StartTimeUtc,
+                userNotes: null, 
+                startTimeUtc: mcRun.StartTimeUtc,
                 duration: bufferedDuration,
-                quanotiaPower: new QuanotiaPowerModeDto(mcRun.GetInverterPowerModePublic(), settings.InitialPowerRateW)
+                desiredMode: new QuanotiaPowerModeDto(mcRun.GetInverterPowerModePublic(), settings.InitialPowerRateW)
             );
 
             var scheduleId = await scheduleRepository.CreateScheduleBySerialNumberAsync(mcRun.RequestedByUserId, schedule).ConfigureAwait(false);
@@ -301,16 +301,16 @@ namespace Quanotia.MeterCheck
                 logger.TrackException(ex);
 
                 // if a step fails then we need to mark as test as complete to avoid stuck runs, mark the step as a fail
-                var stepResult = mcRun.GetStepResults().FirstOrDefault(r => r.Phase == '1' && r.Step == mcRun.CurrentStep && r.StepState == MeterTestStateEnum.Wait);
+                var stepResult = mcRun.GetStepResults().FirstOrDefault(r => r.Phase == '1' && r.Step == mcRun.CurrentStep && r.StepState == MeterTestStateEnum.Running);
                 if ( stepResult != null )
                     {
-                    stepResult.StepState = MeterTestStateEnum.Error;
+                    stepResult.StepState = MeterTestStateEnum.Faulted;
                     stepResult.StepPassed = false;
                     stepResult.StepIssue = MeterCheckIssue.Unknown;
                 }
                 else
                 {
-                    stepResult = new(phase: '1', step: mcRun.CurrentStep, state: MeterTestStateEnum.Error, inverterP: 0, gridP: 0, ramp: 0, passed: false, issue: MeterCheckIssue.Unknown);
+                    stepResult = new(phase: '1', step: mcRun.CurrentStep, stepState: MeterTestStateEnum.Faulted, priorInverterP: 0, priorGridP: 0, gridActual: 0, stepPassed: false, stepIssue: MeterCheckIssue.Unknown);
                     mcRun.AddStepResult(stepResult);
                 }
 
@@ -343,7 +343,7 @@ namespace Quanotia.MeterCheck
             // hard cap the number of ramps based on max number of ramps plus the number of checks at either end
             if (mcRun.CurrentStep > settings.MaxNumberOfRamps + 2)
             {
-                mcRun.State = MeterTestStateEnum.Error;
+                mcRun.State = MeterTestStateEnum.Faulted;
                 mcRun.EndTimeUtc = checkTime;
                 return new(stepComplete: true, inverterP: null, gridP: null);
             }
@@ -414,7 +414,7 @@ namespace Quanotia.MeterCheck
 
             // prepare upcoming step details
             var newStep = 
-                new MeterCheckStepResult('1', nextStep, MeterTestStateEnum.Wait, priorEndState.InverterP ?? 0, priorEndState.GridP ?? 0, null);
+                new MeterCheckStepResult('1', nextStep, MeterTestStateEnum.Running, priorEndState.InverterP ?? 0, priorEndState.GridP ?? 0, null);
             CalculateStepPowerRateAndTarget(settings, mcRun.GetInverterPowerMode(), newStep);
             mcRun.AddStepResult(newStep);
 
@@ -438,10 +438,10 @@ namespace Quanotia.MeterCheck
             // create schedule for next step
             var schedule = new CreateScheduleRequestBySerialNumberDto(
                 serialNumber: mcRun.SerialNumber,
-                siteId: null, 
-                startDate: stepChangeOver,
+                userNotes: null, 
+                startTimeUtc: stepChangeOver,
                 duration: TimeSpan.FromSeconds(settings.StepPeriodSec + settings.StepDelaySec + settings.TestBufferPeriodSec),
-                quanotiaPower: new QuanotiaPowerModeDto(mcRun.GetInverterPowerModePublic(), newRampPower?.AsInt(Watt.Unit) ?? 0)
+                desiredMode: new QuanotiaPowerModeDto(mcRun.GetInverterPowerModePublic(), newRampPower?.AsInt(Watt.Unit) ?? 0)
             );
             var newStepScheduleId = await scheduleRepository.CreateScheduleBySerialNumberAsync(mcRun.RequestedByUserId, schedule).ConfigureAwait(false);
 
@@ -517,14 +517,14 @@ namespace Quanotia.MeterCheck
             if (!statuses.Any() || !noPowerDetected)
             {
                 var issue = !statuses.Any() ? MeterCheckIssue.NoDataFromStep : MeterCheckIssue.PowerDetectedFromHousehold;
-                var stepInfo = new MeterCheckStepResult('1', 0, MeterTestStateEnum.Error, inverterP, gridP, 0, false, issue);
+                var stepInfo = new MeterCheckStepResult('1', 0, MeterTestStateEnum.Faulted, inverterP, gridP, 0, false, issue);
                 CalculateStepPowerRateAndTarget(settings, mcRun.GetInverterPowerMode(), stepInfo);
                 mcRun.AddStepResult(stepInfo);
             }
 
             // for initial step record the grids starting power to help determine the expected results of the next ramp
             mcRun.StartGridP = gridP;
-            mcRun.State = MeterTestStateEnum.Wait;
+            mcRun.State = MeterTestStateEnum.Running;
 
             // if we are timed out or power matches then we are done, move forward
             return new(stepComplete: true, inverterP: inverterP, gridP: gridP);
@@ -559,7 +559,7 @@ namespace Quanotia.MeterCheck
             // fluctuate.
             if (IsValueWithinTargetRange(powerMode, gridP, stepDetails.GridTarget))
             {
-                stepDetails.StepState = MeterTestStateEnum.Passed;
+                stepDetails.StepState = MeterTestStateEnum.Complete;
                 stepDetails.GridActual = gridP;
                 stepDetails.StepPassed = true;
                 stepDetails.StepIssue = MeterCheckIssue.None;
@@ -569,7 +569,7 @@ namespace Quanotia.MeterCheck
 
             if (IsValueWithinTargetRange(powerMode, gridIsAverage, stepDetails.GridTarget))
             {
-                stepDetails.StepState = MeterTestStateEnum.Passed;
+                stepDetails.StepState = MeterTestStateEnum.Complete;
                 stepDetails.GridActual = gridIsAverage;
                 stepDetails.StepPassed = true;
                 stepDetails.StepIssue = MeterCheckIssue.None;
@@ -605,7 +605,7 @@ namespace Quanotia.MeterCheck
 
             // A failed step is also marked Passed. This takes it out of Wait, so the estimators
             // count it as tested, while StepPassed carries the outcome.
-            stepDetails.StepState = MeterTestStateEnum.Passed;
+            stepDetails.StepState = MeterTestStateEnum.Complete;
             stepDetails.GridActual = gridIsAverage;
             stepDetails.StepPassed = false;
             stepDetails.StepIssue = stepIssue;
@@ -631,7 +631,7 @@ namespace Quanotia.MeterCheck
         internal void UpdateEstimatedRunTime(MeterCheckSettings settings, MeterCheckRun mcRun)
         {
             // Wait entries are queued but not yet measured, so they are left out of both counts.
-            var previousWhichHaveActuallyBeenTested = mcRun.GetStepResults().Where(r => r.StepState != MeterTestStateEnum.Wait);
+            var previousWhichHaveActuallyBeenTested = mcRun.GetStepResults().Where(r => r.StepState != MeterTestStateEnum.Running);
             var passedCount = previousWhichHaveActuallyBeenTested.Count(r => r.StepPassed ?? false);
             var failedCount = previousWhichHaveActuallyBeenTested.Count(r => !(r.StepPassed ?? false));
             var totalRunCount = previousWhichHaveActuallyBeenTested.Count();
@@ -676,7 +676,7 @@ namespace Quanotia.MeterCheck
         /// </summary>
         internal void LookForAndSetEndConditions(MeterCheckSettings settings, MeterCheckRun mcRun)
         {
-            var previousWhichHaveActuallyBeenTested = mcRun.GetStepResults().Where(r => r.StepState != MeterTestStateEnum.Wait);
+            var previousWhichHaveActuallyBeenTested = mcRun.GetStepResults().Where(r => r.StepState != MeterTestStateEnum.Running);
             var testedCount = previousWhichHaveActuallyBeenTested.Count();
             var passedCount = previousWhichHaveActuallyBeenTested.Count(r => r.StepPassed ?? false);
             var failedUseBidirectionalCountCount = previousWhichHaveActuallyBeenTested.Count(r => r.StepIssue == MeterCheckIssue.WrongCtDirection);
@@ -684,29 +684,29 @@ namespace Quanotia.MeterCheck
             // server logic to stop test if done
             if (passedCount >= settings.MinNumberOfRamps) // check for pass minimum
             {
-                mcRun.State = MeterTestStateEnum.Passed;
+                mcRun.State = MeterTestStateEnum.Complete;
                 mcRun.EndTimeUtc = this.clock.GetCurrentInstant().ToDateTimeUtc();
 
                 // The phase comes from the first recorded step result. Phase 1 results are always
                 // recorded before phase 2 results in the shown code.
                 var phase = mcRun.GetStepResults().Select(r => r.Phase).FirstOrDefault();
-                var result = new MeterCheckPhaseResult(phase, TestPhaseResultEnum.Passed, TestPhaseResultEnum.Passed);
+                var result = new MeterCheckPhaseResult(phase, TestPhaseResultEnum.Pass, TestPhaseResultEnum.Pass);
                 mcRun.AddPhaseResult(result);
             }
             else if (failedUseBidirectionalCountCount >= settings.MinNumberOfRamps) // check for min fail with wrong direction
             {
                 // A consistently reversed CT still ends the run as Passed. The polarity verdict is
                 // carried in the phase result.
-                mcRun.State = MeterTestStateEnum.Passed;
+                mcRun.State = MeterTestStateEnum.Complete;
                 mcRun.EndTimeUtc = this.clock.GetCurrentInstant().ToDateTimeUtc();
 
                 var phase = mcRun.GetStepResults().Select(r => r.Phase).FirstOrDefault();
-                var result = new MeterCheckPhaseResult(phase, TestPhaseResultEnum.CtPolarityWrong, TestPhaseResultEnum.Passed);
+                var result = new MeterCheckPhaseResult(phase, TestPhaseResultEnum.CtPolarityWrong, TestPhaseResultEnum.Pass);
                 mcRun.AddPhaseResult(result);
             }
             else if (testedCount >= settings.MaxNumberOfRamps) // check for hard max across pass and fail
             {
-                mcRun.State = MeterTestStateEnum.Error;
+                mcRun.State = MeterTestStateEnum.Faulted;
                 mcRun.EndTimeUtc = this.clock.GetCurrentInstant().ToDateTimeUtc();
 
                 var phase = mcRun.GetStepResults().Select(r => r.Phase).FirstOrDefault();
@@ -724,7 +724,7 @@ namespace Quanotia.MeterCheck
                 else if (passedCount >= 1)
                 {
                     // atleast one worked, just not enough
-                    var result = new MeterCheckPhaseResult(phase, TestPhaseResultEnum.UnableToPassHardMax, TestPhaseResultEnum.Passed);
+                    var result = new MeterCheckPhaseResult(phase, TestPhaseResultEnum.UnableToPassHardMax, TestPhaseResultEnum.Pass);
                     mcRun.AddPhaseResult(result);
                 }
                 else
@@ -782,33 +782,33 @@ namespace Quanotia.MeterCheck
                     // if very positive result in pass
                     mcRun.AddStepResult(new MeterCheckStepResult('2', 
                         mcRun.CurrentStep,
-                        MeterTestStateEnum.Passed,
+                        MeterTestStateEnum.Complete,
                         0,
                         0,
                         (Watt)thirdPartyPower.Value,
                         true,
                         MeterCheckIssue.None));
-                    mcRun.AddPhaseResult(new MeterCheckPhaseResult('2', TestPhaseResultEnum.Passed, TestPhaseResultEnum.Passed));
+                    mcRun.AddPhaseResult(new MeterCheckPhaseResult('2', TestPhaseResultEnum.Pass, TestPhaseResultEnum.Pass));
                 }
                 else if (thirdPartyPower.HasValue && thirdPartyPower.Value < settings.ThirdPartyThresholdW * -1)
                 {
                     // if very negative result in fail
                     mcRun.AddStepResult(new MeterCheckStepResult('2', 
                         mcRun.CurrentStep,
-                        MeterTestStateEnum.Passed,
+                        MeterTestStateEnum.Complete,
                         0,
                         0,
                         (Watt)thirdPartyPower.Value,
                         false,
                         MeterCheckIssue.WrongCtDirection));
-                    mcRun.AddPhaseResult(new MeterCheckPhaseResult('2', TestPhaseResultEnum.CtPolarityWrong, TestPhaseResultEnum.Passed));
+                    mcRun.AddPhaseResult(new MeterCheckPhaseResult('2', TestPhaseResultEnum.CtPolarityWrong, TestPhaseResultEnum.Pass));
                 }
                 else
                 {
                     // if somewhere between make it a fail
                     mcRun.AddStepResult(new MeterCheckStepResult('2', 
                         mcRun.CurrentStep,
-                        MeterTestStateEnum.Error,
+                        MeterTestStateEnum.Faulted,
                         0,
                         0,
                         (Watt)(thirdPartyPower ?? 0),
@@ -943,7 +943,7 @@ namespace Quanotia.MeterCheck
                 case InverterModeValue.Conserve:
                     cfgVals = "Conserve";
                     break;
-                case InverterModeValue.OffGrid:
+                case InverterModeValue.Offgrid:
                     cfgVals = "Offgrid";
                     break;
                 case InverterModeValue.Hibernate:

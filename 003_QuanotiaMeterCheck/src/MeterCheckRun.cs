@@ -186,7 +186,7 @@ namespace Quanotia.MeterCheck
             //if the test ended but there's no phaseresult (happens when SetSupplyLoadBalance never worked), assume phase A failed
             if (EndTimeUtc.HasValue
                 && !PhaseResults.Any()
-                && State != MeterTestStateEnum.Error && State != MeterTestStateEnum.Canceled)
+                && State != MeterTestStateEnum.Faulted && State != MeterTestStateEnum.Cancelled)
             {
                 return new List<MeterCheckPhaseResult>()
                 {

@@ -57,17 +57,17 @@ namespace Quanotia.Data.Models
                 {
                     if (Products.Any(p => p.IsPending))
                     {
-                        return ProductStatus.Pending;
+                        return ProductStatus.Pending_Installation;
                     }
 
                     if (Products.Any(p => p.IsSupposedToHaveInternetConnection))
                     {
                         return IsOnline ? ProductStatus.Online : ProductStatus.Offline;
                     }
-                    return ProductStatus.NoWatchdog;
+                    return ProductStatus.Off_Communications;
                 }
 
-                return ProductStatus.NotRegistered;
+                return ProductStatus.Not_Registered;
             }
         }
         

@@ -5,7 +5,7 @@ using Quanotia.Batteries;
 using Quanotia.Contracts.Api.Settings;
 using Quanotia.Contracts.Configuration;
 using Quanotia.Contracts.Telemetry.SystemStatus;
-using Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
+using static Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
 using Quanotia.Units;
 using Quanotia.Utils;
 
@@ -89,7 +89,7 @@ namespace Quanotia.Data.Models
                 var config = GenericInverterConfiguration.FromSettings(reader);
                 var be = new BatteryEnergyUtility(systemStatus, config);
                 RemainingBatteryCapacity = be.EstimateBatteryEnergyIncludingReserveWh();
-                UsableBatteryCapacity = be.EstimateCurrentlyAccessibleEnergyInBatteryWh(includeReserve: false);
+                UsableBatteryCapacity = be.EstimateCurrentlyAccessibleEnergyInBatteryWh(forOffgrid: false);
             }
             else
             {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
+using static Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
 using Quanotia.Units;
 
 namespace Quanotia.Data.Models

@@ -49,11 +49,11 @@ namespace Quanotia.Data.Models
         public ProductStatus ProductStatus
             => IsRegistered
                 ? IsPending
-                    ? ProductStatus.Pending
+                    ? ProductStatus.Pending_Installation
                     : IsSupposedToHaveInternetConnection
                         ? IsOnline ? ProductStatus.Online : ProductStatus.Offline
-                        : ProductStatus.NoInternet
-                : ProductStatus.Unregistered;
+                        : ProductStatus.Off_Communications
+                : ProductStatus.Not_Registered;
 
         /// <summary>
         /// A registered product with a nonempty UserName is treated as owned by a home user.

@@ -135,7 +135,7 @@ namespace Quanotia.Data.Repositories
                     SELECT MinimumRossVersion
                     FROM SoftwareSetup
                     WHERE ModelName = @ModelName";
-                var versionString = await this.dataHelper.QuerySingleOrDefaultAsync<string>(
+                var modelVersionString = await this.dataHelper.QuerySingleOrDefaultAsync<string>(
                     noSerialNumberQuery,
                     new
                     {
@@ -145,7 +145,7 @@ namespace Quanotia.Data.Repositories
                     }).ConfigureAwait(false);
 
                 return new GetSoftwareUpdateDataDto(
-                    versionString == null ? null : Version.Parse(versionString),
+                    modelVersionString == null ? null : Version.Parse(modelVersionString),
                     null,
                     null,
                     null,
@@ -175,7 +175,7 @@ namespace Quanotia.Data.Repositories
                             SELECT TOP 1 
                                 LastAttemptDateUtc, SerialNumber 
                             FROM DeviceEvent
-                            WHERE EventType = '{nameof(DeviceEventTypes.Sending)}'
+                            WHERE EventType = '{nameof(DeviceEventTypes.RossUpdate)}'
                             AND SerialNumber = @SerialNumber
                             ORDER BY LastAttemptDateUtc DESC
                         ) deviceEvent ON deviceEvent.SerialNumber = @SerialNumber
@@ -640,14 +640,14 @@ namespace Quanotia.Data.Repositories
         /// Evaluated top to bottom, so the first matching rule wins. Item1 is the serial confirmed
         /// by the security or product source, Item2 the device's serial, and Item3 its DeviceId.
         /// Example: rows ("S1","S1","D2") with serialNumber "S1" and deviceId "D1" give
-        /// SameSerialOtherDeviceId. The same rows with deviceId "D2" give Paired.
+        /// SerialNumberAlreadyPaired. The same rows with deviceId "D2" give ValidPairing.
         /// </summary>
         private PairingStatus RossPairingToPairingStatus(string serialNumber, string deviceId, IEnumerable<(string, string, string)> dbDetails)
-            => dbDetails is null || !dbDetails.Any(d => d.Item1 == serialNumber) ? PairingStatus.Unfound
-                : dbDetails.Any(d => d.Item3 == deviceId && d.Item2 == serialNumber) ? PairingStatus.Paired
-                : !dbDetails.Any(d => d.Item3 == deviceId) ? PairingStatus.SameSerialNoDeviceId
-                : dbDetails.Any(d => d.Item3 != deviceId && d.Item2 == serialNumber) ? PairingStatus.SameSerialOtherDeviceId
-                : PairingStatus.SameDeviceIdOtherSerial;
+            => dbDetails is null || !dbDetails.Any(d => d.Item1 == serialNumber) ? PairingStatus.SerialNumberDoesNotExist
+                : dbDetails.Any(d => d.Item3 == deviceId && d.Item2 == serialNumber) ? PairingStatus.ValidPairing
+                : !dbDetails.Any(d => d.Item3 == deviceId) ? PairingStatus.DeviceIdDoesNotExist
+                : dbDetails.Any(d => d.Item3 != deviceId && d.Item2 == serialNumber) ? PairingStatus.SerialNumberAlreadyPaired
+                : PairingStatus.NotPaired;
 
         /// <summary>
         /// Runs after the database write completes, so a cache reload sees the new row.

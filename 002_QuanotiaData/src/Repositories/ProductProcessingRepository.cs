@@ -50,7 +50,7 @@ namespace Quanotia.Data.Repositories
                 FROM dbo.QuanotiaProductProcessingConfiguration pc
                 WHERE pc.SerialNumber = @SerialNumber
                 ORDER BY pc.SerialNumber",
-                new { SerialNumber = serialNumber, Offset = 0, Limit = 100000 })
+                new { SerialNumber = serialNumber, Offset = 0, PageSize = 100000 })
                 .ConfigureAwait(false);
 
             // The query filters on one serial number, so this yields the matching row, or null
@@ -71,7 +71,7 @@ namespace Quanotia.Data.Repositories
 	                ON pc.SerialNumber = d.SerialNumber 
                 WHERE d.DeviceTwinId IN @Deviceids
                 ORDER BY pc.SerialNumber",
-                new { Deviceids = deviceIds, Offset = 0, Limit = 100000 })
+                new { Deviceids = deviceIds, Offset = 0, PageSize = 100000 })
                 .ConfigureAwait(false);
 
             // Dapper maps one object per returned row, so a serial number linked to several

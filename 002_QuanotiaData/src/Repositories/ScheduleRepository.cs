@@ -327,7 +327,7 @@ namespace Quanotia.Data.Repositories
             return schedule;
         }
 
-        public async Task<(IEnumerable<ScheduleDto> Schedules, IEnumerable<DailyScheduleDto> DailySchedules)> GetV1SchedulesForSiteOriginalPrimaryAsync(string userId, string siteId, bool includeStale)
+        public async Task<(IEnumerable<ScheduleDto>, IEnumerable<DailyScheduleDto>)> GetV1SchedulesForSiteOriginalPrimaryAsync(string userId, string siteId, bool includeStale)
         {
             var (schedules, dailySchedules) = await this.GetAllSchedulesForSiteOriginalPrimary(userId, siteId).ConfigureAwait(false);
             if (!includeStale)
@@ -340,7 +340,7 @@ namespace Quanotia.Data.Repositories
             return (schedules, dailySchedules);
         }
 
-        public async Task<(IEnumerable<ScheduleSnDto> Schedules, IEnumerable<DailyScheduleSnDto> DailySchedules)> GetSchedulesBySnAsync(string userId, string serialNumber)
+        public async Task<(IEnumerable<ScheduleSnDto>, IEnumerable<DailyScheduleSnDto>)> GetSchedulesBySnAsync(string userId, string serialNumber)
         {
             await this.EnsureAccessAsync(userId, serialNumber).ConfigureAwait(false);
 
@@ -505,7 +505,7 @@ namespace Quanotia.Data.Repositories
                     return null;
                 }
 
-                return new ScheduleDto(g, publicSiteId, SerialNumber: null, s.StartTimeUtc, s.Duration, new QuanotiaPowerModeDto(MapPublic(s.Mode.Mode), s.Mode.PowerW));
+                return new ScheduleDto(g, publicSiteId, userNotes: null, s.StartTimeUtc, s.Duration, new QuanotiaPowerModeDto(MapPublic(s.Mode.Mode), s.Mode.PowerW));
             }).Where(s => s != null);
 
             var dailySchedules = all.Item2.Select(s => new DailyScheduleDto(publicSiteId, s.StartTimeLocal, s.Duration, s.DaysOfWeekActive, s.TimeZoneIANA, new QuanotiaPowerModeDto(MapPublic(s.Mode.Mode), s.Mode.PowerW))).Where(s => null != s);

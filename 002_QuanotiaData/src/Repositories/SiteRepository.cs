@@ -13,7 +13,6 @@ using Quanotia.Contracts.ViewModels;
 using Quanotia.Dashboard;
 using Quanotia.Data.Exceptions;
 using Quanotia.Data.InternalModels;
-using Quanotia.Data.IN;
 using Quanotia.Data.Models;
 using Quanotia.Data.Utils;
 using Quanotia.Units;
@@ -26,7 +25,6 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using TimeZoneConverter;
-using Cloud.Entities.Enums;
 using DateTime = System.DateTime;
 
 namespace Quanotia.Data.Repositories
@@ -78,7 +76,7 @@ namespace Quanotia.Data.Repositories
             
             // Offset is page * pageSize, so page is zero based: page 2 with pageSize 25 starts at
             // row 50.
-            var wheres = new { ExecutingUserId = userId, Offset = (page * pageSize), Rows = pageSize};
+            var wheres = new { ExecutingUserId = userId, Offset = (page * pageSize), PageSize = pageSize};
 
             // The left join keeps installations that have no ConnectionPointIdentifier detail; Nmi
             // is then null. Rows are ordered by SystemId.
@@ -257,7 +255,7 @@ namespace Quanotia.Data.Repositories
                 WHERE installation.InstallationEndDate IS null
 				AND installation.QuanotiaProductSn = @SerialNumber
 				AND installation.Id = @InstallationId
-                ORDER BY SystemId", new { SerialNumber = serialNumber, InstallationId = installationId, Offset = 0, Rows = 1 }).ConfigureAwait(false);
+                ORDER BY SystemId", new { SerialNumber = serialNumber, InstallationId = installationId, Offset = 0, PageSize = 1 }).ConfigureAwait(false);
 
             // SingleOrDefault throws if the query ever returns more than one site for this
             // installation.
@@ -607,7 +605,7 @@ namespace Quanotia.Data.Repositories
 				and product.QuanotiaProductSn = @SerialNumber
                 order by site.SystemId";
 
-            var datas = await dataHelper.QueryAsync<SiteForDynamicEnergyDataInternal>(query, new { ExecutingUserId = userId, SerialNumber = serialNumber, Offset = 0, Rows = 1000 }).ConfigureAwait(false);
+            var datas = await dataHelper.QueryAsync<SiteForDynamicEnergyDataInternal>(query, new { ExecutingUserId = userId, SerialNumber = serialNumber, Offset = 0, PageSize = 1000 }).ConfigureAwait(false);
 
             // A null result yields an object with empty strings rather than null; an empty result
             // still yields null from FirstOrDefault below.
@@ -651,7 +649,7 @@ namespace Quanotia.Data.Repositories
 
             // Dapper expands the array for "in @Sns"; each serial number becomes its own
             // parameter.
-            var datas = await dataHelper.QueryAsync<SiteForDynamicEnergyDataInternal>(query, new { ExecutingUserId = userId, Sns = serialNumbers, Offset = 0, Rows = 1000 }).ConfigureAwait(false);
+            var datas = await dataHelper.QueryAsync<SiteForDynamicEnergyDataInternal>(query, new { ExecutingUserId = userId, Sns = serialNumbers, Offset = 0, PageSize = 1000 }).ConfigureAwait(false);
 
             if (datas == null)
             {
@@ -696,7 +694,7 @@ namespace Quanotia.Data.Repositories
 				and product.QuanotiaProductSn = site.originalPrimarySN
                 ORDER BY SystemId";
 
-            var datas = await dataHelper.QueryAsync<SiteForDynamicEnergyDataInternal>(query, new { ExecutingUserId = userId, Ids = publicSiteIds, Offset = 0, Rows = 1000 }).ConfigureAwait(false);
+            var datas = await dataHelper.QueryAsync<SiteForDynamicEnergyDataInternal>(query, new { ExecutingUserId = userId, Ids = publicSiteIds, Offset = 0, PageSize = 1000 }).ConfigureAwait(false);
 
             if (datas == null)
             {
@@ -722,7 +720,7 @@ namespace Quanotia.Data.Repositories
             }
             
             // Page is zero based: page 0 starts at row 0, page 3 with size 20 starts at row 60.
-            var wheres = new { ExecutingUserId = userId, Offset = (page * pageSize), Rows = pageSize};
+            var wheres = new { ExecutingUserId = userId, Offset = (page * pageSize), PageSize = pageSize};
 
             // Each active visible installation is its own row, so a multi-product site appears
             // once per product.
@@ -772,7 +770,7 @@ namespace Quanotia.Data.Repositories
                 ExecutingUserId = userId,
                 SearchTerm = searchTerm,
                 Offset = (request.Page * request.PageSize),
-                Rows = request.PageSize
+                PageSize = request.PageSize
             };
 
 

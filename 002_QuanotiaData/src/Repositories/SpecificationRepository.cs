@@ -5,29 +5,23 @@ namespace Quanotia.Data.Repositories
     using System.Threading.Tasks;
     using Cloud.Entities.EntityHelpers;
     using Dapper;
-    using global::Quanotia.BusinessRules.Exceptions;
     using global::Quanotia.Contracts;
     using global::Quanotia.Contracts.Api.Settings;
     using global::Quanotia.Contracts.Api.Settings.Readers;
     using global::Quanotia.Contracts.Configuration;
-    using global::Quanotia.Contracts.Connections;
     using global::Quanotia.Contracts.DeviceSettings;
     using global::Quanotia.Contracts.Product;
     using global::Quanotia.Contracts.Telemetry;
     using global::Quanotia.Contracts.Telemetry.SystemStatus;
     using global::Quanotia.Contracts.ViewModels;
-    using global::Quanotia.Contracts.Warranty;
     using global::Quanotia.Data;
     using global::Quanotia.Data.InternalModels;
     using global::Quanotia.Data.Models;
-    using global::Quanotia.Data.Models.ModelDefinitions;
-    using global::Quanotia.Data.Models.Warranty;
     using global::Quanotia.Data.Utils;
     using global::Quanotia.Extensions.Logging;
     using global::Quanotia.HardwareConfigurations;
     using global::Quanotia.Units;
     using global::Quanotia.Utils;
-    using global::Quanotia.Utils.Defaults;
     using Microsoft.Extensions.Logging.Abstractions;
     using Newtonsoft.Json;
     using TimeZoneConverter;
@@ -204,7 +198,7 @@ namespace Quanotia.Data.Repositories
                 return null;
             }
 
-            Watt pvSize = QuanotiaDataUtils.GetPVSizeW(data.PVSize1, data.PVSize2, data.PVSize3);
+            Watt pvSize = QuanotiaDataUtils.GetPVSizeW(data.PVSize1, data.PVSize2, data.PVSize3) ?? 0;
             var systemStatus = Conversion.ConvertStatus(data.LatestSystemStatus);
             var desiredandreported = new DesiredAndReported(data.DesiredDeviceSettings, data.ReportedDeviceSettings);
             var electricalConfiguration = !string.IsNullOrEmpty(data.ElectricalConfiguration)
@@ -299,7 +293,7 @@ namespace Quanotia.Data.Repositories
         /// <param name="serialNumber">The serial number.</param>
         /// <returns>Model information.</returns>
         /// <exception cref="UnauthorizedAccessException">if data not found.</exception>
-        public async Task<(ModelInfo modelInfo, DesiredAndReported desiredAndReported)> GetModelInfoAsync(string userId, string serialNumber)
+        public async Task<(ModelInfo, DesiredAndReported)> GetModelInfoAsync(string userId, string serialNumber)
         {
             if (string.IsNullOrEmpty(userId))
             {
@@ -621,7 +615,7 @@ namespace Quanotia.Data.Repositories
             var deviceSettingsIntent = string.IsNullOrEmpty(data.Intent) ? null : JsonConvert.DeserializeObject<DeviceSettingsIntent>(data.Intent, Serialization.QuanotiaFormattedJsonSettings);
 
             // OTA registration serial numbers don't have ModelName, FirmwareVersion, SoftwareVersion and HardwareConfig values yet
-            var identityCard = new InverterIdentityCard(data.SerialNumber, data.ModelName, data.FirmwareVersion, Version.TryParse(data.SoftwareVersion, out var version) ? version : null, data.HardwareConfig);
+            var identityCard = new InverterIdentityCard(data.QuanotiaProductSn, data.ModelName, data.FirmwareVersion, Version.TryParse(data.SoftwareVersion, out var version) ? version : null, data.HardwareConfig);
 
             return new DeviceInfoAndSettings(desiredAndReported.Reported, desiredAndReported.Desired, deviceSettingsIntent, identityCard, data.AsExplicitSettings());
         }

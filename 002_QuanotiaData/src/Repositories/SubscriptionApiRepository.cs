@@ -1683,7 +1683,7 @@ WHERE sit.SystemId = @PublicSiteId";
 	            FROM SiteSubscriber ss 
 	            LEFT JOIN SiteSubscriberTracking t 
 		            ON ss.SiteId = t.SiteId AND ss.SubscriberId = t.SubscriberId
-	            WHERE t.SiteId IS NULL").ConfigureAwait(false);
+	            WHERE t.SiteId IS NULL", null).ConfigureAwait(false);
         }
 
         #endregion

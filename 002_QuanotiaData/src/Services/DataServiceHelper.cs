@@ -40,16 +40,16 @@ namespace Quanotia.Data.Services
                     // import, generation or battery figure becomes zero, so these optional inputs
                     // always reach the balancer with a value.
                     originalEnergies = EnergyBalancer.GetEnergies(new EnergyBalancingInputs (
-                        ConsumptionWh: (WattHour)(x.ConsumptionkWh.GetValueOrDefault() * 1000),
-                        ExportWh: (WattHour)(x.ExportkWh.GetValueOrDefault() * 1000),
-                        ImportWh: (WattHour)(x.ImportkWh.GetValueOrDefault() * 1000),
-                        GenerationWh: (WattHour?)(WattHour)(x.GenerationkWh.GetValueOrDefault() * 1000),
-                        BatteryChargedWh: (WattHour?)(WattHour)(x.BatteryChargedkWh.GetValueOrDefault() * 1000),
-                        BatteryDischargedWh: (WattHour?)(WattHour)(x.BatteryDischargedkWh.GetValueOrDefault() * 1000),
-                        MaximumPossiblePVOutput: maximumPossiblePVOutput.Value,
+                        usageWh: (WattHour)(x.ConsumptionkWh.GetValueOrDefault() * 1000),
+                        soldWh: (WattHour)(x.ExportkWh.GetValueOrDefault() * 1000),
+                        boughtWh: (WattHour)(x.ImportkWh.GetValueOrDefault() * 1000),
+                        generationWh: (WattHour?)(WattHour)(x.GenerationkWh.GetValueOrDefault() * 1000),
+                        batteryChargedWh: (WattHour?)(WattHour)(x.BatteryChargedkWh.GetValueOrDefault() * 1000),
+                        batteryDischargedWh: (WattHour?)(WattHour)(x.BatteryDischargedkWh.GetValueOrDefault() * 1000),
+                        maximumPossiblePVOutput: maximumPossiblePVOutput.Value,
                         balancingMethod,
-                        imbalanceThreshold:acceptableImbalanceWh,
-                        includeContributions: true));
+                        acceptableImbalance:acceptableImbalanceWh,
+                        calculateLoadContributors: true));
                 }
 
                 // Day values pass through unchanged as original, validated, average and adjusted

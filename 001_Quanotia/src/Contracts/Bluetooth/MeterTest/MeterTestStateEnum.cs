@@ -7,6 +7,8 @@ namespace Quanotia.Contracts.Bluetooth.MeterTest
         Cancelled,
         Aborted,
         Complete,
-        Faulted
+        Faulted,
+        Configuring,
+        ELockout
     }
 }

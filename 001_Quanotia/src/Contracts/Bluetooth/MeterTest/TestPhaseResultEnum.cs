@@ -8,6 +8,9 @@ namespace Quanotia.Contracts.Bluetooth.MeterTest
         NotTested = 0x01,
         Pass = 0x02,
         Fail = 0x03,
-        Inconclusive = 0x04
+        Inconclusive = 0x04,
+        CtPolarityWrong = 0x05,
+        UnableToPassHardMax = 0x06,
+        InaccurateWattmeterOrCt = 0x07
     }
 }
