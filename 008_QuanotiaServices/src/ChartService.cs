@@ -52,7 +52,7 @@ namespace Quanotia.Services
             
             // Only customers without analysis are rejected. Every other user type passes even
             // without the flag.
-            if (userDetails.HasAnalysis == false && userDetails.UserType == UserType.Customer) 
+            if (userDetails.HasAnalysis == false && userDetails.UserType == UserType.HomeUser) 
             {
                 throw new Exception("Analysis feature not available for current user: " + userDetails.UserId);
             }
@@ -78,7 +78,7 @@ namespace Quanotia.Services
         {
             var userDetails = await this.productUserRepository.GetQuanotiaUserDetailsTrustedAsync(loggedInUserId).ConfigureAwait(false);
             
-            if (userDetails.HasAnalysis == false && userDetails.UserType == UserType.Customer) 
+            if (userDetails.HasAnalysis == false && userDetails.UserType == UserType.HomeUser) 
             {
                 throw new Exception("Analysis feature not available for current user: " + userDetails.UserId);
             }
@@ -273,7 +273,7 @@ namespace Quanotia.Services
                 var hasBatteries = siteOverview.HasBatteries;
                 var hasSolar = siteOverview.HasSolar;
 
-                return new ChartMetricConfiguration(timezone: tmz, hasBatteries: hasBatteries, hasSolar: hasSolar);
+                return new ChartMetricConfiguration(timezone: tmz, hasBattery: hasBatteries, hasSolar: hasSolar);
             }            
         }
     }

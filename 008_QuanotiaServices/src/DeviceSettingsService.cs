@@ -51,7 +51,7 @@ namespace Quanotia.Services
             this.productDbRepository = productDbRepository ?? throw new ArgumentNullException(nameof(productDbRepository));
             this.deviceManagementRepository = deviceManagementRepository ?? throw new ArgumentNullException(nameof(deviceManagementRepository));
 
-            this.iotHubService = hubServiceNoModelsFactory.GetHubService(CloudPlatformType.Ross);
+            this.iotHubService = hubServiceNoModelsFactory.GetHubService(CloudPlatformType.Azure);
             this.tuyaService = hubServiceNoModelsFactory.GetHubService(CloudPlatformType.Tuya);
         }
 
@@ -106,7 +106,7 @@ namespace Quanotia.Services
             builder.UpdateSoftwareVersion(targetSoftware);
 
             var patch = builder.ToPatchString();
-            await UpdateDeviceControlInternalAsync(loggedInUserId, serialNumber, patch.DesiredSettingsJsonPatch, patch.Intent).ConfigureAwait(false);
+            await UpdateDeviceControlInternalAsync(loggedInUserId, serialNumber, patch.patch, patch.intent).ConfigureAwait(false);
         }
 
         public async Task UpdateDesiredDeviceSettingsFromObjectPatchAsync(
@@ -157,7 +157,7 @@ namespace Quanotia.Services
                     try
                     {
                         var cloudPlatformTypeParsed = Enum.TryParse(device.CloudPlatformName, out CloudPlatformType cloudPlatformType);
-                        await this.hubServiceNoModelsFactory.GetHubService(cloudPlatformTypeParsed ? cloudPlatformType : CloudPlatformType.Ross)
+                        await this.hubServiceNoModelsFactory.GetHubService(cloudPlatformTypeParsed ? cloudPlatformType : CloudPlatformType.Azure)
                             .SendDirectCommandAsync(
                                 device.DeviceId,
                                 "reset_firmware_fetcher",
@@ -194,7 +194,7 @@ namespace Quanotia.Services
                 builder.DisableAgeingMode();
 
                 var patch = builder.ToPatchString();
-                await UpdateDeviceControlInternalTrustedAsync(serialNumber, patch.DesiredSettingsJsonPatch, patch.Intent).ConfigureAwait(false);
+                await UpdateDeviceControlInternalTrustedAsync(serialNumber, patch.patch, patch.intent).ConfigureAwait(false);
             }
             catch (Exception exception)
             {
@@ -232,7 +232,7 @@ namespace Quanotia.Services
             }
 
             var patch = builder.ToPatchString();
-            await UpdateDeviceControlInternalTrustedAsync(primaryDevice, patch.DesiredSettingsJsonPatch, patch.Intent).ConfigureAwait(false);
+            await UpdateDeviceControlInternalTrustedAsync(primaryDevice, patch.patch, patch.intent).ConfigureAwait(false);
         }
 
         internal async Task<TimeSpan?> GetPowerRateLimitForSiteInternalAsync(List<ProductInfoLightVM> siteDevices)
@@ -274,7 +274,7 @@ namespace Quanotia.Services
                 builder.OverrideDesiredPowerRampRateLimit(rampLimit, changeId);
 
                 var patch = builder.ToPatchString();
-                await UpdateDeviceControlInternalTrustedAsync(siteDevice.Number, patch.DesiredSettingsJsonPatch, patch.Intent).ConfigureAwait(false);
+                await UpdateDeviceControlInternalTrustedAsync(siteDevice.Number, patch.patch, patch.intent).ConfigureAwait(false);
             }
         }
 
@@ -338,8 +338,8 @@ namespace Quanotia.Services
             }
 
             var accessData = await this.productDbRepository.GetProductAccessForUserAsync(product, user).ConfigureAwait(false);
-            bool hasReadAccess = accessData.ContainsKey(ConfigurationType.Control);
-            bool hasReadWriteAccess = hasReadAccess && (accessData[ConfigurationType.Control] == AccessType.ReadWrite);
+            bool hasReadAccess = accessData.ContainsKey(ConfigurationType.DeviceControl);
+            bool hasReadWriteAccess = hasReadAccess && (accessData[ConfigurationType.DeviceControl] == AccessType.RW);
 
             if (hasReadWriteAccess == false)
             {
@@ -351,7 +351,7 @@ namespace Quanotia.Services
         {
             string fullJson = $@"{{""properties"": {{""desired"": {{""settings"": {desiredSettingPatch} }}}}}}";
 
-            await this.hubServiceNoModelsFactory.GetHubService(CloudPlatformType.Ross).UpdateDesiredPropertiesAsync(deviceId, fullJson).ConfigureAwait(false);
+            await this.hubServiceNoModelsFactory.GetHubService(CloudPlatformType.Azure).UpdateDesiredPropertiesAsync(deviceId, fullJson).ConfigureAwait(false);
         }
 
         private async Task UpdateDesiredSettingsOnDeviceTwinInternalToTuyaAsync(string deviceId, string desiredSettingPatch)

@@ -69,7 +69,7 @@ namespace Quanotia.Services
                 // rethrown, so one bad run does not stop the caller; the timing metric is still
                 // recorded in the finally block.
                 log.LogCritical(ex, $"{nameof(CheckAndAcknowledgeEnvelopeActions)} failed to get required base details.");
-                loggerService.TrackException(ex, null);
+                loggerService.TrackException(ex);
             }
             finally
             {
@@ -145,7 +145,7 @@ namespace Quanotia.Services
                 // added, so the device takes part with no statuses.
                 if (deviceSystemStatuses.Count <= 0)
                 {
-                    deviceSystemStatuses = await storageRepositoryFactory.GetStorageRepository(CloudPlatformType.Ross)
+                    deviceSystemStatuses = await storageRepositoryFactory.GetStorageRepository(CloudPlatformType.Azure)
                     .GetSystemStatusWithTelemetryInRangeAsync(device.SerialNumber, currentMinuteEpoch - 60, currentMinuteEpoch).ConfigureAwait(false);
                 }
 

@@ -16,7 +16,7 @@ using Quanotia.Contracts.Product;
 using Quanotia.Contracts.Product.Enums;
 using Quanotia.Contracts.SiteSnapshot;
 using Quanotia.Contracts.Telemetry.SystemStatus;
-using Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
+using static Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
 using Quanotia.Contracts.ViewModels;
 using Quanotia.Dashboard;
 using Quanotia.Dashboard.Cumulative;
@@ -278,7 +278,7 @@ namespace Quanotia.Services
             }
         }
 
-        internal static EnergyFlowDto GetEnergyFlowFromParts(string flowId, EnergyFlowExtendedDto flowExtended, List<HardwareFirmwareSpecification> specifications, int? siteExportLimitW, int? globalCurrentGridExportLimit)
+        internal static EnergyFlowDto GetEnergyFlowFromParts(string flowId, EnergyFlowExtendedDto flowExtended, IEnumerable<HardwareFirmwareSpecification> specifications, int? siteExportLimitW, int? globalCurrentGridExportLimit)
         {
             // A null extended flow means no flow DTO at all.
             if (flowExtended == null)
@@ -427,7 +427,7 @@ namespace Quanotia.Services
             // Backup is not applicable without a configuration, a status, or batteries.
             if (config == null || systemStatus == null || !config.HasBatteries)
             {
-                return new BatteryBackUpDto(null, BackUpSupportStatus.NotApplicableStatus, specification?.SupportsConnectedPV ?? false, serialNumber);
+                return new BatteryBackUpDto(null, BackUpSupportStatus.NoBatteries, specification?.SupportsConnectedPV ?? false, serialNumber);
             }
 
             IRbSmartHybridSnapshot genericSystemStatusObject = Gen2SiteSnapshot.FromStatus(systemStatus);
@@ -465,25 +465,24 @@ namespace Quanotia.Services
                     {
                         decimal hoursOfBackupPower
                             = availableBatteryEnergyOverMinSoCWh.AsDecimal(WattHour.Unit) / powerBatteryWouldNeedToSupplyAsDecimal;
-                        // A positive solar average maps to AvailableUsingBattery and zero maps to
-                        // AvailableUsingSolarAndBattery; the inline markers follow the same
-                        // mapping.
-                        BackUpSupportStatus backUpSupport = averageSolarPower.AsDecimal(Watt.Unit) > 0 ? /* [Using Battery] */ BackUpSupportStatus.AvailableUsingBattery : /* [Using Solar] */ BackUpSupportStatus.AvailableUsingSolarAndBattery;
+                        // A positive solar average means solar and battery share the load; with no
+                        // solar the battery carries it alone.
+                        BackUpSupportStatus backUpSupport = averageSolarPower.AsDecimal(Watt.Unit) > 0 ? /* [Using Solar] */ BackUpSupportStatus.PVAndBatteryMeetingBackupLoad : /* [Using Battery] */ BackUpSupportStatus.BatteryMeetingBackupLoad;
                         return new BatteryBackUpDto((double)hoursOfBackupPower, backUpSupport, specification?.SupportsConnectedPV ?? false, serialNumber);
                     }
                     else /* [Indefinite] */
                     {
-                        return new BatteryBackUpDto(null, BackUpSupportStatus.AvailableUsingSolar, specification?.SupportsConnectedPV ?? false, serialNumber);
+                        return new BatteryBackUpDto(null, BackUpSupportStatus.PVMeetingBackupLoad, specification?.SupportsConnectedPV ?? false, serialNumber);
                     }
                 }
                 else /* [Trivial backup-power or no backup-power] */
                 {
-                    return new BatteryBackUpDto(0, BackUpSupportStatus.NotAvailable, specification?.SupportsConnectedPV ?? false, serialNumber);
+                    return new BatteryBackUpDto(0, BackUpSupportStatus.NoBackup, specification?.SupportsConnectedPV ?? false, serialNumber);
                 }
             }
 
             // No telemetry in the last hour gives 0 hours and NotAvailable.
-            return new BatteryBackUpDto(0, BackUpSupportStatus.NotAvailable, specification?.SupportsConnectedPV ?? false, serialNumber);
+            return new BatteryBackUpDto(0, BackUpSupportStatus.NoBackup, specification?.SupportsConnectedPV ?? false, serialNumber);
         }
 
         /// <summary>

@@ -91,8 +91,8 @@ namespace Quanotia.Services
             {
                 SerialNumber = p.SerialNumber,
                 Role = p.SerialNumber == coordinator
-                        ? PhaseRole.coordinator.ToString()
-                        : SiteCoordinatorHelper.CanBeCoordinatorOrWorker(p.IsConnected.GetValueOrDefault(), p.RossVersion, p.IsGridTie) ? PhaseRole.worker.ToString() : p.IsGridTie?PhaseRole.dedicated.ToString():PhaseRole.secondaryCoordinator.ToString() // We simply set it to worker if can be coordiantor or worker , but since coordinator will retain that role (with the test above) the worker won't get pissed off
+                        ? PhaseRole.Coordinator.ToString()
+                        : SiteCoordinatorHelper.CanBeCoordinatorOrWorker(p.IsConnected.GetValueOrDefault(), p.RossVersion, p.IsGridTie) ? PhaseRole.Worker.ToString() : p.IsGridTie?PhaseRole.GridTie.ToString():PhaseRole.secondaryCoordinator.ToString() // We simply set it to worker if can be coordiantor or worker , but since coordinator will retain that role (with the test above) the worker won't get pissed off
             }
             ).ToList();
 
@@ -176,13 +176,13 @@ namespace Quanotia.Services
             }
 
             //Only allow one coordinator in the site
-            if (validateDataToUpdate.Where(p => p.Role == PhaseRole.coordinator.ToString()).Count() > 1)
+            if (validateDataToUpdate.Where(p => p.Role == PhaseRole.Coordinator.ToString()).Count() > 1)
             {
                 return "You can only have one Coordinator per site";
             }
 
             //Need to have at least one coordinator in the site
-            if (validateDataToUpdate.Where(p => p.Role == PhaseRole.coordinator.ToString()).Count() == 0)
+            if (validateDataToUpdate.Where(p => p.Role == PhaseRole.Coordinator.ToString()).Count() == 0)
             {
                 return "You cannot have a site without Coordinator";
             }

@@ -19,7 +19,7 @@ using Quanotia.Contracts.Api.Site;
 using Quanotia.Contracts.Dashboard.ViewModels;
 using Quanotia.Contracts.Product;
 using Quanotia.Contracts.Telemetry.SystemStatus;
-using Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
+using static Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
 using Quanotia.Dashboard;
 using Quanotia.Dashboard.Cumulative;
 using Quanotia.Data;
@@ -518,12 +518,12 @@ namespace Quanotia.Services {
 				SerialNumber = publicSiteId,
 				IsOnline = userSiteAccess.IsOnline,
 				ProductOwnerId = userSiteAccess.ProductOwnerId,
-				HasAccessToAdmin = userSiteAccess.UserType == UserType.Installer,
+				HasAccessToAdmin = userSiteAccess.UserType == UserType.InstallerCompany,
 				HasAccessToElectrical = userSiteAccess.HasElectricalRead,
 				HasAccessToDeviceControl = userSiteAccess.HasDeviceControlRead,
 				HasAccessToNetwork = userSiteAccess.HasNetworkRead,
 				HasAccessToMonitor = userSiteAccess.HasMonitorRead,
-				HasAccessToUserAccess = userSiteAccess.UserType == UserType.Installer ||
+				HasAccessToUserAccess = userSiteAccess.UserType == UserType.InstallerCompany ||
 				                        userSiteAccess.ProductOwnerId == loggedInUserId ||
                                         userSiteAccess.MaintainingInstallerId == loggedInUserId
 			};
@@ -531,7 +531,7 @@ namespace Quanotia.Services {
 			// non-owner type passes that second check. The feature toggle must also be on.
 			// Analysis access mirrors the same result.
 			var hasAccessToCharts = userSiteAccess.HasMonitorRead &&
-				(userSiteAccess.HasAnalysis || userSiteAccess.UserType != UserType.Owner) &&
+				(userSiteAccess.HasAnalysis || userSiteAccess.UserType != UserType.HomeUser) &&
 				new SiteChartFeature().FeatureEnabled;
 			productMaster.HasAccessToCharts = hasAccessToCharts;
 			productMaster.HasAccessToAnalysis = hasAccessToCharts;
@@ -1093,7 +1093,7 @@ namespace Quanotia.Services {
 					(flow.House.TotalWatts - flow.House.BackupWatts) * -1,
 					flow.Solar.Sources.FirstOrDefault().Watts,
 					flow.BatteryWatts * (energyFlowExtended?.Flow?.BatteryStatus == BatteryStatusValue.Charging ? -1 : 1),
-					(long) flow.GridWatts * (energyFlowExtended?.Flow?.GridStatus == GridStatusValue.ConsumingFromGrid ? -1 : 1),
+					(long) flow.GridWatts * (energyFlowExtended?.Flow?.GridStatus == GridStatusValue.Import ? -1 : 1),
 					flow.House.BackupWatts * -1,
 					flow.BatteryStatus,
 					flow.HasBatteries.ToString(),

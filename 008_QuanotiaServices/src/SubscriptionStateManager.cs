@@ -56,8 +56,8 @@ namespace Quanotia.Services
         private readonly Dictionary<(SubscriptionState StatePrior, SubscriptionEvent ActionPerformed), SubscriptionState> stateAfterAction =
              new Dictionary<(SubscriptionState StatePrior, SubscriptionEvent ActionPerformed), SubscriptionState>()
              {
-                { (SubscriptionState.Initial, SubscriptionEvent.QuanotiaOnboardedEvent), SubscriptionState.QuanotiaOnboarded },
-                { (SubscriptionState.Initial, SubscriptionEvent.PartnerOnboardedEvent), SubscriptionState.PartnerOnboarded },
+                { (SubscriptionState.Inactive, SubscriptionEvent.QuanotiaOnboardedEvent), SubscriptionState.QuanotiaOnboarded },
+                { (SubscriptionState.Inactive, SubscriptionEvent.PartnerOnboardedEvent), SubscriptionState.PartnerOnboarded },
                 { (SubscriptionState.PartnerOnboarded, SubscriptionEvent.QuanotiaOnboardedAfterPartnerEvent), SubscriptionState.Onboarded },
                 { (SubscriptionState.QuanotiaOnboarded, SubscriptionEvent.PartnerOnboardedAfterQuanotiaEvent), SubscriptionState.Onboarded },
                 { (SubscriptionState.Onboarded, SubscriptionEvent.ProductUserCanLoginEvent), SubscriptionState.Active },
@@ -65,7 +65,7 @@ namespace Quanotia.Services
                 { (SubscriptionState.Active, SubscriptionEvent.PartnerOffboardedEvent), SubscriptionState.PartnerOffboarded },
                 { (SubscriptionState.PartnerOffboarded, SubscriptionEvent.QuanotiaOffboardedAfterPartnerEvent), SubscriptionState.Offboarded },
                 { (SubscriptionState.QuanotiaOffboarded, SubscriptionEvent.PartnerOffboardedAfterQuanotiaEvent), SubscriptionState.Offboarded },
-                { (SubscriptionState.Offboarded, SubscriptionEvent.SubscriptionDeactivatedEvent), SubscriptionState.Initial }
+                { (SubscriptionState.Offboarded, SubscriptionEvent.SubscriptionDeactivatedEvent), SubscriptionState.Inactive }
              };
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace Quanotia.Services
         public async Task<MethodResult> CompleteQuanotiaOnboardedEvent(int subscriberId, string publicSiteId, string additionalData)
         {
             SubscriptionState currentState = await subscriptionRepository.GetCurrentStateTrusted(subscriberId, publicSiteId).ConfigureAwait(false);
-            SubscriptionEvent onboardEvent = SubscriptionEvent.None;
+            SubscriptionEvent onboardEvent = SubscriptionEvent.Unknown;
 
             // Initial and PartnerOnboarded are different prior states, so at most one of these two
             // checks can pass. The order of the checks does not change the outcome.
@@ -126,7 +126,7 @@ namespace Quanotia.Services
         public async Task<MethodResult> CompleteQuanotiaOffboardedEvent(int subscriberId, string publicSiteId, string additionalData)
         {
             SubscriptionState currentState = await subscriptionRepository.GetCurrentStateTrusted(subscriberId, publicSiteId).ConfigureAwait(false);
-            SubscriptionEvent offboardEvent = SubscriptionEvent.None;
+            SubscriptionEvent offboardEvent = SubscriptionEvent.Unknown;
 
             // Active and PartnerOffboarded are different prior states, so only one offboarding
             // event can match.
@@ -205,7 +205,7 @@ namespace Quanotia.Services
             // uses Active as its fallback instead.
             if (!Enum.TryParse(currentState.State, out SubscriptionState stateEnum))
             {
-                stateEnum = SubscriptionState.Initial;
+                stateEnum = SubscriptionState.Inactive;
             }
             SubscriptionEvent eventToProcess;
 
@@ -371,7 +371,7 @@ namespace Quanotia.Services
         {
             // An empty list produces no rows and is still passed to the repository.
             List<SubscriberStateProgressionDto> activatedStates = internalSiteIds.Select(s => new SubscriberStateProgressionDto(subscriberId, string.Empty, s, null, null, null,
-                SubscriptionState.Initial, null, DateTime.UtcNow, markAsActioned ? (DateTime?)DateTime.UtcNow : null)).ToList();
+                SubscriptionState.Inactive, null, DateTime.UtcNow, markAsActioned ? (DateTime?)DateTime.UtcNow : null)).ToList();
             await AddStates(activatedStates, true).ConfigureAwait(false);
         }
 
@@ -421,7 +421,7 @@ namespace Quanotia.Services
             // Falls back to Initial, which counts as pending.
             if (!Enum.TryParse(subscriberState.State, out SubscriptionState state))
             {
-                state = SubscriptionState.Initial;
+                state = SubscriptionState.Inactive;
             }
 
             if (state == SubscriptionState.Active)
@@ -453,7 +453,7 @@ namespace Quanotia.Services
 
             // Initial is reached only after deactivation, so here it means offboarding has
             // finished.
-            if (state == SubscriptionState.Initial)
+            if (state == SubscriptionState.Inactive)
             {
                 return new SubscriberStatePartnerEventDto(publicSiteId, true, true, subscriberState, MethodResult.GetSuccess());
             }

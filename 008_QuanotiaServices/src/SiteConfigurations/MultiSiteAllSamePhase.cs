@@ -39,7 +39,7 @@ namespace Quanotia.Services.SiteConfigurations
             {
                 // Exactly one device must have the OnlyPhase role. None or several makes Single
                 // throw; the catch below then logs it and returns null for the whole overview.
-                var firstDevice = siteDevices.Single(d => d.PhaseRole == PhaseRole.OnlyPhase);
+                var firstDevice = siteDevices.Single(d => d.PhaseRole == PhaseRole.Coordinator);
 
                 var hasConnectedPV = siteDevices.Any((d) => d.Specification?.SupportsConnectedPV ?? false);
                 var hasSolar = siteDevices.Any((d) => d.HasSolar);
@@ -74,14 +74,15 @@ namespace Quanotia.Services.SiteConfigurations
                     var offlineDataForDashboard = new DataForDashboard(
                                                 null,
                                                 new Version(5, 0, 0),
-                                                lastStatusDateUtc: lastSiteStatusUpdate ?? Instant.FromDateTimeUtc(default(DateTime).ToUniversalTime()));
+                                                lastStatusDateUtc: lastSiteStatusUpdate ?? Instant.FromDateTimeUtc(default(DateTime).ToUniversalTime()),
+                                                null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null);
 
                     return new AllAboutSiteOverview(publicSiteId,
                                                     offlineDataForDashboard,
-                                                    siteDevices: siteDevices,
+                                                    deviceDetails: siteDevices,
                                                     todaysDateInLocalTime: siteDevices.FirstOrDefault().TodaysDateInLocalTime,
-                                                    acCoupledHybridSystem: hasConnectedPV,
-                                                    maxInverterPossibleOutput: maxInvOutput,
+                                                    hasSupportForConnectedPV: hasConnectedPV,
+                                                    maximumPossiblePVOutput: maxInvOutput,
                                                     hasSolar,
                                                     hasBattery,
                                                     hasBatteryMismatchProtection,
@@ -162,10 +163,10 @@ namespace Quanotia.Services.SiteConfigurations
 
                 return new AllAboutSiteOverview(publicSiteId,
                                                 dataContainer,
-                                                siteDevices: siteDevices,
+                                                deviceDetails: siteDevices,
                                                 todaysDateInLocalTime: firstDevice.TodaysDateInLocalTime,
-                                                acCoupledHybridSystem: hasConnectedPV,
-                                                maxInverterPossibleOutput: maxInvOutput,
+                                                hasSupportForConnectedPV: hasConnectedPV,
+                                                maximumPossiblePVOutput: maxInvOutput,
                                                 hasSolar,
                                                 hasBattery,
                                                 hasBatteryMismatchProtection,
@@ -192,7 +193,7 @@ namespace Quanotia.Services.SiteConfigurations
             return renewablePercent != null ? (decimal?)renewablePercent : null;
         }
 
-        public IEnumerable<TotalsDto> ProcessSiteNDayHistory(string publicSiteId, List<(AllAboutDevice Device, IEnumerable<TotalsDto> Histories)> deviceHistories, int twiceDays)
+        public IEnumerable<TotalsDto> ProcessSiteNDayHistory(string publicSiteId, List<(AllAboutDevice device, IEnumerable<TotalsDto> deviceHistories)> deviceHistories, int twiceDays)
         {
             // The N-day history is combined only from the device histories. The site id and day
             // count play no part.
@@ -252,7 +253,7 @@ namespace Quanotia.Services.SiteConfigurations
                         // Grid load comes only from the OnlyPhase device, because every device
                         // sits behind the same grid connection and adding them would count it
                         // several times.
-                        var GridLoad = enumerators.SingleOrDefault(e => e.BaseAboutDevice.PhaseRole == PhaseRole.OnlyPhase)?.Current?.GridLoad;
+                        var GridLoad = enumerators.SingleOrDefault(e => e.BaseAboutDevice.PhaseRole == PhaseRole.Coordinator)?.Current?.GridLoad;
                         var combinedBatteryStatus = SiteOverviewHelper.CombineBatteryStatuses(enumerators.Select(e => e.Current?.BatteryStatus).ToList());
                         // Add GridInteractive data
                         var combinedGridInteractiveP = enumerators.Sum(e => e.Current?.GridInteractivePort_P);
@@ -286,7 +287,7 @@ namespace Quanotia.Services.SiteConfigurations
                         // When not every device has usable data, the point can still show the grid
                         // from the OnlyPhase device. Solar, inverter, load and battery are left
                         // null so partial sums never appear as site totals.
-                        var lackOfChartData = enumerators.SingleOrDefault(e => e.BaseAboutDevice.PhaseRole == PhaseRole.OnlyPhase);
+                        var lackOfChartData = enumerators.SingleOrDefault(e => e.BaseAboutDevice.PhaseRole == PhaseRole.Coordinator);
 
                         if (lackOfChartData?.IsCurrentChartDataOrLackOfValid() ?? false)
                         {
@@ -331,10 +332,11 @@ namespace Quanotia.Services.SiteConfigurations
             return chartPoints;
         }
 
-        public IEnumerable<MonthlySiteDataDto> ProcessMonthlySiteDataDto(List<(AllAboutDevice Device, IEnumerable<MonthlySiteDataDto> MonthlySiteData)> deviceHistories)
+        public IEnumerable<MonthlySiteDataDto> ProcessMonthlySiteDataDto(List<(AllAboutDevice device, IEnumerable<MonthlySiteDataDto> deviceHistories)> siteDeviceHistories)
         {
+            List<(AllAboutDevice Device, IEnumerable<MonthlySiteDataDto> MonthlySiteData)> deviceHistories = siteDeviceHistories;
             // Just return the data any any device on single phase.
-            var revelantDevice = deviceHistories.Single(h => h.Device.PhaseRole == PhaseRole.OnlyPhase);
+            var revelantDevice = deviceHistories.Single(h => h.Device.PhaseRole == PhaseRole.Coordinator);
 
             // Months are grouped by LocalDate, so one month of data from several devices becomes
             // one combined entry.
@@ -461,7 +463,7 @@ namespace Quanotia.Services.SiteConfigurations
                         // Site voltage, frequency and site power come only from the OnlyPhase
                         // device, which acts as the coordinator. The other devices add only their
                         // DER power.
-                        var singlePhaseMeterData = enumerators.SingleOrDefault(e => e.BaseAboutDevice.PhaseRole == PhaseRole.OnlyPhase)?.Current?.MeterPhaseData;
+                        var singlePhaseMeterData = enumerators.SingleOrDefault(e => e.BaseAboutDevice.PhaseRole == PhaseRole.Coordinator)?.Current?.MeterPhaseData;
                         // Note Session is agregated at the site implementation level. Also, cumulative data is not provided for agregated sites.
                         var meterData = enumerators.Where(e => e.Current != null).Select(e => e.Current);
                         var meterPhaseData = meterData.SelectMany(m => m.MeterPhaseData);
@@ -524,14 +526,14 @@ namespace Quanotia.Services.SiteConfigurations
                         // When only some devices have usable data, a point is still made from the
                         // coordinator. DER power is left at its default so a partial sum is never
                         // reported.
-                        var chartDataAtSinglePhase = enumerators.SingleOrDefault(e => e.BaseAboutDevice.PhaseRole == PhaseRole.OnlyPhase);
+                        var chartDataAtSinglePhase = enumerators.SingleOrDefault(e => e.BaseAboutDevice.PhaseRole == PhaseRole.Coordinator);
 
                         if (chartDataAtSinglePhase?.IsCurrentMeterDataOrLackOfValid() ?? false)   // Default value for me is to treat false at missing/invalid devices.
                         {
                             var meterData = enumerators.Where(e => e.Current != null).Select(e => e.Current);
                             // Single throws here if the OnlyPhase role is not unique. The catch
                             // below then skips this minute only.
-                            var meterPhaseData = enumerators.Single(e => e.BaseAboutDevice.PhaseRole == PhaseRole.OnlyPhase).Current.MeterPhaseData;
+                            var meterPhaseData = enumerators.Single(e => e.BaseAboutDevice.PhaseRole == PhaseRole.Coordinator).Current.MeterPhaseData;
                             var metersPhases = new List<CsipMeterPhaseData>();
                             var phasePointer = meterPhaseData.Select(p => p.Phase).Distinct();
                             foreach (string phase in phasePointer)

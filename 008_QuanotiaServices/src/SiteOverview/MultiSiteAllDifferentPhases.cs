@@ -471,7 +471,7 @@ namespace Quanotia.Services.SiteOverview
                         var meterPhaseData = allMeterData.SelectMany(m => m.MeterPhaseData);
                         // CSIP can only manage a single phase so we need to summarise anything from multiphase
                         // into a single phase.
-                        var singlePhaseData = new CsipMeterPhaseData(phaseMeasured: null,
+                        var singlePhaseData = new CsipMeterPhaseData(phase: null,
                             siteVoltage: UnitEx.Average(meterPhaseData.Select(p => p.SiteVoltage)),
                             siteFrequency: UnitEx.Average(meterPhaseData.Select(p => p.SiteFrequency)),
                             siteRealPower: UnitEx.Sum(meterPhaseData.Select(p => p.SiteRealPower)),
@@ -495,18 +495,18 @@ namespace Quanotia.Services.SiteOverview
                     WattHour remainingBattery = UnitEx.Sum(allMeterData, m => m.RemainingBatteryCapacity);
                     WattHour usableBatteryCapacity = UnitEx.Sum(allMeterData, m => m.UsableBatteryCapacity);
                     // Site rows carry no product or site id. Start and end are both the slot time.
-                    combinedTimeline.Add(new CsipSiteMeterData(productId: Guid.Empty,
-                        publicSiteId: string.Empty,
+                    combinedTimeline.Add(new CsipSiteMeterData(siteId: Guid.Empty,
+                        systemId: string.Empty,
                         startEpoch: currentEpochTime,
                         endEpoch: currentEpochTime,
                         meterPhaseData: summedMeterPhaseData,
-                        isDeenergized: isDeenergized,
+                        isDeenergised: isDeenergized,
                         inverterModeValue: inverterModeValue,
-                        eSWorkModeValue: esWorkModeValue,
-                        gridStatusValue: gridStatusValue,
-                        pVStatusValue: pvStatusValue,
-                        batteryStatusValue: batteryStatusValue,
-                        remainingBattery: remainingBattery,
+                        inverterEsWorkMode: esWorkModeValue,
+                        gridStatus: gridStatusValue,
+                        pvStatus: pvStatusValue,
+                        batteryStatus: batteryStatusValue,
+                        remainingBatteryCapacity: remainingBattery,
                         usableBatteryCapacity: usableBatteryCapacity));
                 }
                 catch (Exception exception)

@@ -128,11 +128,11 @@ namespace Quanotia.Services.SiteOverview
         /// <summary>
         /// twiceDays is not used here; the single device's history is already the site history.
         /// </summary>
-        public IEnumerable<TotalsDto> ProcessSiteNDayHistory(string publicSiteId, List<(AllAboutDevice device, IEnumerable<TotalsDto> deviceHistory)> deviceHistories, int twiceDays)
+        public IEnumerable<TotalsDto> ProcessSiteNDayHistory(string publicSiteId, List<(AllAboutDevice device, IEnumerable<TotalsDto> deviceHistories)> deviceHistories, int twiceDays)
         {
             // With an empty list the default tuple has a null history, so callers get null rather
             // than an empty sequence.
-            return deviceHistories.FirstOrDefault().deviceHistory;
+            return deviceHistories.FirstOrDefault().deviceHistories;
         }
 
         public IEnumerable<ChartDataPoint> ProcessChartData(string publicSiteId, List<ProductWithChartData> deviceDataPoints, long startEpoch, long endEpoch, long siteChartMaxLookAheadAllowanceInSec)
@@ -143,9 +143,9 @@ namespace Quanotia.Services.SiteOverview
             return singleDeviceChartData;
         }
 
-        public IEnumerable<MonthlySiteDataDto> ProcessMonthlySiteDataDto(List<(AllAboutDevice device, IEnumerable<MonthlySiteDataDto> deviceHistory)> deviceHistories)
+        public IEnumerable<MonthlySiteDataDto> ProcessMonthlySiteDataDto(List<(AllAboutDevice device, IEnumerable<MonthlySiteDataDto> deviceHistories)> deviceHistories)
         {
-            return deviceHistories.FirstOrDefault().deviceHistory;
+            return deviceHistories.FirstOrDefault().deviceHistories;
         }
 
         public IEnumerable<CsipSiteMeterData> ProcessMeterData(List<CsipProductWithMeterData> deviceDataPoints, long startEpoch, long endEpoch)

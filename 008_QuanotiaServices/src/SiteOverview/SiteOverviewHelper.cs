@@ -8,6 +8,7 @@ using Quanotia.Contracts.Api.Dashboard;
 using Quanotia.Contracts.Configuration;
 using Quanotia.Contracts.Telemetry.SystemStatus;
 using Quanotia.Dashboard;
+using Quanotia.Data.InternalModels;
 using Quanotia.Data.Models;
 using Quanotia.Extensions.Logging;
 using Quanotia.Units;
@@ -93,15 +94,15 @@ namespace Quanotia.Services.SiteOverview
             // Battery power counts only while the status is Draining. In every other state that
             // source is treated as 0 W.
             var grid = (data.GridStatus == "Buying" ? (Watt)data.GridWatts : Watt.Zero).AsInt();
-            var battery = (data.BatteryStatus == SystemStatusEnums.BatteryStatusValue.Draining.ToString() ? (Watt)data.BatteryWatts : Watt.Zero).AsInt();
+            var battery = (data.BatteryStatus == SystemStatusEnums.BatteryStatusValue.Discharging.ToString() ? (Watt)data.BatteryWatts : Watt.Zero).AsInt();
 
             // The first tuple field holds the power of each source, whatever its name. The order
             // of this list decides ties in the mixed case below.
             var sources = new List<(int grid, SitePowerSourceEnum source)>
             {
-                (total, SitePowerSourceEnum.SolarMixed),
-                (grid, SitePowerSourceEnum.GridMixed),
-                (battery, SitePowerSourceEnum.BatteryMixed)
+                (total, SitePowerSourceEnum.MostlySolar),
+                (grid, SitePowerSourceEnum.MostlyGrid),
+                (battery, SitePowerSourceEnum.MostlyBattery)
             };
 
 
@@ -111,22 +112,22 @@ namespace Quanotia.Services.SiteOverview
             if (total > IdlePowerThresholdInW && grid <= IdlePowerThresholdInW && battery <= IdlePowerThresholdInW)
                 //*Solar and !Grid and !Battery
             {
-                majorSource = SitePowerSourceEnum.Solar;
+                majorSource = SitePowerSourceEnum.AllSolar;
             }
             else if (total <= IdlePowerThresholdInW && grid > IdlePowerThresholdInW && battery <= IdlePowerThresholdInW)
                 //!Solar and *Grid and !Battery
             {
-                majorSource = SitePowerSourceEnum.Grid;
+                majorSource = SitePowerSourceEnum.AllGrid;
             }
             else if (total <= IdlePowerThresholdInW && grid <= IdlePowerThresholdInW && battery > IdlePowerThresholdInW)
                 //!Solar and !Grid and *Battery
             {
-                majorSource = SitePowerSourceEnum.Battery;
+                majorSource = SitePowerSourceEnum.AllBattery;
             }
             else if (total <= IdlePowerThresholdInW && (grid <= IdlePowerThresholdInW && battery <= IdlePowerThresholdInW))
                 //!Solar and !Grid and !Battery
             {
-                majorSource = SitePowerSourceEnum.NA;
+                majorSource = SitePowerSourceEnum.Idle;
             }
             else
             {
@@ -248,7 +249,7 @@ namespace Quanotia.Services.SiteOverview
         {
             // This is outside the try block, so a site with no single-phase device, or with more
             // than one, throws to the caller instead of returning 0.
-            var singlePhaseDevice = productsWithDailies.Single(d => d.BaseAboutDevice.PhaseRole == PhaseRole.SinglePhase);
+            var singlePhaseDevice = productsWithDailies.Single(d => d.BaseAboutDevice.PhaseRole == PhaseRole.Coordinator);
             try
             {
                 var generationTotalAcrossDevices = productsWithDailies.SelectMany(d => d.DailyCaches).Sum(c => c.TotalGeneration);
@@ -387,7 +388,7 @@ namespace Quanotia.Services.SiteOverview
                 {
                     if (sumV > 0)
                     {
-                        status = SystemStatusEnums.BatteryStatusValue.Draining;
+                        status = SystemStatusEnums.BatteryStatusValue.Discharging;
                     }
                     else if (sumV < 0)
                     {
@@ -437,7 +438,7 @@ namespace Quanotia.Services.SiteOverview
             var ratedCapacityWh = sumRatedCapacity;
             Double? btcCumulativeActiveEnergyExported = null;
             Double? btcCumulativeActiveEnergyImported = null;
-            var combinedBatteryStatus = new BatteryStatus(batteryVoltage, batteryCurrent, batteryPower, soc, ratedPower, capacity, dayTotalInputE, dayTotalOutputE, batteryPercent, runtimeAvailable, remainingCapacityAh, timestamp, status1, timeSyncEnabled, null, null, null, null, batteries, capacityPercentage, soh, mismatchedTimeMinutes, disabledReason, remainingCapacity, ratedCapacityWh, btcCumulativeActiveEnergyExported, btcCumulativeActiveEnergyImported, BatteryVoltageType.LowVoltage, null);
+            var combinedBatteryStatus = new BatteryStatus(batteryVoltage, batteryCurrent, batteryPower, soc, ratedPower, capacity, dayTotalInputE, dayTotalOutputE, batteryPercent, runtimeAvailable, remainingCapacityAh, timestamp, status1, timeSyncEnabled, null, null, null, null, batteries, capacityPercentage, soh, mismatchedTimeMinutes, disabledReason, remainingCapacity, ratedCapacityWh, btcCumulativeActiveEnergyExported, btcCumulativeActiveEnergyImported, BatteryVoltageType.LV, null);
 
             return (combinedBatteryStatus, hasBatterySupport);
         }
@@ -538,8 +539,8 @@ namespace Quanotia.Services.SiteOverview
             // means Selling.
             var gridStatus = gridStatuses.All(g => g?.GridStatus == firstStatus) && firstStatus != null ? firstStatus.Value
                 : gridStatuses.Any(g => g?.GridStatus == SystemStatusEnums.GridStatusValue.Offline) ? SystemStatusEnums.GridStatusValue.Offline
-                : gridTotal > Watt.Zero ? SystemStatusEnums.GridStatusValue.Buying
-                : gridTotal < Watt.Zero ? SystemStatusEnums.GridStatusValue.Selling
+                : gridTotal > Watt.Zero ? SystemStatusEnums.GridStatusValue.Import
+                : gridTotal < Watt.Zero ? SystemStatusEnums.GridStatusValue.Export
                 : SystemStatusEnums.GridStatusValue.NA;
             return (gridTotal, gridStatus);
         }
@@ -548,7 +549,7 @@ namespace Quanotia.Services.SiteOverview
         {
             // On a shared phase the single-phase device's meter measures the whole site's grid, so
             // its power is used alone. Single throws unless exactly one such device exists.
-            var deviceCloudCT = siteDevices.Single(d => d.PhaseRole == PhaseRole.SinglePhase);
+            var deviceCloudCT = siteDevices.Single(d => d.PhaseRole == PhaseRole.Coordinator);
             var gridP = deviceCloudCT.DataForDashboard.GridP;
             // Any offline device makes the site grid Offline. Otherwise the single-phase device's
             // status must be set, or .Value throws.
@@ -607,7 +608,7 @@ namespace Quanotia.Services.SiteOverview
 
         public static DailyEnergyTotals CombineDayTotalsOnSamePhase(List<AllAboutDevice> siteDevices)
         {
-            var deviceCloudCT = siteDevices.Single(d => d.PhaseRole == PhaseRole.SinglePhase);
+            var deviceCloudCT = siteDevices.Single(d => d.PhaseRole == PhaseRole.Coordinator);
             var dailyEnergyTotals = siteDevices.Select(d => d.DataForDashboard.DailyEnergyTotals).ToList();
 
             var solarDayTotalE = !dailyEnergyTotals.Any() ? (WattHour?)null : dailyEnergyTotals.Sum(s => s?.SolarDayTotalE);
@@ -631,6 +632,56 @@ namespace Quanotia.Services.SiteOverview
                 batteryDayTotalImportE,
                 batteryDayTotalExportE
             );
+        }
+
+        /// <summary>
+        /// Each device measures its own phase, so every total is summed by date across the devices.
+        /// A day's figure counts as accurate only when every device's figure is; battery totals
+        /// stay null when no device has them.
+        /// </summary>
+        public static IEnumerable<TotalsDto> CombineDailySiteTotalsOnDifferentPhases(List<(AllAboutDevice device, IEnumerable<TotalsDto> deviceHistories)> deviceHistories)
+        {
+            return deviceHistories.Where(d => d.deviceHistories != null).SelectMany(d => d.deviceHistories)
+                .Where(t => t != null)
+                .GroupBy(t => t.Date)
+                .Select(day => new TotalsDto
+                {
+                    Date = day.Key,
+                    UsageWh = day.Sum(t => t.UsageWh),
+                    UsageIsAccurate = day.All(t => t.UsageIsAccurate),
+                    SoldWh = day.Sum(t => t.SoldWh),
+                    SoldIsAccurate = day.All(t => t.SoldIsAccurate),
+                    BoughtWh = day.Sum(t => t.BoughtWh),
+                    BoughtIsAccurate = day.All(t => t.BoughtIsAccurate),
+                    GenerationWh = day.Sum(t => t.GenerationWh),
+                    GenerationIsAccurate = day.All(t => t.GenerationIsAccurate),
+                    BatteryChargedWh = !day.All(t => t.BatteryChargedWh == null) ? day.Sum(t => t.BatteryChargedWh) : null,
+                    BatteryChargedIsAccurate = day.All(t => t.BatteryChargedWh == null || t.BatteryChargedIsAccurate),
+                    BatteryDischargedWh = !day.All(t => t.BatteryDischargedWh == null) ? day.Sum(t => t.BatteryDischargedWh) : null,
+                    BatteryDischargedIsAccurate = day.All(t => t.BatteryDischargedWh == null || t.BatteryDischargedIsAccurate)
+                })
+                .ToList();
+        }
+
+        /// <summary>
+        /// Devices on one phase share the grid connection, so sold and bought come only from the
+        /// coordinator's meter; usage, generation and battery totals are summed as on different
+        /// phases. Single throws unless exactly one device is the coordinator.
+        /// </summary>
+        public static IEnumerable<TotalsDto> CombineDailySiteTotalsOnSamePhase(List<(AllAboutDevice device, IEnumerable<TotalsDto> deviceHistories)> deviceHistories)
+        {
+            var coordinatorHistory = deviceHistories.Single(d => d.device.PhaseRole == PhaseRole.Coordinator).deviceHistories;
+            var combined = CombineDailySiteTotalsOnDifferentPhases(deviceHistories).ToList();
+            foreach (var day in combined)
+            {
+                var coordinatorDay = coordinatorHistory?.FirstOrDefault(t => t?.Date == day.Date);
+                day.SoldWh = coordinatorDay?.SoldWh ?? 0;
+                day.SoldIsAccurate = coordinatorDay?.SoldIsAccurate ?? false;
+                day.BoughtWh = coordinatorDay?.BoughtWh ?? 0;
+                day.BoughtIsAccurate = coordinatorDay?.BoughtIsAccurate ?? false;
+            }
+
+            return combined;
         }
 
         public static (string siteInverterWorkingModes, string siteInverterModelNames, string siteSerialNumbersOfOfflineEs, Watt? siteInverterP) CombineInverterStatuses(List<DataForDashboard> inverterStatuses)
@@ -740,8 +791,8 @@ namespace Quanotia.Services.SiteOverview
         public static SystemStatusEnums.PVStatusValue CombinePVStatusValueMeterData(IEnumerable<CsipMeterData> meterData)
         {
             // A single NotWorking PV outranks any Working one.
-            return meterData.FirstOrDefault(m => m.PVStatus == SystemStatusEnums.PVStatusValue.NotWorking)?.PVStatus ??
-                   meterData.FirstOrDefault(m => m.PVStatus == SystemStatusEnums.PVStatusValue.Working)?.PVStatus ??
+            return meterData.FirstOrDefault(m => m.PVStatus == SystemStatusEnums.PVStatusValue.NotGenerating)?.PVStatus ??
+                   meterData.FirstOrDefault(m => m.PVStatus == SystemStatusEnums.PVStatusValue.Generating)?.PVStatus ??
                    SystemStatusEnums.PVStatusValue.NA;
         }
 
@@ -753,9 +804,9 @@ namespace Quanotia.Services.SiteOverview
                 return SystemStatusEnums.BatteryStatusValue.NA;
             }
 
-            if (meterData.All(m => m.BatteryStatus == SystemStatusEnums.BatteryStatusValue.Draining))
+            if (meterData.All(m => m.BatteryStatus == SystemStatusEnums.BatteryStatusValue.Discharging))
             {
-                return SystemStatusEnums.BatteryStatusValue.Draining;
+                return SystemStatusEnums.BatteryStatusValue.Discharging;
             }
 
             if (meterData.All(m => m.BatteryStatus == SystemStatusEnums.BatteryStatusValue.Charging))
