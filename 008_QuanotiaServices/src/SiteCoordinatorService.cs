@@ -92,7 +92,7 @@ namespace Quanotia.Services
                 SerialNumber = p.SerialNumber,
                 Role = p.SerialNumber == coordinator
                         ? PhaseRole.Coordinator.ToString()
-                        : SiteCoordinatorHelper.CanBeCoordinatorOrWorker(p.IsConnected.GetValueOrDefault(), p.RossVersion, p.IsGridTie) ? PhaseRole.Worker.ToString() : p.IsGridTie?PhaseRole.GridTie.ToString():PhaseRole.secondaryCoordinator.ToString() // We simply set it to worker if can be coordiantor or worker , but since coordinator will retain that role (with the test above) the worker won't get pissed off
+                        : SiteCoordinatorHelper.CanBeCoordinatorOrWorker(p.IsConnected.GetValueOrDefault(), p.RossVersion, p.IsGridTie) ? PhaseRole.Worker.ToString() : p.IsGridTie?PhaseRole.GridTie.ToString():PhaseRole.SecondaryCoordinator.ToString() // We simply set it to worker if can be coordiantor or worker , but since coordinator will retain that role (with the test above) the worker won't get pissed off
             }
             ).ToList();
 

@@ -99,7 +99,7 @@ namespace Quanotia.Services
         public async Task<MethodResult> CompleteQuanotiaOnboardedEvent(int subscriberId, string publicSiteId, string additionalData)
         {
             SubscriptionState currentState = await subscriptionRepository.GetCurrentStateTrusted(subscriberId, publicSiteId).ConfigureAwait(false);
-            SubscriptionEvent onboardEvent = SubscriptionEvent.Unknown;
+            SubscriptionEvent onboardEvent = SubscriptionEvent.None;
 
             // Initial and PartnerOnboarded are different prior states, so at most one of these two
             // checks can pass. The order of the checks does not change the outcome.
@@ -126,7 +126,7 @@ namespace Quanotia.Services
         public async Task<MethodResult> CompleteQuanotiaOffboardedEvent(int subscriberId, string publicSiteId, string additionalData)
         {
             SubscriptionState currentState = await subscriptionRepository.GetCurrentStateTrusted(subscriberId, publicSiteId).ConfigureAwait(false);
-            SubscriptionEvent offboardEvent = SubscriptionEvent.Unknown;
+            SubscriptionEvent offboardEvent = SubscriptionEvent.None;
 
             // Active and PartnerOffboarded are different prior states, so only one offboarding
             // event can match.
