@@ -13,7 +13,6 @@ using Quanotia.Contracts.Api.Settings.Readers;
 using Quanotia.Contracts.Configuration;
 using Quanotia.Contracts.Dashboard.ViewModels;
 using Quanotia.Contracts.Product;
-using Quanotia.Contracts.Product.Enums;
 using Quanotia.Contracts.SiteSnapshot;
 using Quanotia.Contracts.Telemetry.SystemStatus;
 using static Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;

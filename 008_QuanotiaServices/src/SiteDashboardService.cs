@@ -15,7 +15,6 @@ using Quanotia.Contracts.Api;
 using Quanotia.Contracts.Api.AppDashboard;
 using Quanotia.Contracts.Api.Dashboard;
 using Quanotia.Contracts.Api.Settings;
-using Quanotia.Contracts.Api.Site;
 using Quanotia.Contracts.Dashboard.ViewModels;
 using Quanotia.Contracts.Product;
 using Quanotia.Contracts.Telemetry.SystemStatus;
@@ -28,15 +27,10 @@ using Quanotia.Data.Models;
 using Quanotia.Data.Repositories;
 using Quanotia.Data.TelemetryRepository;
 using Quanotia.Extensions.Logging;
-using Quanotia.Services.AppDashboard;
-using Quanotia.Services.Helpers;
-using Quanotia.Services.MonthlyChart;
 using Quanotia.Services.SiteOverview;
 using Quanotia.Toggles;
 using Quanotia.Units;
 using Quanotia.Utils;
-using Quanotia.Utils.Venus;
-using Quanotia.Validation;
 using UserType = Quanotia.Dashboard.UserType;
 
 #endregion

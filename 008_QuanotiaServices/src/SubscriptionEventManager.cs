@@ -2,7 +2,6 @@ using Microsoft.Extensions.Logging;
 using Quanotia.Data;
 using Quanotia.Extensions.Logging;
 using Quanotia.Subscriptions;
-using Quanotia.Taxonomy;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
