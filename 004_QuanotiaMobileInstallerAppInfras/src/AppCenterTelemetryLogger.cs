@@ -61,7 +61,7 @@ namespace Quanotia.Mobile.Installer.App.Infrastructure
         /// <summary>
         /// <see cref="IAppCenterTelemetryLogger.TrackEvent(string, ValueTuple{string,object}[])"/>
         /// </summary>
-        public void TrackEvent(string name, params (string Key, object Value)[] properties)
+        public void TrackEvent(string name, params (string, object)[] properties)
         {
             // Repeated keys in the tuple array make ToDictionary throw before anything is tracked.
             this.TrackEvent(name, AppCenterTelemetryLogger.ToDictionary(properties));
@@ -70,7 +70,7 @@ namespace Quanotia.Mobile.Installer.App.Infrastructure
         /// <summary>
         /// <see cref="IAppCenterTelemetryLogger.TrackException"/>
         /// </summary>
-        public void TrackException(Exception ex, params (string Key, object Value)[] properties)
+        public void TrackException(Exception ex, params (string, object)[] properties)
         {
             if (ex == null)
             {
@@ -108,7 +108,7 @@ namespace Quanotia.Mobile.Installer.App.Infrastructure
         /// <summary>
         /// <see cref="IAppCenterTelemetryLogger.TrackTask"/>
         /// </summary>
-        public void TrackTask(string name, TimeSpan duration, params (string Key, object Value)[] properties)
+        public void TrackTask(string name, TimeSpan duration, params (string, object)[] properties)
         {
             var derivedProperties = AppCenterTelemetryLogger.ToDictionary(properties);
 

@@ -5,6 +5,50 @@ namespace Quanotia.Mobile.Installer.App.Droid
 	public partial class Resource
 	{
 		
+		public partial class Drawable
+		{
+			
+					// aapt resource value: 0x7F07008A
+					public const int eye = 2131165322;
+
+					// aapt resource value: 0x7F07008B
+					public const int eye_off = 2131165323;
+
+					// aapt resource value: 0x7F0700A1
+					public const int ic_eye = 2131165345;
+
+					// aapt resource value: 0x7F0700A2
+					public const int ic_eye_off = 2131165346;
+			
+			static Drawable()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Drawable()
+			{
+			}
+		}
+		
+		public partial class Layout
+		{
+			
+					// aapt resource value: 0x7F0C0060
+					public const int Tabbar = 2131492960;
+
+					// aapt resource value: 0x7F0C0061
+					public const int Toolbar = 2131492961;
+			
+			static Layout()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Layout()
+			{
+			}
+		}
+		
 		public partial class Styleable
 		{
 			

@@ -3,7 +3,6 @@
 namespace Quanotia.Mobile.Installer.App.Droid {
     
     
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.2.120")]
     public partial class Resource {
         
         public partial class Style {

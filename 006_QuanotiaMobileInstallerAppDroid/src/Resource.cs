@@ -1,5 +1,4 @@
 namespace Quanotia.Mobile.Installer.App.Droid {
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.2.120")]
     public partial class Resource {
         /// <summary>
         /// Static constructor runs before first member access, so identifiers refresh before any

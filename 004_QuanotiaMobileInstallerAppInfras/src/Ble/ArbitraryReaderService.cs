@@ -3,7 +3,7 @@ namespace Quanotia.Mobile.Installer.App.Infrastructure.Ble
     using System.Diagnostics;
     using System.Threading;
     using System.Threading.Tasks;
-    using Contracts.Ble;
+    using Quanotia.Mobile.Installer.Contracts.Ble;
     using Quanotia.Contracts.Bluetooth;
 
     /// <summary>

@@ -7,7 +7,7 @@ namespace Quanotia.Mobile.Installer.App.Infrastructure.Ble
     using System.Text;
     using System.Threading;
     using System.Threading.Tasks;
-    using Contracts.Ble;
+    using Quanotia.Mobile.Installer.Contracts.Ble;
     using NodaTime;
     using Quanotia.Bands;
     using Quanotia.Contracts.Bluetooth;

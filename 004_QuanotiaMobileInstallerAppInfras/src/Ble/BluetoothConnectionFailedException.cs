@@ -2,7 +2,7 @@ namespace Quanotia.Mobile.Installer.App.Infrastructure.Ble
 {
     using System;
     using System.Collections.Generic;
-    using Contracts.Ble;
+    using Quanotia.Mobile.Installer.Contracts.Ble;
     using JetBrains.Annotations;
     using Polly;
 

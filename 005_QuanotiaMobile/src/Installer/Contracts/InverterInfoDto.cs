@@ -1,7 +1,6 @@
 using System;
 using Newtonsoft.Json;
 using Quanotia.Contracts.Api;
-using Quanotia.Utils.Serialization;
 
 namespace Quanotia.Mobile.Installer.Contracts
 {

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using NodaTime;
 
 using Quanotia.Contracts.DeviceSettings;
-using Quanotia.Contracts.DeviceSettings.ForecastSettings;
-using Quanotia.Contracts.Enum;
 using Quanotia.Units;
 
 namespace Quanotia.Mobile.Installer.Contracts

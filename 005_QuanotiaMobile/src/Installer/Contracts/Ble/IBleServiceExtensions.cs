@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using Quanotia.Contracts.Bluetooth;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Utils;
-using Quanotia.Utils.Serialization;
 
 namespace Quanotia.Mobile.Installer.Contracts.Ble
 {

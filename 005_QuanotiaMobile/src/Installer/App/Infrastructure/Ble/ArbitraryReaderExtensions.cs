@@ -4,7 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Quanotia.Contracts.Bluetooth;
-using Quanotia.Utils.Serialization;
+using Quanotia.Utils;
 
 namespace Quanotia.Mobile.Installer.App.Infrastructure.Ble
 {
@@ -48,7 +48,7 @@ namespace Quanotia.Mobile.Installer.App.Infrastructure.Ble
 
             string resultStr = BleByteEncoding.Decompress(res, Encoding.UTF8);
 
-            var settings = QuanotiaFormattedJsonSettings.JsonSerializerSettings;
+            var settings = Serialization.QuanotiaFormattedJsonSettings;
             // Uses the shared formatted settings so the payload's naming and converters match the
             // sender's; a mismatched T yields defaults or a deserialization error.
             return JsonConvert.DeserializeObject<T>(resultStr, settings);

@@ -1,0 +1,16 @@
+// Stands in for Mono.Android's Java.Lang.Object, the base of every Android object the installer app
+// touches. There is no Java peer behind it.
+namespace Java.Lang
+{
+    public class Object : System.IDisposable
+    {
+        public void Dispose()
+        {
+            Dispose(true);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+    }
+}

@@ -1,0 +1,57 @@
+// Stands in for Plugin.BLE (Plugin.BLE.Abstractions): the value types the installer app's BLE code
+// reads from the adapter and its devices. Only the members that code calls are here.
+using System;
+
+namespace Plugin.BLE.Abstractions
+{
+    public enum ScanMode
+    {
+        Passive,
+        LowPower,
+        Balanced,
+        LowLatency
+    }
+
+    public enum DeviceState
+    {
+        Disconnected,
+        Connecting,
+        Connected,
+        Limited
+    }
+
+    /// <summary>
+    /// Advertisement data types, numbered as in the Bluetooth assigned numbers.
+    /// </summary>
+    public enum AdvertisementRecordType
+    {
+        UuidsComplete16Bit = 0x03,
+        UuidsComplete128Bit = 0x07
+    }
+
+    public class AdvertisementRecord
+    {
+        public AdvertisementRecord(AdvertisementRecordType type, byte[] data)
+        {
+            Type = type;
+            Data = data;
+        }
+
+        public AdvertisementRecordType Type { get; }
+
+        public byte[] Data { get; }
+    }
+
+    public struct ConnectParameters
+    {
+        public ConnectParameters(bool autoConnect = false, bool forceBleTransport = false)
+        {
+            AutoConnect = autoConnect;
+            ForceBleTransport = forceBleTransport;
+        }
+
+        public bool AutoConnect { get; }
+
+        public bool ForceBleTransport { get; }
+    }
+}

@@ -1,0 +1,28 @@
+// Stands in for Plugin.BLE (Plugin.BLE.Abstractions.Exceptions): the exceptions the installer
+// app's BLE code catches.
+using System;
+
+namespace Plugin.BLE.Abstractions.Exceptions
+{
+    public class DeviceConnectionException : Exception
+    {
+        public DeviceConnectionException(Guid deviceId, string deviceName, string message)
+            : base(message)
+        {
+            DeviceId = deviceId;
+            DeviceName = deviceName;
+        }
+
+        public Guid DeviceId { get; }
+
+        public string DeviceName { get; }
+    }
+
+    public class CharacteristicReadException : Exception
+    {
+        public CharacteristicReadException(string message)
+            : base(message)
+        {
+        }
+    }
+}

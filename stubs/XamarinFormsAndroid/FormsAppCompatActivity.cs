@@ -1,0 +1,16 @@
+// Stands in for Xamarin.Forms.Platform.Android's FormsAppCompatActivity: the activity that hosts a
+// Xamarin.Forms application, with the tab bar and toolbar layouts it inflates.
+namespace Xamarin.Forms.Platform.Android
+{
+    public class FormsAppCompatActivity : global::Android.App.Activity
+    {
+        public static int TabLayoutResource { get; set; }
+
+        public static int ToolbarResource { get; set; }
+
+        protected void LoadApplication(Application application)
+        {
+            Application.Current = application ?? throw new System.ArgumentNullException(nameof(application));
+        }
+    }
+}
