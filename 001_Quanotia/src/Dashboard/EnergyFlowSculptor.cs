@@ -40,7 +40,7 @@ namespace Quanotia.Dashboard
                     input.BackupLoadW,
                     input.PVW, input.ThirdPartyW,
                     input.HasBatteries,
-                    raw?.GridStatus.GetValueOrDefault() == SystemStatus.SystemStatusEnums.GridStatusValue.Disconnected ? null : input.GridNegativeIsImportW,
+                    raw?.GridStatus.GetValueOrDefault() == Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums.GridStatusValue.Disconnected ? null : input.GridNegativeIsImportW,
                     input.BatteryNegativeIsChargingW,
                     input.BatterySoC0to1,
                     input.Issues.Distinct().ToArray()));

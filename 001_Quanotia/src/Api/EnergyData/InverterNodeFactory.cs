@@ -53,7 +53,8 @@ namespace Quanotia.Api.EnergyData
                 batteryModels.Count,
                 batteryModels.ToArray(),
                 softwareVersion,
-                firmwareVersion);
+                firmwareVersion,
+                GetDynamicDataMetadata());
 
             var dynamicDataList = new List<EnergyNodeDynamicData>();
 
@@ -73,7 +74,7 @@ namespace Quanotia.Api.EnergyData
                     systemStatus?.Inverter?.Temperature == null ? null : (decimal?)systemStatus.Inverter.Temperature.Value,
                     SystemStatusHelper.GetBatterySummary(systemStatus)?.P == null ? null : (Watt?)SystemStatusHelper.GetBatterySummary(systemStatus).P.Value));
 
-            return new EnergyNode(identifier, staticData, dynamicDataList);
+            return new EnergyNode(identifier, staticData, dynamicDataList, null);
         }
 
         /// <summary>
@@ -108,7 +109,8 @@ namespace Quanotia.Api.EnergyData
                 batteryModels.Count,
                 batteryModels.ToArray(),
                 softwareVersion,
-                firmwareVersion);
+                firmwareVersion,
+                GetDynamicDataMetadata());
 
             var dynamicDataList = new List<EnergyNodeDynamicData>();
 
@@ -128,7 +130,28 @@ namespace Quanotia.Api.EnergyData
                     systemStatus?.Inverter?.Temperature == null ? null : (decimal?)systemStatus.Inverter.Temperature.Value,
                     SystemStatusHelper.GetBatterySummary(systemStatus)?.P == null ? null : (Watt?)SystemStatusHelper.GetBatterySummary(systemStatus).P.Value));
 
-            return new EnergyNode(identifier, staticData, dynamicDataList);
+            return new EnergyNode(identifier, staticData, dynamicDataList, null);
+        }
+
+        /// <summary>
+        /// Marks as measured the readings the status supplies to Make2_0 and Make2_19: frequency,
+        /// SoC, PV power, temperature and battery power.
+        /// </summary>
+        private static Dictionary<string, EnergyValueMetadata> GetDynamicDataMetadata()
+        {
+            return InverterNodeDynamicData.GetMetadata(
+                false,
+                false,
+                false,
+                false,
+                false,
+                false,
+                false,
+                true,
+                true,
+                true,
+                true,
+                true);
         }
 
         // Converts 0-100 SoC to 0-1.
@@ -192,12 +215,12 @@ namespace Quanotia.Api.EnergyData
                 .ToList();
 
             var batteryData = new BatteryData(
-                Current: summaryStatus?.I == null ? null : (decimal?)summaryStatus.I.Value,
-                Voltage: summaryStatus?.V == null ? null : (decimal?)summaryStatus.V.Value,
+                currentNegativeIsChargingA: summaryStatus?.I == null ? null : (decimal?)summaryStatus.I.Value,
+                voltageV: summaryStatus?.V == null ? null : (decimal?)summaryStatus.V.Value,
                 batteryVoltageType,
-                ModuleCount: summaryStatus?.Batteries?.Count ?? 0,
+                numberOfModules: summaryStatus?.Batteries?.Count ?? 0,
                 batteryCabinetDatas,
-                ModuleDatas: moduleDatas);
+                modules: moduleDatas);
 
             var batteryPowerW = summaryStatus?.P == null ? null : (Watt?)summaryStatus.P.Value;
 

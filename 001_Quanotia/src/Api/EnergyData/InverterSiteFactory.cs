@@ -9,6 +9,7 @@ namespace Quanotia.Api.EnergyData
     using Quanotia.Public.Api;
     using Quanotia.Public.Api.EnergyData;
     using Quanotia.Public.Api.Schedule;
+    using QuanotiaPowerModeDto = Quanotia.Public.Api.EnergyData.QuanotiaPowerModeDto;
     using Quanotia.Units;
     using Quanotia.Utils;
 
