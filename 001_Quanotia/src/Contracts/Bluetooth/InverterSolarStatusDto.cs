@@ -10,13 +10,13 @@ namespace Quanotia.Contracts.Bluetooth
     /// </summary>
     public class InverterSolarStatusDto
     {
-        public (Watt, Volt, Ampere)[] Phases { get; } = Array.Empty<(Watt, Volt, Ampere)>();
+        public (Watt Power, Volt Voltage, Ampere Current)[] Phases { get; } = Array.Empty<(Watt, Volt, Ampere)>();
 
         public InverterSolarStatusDto()
         {
         }
 
-        public InverterSolarStatusDto((Watt, Volt, Ampere)[] phases, Duration? age)
+        public InverterSolarStatusDto((Watt Power, Volt Voltage, Ampere Current)[] phases, Duration? age)
         {
             Phases = phases;
             Age = age;

@@ -176,7 +176,7 @@ namespace Quanotia.Contracts.Api.Settings
         /// Relay numbers start at 1. The changes go into the dictionary passed as patch, not into
         /// the builder's own state, and nothing is returned.
         /// </summary>
-        void SetRelayMode(int relayNumber1Based, RelayMode setMode, Dictionary<string, object> patch);
+        void SetRelayMode(int relayNumber1Based, Builders.RelayMode setMode, Dictionary<string, object> patch);
         /// <summary>
         /// Relay numbers start at 1. The deletion is written into the dictionary passed as patch.
         /// </summary>

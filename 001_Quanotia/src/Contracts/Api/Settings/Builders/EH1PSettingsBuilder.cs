@@ -694,25 +694,26 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             };
 
             var desired = new SettingsV2DesiredBase(
-                schedule: null,
-                timezone: null,
-                smartRelay: null,
-                inverterControl: patch,
-                telemetry: null,
-                hardware: null,
-                genSettings: null,
-                powerFactor: null);
+                emsSettings: null,
+                inverterSettings: null,
+                smartRelaySettings: null,
+                inverterControlSettings: patch,
+                siteSettings: null,
+                batteryManagerSettings: null,
+                constraints: null,
+                battery1ManagerSettings: null,
+                battery2ManagerSettings: null);
 
             var schedule = new ScheduleV2Dto(
-                desiredPriority: 20,
-                evaluatePriority: null,
+                priority: 20,
+                tzAlias: null,
                 startAtUtc: s.StartTimeUtc,
                 endAtUtc: s.StartTimeUtc.Add(s.Duration),
-                repeat: null,
-                after: null,
-                postponedUntil: null,
+                daysOfWeekActive: null,
+                startTimeOfDay: null,
+                endTimeOfDay: null,
                 duration: null,
-                desired: desired);
+                settings: desired);
 
             var scheduleJson = Newtonsoft.Json.Linq.JToken.FromObject(schedule, JsonSerializer.CreateDefault(Serialization.QuanotiaFormattedJsonSettings));
 
@@ -726,7 +727,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         }
 
         /// <inheritdoc />
-        public override (int desiredPriority, int evaluatePriority) GetSchedulePriority() => (10, 20);
+        public override (int, int) GetSchedulePriority() => (10, 20);
 
         /// <inheritdoc />
         public override ICommonSettingsBuilder AddMeterCheckModeSchedule(
@@ -740,21 +741,21 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             this.RemoveSchedulesOlderThen(0);
 
             var desiredEmsSettings = new EmsSettingsV2Desired(
-                                        mode: null,
-                                        writeMask: null,
-                                        capabilitiesFile: null,
-                                        capabilitiesUrl: null,
-                                        forceHardwareRestart: null,
-                                        batteryType: null,
-                                        minSoftVolt: null,
-                                        maxSoftVolt: null,
-                                        softChargeBandwidth: null,
-                                        dischargeBandwidth: null,
-                                        nominalBatteryVolt: null,
-                                        priorityPowerRamp: null,
-                                        zeroscanSlowRetries: null,
-                                        controlRate: EH1PSettingPaths.TelemetryRateMinSupported,
-                                        refreshRate: EH1PSettingPaths.TelemetryRateMinSupported);
+                                        staticIp: null,
+                                        staticSubnetMask: null,
+                                        staticGatewayIp: null,
+                                        staticDnsServer: null,
+                                        dhcp: null,
+                                        roleCapabilities: null,
+                                        telemetryBand1Seconds: null,
+                                        telemetryBand2Seconds: null,
+                                        telemetryBand3Seconds: null,
+                                        telemetryBand4Seconds: null,
+                                        telemetryBand5Seconds: null,
+                                        telemetryBand6Seconds: null,
+                                        telemetryBandCommissioningSeconds: null,
+                                        telemetryRateDefaultSeconds: EH1PSettingPaths.TelemetryRateMinSupported,
+                                        telemetryRateRelayActiveSeconds: EH1PSettingPaths.TelemetryRateMinSupported);
 
             var notDesiredInverterPower = new Dictionary<string, object>()
                                           {
@@ -774,25 +775,26 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                               };
 
             var desired = new SettingsV2DesiredBase(
-                schedule: desiredEmsSettings,
-                inverterControl: notDesiredInverterPower,
-                telemetry: null,
-                hardware: null,
-                genSettings: exportLimit,
-                timezone: null,
-                smartRelay: null,
-                powerFactor: null);
+                emsSettings: desiredEmsSettings,
+                inverterControlSettings: notDesiredInverterPower,
+                siteSettings: null,
+                batteryManagerSettings: null,
+                constraints: exportLimit,
+                inverterSettings: null,
+                smartRelaySettings: null,
+                battery1ManagerSettings: null,
+                battery2ManagerSettings: null);
 
             var schedule = new ScheduleV2Dto(
-                desiredPriority: 21,
-                evaluatePriority: null,
+                priority: 21,
+                tzAlias: null,
                 startAtUtc: startTimeUtc,
                 endAtUtc: startTimeUtc.Add(duration),
-                repeat: null,
-                after: null,
-                postponedUntil: null,
+                daysOfWeekActive: null,
+                startTimeOfDay: null,
+                endTimeOfDay: null,
                 duration: duration,
-                desired: desired);
+                settings: desired);
 
             var scheduleJson = Newtonsoft.Json.Linq.JToken.FromObject(schedule, JsonSerializer.CreateDefault(Serialization.QuanotiaFormattedJsonSettings));
 

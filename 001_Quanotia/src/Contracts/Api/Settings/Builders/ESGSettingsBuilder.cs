@@ -590,7 +590,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                 // must be legacy setting for mode
                 {ESGSettingPaths.InverterModePowerSettingName, s.Mode.PowerW}
             };
-            var builder = new SettingsV2DesiredBase(null, null, null, powerModeDictionary);
+            var builder = new SettingsV2DesiredBase(null, null, null, powerModeDictionary, null, null, null, null, null);
             // Power mode schedules use priority 20, the top of the range given by
             // GetSchedulePriority.
             var value = new ScheduleV2Dto(
@@ -614,7 +614,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             return this;
         }
 
-        public override (int MinPriority, int MaxPriority) GetSchedulePriority()
+        public override (int, int) GetSchedulePriority()
         {
             // Schedule priorities for this inverter lie between 10 and 20.
             return (10, 20);
@@ -643,8 +643,8 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                 null,
                 null,
                 // ensure maxes back to best values when exiting MCM
-                maxMeterInterval: ESGSettingPaths.TelemetryRateMinSupported,
-                maxInverterInterval: ESGSettingPaths.TelemetryRateMinSupported
+                telemetryRateDefaultSeconds: ESGSettingPaths.TelemetryRateMinSupported,
+                telemetryRateRelayActiveSeconds: ESGSettingPaths.TelemetryRateMinSupported
             );
 
             var exportLimitDictionary = new Dictionary<string, object>

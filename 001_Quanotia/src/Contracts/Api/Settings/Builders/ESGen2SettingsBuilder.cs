@@ -905,20 +905,20 @@ public class ESGen2SettingsBuilder : SettingsBuilder<ESGen2SettingsReader, ESGen
             [ESGen2SettingPaths.InverterModePowerSettingName] = s.Mode.PowerW,
         };
 
-        var desired = new SettingsV2DesiredBase(inverterSettings: settings);
+        var desired = new SettingsV2DesiredBase(null, null, null, settings, null, null, null, null, null);
 
         // The end time is the start plus the requested duration. The duration field itself is left
         // null.
         var schedule = new ScheduleV2Dto(
             priority: 20,
-            scheduleName: null,
+            tzAlias: null,
             startAtUtc: s.StartTimeUtc,
             endAtUtc: s.StartTimeUtc.Add(s.Duration),
-            daysToRun: null,
-            startOffset: null,
-            endOffset: null,
+            daysOfWeekActive: null,
+            startTimeOfDay: null,
+            endTimeOfDay: null,
             duration: null,
-            desired: desired);
+            settings: desired);
 
         var serializer = JsonSerializer.CreateDefault(Serialization.QuanotiaFormattedJsonSettings);
         var jTokenSchedule = JToken.FromObject(schedule, serializer);
@@ -945,7 +945,7 @@ public class ESGen2SettingsBuilder : SettingsBuilder<ESGen2SettingsReader, ESGen
     }
 
     /// <inheritdoc />
-    public override (int MaxScheduleToServe, int ScheduleUpdateInterval) GetSchedulePriority() => (10, 20);
+    public override (int, int) GetSchedulePriority() => (10, 20);
 
     /// <inheritdoc />
     public override ICommonSettingsBuilder AddMeterCheckModeSchedule(
@@ -999,14 +999,14 @@ public class ESGen2SettingsBuilder : SettingsBuilder<ESGen2SettingsReader, ESGen
         // 21.
         var schedule = new ScheduleV2Dto(
             priority: 21,
-            scheduleName: null,
+            tzAlias: null,
             startAtUtc: startTimeUtc,
             endAtUtc: startTimeUtc.Add(duration),
-            daysToRun: null,
-            startOffset: null,
-            endOffset: null,
+            daysOfWeekActive: null,
+            startTimeOfDay: null,
+            endTimeOfDay: null,
             duration: duration,
-            desired: desired);
+            settings: desired);
 
         var serializer = JsonSerializer.CreateDefault(Serialization.QuanotiaFormattedJsonSettings);
         var jTokenSchedule = JToken.FromObject(schedule, serializer);

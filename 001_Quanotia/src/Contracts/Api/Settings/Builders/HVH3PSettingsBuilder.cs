@@ -697,10 +697,10 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                 }
             };
 
-            var desiredSettings = new SettingsV2DesiredBase(emsSettings: null, scheduleSettings: null, smartRelaySettings: null, inverterControl: desired, exportLimitGoodWeSms1: null, regulationSettings: null, emsFirmware: null, invFirmware: null, inverterSettings: null);
+            var desiredSettings = new SettingsV2DesiredBase(emsSettings: null, inverterSettings: null, smartRelaySettings: null, inverterControlSettings: desired, siteSettings: null, batteryManagerSettings: null, battery1ManagerSettings: null, battery2ManagerSettings: null, constraints: null);
 
             // Priority 20 is the upper value returned by GetSchedulePriority.
-            var schedule = new ScheduleV2Dto(priority: 20, title: null, startAtUtc: s.StartTimeUtc, endAtUtc: s.StartTimeUtc.Add(s.Duration), noRepeat: null, start: null, end: null, duration: null, settings: desiredSettings);
+            var schedule = new ScheduleV2Dto(priority: 20, tzAlias: null, startAtUtc: s.StartTimeUtc, endAtUtc: s.StartTimeUtc.Add(s.Duration), daysOfWeekActive: null, startTimeOfDay: null, endTimeOfDay: null, duration: null, settings: desiredSettings);
 
             var scheduleJson = JToken.FromObject(schedule, JsonSerializer.CreateDefault(Serialization.QuanotiaFormattedJsonSettings));
 
@@ -755,23 +755,23 @@ namespace Quanotia.Contracts.Api.Settings.Builders
 
             var desiredSettings = new SettingsV2DesiredBase(
                 emsSettings: emsSettings,
-                scheduleSettings: null,
+                inverterSettings: null,
                 smartRelaySettings: null,
-                inverterControl: inverterControl,
-                exportLimitGoodWeSms1: null,
-                regulationSettings: null,
-                emsFirmware: null,
-                invFirmware: null,
-                inverterSettings: exportLimitControl);
+                inverterControlSettings: inverterControl,
+                siteSettings: null,
+                batteryManagerSettings: null,
+                battery1ManagerSettings: null,
+                battery2ManagerSettings: null,
+                constraints: exportLimitControl);
 
             var schedule = new ScheduleV2Dto(
                 priority: 21,
-                title: null,
+                tzAlias: null,
                 startAtUtc: startTimeUtc,
                 endAtUtc: startTimeUtc.Add(duration),
-                noRepeat: null,
-                start: null,
-                end: null,
+                daysOfWeekActive: null,
+                startTimeOfDay: null,
+                endTimeOfDay: null,
                 duration: duration,
                 settings: desiredSettings);
 

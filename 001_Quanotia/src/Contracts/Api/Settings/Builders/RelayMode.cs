@@ -6,20 +6,9 @@ namespace Quanotia.Contracts.Api.Settings.Builders
     public enum RelayMode
     {
         /// <summary>
-        /// The numbers match RelayModes below one for one, so casting between the two keeps the
+        /// The numbers match Models.RelayModes one for one, so casting between the two keeps the
         /// meaning.
         /// </summary>
-        Schedule = 0,
-        On = 1,
-        Off = 2,
-        SmartLoadControl = 3
-    }
-
-    /// <summary>
-    /// Must keep the same numbers as RelayMode.
-    /// </summary>
-    public enum RelayModes
-    {
         Schedule = 0,
         On = 1,
         Off = 2,

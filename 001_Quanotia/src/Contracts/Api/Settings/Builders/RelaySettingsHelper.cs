@@ -81,9 +81,9 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             {
                 case Public.Api.Relays.RelayMode.Schedule:
                     return RelayMode.Schedule;
-                case Public.Api.Relays.RelayMode.On:
+                case Public.Api.Relays.RelayMode.LoadOn:
                     return RelayMode.On;
-                case Public.Api.Relays.RelayMode.Off:
+                case Public.Api.Relays.RelayMode.LoadOff:
                     return RelayMode.Off;
                 case Public.Api.Relays.RelayMode.SmartLoadControl:
                     return RelayMode.SmartLoadControl;
@@ -139,7 +139,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                         // Off is the only non-schedule mode that may be sent together with
                         // schedules. In that case the new schedules are not added, and every
                         // existing schedule on the relay is deleted.
-                        if (request.SetMode == Public.Api.Relays.RelayMode.On || request.SetMode == Public.Api.Relays.RelayMode.SmartLoadControl)
+                        if (request.SetMode == Public.Api.Relays.RelayMode.LoadOn || request.SetMode == Public.Api.Relays.RelayMode.SmartLoadControl)
                         {
                             errors.Add($"Schedules provided with '{request.SetMode}' mode. This is an incompatible setup. Please provide either a non-schedule mode or schedules.");
                             return (messages, errors, robbo);

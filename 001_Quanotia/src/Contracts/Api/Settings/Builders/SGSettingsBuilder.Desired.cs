@@ -585,7 +585,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         /// low remove older than to encourage older schedules be overwritten
         /// </summary>
         /// <returns></returns>
-        public override (int Priority, int HoursOld) GetSchedulePriority() => (10, 20);
+        public override (int, int) GetSchedulePriority() => (10, 20);
 
         public override ICommonSettingsBuilder AddMeterCheckModeSchedule(string id, DateTime startTimeUtc, TimeSpan duration, Watt maxTestPower)
         {

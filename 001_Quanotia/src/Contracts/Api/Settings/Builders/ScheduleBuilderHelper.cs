@@ -315,7 +315,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         private static ScheduleV2Dto MapToDeviceTwinScheduleV2(InverterScheduleItemViewModel schedule, DateTimeZone localTimeZone)
         {
             var note = new Dictionary<string, object>();
-            var settings = new SettingsV2DesiredBase(null, null, null, note);
+            var settings = new SettingsV2DesiredBase(null, null, null, note, null, null, null, null, null);
 
             note[ESGSettingPaths.InverterModeSettingName] = ESGSettingsReader.ToTwinWorkMode(MapToV2(schedule.Mode));
             // Auto always carries 0 power. Other modes pass PowerInWatts through.
@@ -1064,7 +1064,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             // false.
             inverterControl.Add("InverterControl", MapInverterModeValueToBool(modeSchedule.Mode.Mode));
 
-            var settings = new SettingsV2DesiredBase(null, inverterControl);
+            var settings = new SettingsV2DesiredBase(null, inverterControl, null, null, null, null, null, null, null);
             
             // SI power-mode schedules are one-off only, bounded in UTC with no zone id. End is
             // start plus Duration.

@@ -73,7 +73,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         public abstract ICommonSettingsBuilder AddMeterCheckModeSchedule(string id, DateTime startTimeUtc, TimeSpan duration, Watt maxTestPower);
         public abstract ICommonSettingsBuilder AddPowerMode(int mode, decimal powerInWatts);
         public abstract ICommonSettingsBuilder AddMeterTestSettings(bool? meterConnectCheckFlag);
-        public abstract (int priority, int prioritySchedules) GetSchedulePriority();
+        public abstract (int, int) GetSchedulePriority();
 
         public abstract void SetRelayMode(int relayNumber1Based, RelayMode setMode, Dictionary<string, object> patch);
 

@@ -5,6 +5,7 @@ using System.Linq;
 using Quanotia.Contracts.Api.Settings.Paths;
 using Quanotia.Contracts.DeviceManagement;
 using Quanotia.Contracts.DeviceSettings;
+using ManagedInverterSettings = Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 using Quanotia.Contracts.DeviceSettings.SettingsV2;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Contracts.Telemetry.Enums;

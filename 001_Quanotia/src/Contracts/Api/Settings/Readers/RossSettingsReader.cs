@@ -634,7 +634,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
         }
 
         // Gets the desired power mode schedules.
-        public override (IList<PowerModeSchedule> powerModeSchedule, IList<DailyPowerModeSchedule> dailyPowerModeSchedule) GetDesiredPowerModeSchedules()
+        public override (IList<PowerModeSchedule>, IList<DailyPowerModeSchedule>) GetDesiredPowerModeSchedules()
         {
             // Relay actions are left out here, so only power mode schedules are mapped. Missing
             // schedule settings give an empty sequence and no error.

@@ -52,7 +52,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
         public abstract MeterTestSettingsDto GetMeterTestSettings(UniveralSettingSource source = UniveralSettingSource.Desired);
         public abstract TimeSpan? GetPowerRampRateLimit();
         public abstract GetInverterModeSettingsDto GetDesiredPowerModeSchedulesForPortal();
-        public abstract (IList<PowerModeSchedule> Scheduled, IList<DailyPowerModeSchedule> DailyScheduled) GetDesiredPowerModeSchedules();
+        public abstract (IList<PowerModeSchedule>, IList<DailyPowerModeSchedule>) GetDesiredPowerModeSchedules();
         public abstract MeterCommunicationInfoDto GetReportedGridMeterCommunicationInfo();
 
         public abstract string GetSerialNumberActual();
