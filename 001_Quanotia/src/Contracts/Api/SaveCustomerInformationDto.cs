@@ -1,4 +1,3 @@
-using Quanotia.Contracts.Api.Validation;
 
 namespace Quanotia.Contracts.Api
 {

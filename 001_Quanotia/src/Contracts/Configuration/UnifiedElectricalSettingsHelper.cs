@@ -4,7 +4,6 @@ using Cloud.Entities.EntityHelpers;
 using Quanotia.Contracts.Api.Settings;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.Telemetry.SystemStatus;
-using Quanotia.Contracts.Utils;
 using Quanotia.HardwareConfigurations;
 using Quanotia.Units;
 using Quanotia.Utils;

@@ -1,6 +1,4 @@
-using Quanotia.Contracts.Messages;
 using Quanotia.Contracts.Telemetry.Enums;
-using Quanotia.Contracts.Messages.Responses;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Bands;
 

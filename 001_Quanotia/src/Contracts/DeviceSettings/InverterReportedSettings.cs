@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Contracts.Telemetry.Enums;
 using Quanotia.Units;
-using Quanotia.Utilities;
 
 namespace Quanotia.Contracts.DeviceSettings
 {

@@ -5,7 +5,6 @@ using Quanotia.Contracts.Configuration;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.ViewModels;
 using Quanotia.HardwareConfigurations;
-using Quanotia.HardwareConfigurations.Models;
 using Quanotia.Utils;
 using System;
 using System.Linq;

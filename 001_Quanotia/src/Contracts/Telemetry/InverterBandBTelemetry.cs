@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using NodaTime;
 using NodaTime.Serialization.JsonNet;
 using Quanotia.Units;
-using Quanotia.Utilities;
 
 namespace Quanotia.Contracts.Telemetry
 {

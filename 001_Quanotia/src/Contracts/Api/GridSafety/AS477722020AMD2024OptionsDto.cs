@@ -1,13 +1,8 @@
 using Newtonsoft.Json.Linq;
 using NodaTime;
-using Quanotia.Contracts.Api.Devices;
-using Quanotia.Contracts.Api.Enums;
 using Quanotia.Contracts.DeviceSettings;
-using Quanotia.Contracts.DeviceSettings.CommandMessages;
-using Quanotia.Contracts.DeviceSettings.Events;
 using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 using Quanotia.Contracts.DeviceSettings.SettingsV2;
-using Quanotia.Contracts.Exceptions;
 using Quanotia.HardwareConfigurations;
 using static Quanotia.Contracts.Api.GridSafety.AS477722020AMD2024StandardConstants;
 

@@ -1,5 +1,4 @@
 using NodaTime;
-using Quanotia.Contracts.Api.Foundations;
 
 namespace Quanotia.Contracts.Api.GridSafety
 {

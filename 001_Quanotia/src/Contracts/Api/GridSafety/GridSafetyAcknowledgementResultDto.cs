@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using NodaTime;
-using Quanotia.Contracts.Api.Devices;
 using Quanotia.Contracts.DeviceSettings;
-using Quanotia.Contracts.DeviceSettings.CommandMessages;
-using Quanotia.Contracts.DeviceSettings.Events;
 using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 
 namespace Quanotia.Contracts.Api.GridSafety

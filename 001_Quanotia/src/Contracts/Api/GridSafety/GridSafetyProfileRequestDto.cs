@@ -1,5 +1,4 @@
 using System;
-using Quanotia.Contracts.Api.Devices;
 
 namespace Quanotia.Contracts.Api.GridSafety
 {

@@ -1,5 +1,4 @@
 using System;
-using Quanotia.Contracts.Api.Resources;
 
 namespace Quanotia.Contracts.Api.GridSafety
 {

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using NodaTime;
-using Quanotia.Contracts.Api.Devices;
-using Quanotia.Contracts.Api.Security;
 using Quanotia.Contracts.Api.Settings.Models;
 using Quanotia.Contracts.DeviceSettings;
-using Quanotia.Contracts.DeviceSettings.Events;
 
 namespace Quanotia.Contracts.Api.GridSafety
 {

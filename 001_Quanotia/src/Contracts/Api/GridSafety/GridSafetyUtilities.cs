@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using Quanotia.Bands.Inverter;
-using Quanotia.Contracts.Api.Devices;
-using Quanotia.Contracts.Api.Enums;
 using Quanotia.HardwareConfigurations;
 using Quanotia.Utils;
 

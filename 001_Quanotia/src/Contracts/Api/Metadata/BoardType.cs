@@ -1,9 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using Quanotia.Bands.Inverter;
-using Quanotia.Contracts.Api.DeviceSettings;
-using Quanotia.Contracts.Api.Inverter;
 using Quanotia.Contracts.Telemetry;
-using Quanotia.Public.Contracts.V20250301;
 
 namespace Quanotia.Contracts.Api.Metadata
 {

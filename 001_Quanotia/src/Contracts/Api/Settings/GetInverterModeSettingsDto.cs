@@ -1,5 +1,4 @@
 using Quanotia.Contracts.DeviceSettings;
-using Quanotia.Contracts.Telemetry.Settings;
 using System.Collections.Generic;
 
 namespace Quanotia.Contracts.Api.Settings

@@ -1,5 +1,4 @@
 using Quanotia.Contracts.Telemetry;
-using Quanotia.Contracts.Telemetry.Settings;
 
 namespace Quanotia.Contracts.Api.Settings
 {

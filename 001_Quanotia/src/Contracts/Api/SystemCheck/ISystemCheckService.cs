@@ -1,4 +1,3 @@
-using Quanotia.Public.Api.SystemChecks;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;

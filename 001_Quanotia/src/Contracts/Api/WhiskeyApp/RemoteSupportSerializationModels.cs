@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using Quanotia.Contracts.Api.VPP;
 using Quanotia.Contracts.Telemetry;
 
 namespace Quanotia.Contracts.Api.WhiskeyApp

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using NodaTime;
 using System.Linq;
-using Quanotia.Contracts.Application;
 using static Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
 
 

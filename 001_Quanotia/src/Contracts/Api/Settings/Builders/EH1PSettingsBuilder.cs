@@ -12,14 +12,11 @@ namespace Quanotia.Contracts.Api.Settings.Builders
     using Quanotia.Contracts.Api.Settings.Paths;
     using Quanotia.Contracts.Api.Settings.Readers;
     using Quanotia.Contracts.DeviceSettings;
-    using Quanotia.Contracts.DeviceSettings.ChangeRequests;
     using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
     using Quanotia.Contracts.DeviceSettings.SettingsV2;
-    using Quanotia.Contracts.Hivemind.Abstractions;
     using Quanotia.Contracts.Telemetry;
     using Quanotia.Contracts.Telemetry.Enums;
     using Quanotia.Contracts.ViewModels;
-    using Quanotia.Public.Api.Integrations;
     using Quanotia.Public.Api.Relays;
     using Quanotia.Units;
     using Quanotia.Utils;

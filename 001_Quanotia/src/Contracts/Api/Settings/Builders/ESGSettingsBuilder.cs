@@ -15,14 +15,12 @@ namespace Quanotia.Contracts.Api.Settings.Builders
     using Quanotia.Contracts.Api.Settings.Models;
     using Quanotia.Contracts.Api.Settings.Paths;
     using Quanotia.Contracts.Api.Settings.Readers;
-    using Quanotia.Contracts.Api.Telemetry;
     using Quanotia.Contracts.DeviceSettings;
     using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
     using Quanotia.Contracts.DeviceSettings.SettingsV2;
     using Quanotia.Contracts.Telemetry;
     using Quanotia.Contracts.Telemetry.Enums;
     using Quanotia.Contracts.ViewModels;
-    using Quanotia.DeviceSettings.DataAccessLayer.Repositories.Abstractions;
     using Quanotia.Extensions;
     using Quanotia.Public.Api.Relays;
     using Quanotia.Utils;

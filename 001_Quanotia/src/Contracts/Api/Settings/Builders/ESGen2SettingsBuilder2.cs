@@ -1,15 +1,8 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Quanotia.Contracts.Api.Settings.Formatters;
 using Quanotia.Contracts.Api.Settings.Models;
-using Quanotia.Contracts.Api.Settings.Models.ApiUpdateRequests;
 using Quanotia.Contracts.DeviceSettings;
-using Quanotia.Contracts.DeviceSettings.Dto.SettingsBuilder;
 using Quanotia.Contracts.DeviceSettings.SettingsV2;
-using Quanotia.Contracts.References;
-using Quanotia.Domain.Constants;
-using Quanotia.FeatureServices;
-using Quanotia.Utils.Interface;
 using static Quanotia.Utils.Serialization;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using System.Linq;
 using NodaTime;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Quanotia.Contracts.Api.Extensions;
 using Quanotia.Contracts.Api.Settings.ChangeRequests;
 using Quanotia.Contracts.Api.Settings.Models;
 using Quanotia.Contracts.Api.Settings.Paths;
@@ -22,8 +21,6 @@ using Quanotia.Units;
 using Quanotia.Utils;
 using Quanotia.Contracts.DeviceSettings.SettingsV2;
 using Quanotia.Public.Api.Relays;
-using Quanotia.Contracts.Telemetry.Enums.Relays;
-using Quanotia.Public.Api.Relays.Schedule;
 
 namespace Quanotia.Contracts.Api.Settings.Builders
 {

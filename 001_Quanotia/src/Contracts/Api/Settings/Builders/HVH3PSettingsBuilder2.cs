@@ -3,7 +3,6 @@ using Newtonsoft.Json.Linq;
 using Quanotia.Contracts.Api.Settings.Paths;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.DeviceSettings.SettingsV2;
-using Quanotia.Helpers;
 using static Quanotia.Utils.Serialization;
 using System;
 using System.Collections.Generic;

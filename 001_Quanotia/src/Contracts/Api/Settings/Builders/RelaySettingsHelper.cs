@@ -4,7 +4,6 @@ using System.Linq;
 
 using NodaTime;
 
-using Quanotia.Contracts.ApiSettingsHelpers;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.DeviceSettings.SettingsV2;
 using Quanotia.Contracts.Telemetry;

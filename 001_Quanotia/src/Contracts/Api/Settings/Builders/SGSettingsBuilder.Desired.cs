@@ -9,7 +9,6 @@ using Quanotia.Contracts.Api.Settings.ChangeRequests;
 using Quanotia.Contracts.Api.Settings.Models;
 using Quanotia.Contracts.Api.Settings.Paths;
 using Quanotia.Contracts.Api.Settings.Readers;
-using Quanotia.Contracts.Avro.Serialisation;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 using Quanotia.Contracts.DeviceSettings.SettingsV2;

@@ -6,7 +6,6 @@ using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Quanotia.Contracts.Api.OperatingEnvelopes;
-using Quanotia.Contracts.Api.Schedule;
 using Quanotia.Contracts.Api.Settings.Paths;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.DeviceSettings.SettingsV2;

@@ -15,8 +15,6 @@ using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 using Quanotia.Contracts.Product;
 using Quanotia.Units;
 using NodaTime;
-using Quanotia.Contracts.Api.Settings.Validators;
-using Quanotia.Contracts.Api.Settings.Results;
 using Quanotia.Utils;
 
 namespace Quanotia.Contracts.Api.Settings.Builders

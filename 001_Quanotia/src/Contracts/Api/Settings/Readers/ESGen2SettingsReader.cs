@@ -10,7 +10,6 @@ using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 using Quanotia.Contracts.DeviceSettings.SettingsV2;
 using Quanotia.Contracts.ViewModels;
 using Quanotia.Utils;
-using Quanotia.Utils.Json;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Contracts.Telemetry.Enums;
 using Quanotia.Units;

@@ -14,7 +14,6 @@ using Quanotia.Contracts.ViewModels;
 using Quanotia.HardwareConfigurations;
 using Quanotia.Public.Api.Schedule;
 using Quanotia.Units;
-using Quanotia.Utils.ExtensionMethods;
 
 namespace Quanotia.Contracts.Api.Settings.Readers
 {

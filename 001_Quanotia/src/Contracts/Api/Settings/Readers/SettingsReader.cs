@@ -1,6 +1,4 @@
-using GoodWe.Modbus;
 using Newtonsoft.Json.Linq;
-using Quanotia.Contracts.ApiV2.GoodWeX1Boost.Modbus;
 using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 using Quanotia.Contracts.DeviceManagement;
 using Quanotia.Contracts.Product;
@@ -10,7 +8,6 @@ using Quanotia.Units;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quanotia.Contracts.ApiV2.Exceptions;
 using Quanotia.Contracts.Api.Settings.Paths;
 
 namespace Quanotia.Contracts.Api.Settings.Readers
