@@ -181,12 +181,12 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
         /// directly by Clone.
         /// </summary>
         [SystemStatus(LogLevel = LogLevels.LEVEL1, Role = Roles.USER, Visibility = Visibilities.DETAILED,
-             Units = WattHour.Kilo)]
+             Units = "kWh")]
         [Display(Name = "Total Battery Charging Energy", Description = "Total Battery Charging Energy")]
         public double? TotalChargingEnergykWh;
 
         [SystemStatus(LogLevel = LogLevels.LEVEL1, Role = Roles.USER, Visibility = Visibilities.DETAILED,
-             Units = WattHour.Kilo)]
+             Units = "kWh")]
         [Display(Name = "Total Battery Discharging Energy", Description = "Total Battery Discharging Energy")]
         public double? TotalDischargingEnergykWh;
 
@@ -276,7 +276,7 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
         
         // Statistics
         [SystemStatus(LogLevel = LogLevels.LEVEL2, Role = Roles.SYSTEM_ADMIN, Visibility = Visibilities.NONE,
-             Units = WattHour.Kilo)]
+             Units = "kWh")]
         [Display(Name = "Day Total  Charging", Description = "Total energy input into the battery this day")]
         public double? DayTotalInputE
         {
@@ -285,7 +285,7 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
         }
 
         [SystemStatus(LogLevel = LogLevels.LEVEL2, Role = Roles.SYSTEM_ADMIN, Visibility = Visibilities.NONE,
-             Units = WattHour.Kilo)]
+             Units = "kWh")]
         [Display(Name = "Day Total  Discharging", Description = "Total energy output from the battery this day")]
         public double? DayTotalOutputE
         {

@@ -1,0 +1,161 @@
+using System;
+using System.Linq;
+using NodaTime;
+using Quanotia.Contracts.Api.Settings;
+using Quanotia.Contracts.Bluetooth;
+using Quanotia.Contracts.Dashboard;
+using Quanotia.Contracts.Dashboard.ViewModels;
+using Quanotia.Contracts.Telemetry;
+using Quanotia.Units;
+using Xunit;
+using static Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
+using InverterModeValue = Quanotia.Contracts.Telemetry.InverterModeValue;
+
+namespace Quanotia.Tests
+{
+    // Part 001, Contracts: settings builders and readers, schedules, system status, snapshots,
+    // energy flow, BLE codecs, product specifications.
+    public class QuanotiaContractsTests
+    {
+        // Job 6: CT flip status codec.
+        [Fact]
+        public void CtFlipFlagsToggleBitsOfTheCurrentWord()
+        {
+            var two = CtFlipStatusEncoder.Decode(2);
+            Assert.False(two.IsCt1Flipped);
+            Assert.True(two.IsCt2Flipped);
+            Assert.Equal(2, CtFlipStatusEncoder.Encode(3, true, false));
+
+            var three = CtFlipStatusEncoder.DecodeThreeCtNeutral(0x05);
+            Assert.Equal(new bool?[] { true, false, true, false }, new[] { three.IsNeutralFlipped, three.IsCt1Flipped, three.IsCt2Flipped, three.IsCt3Flipped });
+            Assert.Equal(0x01, CtFlipStatusEncoder.EncodeThreeCtNeutral(0x05, new CtFlipStatusEncoder.CtFlipThreeCtNeutralDecoded(null, null, true, null)));
+        }
+
+        [Fact]
+        public void CtFlipWithoutAWordIsUnknownNotFalse()
+        {
+            Assert.Null(CtFlipStatusEncoder.Decode(null).IsCt1Flipped);
+            Assert.Null(CtFlipStatusEncoder.DecodeThreeCtNeutral(null).IsCt3Flipped);
+        }
+
+        // Job 9: energy flow DTOs.
+        [Fact]
+        public void EnergyFlowDtoDeducesGridAndBatteryStatus()
+        {
+            var flow = new EnergyFlowDto2(100, 0, 500, null, gridNegativeIsImportW: -300, hasBatteries: true,
+                batteryNegativeIsChargingW: null, batterySoC0to1: 0.5m, issues: Array.Empty<EnergyFlowIssue>(),
+                atUtc: Instant.FromUtc(2026, 1, 1, 0, 0), atLocal: null, batteriesDisabled: false);
+
+            Assert.Equal(GridStatusValue.Import, flow.GridStatus);
+            Assert.Equal("Buying", EnergyFlowDto2.GetGridStatusString(flow.GridStatus));
+            Assert.Equal(BatteryStatusValue.Offline, flow.BatteryStatus);
+            Assert.Equal((Watt)0, flow.BatteryNegativeIsChargingW);
+        }
+
+        [Theory]
+        [InlineData(null, GridStatusValue.Unknown)]
+        [InlineData(0, GridStatusValue.Idle)]
+        [InlineData(-1, GridStatusValue.Import)]
+        [InlineData(1, GridStatusValue.Export)]
+        public void GridStatusFollowsTheSignOfTheReading(int? negativeIsImportW, GridStatusValue expected)
+        {
+            Assert.Equal(expected, EnergyFlow.DeduceGridStatus(negativeIsImportW.HasValue ? (Watt)negativeIsImportW.Value : null));
+        }
+
+        [Fact]
+        public void DisabledBatteriesWinOverNoBatteries()
+        {
+            EnergyFlowDto2 Flow(bool hasBatteries, bool disabled) => new EnergyFlowDto2(0, 0, null, null, null, hasBatteries, 0,
+                null, Array.Empty<EnergyFlowIssue>(), Instant.MinValue, null, disabled);
+
+            Assert.Equal(BatteryStatusValue.Disabled, Flow(false, true).BatteryStatus);
+            Assert.Null(Flow(false, false).BatteryStatus);
+            Assert.Equal("No Battery", EnergyFlowDto2.GetBatteryStatusString(Flow(false, true)));
+            Assert.Equal(BatteryStatusValue.Idle, Flow(true, false).BatteryStatus);
+        }
+
+        // Job 10: BLE codecs and the chunk collector.
+        [Fact]
+        public void ChunkedWriteReassemblesThePayload()
+        {
+            var payload = Enumerable.Range(0, 250).Select(i => (byte)i).ToArray();
+            var chunks = ChunkedBleWriteCollector.GetChunkSequence(payload, 104).ToList();
+
+            Assert.Equal(new[] { 0, 1, 2 }, chunks.Select(c => c.Index));
+            Assert.Equal(payload, chunks.Collect(new ChunkedBleWriteCollector()));
+        }
+
+        [Fact]
+        public void ChunkCollectorRejectsOutOfOrderAndTerminatorChunks()
+        {
+            var chunks = ChunkedBleWriteCollector.GetChunkSequence(new byte[200], 104).ToList();
+            var collector = new ChunkedBleWriteCollector();
+
+            collector.Accept(chunks[0]);
+            Assert.IsType<OutOfOrderByteChunk>(collector.Accept(chunks[2]));
+            Assert.Throws<FailedReliableReadException>(() => collector.GetResultOrThrow());
+            Assert.Throws<InvalidOperationException>(() => collector.Accept(new ByteChunk(-1, Array.Empty<byte>())));
+        }
+
+        [Fact]
+        public void SolarStatusRoundTripsInWattsAndTenths()
+        {
+            var status = new InverterSolarStatusDto(new (Watt, Volt, Ampere)[] { (1500, 230.4m, 6.5m), (20, 100, 0.2m) }, Duration.FromSeconds(12));
+
+            var (age, solar) = BleByteEncoding.DecodeSolarStatus(BleByteEncoding.EncodeSolarStatus(status));
+
+            Assert.Equal(Duration.FromSeconds(12), age);
+            Assert.Equal((Watt)1500, solar[0].Power);
+            Assert.Equal((Volt)230.4m, solar[0].Volt);
+            Assert.Equal((Ampere)0.2m, solar[1].Amps);
+            Assert.Empty(BleByteEncoding.DecodeSolarStatus(BleByteEncoding.EncodeSolarStatus(new InverterSolarStatusDto(status.Phases, null))).Solar);
+        }
+
+        [Fact]
+        public void InverterStatusKeepsNullsThroughTheirSentinels()
+        {
+            var status = new InverterStatusDto(InverterModeValue.ChargeBattery, 2000, InverterModeValue.Auto, null, null, null, null, null);
+
+            var decoded = BleByteEncoding.DecodeInverterStatus(BleByteEncoding.EncodeInverterStatus(status));
+
+            Assert.Equal(InverterModeValue.ChargeBattery, decoded.DesiredInverterMode);
+            Assert.Equal((Watt)2000, decoded.DesiredInverterPower);
+            Assert.Null(decoded.ReportedInverterPower);
+            Assert.Null(decoded.InverterWorkMode);
+            Assert.Null(decoded.ErrorMessage);
+        }
+
+        [Fact]
+        public void SystemStatusPowersAreClampedToInt16()
+        {
+            var status = new InstallerAppSystemStatusDto(0.456m, 40000, -40000, 1200, 0, 0,
+                Duration.FromSeconds(1), Duration.FromSeconds(2), Duration.FromSeconds(3), Duration.MaxValue);
+
+            var decoded = BleByteEncoding.DecodeInstallerAppSystemStatus(BleByteEncoding.EncodeInstallerAppSystemStatus(status));
+
+            Assert.Equal(0.46m, decoded.BatterySoC0to1);
+            Assert.Equal((Watt)short.MaxValue, decoded.Battery);
+            Assert.Equal((Watt)short.MinValue, decoded.Grid);
+            Assert.Equal(Duration.FromSeconds(ushort.MaxValue), decoded.BandEAge);
+        }
+
+        [Fact]
+        public void ErrorCodesAreTrimmedToOneMtu()
+        {
+            var encoder = new BleGeneralErrorEncoder();
+            var errors = Enumerable.Repeat(ErrorCode.NoBatteries, 100).ToArray();
+
+            var payload = encoder.Encode(errors);
+
+            Assert.Equal(184, payload.Length);
+            Assert.Equal(92, encoder.Decode(payload).Count(e => e == ErrorCode.NoBatteries));
+        }
+
+        [Fact]
+        public void MeterCheckFlagRequestCarriesIdAndWriteFlag()
+        {
+            Assert.Equal(("meter-1", true), MeterCheckFlagRequestEncoder.Decode(MeterCheckFlagRequestEncoder.Encode("meter-1", true)));
+            Assert.False(MeterCheckFlagRequestEncoder.Decode(new byte[] { 0x01 }).Write);
+        }
+    }
+}
