@@ -27,6 +27,21 @@ namespace Quanotia.Contracts
         }
 
         /// <summary>
+        /// Returns the value stored under key when it is a T; otherwise stores defaultValue under key
+        /// and returns it, so what the caller then writes into it ends up in the tree.
+        /// </summary>
+        public static T ValOrDefault<T>(this Dictionary<string, object> tree, string key, T defaultValue)
+        {
+            if (tree.TryGetValue(key, out var value) && value is T existing)
+            {
+                return existing;
+            }
+
+            tree[key] = defaultValue;
+            return defaultValue;
+        }
+
+        /// <summary>
         /// The value under key as invariant text, or null when the dictionary or the key is missing.
         /// </summary>
         public static string TryGetStringValue(this Dictionary<string, object> settings, string key)

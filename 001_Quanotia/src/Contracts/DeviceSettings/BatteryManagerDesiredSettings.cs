@@ -223,7 +223,7 @@ namespace Quanotia.Contracts.DeviceSettings
             : this(manufacturer, batteryCount, null, null, null, null, null, null, null, null, null,
                    null, null, null, null, null, null, null, null, null, null, null, null, null, null,
                    null, null, null, null, null, null, null, null, null, null, null, null, null, null,
-                   null, null, null, null)
+                   null, null, null, null, null, null)
         {
         }
 

@@ -228,14 +228,12 @@ namespace Quanotia.Contracts.DeviceSettings
         /// </summary>
         [JsonConstructor]
         public RossReportedSettings() : this(
-            new BatteryManagerReportedSettings(),
+            new BatteryManagerReportedSettings(null, null),
             LogLevelConfig.Default,
             new InverterReportedSettings(
-                new BatteryReportedSettings(),
+                new BatteryReportedSettings(null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null),
                 null,
-                new InverterEnvironmentSettings(),
-                null,
-                null,
+                new InverterEnvironmentSettings(null, null, null, null, null, null, null, null),
                 null,
                 null,
                 null,
@@ -245,10 +243,12 @@ namespace Quanotia.Contracts.DeviceSettings
                 null,
                 null,
                 null,
-                new InverterRelayCheckReportedSettings()),
+                null,
+                null,
+                new InverterRelayCheckReportedSettings(), null, null, null),
             new ScheduleReportedSettings(0),
             new ConstraintReportedSettings(0),
-            new ConnectivityReportedSettings(),
+            new ConnectivityReportedSettings(null, null, null, 0, null),
             new RelayReportedSettings(),
             null,
             null,

@@ -26,13 +26,13 @@ namespace Quanotia.Contracts.Product
             // A null card is not an error: it falls back to the capabilities of an unknown model
             // rather than throwing, so callers always get a specification.
             if (identityCard == null)
-                return Get(new ModelInfo(HardwareModel.Unknown));
+                return Get(new ModelInfo(HardwareModel.Unknown, 0));
 
             var deviceModelDetails = identityCard.GetModelInfo();
             // The card may carry a model string that cannot be resolved; that case gets the same
             // unknown-model fallback as a null card.
             if (deviceModelDetails == null)
-                return Get(new ModelInfo(HardwareModel.Unknown));
+                return Get(new ModelInfo(HardwareModel.Unknown, 0));
 
             return Get(deviceModelDetails);
         }
@@ -62,8 +62,8 @@ namespace Quanotia.Contracts.Product
             var hardwareSettings = new HardwareConfigurationProvider().TryIdentifyDevice(
                                                                     hardwareType: HardwareType.Inverter,
                                                                     hardwareModel: details.HardwareModel,
-                                                                    armVersion: details.ArmVersion,
-                                                                    rossMajorVersion: 0);
+                                                                    firmwareVersion: details.ArmVersion,
+                                                                    rossBigVersion: 0);
 
             // Order of the provider's candidates matters: only the first is kept.
             return hardwareSettings.FirstOrDefault();

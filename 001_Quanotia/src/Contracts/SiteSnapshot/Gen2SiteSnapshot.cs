@@ -80,16 +80,16 @@ namespace Quanotia.Contracts.SiteSnapshot
 
             this.Grid = new Grid(
                 name: "Grid",
-                power: (decimal)(ss.Grid?.P ?? 0) * Watt.Unit,
-                voltage: (decimal)(ss.Grid?.V ?? 0) * Volt.Unit,
-                current: (decimal)(ss.Grid?.I ?? 0) * Ampere.Unit,
-                powerFactor: (decimal?)(ss.Grid?.PowerFactor ?? 0),
-                frequency: (decimal?)(ss.Grid?.F ?? 0),
+                pW: (decimal)(ss.Grid?.P ?? 0) * Watt.Unit,
+                vV: (decimal)(ss.Grid?.V ?? 0) * Volt.Unit,
+                iA: (decimal)(ss.Grid?.I ?? 0) * Ampere.Unit,
+                powerFactorMinus1To1: (decimal?)(ss.Grid?.PowerFactor ?? 0),
+                frequencyHz: (decimal?)(ss.Grid?.F ?? 0),
                 status: gridStatus,
-                energyTotalImport: AsWattHours(ss.Grid?.DayTotalImportE),
-                energyTotalExport: AsWattHours(ss.Grid?.DayTotalExportE),
-                energyAllTimeTotalImport: AsWattHours(ss.Grid?.AllTimeTotalImportE),
-                energyAllTimeTotalExport: AsWattHours(ss.Grid?.AllTimeTotalExportE)
+                dayTotalImportEWh: AsWattHours(ss.Grid?.DayTotalImportE),
+                dayTotalExportEWh: AsWattHours(ss.Grid?.DayTotalExportE),
+                totalImportEWh: AsWattHours(ss.Grid?.AllTimeTotalImportE),
+                totalExportEWh: AsWattHours(ss.Grid?.AllTimeTotalExportE)
             );
 
             //PVs
@@ -103,9 +103,9 @@ namespace Quanotia.Contracts.SiteSnapshot
                     // Each string's power, voltage and current default to zero when missing.
                     pvs.Add(new BasicCircuit(
                         name: "PV" + (i + 1),
-                        power: AsWatts(ss.PV?.PVs?[i].P),
-                        voltage: AsVolts(ss.PV?.PVs?[i].V),
-                        current: AsAmperes(ss.PV?.PVs?[i].I)));
+                        pW: AsWatts(ss.PV?.PVs?[i].P),
+                        vV: AsVolts(ss.PV?.PVs?[i].V),
+                        iA: AsAmperes(ss.PV?.PVs?[i].I)));
                 }
             }
 
@@ -114,18 +114,18 @@ namespace Quanotia.Contracts.SiteSnapshot
             // The daily energy arrives in kWh and is scaled to Wh, so 2.5 becomes 2500 Wh. A
             // missing value gives 0 Wh.
             this.SolarArray = new SolarArray(
-                power: (decimal)(ss.PV?.P ?? 0) * Watt.Unit,
-                energyToday: (decimal)(ss.PV?.DayTotalE * 1000 ?? 0) * WattHour.Unit,
-                energyAllTime: AsWattHours(ss.PV?.AllTimeTotalE)
+                pW: (decimal)(ss.PV?.P ?? 0) * Watt.Unit,
+                dayTotalEWh: (decimal)(ss.PV?.DayTotalE * 1000 ?? 0) * WattHour.Unit,
+                totalEnergyWh: AsWattHours(ss.PV?.AllTimeTotalE)
                 );
 
             // Null when the report has no third-party inverter, so callers can tell "absent" from
             // "producing nothing".
             this.ThirdPartyInverter = ss?.ThirdPartyInverter == null ? null :
                 new SolarArray(
-                power: (decimal)(ss.ThirdPartyInverter?.P ?? 0) * Watt.Unit,
-                energyToday: (decimal)(ss.ThirdPartyInverter?.DayTotalE * 1000 ?? 0) * WattHour.Unit,
-                energyAllTime: AsWattHours(ss.ThirdPartyInverter?.AllTimeTotalE)
+                pW: (decimal)(ss.ThirdPartyInverter?.P ?? 0) * Watt.Unit,
+                dayTotalEWh: (decimal)(ss.ThirdPartyInverter?.DayTotalE * 1000 ?? 0) * WattHour.Unit,
+                totalEnergyWh: AsWattHours(ss.ThirdPartyInverter?.AllTimeTotalE)
                 );
 
             //Battery
@@ -141,23 +141,23 @@ namespace Quanotia.Contracts.SiteSnapshot
                 // InverterReportsConnectedBattery before trusting them.
                 this.EnergyStoreAsSeenByInverter = new EnergyStore(
                     name: "Battery (Inv)",
-                    power: (decimal)(batteryData?.P ?? 0) * Watt.Unit,
-                    voltage: (decimal)(batteryData?.V ?? 0) * Volt.Unit,
-                    current: (decimal)(batteryData?.I ?? 0) * Ampere.Unit,
-                    energyIn: (decimal)(batteryData?.DayTotalInputE * 1000 ?? 0) * WattHour.Unit,
-                    energyOut: (decimal)(batteryData?.DayTotalOutputE * 1000 ?? 0) * WattHour.Unit,
-                    percentCharged: (decimal)(batteryData?.SoC ?? 0) / 100,
-                    stateOfHealth: (decimal)(batteryData?.SOH ?? 0) / 100,
-                    capacity: (Capacity)(decimal)(batteryData?.Capacity ?? 0),
-                    ratedCapacity: (WattHour?)batteryData?.RatedCapacity,
-                    maxChargeCurrent: GetMinCurrentOrNull(batteryData, b => b.MaxChargeCurrent),
-                    maxDischargeCurrent: GetMinCurrentOrNull(batteryData, b => b.MaxDischargeCurrent),
-                    moduleCount: batteryData?.Batteries?.Count() ?? 0,
+                    pW: (decimal)(batteryData?.P ?? 0) * Watt.Unit,
+                    vV: (decimal)(batteryData?.V ?? 0) * Volt.Unit,
+                    iA: (decimal)(batteryData?.I ?? 0) * Ampere.Unit,
+                    dayTotalImportEWh: (decimal)(batteryData?.DayTotalInputE * 1000 ?? 0) * WattHour.Unit,
+                    dayTotalExportEWh: (decimal)(batteryData?.DayTotalOutputE * 1000 ?? 0) * WattHour.Unit,
+                    soc0to1: (decimal)(batteryData?.SoC ?? 0) / 100,
+                    soh0to1: (decimal)(batteryData?.SOH ?? 0) / 100,
+                    capacityAh: (Capacity)(decimal)(batteryData?.Capacity ?? 0),
+                    ratedCapacityWh: (WattHour?)batteryData?.RatedCapacity,
+                    minMaxChargeCurrentA: GetMinCurrentOrNull(batteryData, b => b.MaxChargeCurrent),
+                    minMaxDischargeCurrentA: GetMinCurrentOrNull(batteryData, b => b.MaxDischargeCurrent),
+                    batteryCount: batteryData?.Batteries?.Count() ?? 0,
                     //What do we do when BatteryVoltageType enum is laggin behind?
                     //Does it date back to the time where inverter had no notion?
-                    batteryVoltageType: batteryData?.BatteryVoltageType ?? BatteryVoltageType.Unknown,
-                    maxNominalVoltage: (decimal)(batteryData?.MinCellVoltage ?? 0) * Volt.Unit, //inverter uses closest battery voltage range
-                    minNominalVoltage: (decimal)(batteryData?.MaxCellVoltage ?? 0) * Volt.Unit,
+                    voltageType: batteryData?.BatteryVoltageType ?? BatteryVoltageType.Unknown,
+                    minCellVoltage: (decimal)(batteryData?.MinCellVoltage ?? 0) * Volt.Unit, //inverter uses closest battery voltage range
+                    maxCellVoltage: (decimal)(batteryData?.MaxCellVoltage ?? 0) * Volt.Unit,
                     status: batteryData.Status //it used to be null, now it's null and InverterReportsConnectedBattery can be what we expect!
                 );
             }
@@ -170,23 +170,23 @@ namespace Quanotia.Contracts.SiteSnapshot
             {
                 this.EnergyStore = new EnergyStore(
                     name: "Battery",
-                    power: (decimal)(difBatteryMeasures?.P ?? 0) * Watt.Unit,
-                    voltage: (decimal)(difBatteryMeasures?.V ?? 0) * Volt.Unit,
-                    current: (decimal)(difBatteryMeasures?.I ?? 0) * Ampere.Unit,
-                    energyIn: (decimal)(difBatteryMeasures?.DayTotalInputE * 1000 ?? 0) * WattHour.Unit,
-                    energyOut: (decimal)(difBatteryMeasures?.DayTotalOutputE * 1000 ?? 0) * WattHour.Unit,
-                    percentCharged: (decimal)(difBatteryMeasures?.SoC ?? 0) / 100,
-                    stateOfHealth: (decimal)(difBatteryMeasures?.SOH ?? 0) / 100,
-                    capacity: (Capacity)(decimal)(difBatteryMeasures?.Capacity ?? 0),
-                    ratedCapacity: (WattHour?)difBatteryMeasures?.RatedCapacity,
-                    maxChargeCurrent: GetMinCurrentOrNull(difBatteryMeasures, b => b.MaxChargeCurrent),
-                    maxDischargeCurrent: GetMinCurrentOrNull(difBatteryMeasures, b => b.MaxDischargeCurrent),
-                    moduleCount: difBatteryMeasures?.Batteries?.Count() ?? 0,
+                    pW: (decimal)(difBatteryMeasures?.P ?? 0) * Watt.Unit,
+                    vV: (decimal)(difBatteryMeasures?.V ?? 0) * Volt.Unit,
+                    iA: (decimal)(difBatteryMeasures?.I ?? 0) * Ampere.Unit,
+                    dayTotalImportEWh: (decimal)(difBatteryMeasures?.DayTotalInputE * 1000 ?? 0) * WattHour.Unit,
+                    dayTotalExportEWh: (decimal)(difBatteryMeasures?.DayTotalOutputE * 1000 ?? 0) * WattHour.Unit,
+                    soc0to1: (decimal)(difBatteryMeasures?.SoC ?? 0) / 100,
+                    soh0to1: (decimal)(difBatteryMeasures?.SOH ?? 0) / 100,
+                    capacityAh: (Capacity)(decimal)(difBatteryMeasures?.Capacity ?? 0),
+                    ratedCapacityWh: (WattHour?)difBatteryMeasures?.RatedCapacity,
+                    minMaxChargeCurrentA: GetMinCurrentOrNull(difBatteryMeasures, b => b.MaxChargeCurrent),
+                    minMaxDischargeCurrentA: GetMinCurrentOrNull(difBatteryMeasures, b => b.MaxDischargeCurrent),
+                    batteryCount: difBatteryMeasures?.Batteries?.Count() ?? 0,
                     //What do we do when BatteryVoltageType enum is laggin behind?
                     //Does it date back to the time where inverter had no notion?
-                    batteryVoltageType: batteryData?.BatteryVoltageType ?? BatteryVoltageType.Unknown,
-                    maxNominalVoltage: (decimal)(difBatteryMeasures?.MinCellVoltage ?? 0) * Volt.Unit, //inverter uses closest battery voltage range
-                    minNominalVoltage: (decimal)(difBatteryMeasures?.MaxCellVoltage ?? 0) * Volt.Unit,
+                    voltageType: batteryData?.BatteryVoltageType ?? BatteryVoltageType.Unknown,
+                    minCellVoltage: (decimal)(difBatteryMeasures?.MinCellVoltage ?? 0) * Volt.Unit, //inverter uses closest battery voltage range
+                    maxCellVoltage: (decimal)(difBatteryMeasures?.MaxCellVoltage ?? 0) * Volt.Unit,
                     status: difBatteryMeasures.Status //it used to be null, now it's null and InverterReportsConnectedBattery can be what we expect!
                 );
             }
@@ -201,7 +201,7 @@ namespace Quanotia.Contracts.SiteSnapshot
             if (ss.BatteryCabinet != null)
             {
                 this.BatteryCabinet = new BatteryCabinet(
-                    temperature: (Celsius)(ss.BatteryCabinet?.Temperature ?? 0)
+                    temperatureCelsius: (Celsius)(ss.BatteryCabinet?.Temperature ?? 0)
                     );
             }
 
@@ -217,19 +217,19 @@ namespace Quanotia.Contracts.SiteSnapshot
             {
                 new UnidirectionalCircuit(
                     name: MAIN_CIRCUIT_NAME,
-                    power: (decimal)(ss.ACLoad?.P ?? 0) * Watt.Unit,
-                    voltage: (decimal)(ss.ACLoad?.V ?? 0) * Volt.Unit,
-                    current: (decimal)(ss.ACLoad?.I ?? 0) * Ampere.Unit,
-                    frequency: (decimal?)(ss.ACLoad?.F ?? 0),
-                    energyToday: mainLoadEnergyToday
+                    pW: (decimal)(ss.ACLoad?.P ?? 0) * Watt.Unit,
+                    vV: (decimal)(ss.ACLoad?.V ?? 0) * Volt.Unit,
+                    iA: (decimal)(ss.ACLoad?.I ?? 0) * Ampere.Unit,
+                    frequencyHz: (decimal?)(ss.ACLoad?.F ?? 0),
+                    dayTotalEWh: mainLoadEnergyToday
                 ),
                 new UnidirectionalCircuit(
                     name: BACKUP_CIRCUIT_NAME,
-                    power: (decimal)(ss.BackupLoad?.P ?? 0) * Watt.Unit,
-                    voltage: (decimal)(ss.BackupLoad?.V ?? 0) * Volt.Unit,
-                    current: (decimal)(ss.BackupLoad?.I ?? 0) * Ampere.Unit,
-                    frequency: (decimal?)(ss.BackupLoad?.F ?? 0),
-                    energyToday: backupLoadEnergyToday
+                    pW: (decimal)(ss.BackupLoad?.P ?? 0) * Watt.Unit,
+                    vV: (decimal)(ss.BackupLoad?.V ?? 0) * Volt.Unit,
+                    iA: (decimal)(ss.BackupLoad?.I ?? 0) * Ampere.Unit,
+                    frequencyHz: (decimal?)(ss.BackupLoad?.F ?? 0),
+                    dayTotalEWh: backupLoadEnergyToday
                 )
             };
 

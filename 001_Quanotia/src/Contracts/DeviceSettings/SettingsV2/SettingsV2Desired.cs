@@ -105,6 +105,16 @@ namespace Quanotia.Contracts.DeviceSettings.SettingsV2
             ScheduleSettings = scheduleSettings;
         }
 
+        /// <summary>
+        /// A copy that shares every section object with the original.
+        /// </summary>
+        public SettingsV2Desired(SettingsV2Desired s)
+            : this(s.EmsSettings, s.InverterSettings, s.InverterFirmwareSettings, s.CommsFirmwareSettings, s.MeterFirmwareSettings,
+                s.SmartRelaySettings, s.TimeZoneAliasSettings, s.ScheduleSettings, s.BatteryManagerSettings, s.Battery1ManagerSettings,
+                s.Battery2ManagerSettings, s.MeterSettings, s.Meters, s.InverterControlSettings, s.SiteSettings, s.Constraints)
+        {
+        }
+
 
         /// <summary>
         /// Parses with the settings that ignore nulls. A JSON input of "null" yields null rather

@@ -949,8 +949,8 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                     break;
             }
 
-            this.AddValueIfNotSet(this.DesiredPatch, EH1PSettingPaths.BatteryModuleRatedMinSOC, EH1PSettingPaths.BatteryModuleRatedMinSOCDefault.AsDecimal());
-            this.AddValueIfNotSet(this.DesiredPatch, EH1PSettingPaths.BatteryModuleRatedMinSOCOffgrid, EH1PSettingPaths.BatteryModuleRatedMinSOCOffgridDefault.AsDecimal());
+            this.AddValueIfNotSet(this.DesiredPatch, EH1PSettingPaths.BatteryModuleRatedMinSOC, EH1PSettingPaths.BatteryModuleRatedMinSOCDefault);
+            this.AddValueIfNotSet(this.DesiredPatch, EH1PSettingPaths.BatteryModuleRatedMinSOCOffgrid, EH1PSettingPaths.BatteryModuleRatedMinSOCOffgridDefault);
 
             this.AddValueIfNotSet(this.DesiredPatch, EH1PSettingPaths.BatteryInverterRatedMaxChargeCurrent, EH1PSettingPaths.BatteryInverterRatedMaxChargeCurrentDefault.AsDecimal());
             this.AddValueIfNotSet(this.DesiredPatch, EH1PSettingPaths.BatteryInverterRatedMaxDischargeCurrent, EH1PSettingPaths.BatteryInverterRatedMaxDischargeCurrentDefault.AsDecimal());

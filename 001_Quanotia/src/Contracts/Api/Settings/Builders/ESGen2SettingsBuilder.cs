@@ -765,10 +765,10 @@ public class ESGen2SettingsBuilder : SettingsBuilder<ESGen2SettingsReader, ESGen
         var existing = Readers.SettingsReader.ReadIntByPath(DeviceSettings, isDesired: true, ESGen2SettingPaths.CtFlipSettingPath)
             ?? Readers.SettingsReader.ReadIntByPath(DeviceSettings, isDesired: false, ESGen2SettingPaths.CtFlipSettingPath);
         var request = new CtFlipStatusEncoder.CtFlipThreeCtNeutralDecoded(
-            AttemptedToEnableCtFlip: null,
-            IsCt1Flipped: flipCt1,
-            IsCt2Flipped: flipCt2,
-            IsCt3Flipped: null);
+            isNeutralFlipped: null,
+            isCt1Flipped: flipCt1,
+            isCt2Flipped: flipCt2,
+            isCt3Flipped: null);
 
         var encoded = CtFlipStatusEncoder.EncodeThreeCtNeutral(existing ?? 0, request);
 

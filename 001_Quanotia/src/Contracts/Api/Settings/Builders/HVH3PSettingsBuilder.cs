@@ -550,7 +550,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             // Encode the device values for the nominated CT flips and original CT2 follow
             var ctNeutralSettings = 
                 new CtFlipStatusEncoder.
-                    CtFlipThreeCtNeutralDecoded(follow: null, ct1: flipCt1, ct2: flipCt2, ctn: null);
+                    CtFlipThreeCtNeutralDecoded(isNeutralFlipped: null, isCt1Flipped: flipCt1, isCt2Flipped: flipCt2, isCt3Flipped: null);
 
             // Encode the updated CT flip bitmap back
             var encodedCtFlipSettings =

@@ -334,7 +334,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                     // The relay is built from scratch because ESGen2 has no per-relay settings
                     // object. Name, installed state, base state and override come from the
                     // numbered fields of SettingsV2.SmartRelaySettings.
-                    var relay = new IndividualRelayDesiredSettings(false, false, false);
+                    var relay = new IndividualRelayDesiredSettings(false, false, false, null);
                     switch (relayNumber1Based)
                     {
                         case 1:

@@ -325,33 +325,33 @@ namespace Quanotia.Contracts.Api.Settings.Readers
 					   ToManufacturer(ReadString(isDesired, EH1PSettingPaths.BatteryProtocol)),
 					   new MinMaxValueDto
 					   (
-							minimum: ProductModelDefaults.MinimumBatteryCount,
-							maximum: ProductModelDefaults.MaximumBatteryCount,
+							min: ProductModelDefaults.MinimumBatteryCount,
+							max: ProductModelDefaults.MaximumBatteryCount,
 							value: GetBatteryCount(isDesired, minMaxes)
 						),
 					   new MinMaxValueDto
 					   (
-							minimum: ProductModelDefaults.MinimumMaxChargeCurrentAmpere,
-							maximum: ProductModelDefaults.MaximumMaxChargeCurrentAmpere,
+							min: ProductModelDefaults.MinimumMaxChargeCurrentAmpere,
+							max: ProductModelDefaults.MaximumMaxChargeCurrentAmpere,
 							value : ReadInt(isDesired, ESGSettingPaths.BatteryMaxChargeCurrent)
 						), // Max Charge Current
 					   ReadDecimal(isDesired, ESGSettingPaths.BatteryMaxChargeVoltage),
 					   new MinMaxValueDto
 					   (
-							minimum: ProductModelDefaults.MinimumMaxDischargeCurrentAmpere,
-							maximum: ProductModelDefaults.MaximumMaxDischargeCurrentAmpere,
+							min: ProductModelDefaults.MinimumMaxDischargeCurrentAmpere,
+							max: ProductModelDefaults.MaximumMaxDischargeCurrentAmpere,
 							value: ReadInt(isDesired, ESGSettingPaths.BatteryMaxDischargeCurrent)
 							), // Max Discharge Current
 					   new MinMaxValueDto
 					   (
-							minimum: minMaxes.MinOnGridSoC0to100,
-							maximum: minMaxes.MaxOnGridSoC0to100,
+							min: minMaxes.MinOnGridSoC0to100,
+							max: minMaxes.MaxOnGridSoC0to100,
 							value: (int?)(ReadDecimal(isDesired, ESGSettingPaths.BatteryMinSoc0to1) * EH1PMaxSoc)
 							), // Min On grid SoC
 					   new MinMaxValueDto
 					   (
-							minimum: minMaxes.MinOffGridSoC0to100,
-							maximum: minMaxes.MaxOffGridSoC0to100,
+							min: minMaxes.MinOffGridSoC0to100,
+							max: minMaxes.MaxOffGridSoC0to100,
 							value: (int?)(ReadDecimal(isDesired, ESGSettingPaths.BatteryMinOffgridSoc0to1) * EH1PMaxSoc)
 							), // Min Off grid SoC
 					   null, // Battery UUID Not available
@@ -433,9 +433,9 @@ namespace Quanotia.Contracts.Api.Settings.Readers
 
 			// The two CTs are sorted by number so CT 1 always comes first, whichever of them is
 			// the grid reference.
-			var dto = new MetersDto(
+			var dto = new MetersDto(new[] {
 			new MeterDto(MeterRole.Main, remainingCts.OrderBy(ct => ct.CtNumber).ToArray())
-			);
+			});
 			return dto;
 		}
 
@@ -628,10 +628,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
 				dailyRunTimeCompletionTime: DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.DailyRunTimeCompletionTime,
 				dailyRunTimeUseExcessPower: DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.DailyRunTimeUseExcessPower,
 				relayActiveHigh: DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.RelayActiveHigh,
-				timeZoneAlias: DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.TimeZoneAlias,
-				smartLoadControlTriggerW: null,
-				isFlowRateLimited: false,
-				isSmartLoadControlLimited: false
+				timeZoneAlias: DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.TimeZoneAlias
 			),
 			_ => new SmartRelaySettingsDto
 			(
@@ -652,11 +649,8 @@ namespace Quanotia.Contracts.Api.Settings.Readers
 				dailyRunTimeUseExcessPower: DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.DailyRunTimeUseExcessPower,
 				relayActiveHigh: DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.RelayActiveHigh,
 				timeZoneAlias: DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.TimeZoneAlias,
-				minSmartLoadControlTriggerW: ProductModelDefaults.MinSmartLoadControlTriggerPowerW.AsInt(),
-				maxSmartLoadControlTriggerW: ProductModelDefaults.MaxSmartLoadControlTriggerPowerW.AsInt(),
-				smartLoadControlTriggerW: null,
-				isFlowRateLimited: false,
-				isSmartLoadControlLimited: false
+				minTriggerPowerW: ProductModelDefaults.MinSmartLoadControlTriggerPowerW.AsInt(),
+				maxTriggerPowerW: ProductModelDefaults.MaxSmartLoadControlTriggerPowerW.AsInt()
 			),
 		};
 
@@ -799,13 +793,13 @@ namespace Quanotia.Contracts.Api.Settings.Readers
 			//GEN3's swVersion 2.0 does not support meter settings, return some basic values for system setup
 			if (DeviceSettings?.IdentityCard?.SoftwareVersion?.RossVersionNumber?.Minor == 0)
 			{
-				return new MeterCommunicationInfoDto(serialNumber: "Unavailable", firmware: "6", type: "PA120");
+				return new MeterCommunicationInfoDto(serialNumber: "Unavailable", firmware: "6", meterType: "PA120");
 			}
 
 			return new MeterCommunicationInfoDto(
 				serialNumber: ReadStringByPath(DeviceSettings, false, "settings/v2/meters/grid/MeterSerialNumber"),
 				firmware: ReadStringByPath(DeviceSettings, false, "settings/v2/meters/grid/MeterSoftwareVersion"),
-				type: ReadStringByPath(DeviceSettings, false, "settings/v2/meters/grid/MeterTypeCode")
+				meterType: ReadStringByPath(DeviceSettings, false, "settings/v2/meters/grid/MeterTypeCode")
 			);
 		}
 

@@ -282,7 +282,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                 UniveralSettingSource.Intent => new BatterySettingsDto(DeviceSettings?.Intent?.BatteryManufacturer,
                     new MinMaxValueDto(ProductModelDefaults.MinimumBatteryCount, ProductModelDefaults.MaximumBatteryCount, DeviceSettings?.Intent?.BatteryCount),
                     new MinMaxValueDto(ProductModelDefaults.MinimumMaxChargeCurrentAmpere, ProductModelDefaults.MaximumMaxChargeCurrentAmpere, DeviceSettings?.Intent?.BatteryMaxChargeCurrent),
-                    maxChargeVoltage: null,
+                    maxChargeVoltageV: null,
                     new MinMaxValueDto(ProductModelDefaults.MinimumMaxDischargeCurrentAmpere, ProductModelDefaults.MaximumMaxDischargeCurrentAmpere, DeviceSettings?.Intent?.BatteryMaxDischargeCurrent),
                     new MinMaxValueDto(minMaxes.MinOnGridSoC0to100, minMaxes.MaxOnGridSoc0To100, DeviceSettings?.Intent?.BatteryMinSoc),
                     new MinMaxValueDto(minMaxes.MinOffGridSoC0to100, minMaxes.MaxOffGridSoc0To100, DeviceSettings?.Intent?.BatteryMinOffgridSoc),

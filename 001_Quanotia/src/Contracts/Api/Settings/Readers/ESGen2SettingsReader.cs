@@ -91,17 +91,17 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             // Intent reads the stored flag. Reported and desired read the device setting from the
             // matching side.
             var enablement = source == UniveralSettingSource.Reported ?
-                 new ShadowScanSettingsDto(ReadBool(isDesired: false, settingPaths: ESGen2SettingPaths.ShadowScan))
+                 new ShadowScanSettingsDto(ReadBool(isDesired: false, setting: ESGen2SettingPaths.ShadowScan))
                 : source == UniveralSettingSource.Intent ?
                      new ShadowScanSettingsDto(DeviceSettings?.Intent.EnableShadowScan)
-                     : new ShadowScanSettingsDto(ReadBool(isDesired: true, settingPaths: ESGen2SettingPaths.ShadowScan));
+                     : new ShadowScanSettingsDto(ReadBool(isDesired: true, setting: ESGen2SettingPaths.ShadowScan));
             return enablement;
         }
 
         public override PowerFactorSettingsDto GetPowerFactor(UniveralSettingSource source = UniveralSettingSource.Desired)
         {
             var powerFactor = source == UniveralSettingSource.Intent ? DeviceSettings?.Intent.PowerFactorMinus1To1 : 
-                              source == UniveralSettingSource.Reported ? ReadDecimal(isDesired: false, settingPaths: ESGen2SettingPaths.PowerFactorMinus1To1) : ReadDecimal(isDesired: true, settingPaths: ESGen2SettingPaths.PowerFactorMinus1To1);
+                              source == UniveralSettingSource.Reported ? ReadDecimal(isDesired: false, setting: ESGen2SettingPaths.PowerFactorMinus1To1) : ReadDecimal(isDesired: true, setting: ESGen2SettingPaths.PowerFactorMinus1To1);
 
             return new PowerFactorSettingsDto(powerFactor);
         }
@@ -342,10 +342,10 @@ namespace Quanotia.Contracts.Api.Settings.Readers
         public override ACCoupledSettingsDto GetACCoupledSettings(UniveralSettingSource source = UniveralSettingSource.Desired)
         {
             var ACCoupledSettings = source == UniveralSettingSource.Reported ?
-                new ACCoupledSettingsDto(ReadBool(isDesired: false, settingPaths: ESGen2SettingPaths.ACCoupledOnOff))
+                new ACCoupledSettingsDto(ReadBool(isDesired: false, setting: ESGen2SettingPaths.ACCoupledOnOff))
                 : source == UniveralSettingSource.Intent ?
                     new ACCoupledSettingsDto(DeviceSettings?.Intent.EnableACCoupledMode)
-                    : new ACCoupledSettingsDto(ReadBool(isDesired: true, settingPaths: ESGen2SettingPaths.ACCoupledOnOff));
+                    : new ACCoupledSettingsDto(ReadBool(isDesired: true, setting: ESGen2SettingPaths.ACCoupledOnOff));
             return ACCoupledSettings;
         }
 
@@ -425,8 +425,8 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             var relaySettings = source == UniveralSettingSource.Intent ? DeviceSettings?.Intent?.SmartRelaySettings
                     : source == UniveralSettingSource.Reported
                         ? new SmartRelaySettingsDto(
-                            controlMode: SmartRelayMode.Auto,
-                            isEnabled: DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.Enabled,
+                            mode: SmartRelayMode.Auto,
+                            enabled: DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.Enabled,
                             source: GetSmartRelaySource(DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.Source),
                             onTrigger: DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.OnTrigger == null
                                 ? (int?)null
@@ -438,18 +438,18 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                             offDelay: DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.OffDelay,
                             minRunTime: DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.MinRunTime,
                             minOffTime: DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.MinOffTime,
-                            dailyRunTime: DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.DailyRunTimeTarget,
-                            dailyTimerCompleteBy: DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.DailyRunTimeCompletionTime,
+                            dailyRunTimeTarget: DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.DailyRunTimeTarget,
+                            dailyRunTimeCompletionTime: DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.DailyRunTimeCompletionTime,
                             dailyRunTimeUseExcessPower: DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.DailyRunTimeUseExcessPower,
                             relayActiveHigh: DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.RelayActiveHigh,
                             timeZoneAlias: DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.TimeZoneAlias,
                             nominatedRelay: DeviceSettings?.Reported?.SmartRelaySettings?.NominatedRelay)
                         : new SmartRelaySettingsDto(
-                            relay: relayNumber,
-                            relayInstalled: relayInstalled,
+                            name: relayNumber,
+                            installed: relayInstalled,
                             loadType: DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.LoadType,
-                            controlMode: SmartRelayMode.Auto, 
-                            isEnabled: DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.Enabled,
+                            mode: SmartRelayMode.Auto, 
+                            enabled: DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.Enabled,
                             source: GetSmartRelaySource(DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.Source),
                             onTrigger: DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.OnTrigger,
                             onDelay: DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.OnDelay,
@@ -457,13 +457,13 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                             offDelay: DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.OffDelay,
                             minRunTime: DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.MinRunTime,
                             minOffTime: DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.MinOffTime,
-                            dailyRunTime: DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.DailyRunTimeTarget,
-                            dailyTimerCompleteBy: DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.DailyRunTimeCompletionTime,
+                            dailyRunTimeTarget: DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.DailyRunTimeTarget,
+                            dailyRunTimeCompletionTime: DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.DailyRunTimeCompletionTime,
                             dailyRunTimeUseExcessPower: DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.DailyRunTimeUseExcessPower,
                             relayActiveHigh: DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.RelayActiveHigh,
                             timeZoneAlias: DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.TimeZoneAlias,
-                            onDemandPowerMinW: ProductModelDefaults.MinSmartLoadControlTriggerPowerW.AsInt(),
-                            onDemandPowerMaxW: ProductModelDefaults.MaxSmartLoadControlTriggerPowerW.AsInt(),
+                            minTriggerPowerW: ProductModelDefaults.MinSmartLoadControlTriggerPowerW.AsInt(),
+                            maxTriggerPowerW: ProductModelDefaults.MaxSmartLoadControlTriggerPowerW.AsInt(),
                             nominatedRelay: DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.NominatedRelay);
 
             return relaySettings;
@@ -495,22 +495,22 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                 return new CtFlipStatusDto(
                     isCt1Flipped: DeviceSettings?.Intent?.IsCt1Flipped,
                     isCt2Flipped: DeviceSettings?.Intent?.IsCt2Flipped,
-                    meters: null);
+                    extended: null);
             }
 
             // The stored integer packs several CT flip flags, and only CT 1 and CT 2 are used
             // here. If the path is absent, the decoded value comes from whatever the encoder
             // returns for null.
             var flips = source == UniveralSettingSource.Reported
-                ? CtFlipStatusEncoder.DecodeThreeCtNeutral(ReadIntByPath(isDesired: false, settingPath: ESGen2SettingPaths.CtFlipSettingPath))
-                : CtFlipStatusEncoder.DecodeThreeCtNeutral(ReadIntByPath(isDesired: true, settingPath: ESGen2SettingPaths.CtFlipSettingPath));
+                ? CtFlipStatusEncoder.DecodeThreeCtNeutral(ReadIntByPath(isDesired: false, path: ESGen2SettingPaths.CtFlipSettingPath))
+                : CtFlipStatusEncoder.DecodeThreeCtNeutral(ReadIntByPath(isDesired: true, path: ESGen2SettingPaths.CtFlipSettingPath));
 
             var meters = GetMeters(source, flips);
 
             return new CtFlipStatusDto(
                 isCt1Flipped: flips.IsCt1Flipped,
                 isCt2Flipped: flips.IsCt2Flipped,
-                meters: meters);
+                extended: meters);
         }
 
         private MetersDto GetMeters(UniveralSettingSource source, CtFlipStatusEncoder.CtFlipThreeCtNeutralDecoded flips)
@@ -609,7 +609,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
 
         private bool? ReadDredSettings(bool desired)
         {
-            return ReadBoolByPath(isDesired: desired, settingPath: ESGen2SettingPaths.DredSubscribed);
+            return ReadBoolByPath(isDesired: desired, path: ESGen2SettingPaths.DredSubscribed);
         }
 
         public override MeterTestSettingsDto GetMeterTestSettings(UniveralSettingSource source = UniveralSettingSource.Desired)
@@ -621,11 +621,11 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                     return new MeterTestSettingsDto(DeviceSettings?.Intent?.MeterConnectCheckFlag, 0);
                 case UniveralSettingSource.Reported:
                     return new MeterTestSettingsDto(
-                            ReadBool(isDesired: false, settingPaths: ESGen2SettingPaths.MeterTestRuningStatus),
-                            ReadInt(isDesired: false, settingPaths: ESGen2SettingPaths.MeterConnectStatus));
+                            ReadBool(isDesired: false, setting: ESGen2SettingPaths.MeterTestRuningStatus),
+                            ReadInt(isDesired: false, setting: ESGen2SettingPaths.MeterConnectStatus));
                 default:
-                    return new MeterTestSettingsDto(ReadBoolByPath(isDesired: true, settingPath: ESGen2SettingPaths.MeterConnectCheckFlagPath),
-                                                    ReadInt(isDesired: true, settingPaths: ESGen2SettingPaths.MeterConnectStatus));
+                    return new MeterTestSettingsDto(ReadBoolByPath(isDesired: true, path: ESGen2SettingPaths.MeterConnectCheckFlagPath),
+                                                    ReadInt(isDesired: true, setting: ESGen2SettingPaths.MeterConnectStatus));
             }
         }
 

@@ -472,7 +472,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             }
 
             // The active channel index is always returned as 0 here.
-            int? activeChannelIndex = 0;
+            int activeChannelIndex = 0;
 
             var batteryInfoCount = 1;
             // Only this hardware model reports two battery info entries; every other model reports
@@ -519,7 +519,8 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                     new MinMaxValueDto(
                         minMaxes.MinOffGridSoC0to100,
                         minMaxes.MaxOffGridSoC0to100,
-                        null));
+                        null),
+                    null);
                 
                 channelList.Add(dto);
                 
@@ -676,8 +677,8 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                     dailyRunTimeUseExcessPower: this.DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.DailyRunTimeUseExcessPower,
                     relayActiveHigh: this.DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.RelayActiveHigh,
                     timeZoneAlias: this.DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.TimeZoneAlias,
-                    desiredMinimumTriggerPowerW: ProductModelDefaults.MinSmartLoadControlTriggerPowerW.AsInt(),
-                    desiredTriggerPowerW: ProductModelDefaults.MaxSmartLoadControlTriggerPowerW.AsInt()
+                    minTriggerPowerW: ProductModelDefaults.MinSmartLoadControlTriggerPowerW.AsInt(),
+                    maxTriggerPowerW: ProductModelDefaults.MaxSmartLoadControlTriggerPowerW.AsInt()
                 )
             };
 
@@ -765,7 +766,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                 throw new Exception("Unrecognised Grid Reference Ct number");
             }
             
-            metersDto = new MetersDto(meterCts: new MeterDto[]
+            metersDto = new MetersDto(meters: new MeterDto[]
             {
                 new MeterDto(MeterRole.Main, meterCts.OrderBy(ct => ct.CtNumber).ToArray())
             });
@@ -850,7 +851,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
 
         public override MeterTestSettingsDto GetMeterTestSettings(UniveralSettingSource source = UniveralSettingSource.Desired)
         {
-            return new MeterTestSettingsDto(meterTestEnabled: false, meterTestIdentifier: 0);
+            return new MeterTestSettingsDto(meterConnectCheckFlag: false, meterConnectStatus: 0);
         }
 
         /// <summary>
@@ -900,10 +901,10 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                 .Where(x => x.Value?.DesiredScheduledSettings?.InverterControlSettings?.Any() ?? false);
             
             return new GetInverterModeSettingsDto(
-                modePair: new InverterModePair(
-                    workMode: desiredWorkMode == null ? InverterModeValue.Auto : FromTwinWorkMode(desiredWorkMode.Value), // added null conversion to Auto based on logic in method above
-                    powerWatts: desiredPowerWatts),
-                timeOfUseSchedules: (schedulesBeforeConversion == null) ? new Dictionary<string, ScheduleInfoDto>() : ToScheduleInfoDto(schedulesBeforeConversion));
+                mode: new InverterModePair(
+                    mode: desiredWorkMode == null ? InverterModeValue.Auto : FromTwinWorkMode(desiredWorkMode.Value), // added null conversion to Auto based on logic in method above
+                    powerW: desiredPowerWatts),
+                schedules: (schedulesBeforeConversion == null) ? new Dictionary<string, ScheduleInfoDto>() : ToScheduleInfoDto(schedulesBeforeConversion));
         }
         
         public static string EncodeToScheduleAction(InverterModeValue inverterModeValue)
@@ -986,12 +987,12 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                 var powerWatts = (SettingsReader.ReadInt(scheduleSettings, HVH3PSettingPaths.InverterModePowerSettingName) ?? 0);
                 
                 return new PowerModeSchedule(
-                    scheduleId: pair.Key, 
-                    startAtUtc: dto.StartAtUtc.Value, 
+                    id: pair.Key, 
+                    startTimeUtc: dto.StartAtUtc.Value, 
                     duration: dto.EndAtUtc.Value - dto.StartAtUtc.Value,
-                    modePair: new InverterModePair(
-                        workMode: workMode == null ? InverterModeValue.Auto : FromTwinWorkMode(workMode.Value), // added null conversion to Auto based on logic in method above
-                        powerWatts: powerWatts));
+                    mode: new InverterModePair(
+                        mode: workMode == null ? InverterModeValue.Auto : FromTwinWorkMode(workMode.Value), // added null conversion to Auto based on logic in method above
+                        powerW: powerWatts));
             }
             catch (Exception)
             {
@@ -1057,14 +1058,14 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                 
 
                 return new DailyPowerModeSchedule(
-                    scheduleId: pair.Key, 
-                    startTimeOfDay: dto.StartTimeOfDay.Value, 
+                    id: pair.Key, 
+                    startTimeLocal: dto.StartTimeOfDay.Value, 
                     duration: dto.Duration.Value,
-                    scheduleDayOfWeek: (ScheduleDays)dto.DaysOfWeekActive.Value,
-                    tzAlias: dto.TzAlias,
-                    modePair: new InverterModePair(
-                        workMode: workMode == null ? InverterModeValue.Auto : FromTwinWorkMode(workMode.Value), 
-                        powerWatts: powerWatts)); // added null conversion to Auto based on logic in method above;
+                    daysOfWeekActive: (ScheduleDays)dto.DaysOfWeekActive.Value,
+                    timeZoneIANA: dto.TzAlias,
+                    mode: new InverterModePair(
+                        mode: workMode == null ? InverterModeValue.Auto : FromTwinWorkMode(workMode.Value), 
+                        powerW: powerWatts)); // added null conversion to Auto based on logic in method above;
             }
             catch (Exception)
             {

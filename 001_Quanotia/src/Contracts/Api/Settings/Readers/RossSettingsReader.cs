@@ -474,8 +474,8 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                     DeviceSettings?.Reported?.SmartRelaySettings?.RelayActiveHigh,
                     DeviceSettings?.Reported?.SmartRelaySettings?.TimeZoneAlias,
                     nominatedRelay: DeviceSettings?.Reported?.SmartRelaySettings?.NominatedRelay, 
-                    isSmartLoadControlSelectableRelay: true, 
-                    isNominatedRelayStartsFromTwo: IsNominatedRelayStartsFromTwo),
+                    hasMultipleRelays: true, 
+                    nominatedRelayStartsFromTwo: IsNominatedRelayStartsFromTwo),
 
                 _ => new SmartRelaySettingsDto(DeviceSettings?.Desired?.SmartRelaySettings?.Name,
                     DeviceSettings?.Desired?.SmartRelaySettings?.Installed, 
@@ -497,8 +497,8 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                     ProductModelDefaults.MinSmartLoadControlTriggerPowerW.AsInt(),
                     ProductModelDefaults.MaxSmartLoadControlTriggerPowerW.AsInt(),
                     DeviceSettings?.Desired?.SmartRelaySettings?.NominatedRelay,
-                    isSmartLoadControlSelectableRelay: true,
-                    isNominatedRelayStartsFromTwo: IsNominatedRelayStartsFromTwo)
+                    hasMultipleRelays: true,
+                    nominatedRelayStartsFromTwo: IsNominatedRelayStartsFromTwo)
             };
 
             return smartRelaySettingsDto;

@@ -408,7 +408,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                         DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.DailyRunTimeCompletionTime,
                         DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.DailyRunTimeUseExcessPower,
                         DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.RelayActiveHigh,
-                        DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.TimeZoneAlias, null, isValid: false, isDirty: false);
+                        DeviceSettings?.Reported?.SettingsV2?.SmartRelaySettings?.TimeZoneAlias, null);
                 default:
                     return new SmartRelaySettingsDto(DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.Name,
                         DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.Installed,
@@ -424,8 +424,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                         DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.DailyRunTimeUseExcessPower,
                         DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.RelayActiveHigh,
                         DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.TimeZoneAlias,
-                        (int)ProductModelDefaults.MinSmartLoadControlTriggerPowerW.AsInt(), (int)ProductModelDefaults.MaxSmartLoadControlTriggerPowerW.AsInt(), null,
-                        isValid: false, isDirty: false);
+                        (int)ProductModelDefaults.MinSmartLoadControlTriggerPowerW.AsInt(), (int)ProductModelDefaults.MaxSmartLoadControlTriggerPowerW.AsInt(), null);
             }
         }
 
