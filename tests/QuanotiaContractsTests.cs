@@ -1,11 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using NodaTime;
 using Quanotia.Contracts.Api.Settings;
 using Quanotia.Contracts.Bluetooth;
 using Quanotia.Contracts.Dashboard;
 using Quanotia.Contracts.Dashboard.ViewModels;
+using Quanotia.Contracts.DeviceSettings;
+using Quanotia.Contracts.Network;
 using Quanotia.Contracts.Telemetry;
+using Quanotia.Contracts.Telemetry.SystemStatus;
 using Quanotia.Units;
 using Xunit;
 using static Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
@@ -156,6 +160,82 @@ namespace Quanotia.Tests
         {
             Assert.Equal(("meter-1", true), MeterCheckFlagRequestEncoder.Decode(MeterCheckFlagRequestEncoder.Encode("meter-1", true)));
             Assert.False(MeterCheckFlagRequestEncoder.Decode(new byte[] { 0x01 }).Write);
+        }
+
+        // Job 13: compare, merge and default settings.
+        [Fact]
+        public void SiteDefaultsReportBackWithoutDifferences()
+        {
+            var desired = new SiteDesiredSettings(HeartbeatTimeoutS: 30, Calculator: "peak");
+
+            var reported = SiteDesiredSettings.WithRossDefaults(desired).AsReported();
+
+            Assert.Empty(SettingsComparer.GetDifferences(desired, reported));
+            Assert.Equal(120, reported.ReconnectGracePeriodS);
+            var drifted = reported with { HeartbeatTimeoutS = 15, Calculator = "flat" };
+            Assert.Equal(new[] { "HeartbeatTimeoutS", "Calculator" }, SettingsComparer.GetDifferences(desired, drifted).Select(d => d.SettingName));
+        }
+
+        [Fact]
+        public void UnsetDesiredValuesAreNeverDifferences()
+        {
+            var reported = new SiteReportedSettings(HeartbeatTimeoutS: 15, Calculator: "flat");
+
+            Assert.Empty(SettingsComparer.GetDifferences(new SiteDesiredSettings(), reported));
+            Assert.Single(SettingsComparer.GetDifferences(new SiteDesiredSettings(ModbusServerEnabled: true), null));
+        }
+
+        [Fact]
+        public void SiteDefaultsCompareDictionariesByContent()
+        {
+            SiteDesiredSettings Desired(List<string> whitelist) => new SiteDesiredSettings(
+                ModbusServerWhitelist: whitelist,
+                Peers: new ComparableDictionary<string, PeerDesiredSettings> { ["b"] = new PeerDesiredSettings("b.local"), ["a"] = new PeerDesiredSettings("a.local") },
+                CalculatorSettings: new ComparableDictionary<string, object> { ["limit"] = 5L });
+            var whitelist = new List<string>();
+
+            Assert.Equal(SiteDesiredSettings.WithRossDefaults(Desired(whitelist)), SiteDesiredSettings.WithRossDefaults(Desired(whitelist)));
+            var other = Desired(whitelist) with { Peers = new ComparableDictionary<string, PeerDesiredSettings> { ["a"] = new PeerDesiredSettings("c.local") } };
+            Assert.NotEqual(SiteDesiredSettings.WithRossDefaults(Desired(whitelist)), SiteDesiredSettings.WithRossDefaults(other));
+        }
+
+        // Job 7: system status conversion rules.
+        [Fact]
+        public void RelayStatusFollowsTheOverrideReason()
+        {
+            var relays = SystemStatusConverterHelper.GetRelayStatusFromTelemetry(new Dictionary<int, RelayTelemetry>
+            {
+                [1] = new RelayTelemetry(true, RelayReason.DesiredOverride),
+                [2] = new RelayTelemetry(false, RelayReason.DesiredOverride),
+                [3] = new RelayTelemetry(true, RelayReason.DesiredBase),
+                [5] = new RelayTelemetry(true, null),
+            });
+
+            Assert.Equal(new[] { RelayWorkingMode.On, RelayWorkingMode.Off, RelayWorkingMode.Schedule }, relays.Select(r => r.Mode));
+            Assert.Equal(new[] { Status.On, Status.Off, Status.On }, relays.Select(r => r.Status));
+        }
+
+        [Theory]
+        [InlineData(NetworkStatusEnum.InternetAccess, NetworkStatusEnum.InternetAccess, ExternalConnectionType.WIFI, true)]
+        [InlineData(NetworkStatusEnum.ConfiguredMode, NetworkStatusEnum.InternetAccess, ExternalConnectionType.ETHERNET, true)]
+        [InlineData(NetworkStatusEnum.NoInternet, NetworkStatusEnum.None, ExternalConnectionType.UNKNOWN, false)]
+        public void ConnectionPrefersWifiThenEthernet(NetworkStatusEnum wlan, NetworkStatusEnum lan, ExternalConnectionType expected, bool wifiAccessible)
+        {
+            var status = SystemStatusConverterHelper.GetConnectionStatus(new NetworkAdaptorsStatus(wlan, 40, "home", NetworkStatusEnum.None, null, lan, true, false));
+
+            Assert.Equal(expected, status.LANConnectionType);
+            Assert.Equal(wifiAccessible, status.IsWIFIAccessable);
+        }
+
+        [Fact]
+        public void MissingModesBecomeNoModeWithAnIssue()
+        {
+            var issues = new List<ConversionIssueType>();
+
+            Assert.Equal(ESWorkModeValue.NoMode, SystemStatusConverterHelper.GetESWorkMode((InverterETWorkMode?)null, issues));
+            Assert.Equal(SystemStatusEnums.InverterModeValue.ForceChargeBattery, SystemStatusConverterHelper.GetInverterMode(InverterESPowerMode.ChargePlusPV, issues));
+            Assert.Equal(new[] { ConversionIssueType.MissingOrUnknownWorkMode }, issues);
+            Assert.Throws<InvalidOperationException>(() => SystemStatusConverterHelper.GetESWorkMode((InverterETWorkMode)99, issues));
         }
     }
 }
