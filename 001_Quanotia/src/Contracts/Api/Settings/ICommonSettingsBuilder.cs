@@ -9,9 +9,6 @@ using Quanotia.Contracts.Api.Settings.Builders;
 using NodaTime;
 using Quanotia.Contracts.Api.Settings.Models;
 using Quanotia.Contracts.Api.Settings.ChangeRequests;
-using Quanotia.Services.Common;
-using Quanotia.Contracts.Scheduling;
-using Quanotia.Contracts.HardwareKb;
 using Quanotia.Contracts.Product;
 using Quanotia.Contracts.DeviceManagement;
 using Quanotia.HardwareConfigurations;
@@ -176,7 +173,7 @@ namespace Quanotia.Contracts.Api.Settings
         /// Relay numbers start at 1. The changes go into the dictionary passed as patch, not into
         /// the builder's own state, and nothing is returned.
         /// </summary>
-        void SetRelayMode(int relayNumber1Based, RelayMode setMode, Dictionary<string, object> patch);
+        void SetRelayMode(int relayNumber1Based, Builders.RelayMode setMode, Dictionary<string, object> patch);
         /// <summary>
         /// Relay numbers start at 1. The deletion is written into the dictionary passed as patch.
         /// </summary>

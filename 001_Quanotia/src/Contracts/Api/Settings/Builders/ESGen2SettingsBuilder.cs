@@ -12,7 +12,6 @@ using Quanotia.Contracts.Api.Settings.ChangeRequests;
 using Quanotia.Contracts.Api.Settings.Models;
 using Quanotia.Contracts.Api.Settings.Paths;
 using Quanotia.Contracts.Api.Settings.Readers;
-using Quanotia.Contracts.ApiResponse.Enums;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 using Quanotia.Contracts.DeviceSettings.SettingsV2;
@@ -766,10 +765,10 @@ public class ESGen2SettingsBuilder : SettingsBuilder<ESGen2SettingsReader, ESGen
         var existing = Readers.SettingsReader.ReadIntByPath(DeviceSettings, isDesired: true, ESGen2SettingPaths.CtFlipSettingPath)
             ?? Readers.SettingsReader.ReadIntByPath(DeviceSettings, isDesired: false, ESGen2SettingPaths.CtFlipSettingPath);
         var request = new CtFlipStatusEncoder.CtFlipThreeCtNeutralDecoded(
-            AttemptedToEnableCtFlip: null,
-            IsCt1Flipped: flipCt1,
-            IsCt2Flipped: flipCt2,
-            IsCt3Flipped: null);
+            isNeutralFlipped: null,
+            isCt1Flipped: flipCt1,
+            isCt2Flipped: flipCt2,
+            isCt3Flipped: null);
 
         var encoded = CtFlipStatusEncoder.EncodeThreeCtNeutral(existing ?? 0, request);
 
@@ -905,20 +904,20 @@ public class ESGen2SettingsBuilder : SettingsBuilder<ESGen2SettingsReader, ESGen
             [ESGen2SettingPaths.InverterModePowerSettingName] = s.Mode.PowerW,
         };
 
-        var desired = new SettingsV2DesiredBase(inverterSettings: settings);
+        var desired = new SettingsV2DesiredBase(null, null, null, settings, null, null, null, null, null);
 
         // The end time is the start plus the requested duration. The duration field itself is left
         // null.
         var schedule = new ScheduleV2Dto(
             priority: 20,
-            scheduleName: null,
+            tzAlias: null,
             startAtUtc: s.StartTimeUtc,
             endAtUtc: s.StartTimeUtc.Add(s.Duration),
-            daysToRun: null,
-            startOffset: null,
-            endOffset: null,
+            daysOfWeekActive: null,
+            startTimeOfDay: null,
+            endTimeOfDay: null,
             duration: null,
-            desired: desired);
+            settings: desired);
 
         var serializer = JsonSerializer.CreateDefault(Serialization.QuanotiaFormattedJsonSettings);
         var jTokenSchedule = JToken.FromObject(schedule, serializer);
@@ -945,7 +944,7 @@ public class ESGen2SettingsBuilder : SettingsBuilder<ESGen2SettingsReader, ESGen
     }
 
     /// <inheritdoc />
-    public override (int MaxScheduleToServe, int ScheduleUpdateInterval) GetSchedulePriority() => (10, 20);
+    public override (int, int) GetSchedulePriority() => (10, 20);
 
     /// <inheritdoc />
     public override ICommonSettingsBuilder AddMeterCheckModeSchedule(
@@ -999,14 +998,14 @@ public class ESGen2SettingsBuilder : SettingsBuilder<ESGen2SettingsReader, ESGen
         // 21.
         var schedule = new ScheduleV2Dto(
             priority: 21,
-            scheduleName: null,
+            tzAlias: null,
             startAtUtc: startTimeUtc,
             endAtUtc: startTimeUtc.Add(duration),
-            daysToRun: null,
-            startOffset: null,
-            endOffset: null,
+            daysOfWeekActive: null,
+            startTimeOfDay: null,
+            endTimeOfDay: null,
             duration: duration,
-            desired: desired);
+            settings: desired);
 
         var serializer = JsonSerializer.CreateDefault(Serialization.QuanotiaFormattedJsonSettings);
         var jTokenSchedule = JToken.FromObject(schedule, serializer);

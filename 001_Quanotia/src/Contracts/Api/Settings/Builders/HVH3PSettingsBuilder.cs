@@ -6,7 +6,6 @@ using System.Linq;
 using NodaTime;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Quanotia.Contracts.Api.Extensions;
 using Quanotia.Contracts.Api.Settings.ChangeRequests;
 using Quanotia.Contracts.Api.Settings.Models;
 using Quanotia.Contracts.Api.Settings.Paths;
@@ -22,8 +21,6 @@ using Quanotia.Units;
 using Quanotia.Utils;
 using Quanotia.Contracts.DeviceSettings.SettingsV2;
 using Quanotia.Public.Api.Relays;
-using Quanotia.Contracts.Telemetry.Enums.Relays;
-using Quanotia.Public.Api.Relays.Schedule;
 
 namespace Quanotia.Contracts.Api.Settings.Builders
 {
@@ -553,7 +550,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             // Encode the device values for the nominated CT flips and original CT2 follow
             var ctNeutralSettings = 
                 new CtFlipStatusEncoder.
-                    CtFlipThreeCtNeutralDecoded(follow: null, ct1: flipCt1, ct2: flipCt2, ctn: null);
+                    CtFlipThreeCtNeutralDecoded(isNeutralFlipped: null, isCt1Flipped: flipCt1, isCt2Flipped: flipCt2, isCt3Flipped: null);
 
             // Encode the updated CT flip bitmap back
             var encodedCtFlipSettings =
@@ -697,10 +694,10 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                 }
             };
 
-            var desiredSettings = new SettingsV2DesiredBase(emsSettings: null, scheduleSettings: null, smartRelaySettings: null, inverterControl: desired, exportLimitGoodWeSms1: null, regulationSettings: null, emsFirmware: null, invFirmware: null, inverterSettings: null);
+            var desiredSettings = new SettingsV2DesiredBase(emsSettings: null, inverterSettings: null, smartRelaySettings: null, inverterControlSettings: desired, siteSettings: null, batteryManagerSettings: null, battery1ManagerSettings: null, battery2ManagerSettings: null, constraints: null);
 
             // Priority 20 is the upper value returned by GetSchedulePriority.
-            var schedule = new ScheduleV2Dto(priority: 20, title: null, startAtUtc: s.StartTimeUtc, endAtUtc: s.StartTimeUtc.Add(s.Duration), noRepeat: null, start: null, end: null, duration: null, settings: desiredSettings);
+            var schedule = new ScheduleV2Dto(priority: 20, tzAlias: null, startAtUtc: s.StartTimeUtc, endAtUtc: s.StartTimeUtc.Add(s.Duration), daysOfWeekActive: null, startTimeOfDay: null, endTimeOfDay: null, duration: null, settings: desiredSettings);
 
             var scheduleJson = JToken.FromObject(schedule, JsonSerializer.CreateDefault(Serialization.QuanotiaFormattedJsonSettings));
 
@@ -755,23 +752,23 @@ namespace Quanotia.Contracts.Api.Settings.Builders
 
             var desiredSettings = new SettingsV2DesiredBase(
                 emsSettings: emsSettings,
-                scheduleSettings: null,
+                inverterSettings: null,
                 smartRelaySettings: null,
-                inverterControl: inverterControl,
-                exportLimitGoodWeSms1: null,
-                regulationSettings: null,
-                emsFirmware: null,
-                invFirmware: null,
-                inverterSettings: exportLimitControl);
+                inverterControlSettings: inverterControl,
+                siteSettings: null,
+                batteryManagerSettings: null,
+                battery1ManagerSettings: null,
+                battery2ManagerSettings: null,
+                constraints: exportLimitControl);
 
             var schedule = new ScheduleV2Dto(
                 priority: 21,
-                title: null,
+                tzAlias: null,
                 startAtUtc: startTimeUtc,
                 endAtUtc: startTimeUtc.Add(duration),
-                noRepeat: null,
-                start: null,
-                end: null,
+                daysOfWeekActive: null,
+                startTimeOfDay: null,
+                endTimeOfDay: null,
                 duration: duration,
                 settings: desiredSettings);
 

@@ -4,7 +4,6 @@ using System.Linq;
 
 using NodaTime;
 
-using Quanotia.Contracts.ApiSettingsHelpers;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.DeviceSettings.SettingsV2;
 using Quanotia.Contracts.Telemetry;
@@ -81,9 +80,9 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             {
                 case Public.Api.Relays.RelayMode.Schedule:
                     return RelayMode.Schedule;
-                case Public.Api.Relays.RelayMode.On:
+                case Public.Api.Relays.RelayMode.LoadOn:
                     return RelayMode.On;
-                case Public.Api.Relays.RelayMode.Off:
+                case Public.Api.Relays.RelayMode.LoadOff:
                     return RelayMode.Off;
                 case Public.Api.Relays.RelayMode.SmartLoadControl:
                     return RelayMode.SmartLoadControl;
@@ -139,7 +138,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                         // Off is the only non-schedule mode that may be sent together with
                         // schedules. In that case the new schedules are not added, and every
                         // existing schedule on the relay is deleted.
-                        if (request.SetMode == Public.Api.Relays.RelayMode.On || request.SetMode == Public.Api.Relays.RelayMode.SmartLoadControl)
+                        if (request.SetMode == Public.Api.Relays.RelayMode.LoadOn || request.SetMode == Public.Api.Relays.RelayMode.SmartLoadControl)
                         {
                             errors.Add($"Schedules provided with '{request.SetMode}' mode. This is an incompatible setup. Please provide either a non-schedule mode or schedules.");
                             return (messages, errors, robbo);
@@ -335,7 +334,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                     // The relay is built from scratch because ESGen2 has no per-relay settings
                     // object. Name, installed state, base state and override come from the
                     // numbered fields of SettingsV2.SmartRelaySettings.
-                    var relay = new IndividualRelayDesiredSettings(false, false, false);
+                    var relay = new IndividualRelayDesiredSettings(false, false, false, null);
                     switch (relayNumber1Based)
                     {
                         case 1:

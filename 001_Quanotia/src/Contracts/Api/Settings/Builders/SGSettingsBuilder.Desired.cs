@@ -9,7 +9,6 @@ using Quanotia.Contracts.Api.Settings.ChangeRequests;
 using Quanotia.Contracts.Api.Settings.Models;
 using Quanotia.Contracts.Api.Settings.Paths;
 using Quanotia.Contracts.Api.Settings.Readers;
-using Quanotia.Contracts.Avro.Serialisation;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 using Quanotia.Contracts.DeviceSettings.SettingsV2;
@@ -585,7 +584,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         /// low remove older than to encourage older schedules be overwritten
         /// </summary>
         /// <returns></returns>
-        public override (int Priority, int HoursOld) GetSchedulePriority() => (10, 20);
+        public override (int, int) GetSchedulePriority() => (10, 20);
 
         public override ICommonSettingsBuilder AddMeterCheckModeSchedule(string id, DateTime startTimeUtc, TimeSpan duration, Watt maxTestPower)
         {

@@ -15,8 +15,6 @@ using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 using Quanotia.Contracts.Product;
 using Quanotia.Units;
 using NodaTime;
-using Quanotia.Contracts.Api.Settings.Validators;
-using Quanotia.Contracts.Api.Settings.Results;
 using Quanotia.Utils;
 
 namespace Quanotia.Contracts.Api.Settings.Builders
@@ -73,7 +71,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         public abstract ICommonSettingsBuilder AddMeterCheckModeSchedule(string id, DateTime startTimeUtc, TimeSpan duration, Watt maxTestPower);
         public abstract ICommonSettingsBuilder AddPowerMode(int mode, decimal powerInWatts);
         public abstract ICommonSettingsBuilder AddMeterTestSettings(bool? meterConnectCheckFlag);
-        public abstract (int priority, int prioritySchedules) GetSchedulePriority();
+        public abstract (int, int) GetSchedulePriority();
 
         public abstract void SetRelayMode(int relayNumber1Based, RelayMode setMode, Dictionary<string, object> patch);
 

@@ -14,7 +14,6 @@ using Quanotia.Contracts.ViewModels;
 using Quanotia.HardwareConfigurations;
 using Quanotia.Public.Api.Schedule;
 using Quanotia.Units;
-using Quanotia.Utils.ExtensionMethods;
 
 namespace Quanotia.Contracts.Api.Settings.Readers
 {
@@ -475,8 +474,8 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                     DeviceSettings?.Reported?.SmartRelaySettings?.RelayActiveHigh,
                     DeviceSettings?.Reported?.SmartRelaySettings?.TimeZoneAlias,
                     nominatedRelay: DeviceSettings?.Reported?.SmartRelaySettings?.NominatedRelay, 
-                    isSmartLoadControlSelectableRelay: true, 
-                    isNominatedRelayStartsFromTwo: IsNominatedRelayStartsFromTwo),
+                    hasMultipleRelays: true, 
+                    nominatedRelayStartsFromTwo: IsNominatedRelayStartsFromTwo),
 
                 _ => new SmartRelaySettingsDto(DeviceSettings?.Desired?.SmartRelaySettings?.Name,
                     DeviceSettings?.Desired?.SmartRelaySettings?.Installed, 
@@ -498,8 +497,8 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                     ProductModelDefaults.MinSmartLoadControlTriggerPowerW.AsInt(),
                     ProductModelDefaults.MaxSmartLoadControlTriggerPowerW.AsInt(),
                     DeviceSettings?.Desired?.SmartRelaySettings?.NominatedRelay,
-                    isSmartLoadControlSelectableRelay: true,
-                    isNominatedRelayStartsFromTwo: IsNominatedRelayStartsFromTwo)
+                    hasMultipleRelays: true,
+                    nominatedRelayStartsFromTwo: IsNominatedRelayStartsFromTwo)
             };
 
             return smartRelaySettingsDto;
@@ -634,7 +633,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
         }
 
         // Gets the desired power mode schedules.
-        public override (IList<PowerModeSchedule> powerModeSchedule, IList<DailyPowerModeSchedule> dailyPowerModeSchedule) GetDesiredPowerModeSchedules()
+        public override (IList<PowerModeSchedule>, IList<DailyPowerModeSchedule>) GetDesiredPowerModeSchedules()
         {
             // Relay actions are left out here, so only power mode schedules are mapped. Missing
             // schedule settings give an empty sequence and no error.
