@@ -6,7 +6,6 @@ using Quanotia.Contracts.Telemetry.Enums;
 using Quanotia.Bands;
 using Quanotia.Contracts;
 using TimeZoneConverter;
-using CloudPlatform = Quanotia.Contracts.Communication.CloudPlatform;
 
 namespace Quanotia.Goodwe
 {

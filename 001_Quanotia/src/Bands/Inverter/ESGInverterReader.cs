@@ -45,7 +45,7 @@ public class ESGInverterReader : InverterReader
     }
 
     /// <inheritdoc />
-    public override (Instant? InstantTimestamp, Duration? InverterUpTimeSinceBoot, Duration? UpTimeSinceRTCLastSet)
+    public override (Instant? timeUtc, Duration? latencyServerToInverter, Duration? latencyNetwork)
         GetInverterTimeData()
     {
         // NOT YET SUPPORTED, but don't throw here for interface polymorphism, return nulls instead
