@@ -380,12 +380,12 @@ namespace Quanotia.MeterCheck
 
             if (mcRun.CurrentStep == 0)
             {
-                return GetStepZeroResults(settings, (DateTime)mcRun.StepStartUtc, checkTime, statuses, mcRun);
+                return GetStepZeroResults(settings, (DateTime)mcRun.StepEndUtc, checkTime, statuses, mcRun);
             }
 
             // This looks up the result by step number only; it was added as Wait by
             // RollSchedulesToNextStep.
-            var stepEndState = GetStepResult(settings, mcRun.GetInverterPowerMode(), (DateTime)mcRun.StepStartUtc, checkTime, statuses, mcRun.GetStepResults().FirstOrDefault(r => r.Step == mcRun.CurrentStep));
+            var stepEndState = GetStepResult(settings, mcRun.GetInverterPowerMode(), (DateTime)mcRun.StepEndUtc, checkTime, statuses, mcRun.GetStepResults().FirstOrDefault(r => r.Step == mcRun.CurrentStep));
 
             if (stepEndState.StepComplete)
             {
