@@ -31,6 +31,11 @@ namespace Quanotia.Tests
             }
         }
 
+        private class UpButton : Android.Views.IMenuItem
+        {
+            public int ItemId => Android.Resource.Id.Home;
+        }
+
         private static (MainActivity Main, App App) Launch(string link)
         {
             var main = (MainActivity)new AndroidHost().Launch(link, Inverters);
@@ -74,10 +79,12 @@ namespace Quanotia.Tests
             await app.MainPage.Navigation.PushAsync(new ContentPage { BindingContext = model });
 
             main.OnBackPressed();
-            Assert.Equal(1, model.Asked);
+            Assert.False(main.OnOptionsItemSelected(new UpButton()));
+            Assert.Equal(2, model.Asked);
             Assert.False(main.IsFinishing);
 
             model.Veto = false;
+            Assert.True(main.OnOptionsItemSelected(new UpButton()));
             main.OnBackPressed();
             Assert.True(main.IsFinishing);
         }
