@@ -79,14 +79,7 @@ namespace Android.Graphics.Drawables
 
         public enum Orientation
         {
-            TopBottom,
-            TrBl,
-            RightLeft,
-            BrTl,
-            BottomTop,
-            BlTr,
-            LeftRight,
-            TlBr
+            TlBr = 7
         }
     }
 }

@@ -52,8 +52,6 @@ namespace Android.Util
 {
     public enum ComplexUnitType
     {
-        Px = 0,
-        Dip = 1,
         Sp = 2
     }
 }

@@ -6,18 +6,14 @@ namespace Plugin.BLE.Abstractions
 {
     public enum ScanMode
     {
-        Passive,
-        LowPower,
-        Balanced,
-        LowLatency
+        LowLatency = 3
     }
 
     public enum DeviceState
     {
         Disconnected,
         Connecting,
-        Connected,
-        Limited
+        Connected
     }
 
     /// <summary>
