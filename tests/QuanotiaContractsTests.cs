@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using NodaTime;
 using Quanotia.Contracts.Api.Settings;
+using Quanotia.Contracts.Api.Settings.Builders;
+using Quanotia.Contracts.Api.Settings.Readers;
 using Quanotia.Contracts.Bluetooth;
 using Quanotia.Contracts.Dashboard;
 using Quanotia.Contracts.Dashboard.ViewModels;
@@ -10,6 +13,7 @@ using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.Network;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Contracts.Telemetry.SystemStatus;
+using Quanotia.Contracts.ViewModels;
 using Quanotia.Units;
 using Xunit;
 using static Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
@@ -21,6 +25,88 @@ namespace Quanotia.Tests
     // energy flow, BLE codecs, product specifications.
     public class QuanotiaContractsTests
     {
+        private sealed class FixedClock : IClock
+        {
+            public Instant GetCurrentInstant() => Instant.FromUtc(2026, 3, 4, 5, 0);
+        }
+
+        private const string V2Reported = "{\"protocol\":\"V2\",\"v2\":{}}";
+
+        private static DeviceInfoAndSettings Device(string model, Version rossVersion, string desired = "{\"v2\":{}}", string reported = V2Reported)
+        {
+            var settings = new DesiredAndReported(desired, reported);
+            return new DeviceInfoAndSettings(settings.Reported, settings.Desired, new DeviceSettingsIntent(),
+                new InverterIdentityCard("SN0001", model, "1.2.3", rossVersion, null), null);
+        }
+
+        // Job 1: settings patch builders.
+        [Theory]
+        [InlineData("EH1P5K", 4, typeof(EH1PSettingsBuilder))]
+        [InlineData("RED_H3_S5HV", 4, typeof(HVH3PSettingsBuilder))]
+        [InlineData("SH5000_G3", 4, typeof(ESGSettingsBuilder))]
+        [InlineData("SI5000", 3, typeof(SGSettingsBuilder))]
+        [InlineData("EH1P5K", 6, typeof(ESGen2SettingsBuilder))]
+        [InlineData("EH1P5K", 2, typeof(RossSettingsBuilder))]
+        public void BuilderIsChosenByRossVersionAndModel(string model, int rossMajor, Type expected)
+        {
+            Assert.IsType(expected, SettingsBuilderProvider.Get(Device(model, new Version(rossMajor, 1)), new FixedClock()));
+        }
+
+        [Fact]
+        public void SoftExportLimitPatchesConstraintsAndIntent()
+        {
+            var builder = SettingsBuilderProvider.Get(Device("EH1P5K", new Version(4, 1)), new FixedClock());
+
+            var (patch, intent) = builder.AddSoftSiteExportLimit(5000).ToPatch();
+
+            Assert.Equal("SoftLimit", (string)patch.SelectToken("v2.constraints.ExportLimitControlEn"));
+            Assert.Equal(5000, (int)patch.SelectToken("v2.constraints.ExportLimitControlSoftLimMax"));
+            Assert.Equal(5000, intent.SiteExportLimitInWatts);
+            Assert.True(intent.EnableSiteExportLimit);
+        }
+
+        [Fact]
+        public void CtFlipTogglesTheReportedWordAndSkipsUnchangedWrites()
+        {
+            var device = Device("EH1P5K", new Version(4, 1), reported: "{\"protocol\":\"V2\",\"v2\":{\"meters\":{\"grid\":{\"CurrentDirection\":9}}}}");
+
+            var (patch, intent) = SettingsBuilderProvider.Get(device, new FixedClock()).AddCtFlipSettings(true, false).ToPatch();
+
+            Assert.Equal(11, (int)patch.SelectToken("v2.meters.grid.CurrentDirection"));
+            Assert.True(intent.IsCt1Flipped);
+            Assert.Null(SettingsBuilderProvider.Get(device, new FixedClock()).AddCtFlipSettings(false, false).ToPatch().patch.SelectToken("v2.meters"));
+        }
+
+        [Fact]
+        public void UnknownDevicesHaveNoBuilder()
+        {
+            Assert.Throws<ApplicationException>(() => SettingsBuilderProvider.Get(new DeviceInfoAndSettings(null, null, null, null, null), new FixedClock()));
+            Assert.ThrowsAny<Exception>(() => SettingsBuilderProvider.Get(Device("EH1P5K", new Version(5, 0)), new FixedClock()));
+        }
+
+        // Job 2: settings readers.
+        [Fact]
+        public void ReaderDecodesCtFlipsAndMetersFromDesired()
+        {
+            var device = Device("EH1P5K", new Version(4, 1),
+                desired: "{\"v2\":{\"meters\":{\"grid\":{\"CurrentDirection\":4,\"GridReferenceCT\":2}},\"site\":{\"measuringThirdPartyInverter\":true}}}");
+
+            var flips = SettingsReaderProvider.Get(device).GetCtFlipSettings(UniveralSettingSource.Desired);
+
+            Assert.Equal(false, flips.IsCt1Flipped);
+            Assert.Equal(true, flips.IsCt2Flipped);
+            var cts = flips.Extended.Meters.Single().Cts;
+            Assert.Equal(new[] { (1, CtRole.ThirdParty), (2, CtRole.Grid) }, cts.Select(c => (c.CtNumber, c.Role)));
+        }
+
+        [Fact]
+        public void ReaderIsMissingForUnknownVersions()
+        {
+            Assert.False(SettingsReaderProvider.TryGet(Device("EH1P5K", new Version(5, 0)), out var reader));
+            Assert.Null(reader);
+            Assert.IsType<RossSettingsReader>(SettingsReaderProvider.Get(Device("EH1P5K", null, reported: "{}")));
+        }
+
         // Job 6: CT flip status codec.
         [Fact]
         public void CtFlipFlagsToggleBitsOfTheCurrentWord()
