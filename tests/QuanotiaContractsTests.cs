@@ -107,6 +107,90 @@ namespace Quanotia.Tests
             Assert.IsType<RossSettingsReader>(SettingsReaderProvider.Get(Device("EH1P5K", null, reported: "{}")));
         }
 
+        // Job 3: operating envelope to schedule.
+        [Fact]
+        public void EnvelopeBecomesAScheduleThatIsFoundAgain()
+        {
+            var builder = SettingsBuilderProvider.GetV2(HardwareConfigurations.HardwareModel.EH1P5K);
+            var start = new DateTime(2026, 3, 4, 5, 0, 0, DateTimeKind.Utc);
+            var envelope = new ConstraintInfoDto(start, start.AddHours(1), null, 1500, maxNetworkExportPowerW: 3000);
+
+            var schedule = builder.GetFromConstraintToSchedule()(envelope, false);
+
+            Assert.Equal(21, (int)schedule["priority"]);
+            Assert.Equal("SoftLimit", (string)schedule.SelectToken("settings.constraints.ExportLimitControlEn"));
+            Assert.Equal(1500, (int)schedule.SelectToken("settings.constraints.ExportLimitControlSoftLim"));
+            Assert.Null(schedule.SelectToken("settings.batteryManager"));
+
+            var relaySchedule = new JObject { ["startAtUtc"] = start, ["endAtUtc"] = start.AddHours(1), ["settings"] = new JObject { ["relaySettings"] = new JObject() } };
+            var desired = new JObject { ["v2"] = new JObject { ["schedules"] = new JObject { ["version"] = 3, ["schedules"] = new JObject { ["env"] = schedule, ["relay"] = relaySchedule } } } };
+            Assert.Equal(new[] { "env" }, builder.GetExistingOperatingEnvelopeScheduleIds(desired.ToString()));
+        }
+
+        [Fact]
+        public void OverwritingEnvelopeClearsEveryLimit()
+        {
+            var start = new DateTime(2026, 3, 4, 5, 0, 0, DateTimeKind.Utc);
+            var schedule = SettingsBuilderProvider.GetV2(HardwareConfigurations.HardwareModel.EH1P5K).GetFromConstraintToSchedule()(new ConstraintInfoDto(start, start.AddHours(1), null, null), true);
+
+            Assert.Equal(20, (int)schedule["priority"]);
+            Assert.Equal(JTokenType.Null, schedule.SelectToken("settings.constraints.ExportLimitControlEn").Type);
+            Assert.Equal(JTokenType.Null, schedule.SelectToken("settings.batteryManager.MaxChargePower").Type);
+            Assert.Empty(SettingsBuilderProvider.GetV2(HardwareConfigurations.HardwareModel.EH1P5K).GetExistingOperatingEnvelopeScheduleIds(null));
+        }
+
+        // Job 4: schedule and relay patches.
+        private static DeviceInfoAndSettings RelayDevice(string schedules = "") => Device("EH1P5K", new Version(4, 1),
+            desired: "{\"v2\":{\"relaySettings\":{\"loadControlName\":\"Pump\",\"loadControlInstalled\":true,\"loadControlMode\":\"Off\"}" + schedules + "}}");
+
+        [Fact]
+        public void RelayScheduleAddedByPatchIsReadBackAsSchedule()
+        {
+            var id = Guid.NewGuid();
+            var start = new DateTime(2026, 3, 5, 1, 0, 0, DateTimeKind.Utc);
+            var request = new Public.Api.Relays.RelayControlSetRequestDto
+            {
+                RelayNumber = 1,
+                AddSchedules = new List<Public.Api.Relays.SetRelayScheduleDto> { new(id, null, start, start.AddHours(2), null, null) },
+            };
+
+            var (info, errors, patch) = RelaySettingsHelper.GetPatch(RelayDevice(), new FixedClock(), request, "Australia/Sydney", Duration.FromHours(24));
+
+            Assert.Empty(errors);
+            Assert.Equal(new[] { $"Added schedule {id}" }, info);
+            var patchJson = JObject.FromObject(patch, Newtonsoft.Json.JsonSerializer.Create(Utils.Serialization.QuanotiaFormattedJsonSettings));
+            Assert.Equal(1, (int)patchJson.SelectToken("v2.schedules.version"));
+            var schedule = (JObject)patchJson.SelectToken($"v2.schedules.schedules.{id}");
+            var (relays, _) = RelaySettingsHelper.GetRelays(RelayDevice(",\"schedules\":{\"version\":1,\"schedules\":{\"" + id + "\":" + schedule + "}}"), start);
+            var relay = Assert.Single(relays);
+            Assert.Equal(RelayMode.Schedule, relay.Mode);
+            Assert.Equal(start, Assert.Single(relay.Schedules).StartUtc);
+        }
+
+        [Fact]
+        public void RelayModeIsWrittenAsLoadControlMode()
+        {
+            var request = new Public.Api.Relays.RelayControlSetRequestDto { RelayNumber = 1, SetMode = Public.Api.Relays.RelayMode.LoadOn };
+
+            var (_, errors, patch) = RelaySettingsHelper.GetPatch(RelayDevice(), new FixedClock(), request, "Australia/Sydney", Duration.FromHours(24));
+
+            Assert.Empty(errors);
+            Assert.Equal(SmartRelayMode.On, ((Dictionary<string, object>)((Dictionary<string, object>)patch["v2"])["relaySettings"])["loadControlMode"]);
+        }
+
+        [Theory]
+        [InlineData(2, Public.Api.Relays.RelayMode.LoadOn, "Relay not found")]
+        [InlineData(1, Public.Api.Relays.RelayMode.SmartLoadControl, "Relay is not Smart. Unable to set SmartLoadControl mode.")]
+        public void RelayRequestsThatCannotApplyReturnErrors(int relayNumber, Public.Api.Relays.RelayMode mode, string error)
+        {
+            var request = new Public.Api.Relays.RelayControlSetRequestDto { RelayNumber = relayNumber, SetMode = mode };
+
+            var (_, errors, patch) = RelaySettingsHelper.GetPatch(RelayDevice(), new FixedClock(), request, "Australia/Sydney", Duration.FromHours(24));
+
+            Assert.Equal(new[] { error }, errors);
+            Assert.Empty(patch);
+        }
+
         // Job 6: CT flip status codec.
         [Fact]
         public void CtFlipFlagsToggleBitsOfTheCurrentWord()
