@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using NodaTime;
+using Quanotia.Contracts.Api.GridSafety;
 using Quanotia.Contracts.Api.Settings;
 using Quanotia.Contracts.Api.Settings.Builders;
 using Quanotia.Contracts.Api.Settings.Readers;
@@ -10,6 +11,7 @@ using Quanotia.Contracts.Bluetooth;
 using Quanotia.Contracts.Dashboard;
 using Quanotia.Contracts.Dashboard.ViewModels;
 using Quanotia.Contracts.DeviceSettings;
+using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 using Quanotia.Contracts.Network;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Contracts.Telemetry.SystemStatus;
@@ -189,6 +191,50 @@ namespace Quanotia.Tests
 
             Assert.Equal(new[] { error }, errors);
             Assert.Empty(patch);
+        }
+
+        // Job 5: grid safety compatibility and differences.
+        [Fact]
+        public void GridSafetyDifferencesCompareDesiredInverterSettings()
+        {
+            var reader = SettingsReaderProvider.Get(Device("EH1P5K", new Version(4, 1), desired: "{\"v2\":{\"inverter\":{\"VoltWattV1\":253,\"RampTime\":90}}}"));
+
+            var differences = reader.GetGridSafetyDifferences(new[]
+            {
+                new ManagedInverterSetting("VoltWattV1", "253"),
+                new ManagedInverterSetting("RampTime", "00:01:30", InverterSettingValueType.TimeSpan),
+                new ManagedInverterSetting("VoltWattV2", "260"),
+            }).ToList();
+
+            Assert.Equal(new[] { "Setting'VoltWattV2' does not existing in Desired.Settings.V2." }, differences);
+            Assert.Single(reader.GetGridSafetyDifferences(new[] { new ManagedInverterSetting("VoltWattV1", "250") }));
+        }
+
+        [Theory]
+        [InlineData(2, 6, "00160012", "SH5000", GridSafeyProfileCompatiblity.RossVersionIncompatible)]
+        [InlineData(2, 7, "00160012", "SH5000", GridSafeyProfileCompatiblity.Compatible)]
+        [InlineData(2, 7, "00160012", "EH1P5K", GridSafeyProfileCompatiblity.FirmwareVersionIncompatible)]
+        public void GridSafetyNeedsRossAndFirmwareSupport(int major, int minor, string firmware, string model, GridSafeyProfileCompatiblity expected)
+        {
+            Assert.Equal(expected, GridSafetyUtilities.CheckForCompatibility(new Version(major, minor), firmware, model));
+        }
+
+        [Fact]
+        public void As4777Of2020NeedsRoss213OrEms()
+        {
+            Assert.Equal(GridSafeyProfileCompatiblity.Compatible, GridSafetyUtilities.CheckForAS477722020GridSafeyProfileCompatibility(new Utils.RossVersion(new Version(4, 1)), null, null));
+            Assert.Equal(GridSafeyProfileCompatiblity.RossVersionIncompatible, GridSafetyUtilities.CheckForAS477722020GridSafeyProfileCompatibility(new Utils.RossVersion(new Version(2, 12)), "00160012", "SH5000"));
+            Assert.Equal(GridSafeyProfileCompatiblity.FirmwareVersionIncompatible, GridSafetyUtilities.CheckForAS477722020GridSafeyProfileCompatibility(new Utils.RossVersion(new Version(2, 13)), "00160012", ""));
+            Assert.Equal(GridSafeyProfileCompatiblity.Compatible, GridSafetyUtilities.CheckForAS477722020GridSafeyProfileCompatibility(new Utils.RossVersion(new Version(2, 13)), "00160012", "SH5000"));
+        }
+
+        [Fact]
+        public void ProfileIdsMapToTheirAmendment()
+        {
+            GridSafetyProfileDescriptorDto Profile(string id) => new GridSafetyProfileDescriptorDto("p", Guid.Parse(id), default, Array.Empty<GridSafetyProfileSettingDescriptorDto>());
+
+            Assert.Equal(AS477722020GridProfileEnum.AS477722020AustraliaB, new AS477722020GridProfileConstantsHelper(Profile("491204AB-3C4B-4B16-87EB-891367B58BA0")).GetAS477722020GridProfileEnumType());
+            Assert.Equal(AS477722020AMD2024GridProfileEnum.Unknown, new AS477722020AMD2024GridProfileConstantsHelper(Profile("491204AB-3C4B-4B16-87EB-891367B58BA0")).GetAS477722020AMD2024GridProfileEnumType());
         }
 
         // Job 6: CT flip status codec.
