@@ -13,6 +13,7 @@ using Quanotia.Contracts.Dashboard.ViewModels;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 using Quanotia.Contracts.Network;
+using Quanotia.Contracts.SiteSnapshot;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Contracts.Telemetry.SystemStatus;
 using Quanotia.Contracts.ViewModels;
@@ -256,6 +257,82 @@ namespace Quanotia.Tests
         {
             Assert.Null(CtFlipStatusEncoder.Decode(null).IsCt1Flipped);
             Assert.Null(CtFlipStatusEncoder.DecodeThreeCtNeutral(null).IsCt3Flipped);
+        }
+
+        // Job 7: system status deserialisation and derived figures.
+        private const string StatusJson = @"{
+            ""SchemaVersion"": ""2.0"", ""Epoch"": 1772600767, ""Date"": ""2026-03-04T05:06:07Z"",
+            ""Grid"": { ""Status"": ""Import"", ""P"": -1200.0, ""V"": 240.0, ""DayTotalImportE"": 4.5 },
+            ""PV"": { ""DayTotalE"": 3.2, ""PVs"": [ { ""P"": 800.0, ""V"": 350.0, ""I"": 2.5 } ] },
+            ""ACLoad"": { ""P"": 2000.0, ""DayTotalE"": 12.0 },
+            ""BackupLoad"": { ""P"": 300.0, ""DayTotalE"": 4.0 },
+            ""Battery"": { ""Status"": ""Charging"", ""SoC"": 55.0, ""P"": -500.0, ""Batteries"": [ { ""MaxChargeCurrent"": 50.0 }, { ""MaxChargeCurrent"": 37.5 } ] },
+            ""OuijaBoard"": { ""SoftwareVersion"": ""ROSS v2,13,1"" }
+        }";
+
+        [Fact]
+        public void SystemStatusDeserializesIntoDailyTotals()
+        {
+            var status = SystemStatus.Deserialize(StatusJson);
+
+            Assert.Equal(new DateTime(2026, 3, 4, 5, 6, 7, DateTimeKind.Utc), status.Date);
+            Assert.Equal(DateTimeKind.Utc, status.Date.Kind);
+            Assert.Equal(new Version(2, 0), status.SchemaVersion);
+            Assert.True(SystemStatusHelper.IsOnGrid(status));
+            Assert.Equal(55, SystemStatusHelper.BatterySoc(status));
+
+            var totals = SystemStatusHelper.GetDailyEnergyTotals(status);
+            Assert.Equal((WattHour)3200, totals.SolarDayTotalE);
+            Assert.Equal((WattHour)4500, totals.GridDayTotalImportE);
+            Assert.Null(totals.SolarThirdPartyDayTotalE);
+            Assert.Null(totals.BatteryDayTotalImportE);
+        }
+
+        [Theory]
+        [InlineData(null)]
+        [InlineData("")]
+        public void MissingStatusTextGivesNoStatus(string raw)
+        {
+            Assert.Null(Conversion.ConvertStatus(raw));
+            Assert.Null(raw.ConvertStatus());
+        }
+
+        [Theory]
+        [InlineData("v1,2,3", 0, 1)]
+        [InlineData("258,0,0", 1, 2)]
+        [InlineData("9,1,1", 0, 9)]
+        [InlineData("3", 3, 0)]
+        public void BatteryFirmwareVersionsParse(string text, int major, int minor)
+        {
+            Assert.Equal(new Version(major, minor), SystemStatusHelper.ParseBatteryFirmware(text));
+        }
+
+        // Job 8: site snapshot from a system status.
+        [Fact]
+        public void SnapshotSplitsLoadsAndScalesEnergy()
+        {
+            var snapshot = Gen2SiteSnapshot.FromStatus(SystemStatus.Deserialize(StatusJson));
+
+            Assert.Equal(Contracts.SiteSnapshot.GridStatus.Import, snapshot.Grid.Status);
+            Assert.Equal((Watt)(-1200), snapshot.Grid.PowerW);
+            Assert.Equal(new[] { (WattHour)8000, (WattHour)4000 }, snapshot.Circuits.Select(c => c.DayTotalEnergyWh));
+            Assert.Equal((WattHour)3200, snapshot.SolarArray.DayTotalEnergyWh);
+            Assert.Equal("PV1", Assert.Single(snapshot.PVs).Name);
+            Assert.Equal(0.55m, snapshot.EnergyStore.SoC0to1);
+            Assert.Equal((Ampere)37.5m, snapshot.EnergyStore.MinMaxChargeCurrentA);
+            Assert.Null(snapshot.EnergyStoreAsSeenByInverter);
+            Assert.False(snapshot.InverterReportsConnectedBattery);
+            Assert.Equal(new Version(2, 13, 1), snapshot.RossVersion);
+        }
+
+        [Fact]
+        public void SnapshotNeverGoesBelowZeroForTheMainCircuit()
+        {
+            var status = SystemStatus.Deserialize(StatusJson);
+            status.BackupLoad.DayTotalE = 13;
+
+            Assert.Equal((WattHour)0, Gen2SiteSnapshot.FromStatus(status).Circuits.First(c => c.Name == Gen2SiteSnapshot.MAIN_CIRCUIT_NAME).DayTotalEnergyWh);
+            Assert.Throws<ArgumentNullException>(() => Gen2SiteSnapshot.FromStatus(null));
         }
 
         // Job 9: energy flow DTOs.
