@@ -12,7 +12,9 @@ using Quanotia.Contracts.Dashboard;
 using Quanotia.Contracts.Dashboard.ViewModels;
 using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
+using Quanotia.Contracts.Configuration;
 using Quanotia.Contracts.Network;
+using Quanotia.Contracts.Product;
 using Quanotia.Contracts.SiteSnapshot;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Contracts.Telemetry.SystemStatus;
@@ -453,6 +455,69 @@ namespace Quanotia.Tests
         {
             Assert.Equal(("meter-1", true), MeterCheckFlagRequestEncoder.Decode(MeterCheckFlagRequestEncoder.Encode("meter-1", true)));
             Assert.False(MeterCheckFlagRequestEncoder.Decode(new byte[] { 0x01 }).Write);
+        }
+
+        // Job 11: product specifications.
+        [Fact]
+        public void SpecificationComesFromTheModelsHardwareProfile()
+        {
+            var spec = SpecificationFactory.Get(new ModelInfo(HardwareConfigurations.HardwareModel.GW10K_ET, 14));
+
+            Assert.Equal(HardwareConfigurations.HardwareFamily.Inverter_Goodwe_ET, spec.HardwareFamily);
+            Assert.Equal(10000, spec.MaximumExportPowerInWatts);
+            Assert.Equal(14, spec.ArmVersion);
+            Assert.True(spec.SupportsConnectedPV);
+
+            var unknown = SpecificationFactory.Get((InverterIdentityCard)null);
+            Assert.Equal(HardwareConfigurations.HardwareModel.Unknown, unknown.HardwareModel);
+            Assert.False(SpecificationFactory.TryGet("NotAModel", out var none));
+            Assert.Null(none);
+        }
+
+        [Fact]
+        public void InstallationSpecificationKeepsTheHardwareLimitsAndAddsItsFlags()
+        {
+            var installation = SpecificationFactory.ForTestsOnly(new ModelInfo(HardwareConfigurations.HardwareModel.SH5000, 12));
+
+            Assert.Equal(5000, installation.MaximumExportPowerInWatts);
+            Assert.Equal(HardwareConfigurations.HardwareFamily.Inverter_Goodwe_ES, installation.HardwareFamily);
+            Assert.False(installation.IsInAcCoupledMode);
+            Assert.True(installation.HasSolar);
+        }
+
+        // Job 12: unified electrical configuration.
+        [Fact]
+        public void Ross1SettingsComeFromTheElectricalConfiguration()
+        {
+            var configuration = new Cloud.Entities.EntityHelpers.ElectricalConfiguration
+            {
+                MinimumSoC = 20, IsLimitExportPower = true, SiteLimit = 3000, BatteryCapacity = 100, PowerFactor = 0.9,
+                BatteryType = Cloud.Entities.EntityHelpers.BattType.Pylon_US2000B,
+            };
+
+            var unified = UnifiedElectricalSettingsHelper.FromBoth(null, null, configuration);
+
+            Assert.Equal(0.2m, unified.Conf.MinSoC0to1);
+            Assert.Equal((Watt)3000, unified.Conf.FunctionalSiteExportLimit);
+            Assert.True(unified.Conf.HasBatteries);
+            Assert.Equal((WattHour)4800, unified.BatteryCapacityWh);
+            Assert.Throws<ArgumentNullException>(() => UnifiedElectricalSettingsHelper.FromBoth(null, null, null));
+        }
+
+        [Fact]
+        public void Ross2SettingsComeFromTheSettingsReader()
+        {
+            var status = SystemStatus.Deserialize(StatusJson);
+            var reader = SettingsReaderProvider.Get(Device("EH1P5K", new Version(4, 1),
+                desired: "{\"v2\":{\"batteryManager\":{\"Protocol\":\"PylonUS\",\"MinSOC\":0.15,\"MinSOCOffgrid\":0.1}}}"));
+
+            var unified = UnifiedElectricalSettingsHelper.FromBoth(status, reader, null);
+
+            Assert.Equal(0.15m, unified.Conf.MinSoC0to1);
+            Assert.Equal(0.1m, unified.Conf.MinSoCOffGrid0to1);
+            Assert.True(unified.Conf.HasBatteries);
+            Assert.Equal("Pylon", unified.BatteryManufacturer);
+            Assert.Throws<ArgumentNullException>(() => UnifiedElectricalSettingsHelper.FromBoth(status, null, null));
         }
 
         // Job 13: compare, merge and default settings.
