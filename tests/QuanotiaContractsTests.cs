@@ -557,6 +557,36 @@ namespace Quanotia.Tests
             Assert.NotEqual(SiteDesiredSettings.WithRossDefaults(Desired(whitelist)), SiteDesiredSettings.WithRossDefaults(other));
         }
 
+        [Fact]
+        public void CustomManagedSettingsOutrankDefaultsAndEquivalentsCollapse()
+        {
+            var defaults = new[]
+            {
+                new ManagedInverterSettingDesired("BandETG.Mode", "1", source: InverterSettingSource.InverterDefaults),
+                new ManagedInverterSettingDesired("BandETG.Speed", "3", source: InverterSettingSource.InverterDefaults),
+            };
+            var custom = new[] { new ManagedInverterSettingDesired("bandetg.mode", "2"), new ManagedInverterSettingDesired("BandETG.Speed", "3"), null };
+
+            var merged = ManagedInverterSettingsHelper.MergeSettings(defaults, custom);
+
+            Assert.Equal(new[] { ("BandETG.Speed", "3", InverterSettingSource.InverterDefaults), ("bandetg.mode", "2", InverterSettingSource.CustomSetting) },
+                merged.Select(m => (m.Name, m.Value, m.Source)));
+            Assert.Equal(new[] { "BandETG.Mode" }, ManagedInverterSettingsHelper.FindDuplicateSettings(defaults.Concat(custom.Take(1))));
+        }
+
+        [Fact]
+        public void BatteryManagerDefaultsApplyWhenUnset()
+        {
+            BatteryManagerDesiredSettings none = null;
+            var settings = new BatteryManagerDesiredSettings(Manufacturer.Pylon, 2);
+
+            Assert.Equal(30, none.GetCommsFailureDisconnectTimeSWithDefault());
+            Assert.Equal(500, settings.DelayMs);
+            Assert.Same(settings, settings.WithAutoChargeSettings(percentBelowThreshold: 5));
+            Assert.Equal(5, settings.AutoChargeBelowMinSoCThresholdPercent);
+            Assert.Null(settings.DisableAutoChargeBelowMinSoC);
+        }
+
         // Job 7: system status conversion rules.
         [Fact]
         public void RelayStatusFollowsTheOverrideReason()
