@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using NodaTime;
+using Quanotia.Bands;
+using Quanotia.Bands.Inverter;
 using Quanotia.Contracts.Api.GridSafety;
 using Quanotia.Contracts.Api.Settings;
 using Quanotia.Contracts.Api.Settings.Builders;
@@ -585,6 +587,30 @@ namespace Quanotia.Tests
             Assert.Same(settings, settings.WithAutoChargeSettings(percentBelowThreshold: 5));
             Assert.Equal(5, settings.AutoChargeBelowMinSoCThresholdPercent);
             Assert.Null(settings.DisableAutoChargeBelowMinSoC);
+        }
+
+        // Job 14: telemetry rehydration.
+        [Fact]
+        public void RawBandsAreRehydratedAndBadOnesReportedOnce()
+        {
+            var bytes = Enumerable.Range(0, 220).Select(i => (byte)i).ToArray();
+            var good = new TelemetryFrame(nameof(BandETG), new DateTime(2026, 3, 4, 5, 0, 10, DateTimeKind.Utc), Convert.ToBase64String(bytes));
+            var telemetry = new RossDeviceTelemetry
+            {
+                TimestampUtc = new DateTime(2026, 3, 4, 5, 0, 10, DateTimeKind.Utc),
+                OuijaBoard = new OuijaBoardTelemetry { RossUpTimeMilliseconds = 90000 },
+                Inverter = new InverterTelemetry("SN", "GW10K-ET", "1", "ET", null,
+                    new List<TelemetryFrame> { good, new TelemetryFrame("BandNoSuchThing", DateTime.UtcNow, "AAAA"), new TelemetryFrame(nameof(BandETG), DateTime.UtcNow, " ") }),
+            };
+
+            telemetry.RebuildDataBackedBands();
+            telemetry.RebuildDataBackedBands();
+
+            var frame = Assert.Single(telemetry.Inverter.DataBands);
+            Assert.IsType<BandETG>(frame.Data);
+            Assert.Equal(Duration.FromSeconds(90), frame.CreationUptime);
+            Assert.Equal(bytes, Convert.FromBase64String(frame.AsTelemetry().Data));
+            Assert.Equal(2, telemetry.Errors.Count(e => e.ErrorCode == ErrorCode.UnknownTelemetryBandType));
         }
 
         // Job 7: system status conversion rules.
