@@ -85,6 +85,66 @@ namespace Quanotia.Tests
         }
 
         [Fact]
+        public void RossInverterPatchReplacesGridSafetyManagedSettings()
+        {
+            var device = Device("SH5000", new Version(2, 13), desired: "{}", reported: "{}");
+            var desired = RossDesiredSettings.FromJson("{\"inverter\":{\"managedSettings\":{\"1\":{\"n\":\"BandETG.X\",\"v\":\"1\",\"s\":10},\"3\":{\"n\":\"BandETG.Y\",\"v\":\"2\",\"s\":0}}}}");
+            var toPatch = new Dictionary<string, object>();
+
+            SettingsBuilderProvider.Get(device, new FixedClock())
+                .BuildInverterPatch(desired, new[] { new ManagedInverterSettingDesired("BandETG.Z", "5", source: InverterSettingSource.GridSafetySetting) }, toPatch);
+
+            var inverter = (Dictionary<string, object>)toPatch["inverter"];
+            var managed = (Dictionary<string, ManagedInverterSettingDesired>)inverter["managedSettings"];
+            Assert.Equal(new[] { "1", "4" }, managed.Keys);
+            Assert.Null(managed["1"]);
+            Assert.Equal("BandETG.Z", managed["4"].Name);
+            Assert.Null(inverter["PowerFactor"]);
+        }
+
+        [Fact]
+        public void PowerModeScheduleIsReadBackByTheSameFamily()
+        {
+            var start = new DateTime(2026, 3, 5, 1, 0, 0, DateTimeKind.Utc);
+            var schedule = new PowerModeSchedule("s1", start, TimeSpan.FromHours(2), new InverterModePair(InverterModeValue.ChargeBattery, 2500));
+
+            var (patch, _) = SettingsBuilderProvider.Get(Device("EH1P5K", new Version(6, 1)), new FixedClock()).AddPowerModeSchedule(schedule, -1).ToPatch();
+
+            var desired = new JObject { ["v2"] = new JObject { ["schedules"] = patch.SelectToken("v2.schedules") } };
+            var (once, daily) = SettingsReaderProvider.Get(Device("EH1P5K", new Version(6, 1), desired: desired.ToString())).GetDesiredPowerModeSchedules();
+            var read = Assert.Single(once);
+            Assert.Equal(("s1", start, InverterModeValue.ChargeBattery, 2500), (read.Id, read.StartTimeUtc, read.Mode.Mode, read.Mode.PowerW));
+            Assert.Empty(daily);
+        }
+
+        [Fact]
+        public void MeterCheckScheduleSpeedsUpTelemetryAndLiftsTheExportLimit()
+        {
+            var start = new DateTime(2026, 3, 5, 1, 0, 0, DateTimeKind.Utc);
+
+            var (patch, _) = SettingsBuilderProvider.Get(Device("RED_H3_S5HV", new Version(4, 1)), new FixedClock())
+                .AddMeterCheckModeSchedule("mc", start, TimeSpan.FromMinutes(10), 1000).ToPatch();
+
+            var schedule = patch.SelectToken("v2.schedules.schedules.mc");
+            Assert.Equal(21, (int)schedule["priority"]);
+            Assert.Equal(5, (int)schedule.SelectToken("settings.ems.TelemetryRate"));
+            Assert.Equal("Off", (string)schedule.SelectToken("settings.constraints.ExportLimitControlEn"));
+            Assert.Equal(1000, (int)schedule.SelectToken("settings.constraints.ExportLimitControlSoftLimMax"));
+            Assert.Equal(1, (int)schedule.SelectToken("settings.inverterControl.AllPowerCurveDisable"));
+        }
+
+        [Fact]
+        public void SgEnvelopeUsesTheCombinedConstraintForNetworkLimits()
+        {
+            var start = new DateTime(2026, 3, 4, 5, 0, 0, DateTimeKind.Utc);
+            var toSchedule = SettingsBuilderProvider.GetV2(HardwareConfigurations.HardwareModel.SI5000).GetFromConstraintToSchedule();
+
+            Assert.Equal((int)Contracts.Api.OperatingEnvelopes.ModbusConstraintId.SGCombinedSoftLimits, (int)toSchedule(new ConstraintInfoDto(start, start.AddHours(1), null, 1500, maxNetworkExportPowerW: 3000), false)["ConstraintId"]);
+            Assert.Equal(3000, (int)toSchedule(new ConstraintInfoDto(start, start.AddHours(1), null, 1500, maxNetworkExportPowerW: 3000), false).SelectToken("DesiredScheduledSettings.InverterSettings.ExportLimitControlSoftLim"));
+            Assert.Equal((int)Contracts.Api.OperatingEnvelopes.ModbusConstraintId.SGIndependentSoftLimits, (int)toSchedule(new ConstraintInfoDto(start, start.AddHours(1), null, 1500), false)["ConstraintId"]);
+        }
+
+        [Fact]
         public void UnknownDevicesHaveNoBuilder()
         {
             Assert.Throws<ApplicationException>(() => SettingsBuilderProvider.Get(new DeviceInfoAndSettings(null, null, null, null, null), new FixedClock()));
