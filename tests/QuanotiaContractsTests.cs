@@ -166,6 +166,20 @@ namespace Quanotia.Tests
             Assert.Equal(new[] { (1, CtRole.ThirdParty), (2, CtRole.Grid) }, cts.Select(c => (c.CtNumber, c.Role)));
         }
 
+        [Theory]
+        [InlineData(UniveralSettingSource.Desired)]
+        [InlineData(UniveralSettingSource.Reported)]
+        public void GridProfileIsReadFromTheEmsSection(UniveralSettingSource source)
+        {
+            const string ems = "{\"v2\":{\"ems\":{\"GridProfileId\":\"491204ab-3c4b-4b16-87eb-891367b58ba0\",\"GridProfileCorrelationId\":\"c-1\"}}}";
+            var device = Device("EH1P5K", new Version(4, 1), desired: ems, reported: ems.Replace("{\"v2\"", "{\"protocol\":\"V2\",\"v2\""));
+
+            var profile = SettingsReaderProvider.Get(device).GetGridProfileSettings(source);
+
+            Assert.Equal(Guid.Parse("491204ab-3c4b-4b16-87eb-891367b58ba0"), profile.GridProfileId);
+            Assert.Equal("c-1", profile.CorrelationId);
+        }
+
         [Fact]
         public void ReaderIsMissingForUnknownVersions()
         {
