@@ -3,18 +3,30 @@ using System.Net.Http;
 using System.Reflection;
 using Cloud.Entities.EntityHelpers;
 using FeatureToggle;
+using Newtonsoft.Json;
+using NodaTime;
+using Quanotia.Api.EnergyData;
+using Quanotia.Api.Public;
 using Quanotia.AzureFunctions;
 using Quanotia.AzureServices;
+using Quanotia.Contracts.Dashboard;
+using Quanotia.Contracts.Telemetry;
+using Quanotia.Contracts.Telemetry.SystemStatus;
 using Quanotia.Contracts.Metrics;
 using Quanotia.Dashboard;
 using Quanotia.Dashboard.Cumulative;
+using Quanotia.Data.Models;
 using Quanotia.Data.Models.DOEComplianceReport;
 using Quanotia.Extensions.Logging;
+using Quanotia.Public.Api;
+using Quanotia.Public.Api.EnergyData;
 using Quanotia.Public.Api.OperatingEnvelope;
+using Quanotia.Services;
 using Quanotia.Toggles;
 using Quanotia.Units;
 using Quanotia.Utils;
 using Xunit;
+using static Quanotia.Contracts.Telemetry.SystemStatus.SystemStatusEnums;
 
 namespace Quanotia.Tests
 {
@@ -35,6 +47,40 @@ namespace Quanotia.Tests
             Assert.Equal((Watt)3000, new[] { (Watt)1000, (Watt)2000 }.Sum());
             Assert.Equal((Watt)5, UnitEx.Bound((Watt)5, (Watt)1, (Watt)10));
             Assert.Null(((Watt?)null).AsDecimal(Watt.Kilo, 2));
+        }
+
+        [Fact]
+        public void UnitsTravelAsJsonNumbers()
+        {
+            var converter = new QuanotiaUnitsConverter();
+            Assert.Equal("[1234.568,null]", JsonConvert.SerializeObject(new Watt?[] { (Watt)1234.56789m, null }, converter));
+            Assert.Equal(new Watt?[] { (Watt)1.5m, null }, JsonConvert.DeserializeObject<Watt?[]>("[1.5,null]", converter));
+            Assert.Equal("-0.95", JsonConvert.SerializeObject(new GoodWePowerFactor(-0.95m), converter));
+            Assert.Equal(new GoodWePowerFactor(0.9m), JsonConvert.DeserializeObject<GoodWePowerFactor>("0.9", converter));
+            Assert.Throws<Exception>(() => JsonConvert.DeserializeObject<Watt>("\"lots\"", converter));
+        }
+
+        [Theory]
+        [InlineData((short)80, "0.80")]
+        [InlineData((short)100, "1.00")]
+        [InlineData((short)2, "-0.98")]
+        [InlineData((short)-90, "-0.90")]
+        public void GoodWePowerFactorRegisterRoundTrips(short register, string cosPhi)
+        {
+            var pf = GoodWePowerFactor.FromGoodWeRPControlParaRegisterValue(register);
+            Assert.Equal(decimal.Parse(cosPhi, System.Globalization.CultureInfo.InvariantCulture), pf.ValueMinus1To1);
+            if (register > 0) Assert.Equal(register, pf.ToGoodWeRPControlParaRegisterValue());
+        }
+
+        [Fact]
+        public void GoodWePowerFactorRejectsValuesWithNoMapping()
+        {
+            Assert.Null(GoodWePowerFactor.FromGoodWeRPControlParaRegisterValue(50));
+            Assert.Throws<ArgumentException>(() => new GoodWePowerFactor(0.5m).ToGoodWeRPControlParaRegisterValue());
+            Assert.Equal(0.95m, GoodWePowerFactor.FromGoodWe0x60XXRegisterValue(true, 950).ValueMinus1To1);
+            Assert.Equal(0.95m, GoodWePowerFactor.FromGoodWe0x60XXRegisterValue(false, 95).ValueMinus1To1);
+            Assert.Null(GoodWePowerFactor.FromGoodWe0x60XXRegisterValue(false, 1000));
+            Assert.Equal("0.95 lagging", new GoodWePowerFactor(-0.95m).ToString());
         }
 
         // ---- energy balancer ----
@@ -306,6 +352,243 @@ namespace Quanotia.Tests
             Assert.InRange(new DateTime(2020, 10, 2).AddTicks(ticks), DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow);
         }
 
+        // ---- system status telemetry: energy flow, site status, public energy data ----
+
+        private static readonly DateTime At = new DateTime(2026, 3, 1, 10, 0, 0, DateTimeKind.Utc);
+
+        private static SystemStatus Status(double pvW = 1200, double gridW = -1500, double batteryW = 300) => new SystemStatus
+        {
+            Date = At,
+            SchemaVersion = new Version(2, 0),
+            Grid = new GridStatus { P = gridW, F = 50.01, Status = gridW < 0 ? GridStatusValue.Import : GridStatusValue.Export },
+            ACLoad = new ACLoadStatus { P = 3000 },
+            PV = new PVStatus { PVs = { new PV { P = pvW } } },
+            Battery = new BatteryStatus { P = batteryW, SoC = 87.456, Status = BatteryStatusValue.Discharging },
+            Inverter = new InverterStatus { InverterSN = "SN1", InverterMode = SystemStatusEnums.InverterModeValue.Auto, InverterModePower = 0, Temperature = 41.5 },
+            OuijaBoard = new OuijaBoard { SoftwareVersion = "2.18", CTComms = true },
+        };
+
+        [Fact]
+        public void EnergyFlowIsBuiltFromASystemStatus()
+        {
+            var flow = EnergyFlowFactory.BuildForViewModels(DataForDashboard.Make(Status()), true, true).Flow;
+
+            Assert.Equal((Watt)3000, flow.ACLoadW);
+            Assert.Equal((Watt)1200, flow.PVW);
+            Assert.Equal((Watt)(-1500), flow.GridNegativeIsImportW);
+            Assert.Equal((Watt)300, flow.BatteryNegativeIsChargingW);
+            Assert.Equal(0.87m, Math.Round(flow.BatterySoC0to1.Value, 2));
+            Assert.Empty(flow.Issues);
+            Assert.Equal(Instant.FromDateTimeUtc(At), flow.AtUtc);
+            Assert.Null(EnergyFlowFactory.BuildForViewModels(DataForDashboard.Make(null), true, true));
+        }
+
+        [Fact]
+        public void EnergyFlowFromAQueryStringBalancesTheGrid()
+        {
+            // Sources 1500 + battery 0 - load 1000 make 500 W of export, but 700 W is reported.
+            var (_, flow) = EnergyFlowFactory.Build("ML=1000&PV=1500&G=700&B=0&SOC=50&CT=1");
+
+            Assert.Equal(0.5m, flow.BatterySoC0to1);
+            Assert.Equal(flow.PVW + (flow.BatteryNegativeIsChargingW ?? Watt.Zero) - flow.ACLoadW - flow.BackupLoadW, flow.GridNegativeIsImportW);
+            Assert.Contains(EnergyFlowIssue.BalancingAdjustmentToPV, flow.Issues);
+            Assert.Throws<ArgumentNullException>(() => EnergyFlowFactory.Build(""));
+        }
+
+        [Theory]
+        [InlineData(BatteryStatusValue.Charging, 300, -300, EnergyFlowIssue.BatteryDataWrongDirection)]
+        [InlineData(BatteryStatusValue.Discharging, -300, 300, EnergyFlowIssue.BatteryDataWrongDirection)]
+        [InlineData(BatteryStatusValue.Idle, 300, 300, EnergyFlowIssue.BatteryPowerButStatusIdle)]
+        [InlineData(BatteryStatusValue.Disconnected, 300, null, EnergyFlowIssue.ConfiguredWithBatteriesTrueButNoBatteryData)]
+        public void EnergyFlowSculptsBatteryPowerByStatus(BatteryStatusValue status, int reportedW, int? shownW, EnergyFlowIssue issue)
+        {
+            // Load and PV cancel out, so the grid reading that balances is the shown battery power.
+            var gridW = shownW ?? 0;
+            var gridStatus = gridW < 0 ? GridStatusValue.Import : gridW > 0 ? GridStatusValue.Export : GridStatusValue.Idle;
+            var input = new EnergyFlowInput(1000, 0, true, 1000, null, gridStatus, gridW, true, reportedW, status, 50, true);
+
+            var (_, flow) = EnergyFlowFactory.Build(input);
+
+            Assert.Equal(shownW, flow.BatteryNegativeIsChargingW?.Value);
+            Assert.Contains(issue, flow.Issues);
+            Assert.DoesNotContain(EnergyFlowIssue.BalancingAdjustmentInsufficient, flow.Issues);
+        }
+
+        [Fact]
+        public void EnergyFlowOffGridPutsTheGapOnTheBattery()
+        {
+            var input = new EnergyFlowInput(3000, 0, true, 2000, null, GridStatusValue.Disconnected, null, true, 200, BatteryStatusValue.Discharging, 50, false);
+
+            var (_, flow) = EnergyFlowFactory.Build(input);
+
+            Assert.Null(flow.GridNegativeIsImportW);
+            Assert.Equal((Watt)1000, flow.BatteryNegativeIsChargingW);
+            Assert.Contains(EnergyFlowIssue.BalancingAdjustmentToBatteryPower, flow.Issues);
+            Assert.Contains(EnergyFlowIssue.BigAdjustment, flow.Issues);
+        }
+
+        private static readonly List<ErrorMappingModel> Mappings = new List<ErrorMappingModel> { new ErrorMappingModel(1, 4, 4, 1), new ErrorMappingModel(2, 4, 2, 1) };
+
+        private static Telemetries WithError(uint code)
+        {
+            var status = Status();
+            status.SystemStatusErrors.Add(new Error { ErrorCode = code, Description = "fault", FirstUtc = At, LatestUtc = At });
+            return new Telemetries(status);
+        }
+
+        [Fact]
+        public void SiteStatusShowsInstallerFaults()
+        {
+            var now = Instant.FromDateTimeUtc(At.AddMinutes(5));
+
+            Assert.Equal(SiteStatus.Fault, SiteStatusHelper.GetSiteStatusForInstaller(WithError(1), Mappings, now, Duration.FromMinutes(15)));
+            Assert.Equal(SiteStatus.OK, SiteStatusHelper.GetSiteStatusForInstaller(WithError(2), Mappings, now, Duration.FromMinutes(15)));
+            Assert.Equal(SiteStatus.OK, SiteStatusHelper.GetSiteStatusForInstaller(new Telemetries(Status()), Mappings, now, Duration.FromMinutes(15)));
+        }
+
+        [Fact]
+        public void SiteStatusIsOfflineWithoutRecentTelemetry()
+        {
+            Assert.Equal(SiteStatus.Offline, SiteStatusHelper.GetSiteStatusForInstaller(null, Mappings, null, null));
+            Assert.Equal(SiteStatus.Offline, SiteStatusHelper.GetSiteStatusForInstaller(new Telemetries((string)null), Mappings, null, null));
+            Assert.Equal(SiteStatus.Offline, SiteStatusHelper.GetSiteStatusForInstaller(WithError(1), Mappings, Instant.FromDateTimeUtc(At.AddMinutes(16)), Duration.FromMinutes(15)));
+            Assert.Equal(SiteStatus.Fault, SiteStatusHelper.GetSiteStatusForInstaller(WithError(1), Mappings, Instant.FromDateTimeUtc(At.AddMinutes(15)), Duration.FromMinutes(15)));
+        }
+
+        [Fact]
+        public void ErrorsOfOlderFirmwareShareOneCode()
+        {
+            var status = Status();
+            status.OuijaBoard.SoftwareVersion = "1.5";
+            status.Battery.Errors = new List<Error> { new Error { ErrorCode = 12, Description = "Over voltage", LatestUtc = At } };
+            var ross1 = new List<ErrorMappingModel> { new ErrorMappingModel((int)ErrorCode.Ross1Error, 5, 5, 5) };
+
+            var errors = ErrorFactory.GetErrors(ErrorModel.Serverity.Error, Instant.FromDateTimeUtc(At.AddDays(1)), status, m => m?.LevelRb, ross1);
+
+            Assert.Equal("(12) Over voltage", Assert.Single(errors).Description);
+            Assert.Empty(ErrorFactory.GetErrors(ErrorModel.Serverity.Error, Instant.FromDateTimeUtc(At.AddDays(1)), WithError(1).SystemStatus, m => m?.LevelRb, Mappings));
+        }
+
+        [Fact]
+        public void PublicEnergyDataIsInKilowattsWithGridSplit()
+        {
+            var inputs = new DynamicDataInputsDto("S1", new Telemetries(Status(pvW: 1234.5678)), SiteStatus.OK);
+
+            var data = InverterSiteFactory.Make2_0("S1", null, inputs, null, null, "Model X");
+
+            var site = Assert.Single(data.DynamicData);
+            var phase = Assert.Single(site.Phases);
+            Assert.Equal(0m, phase.ActiveExportedPowerInstantaneouskW);
+            Assert.Equal(1.5m, phase.ActiveImportedPowerInstantaneouskW);
+            Assert.Equal(1.235m, site.PvPowerInstantaneouskW);
+            Assert.Equal(0.87m, site.BatterySoCInstantaneous0to1);
+            Assert.Equal(0.3m, site.BatteryPowerNegativeIsChargingkW);
+            Assert.Equal(Quanotia.Public.Api.Schedule.InverterModeValuePublic.Auto, Assert.Single(site.Inverters).PowerMode.InverterMode);
+
+            var inverter = data.Nodes[0];
+            Assert.Equal("SN1", inverter.Id);
+            Assert.True(inverter.StaticData.DynamicDataMetadata["FrequencyInstantaneousHzMetadata"].Measured);
+            Assert.False(inverter.StaticData.DynamicDataMetadata["VoltageInstantaneousVMetadata"].Measured);
+            Assert.Equal(1.235m, ((InverterNodeDynamicData)inverter.DynamicData[0]).PvPowerInstantaneouskW);
+            Assert.Equal(3m, ((HouseDynamicData)data.Nodes[1].DynamicData[0]).ActiveImportedPowerInstantaneouskW);
+        }
+
+        [Fact]
+        public void PublicEnergyDataOfAnExportingSiteWithoutStatus()
+        {
+            var exporting = InverterSiteFactory.MakeDynamic2_0(new DynamicDataInputsDto("S1", new Telemetries(Status(gridW: 800.4)), SiteStatus.OK));
+            Assert.Equal(0.8m, exporting.Phases[0].ActiveExportedPowerInstantaneouskW);
+            Assert.Equal(0m, exporting.Phases[0].ActiveImportedPowerInstantaneouskW);
+
+            var empty = InverterSiteFactory.MakeDynamic2_0(new DynamicDataInputsDto("S1", null, SiteStatus.Offline));
+            Assert.Equal(new DateTime(1970, 1, 1), empty.TimestampUtc);
+            Assert.Null(empty.Phases);
+            Assert.Null(empty.Inverters);
+            Assert.Equal(SiteStatus.Offline, empty.Status);
+        }
+
+        // ---- serialization settings ----
+
+        private class Reading
+        {
+            public Watt? P { get; set; }
+            public Instant At { get; set; }
+            public Version Firmware { get; set; }
+            public GridStatusValue Grid { get; set; }
+            public string Note { get; set; }
+        }
+
+        [Fact]
+        public void SerializationSettingsWriteUnitsTimesVersionsAndEnums()
+        {
+            var reading = new Reading { P = (Watt)1500.12345m, At = Instant.FromDateTimeUtc(At), Firmware = new Version(2, 18), Grid = GridStatusValue.Export };
+
+            var json = JsonConvert.SerializeObject(reading, Serialization.SettingsIgnoreNullsBlueprint);
+            Assert.Equal("{\"P\":1500.123,\"At\":\"2026-03-01 10:00:00Z\",\"Firmware\":\"2.18\",\"Grid\":\"Export\"}", json);
+            var back = JsonConvert.DeserializeObject<Reading>(json, WebApiSerialization.SettingsIgnoreNullsBlueprint);
+            Assert.Equal((Watt)1500.123m, back.P);
+            Assert.Equal(reading.At, back.At);
+            Assert.Equal(reading.Firmware, back.Firmware);
+            Assert.Contains("\"Note\": null", WebApiSerialization.FormattedJson(reading));
+            Assert.DoesNotContain("Note", Serialization.FormattedJsonSkipNulls(reading));
+        }
+
+        [Fact]
+        public void SerializationToBytesRoundTrips()
+        {
+            Assert.Equal(new[] { "a", "b" }, WebApiSerialization.FromByteArray<string[]>(WebApiSerialization.ToByteArray(new[] { "a", "b" })));
+            Assert.Null(WebApiSerialization.ToByteArray(null));
+            // The host turns BinaryFormatter back on, as the library's own project does.
+            AppContext.SetSwitch("System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true);
+            Assert.Equal(new[] { "a", "b" }, Serialization.FromByteArray<string[]>(Serialization.ToByteArray(new[] { "a", "b" })));
+            Assert.Equal("v", Serialization.DeserializeForRedisCache<Dictionary<string, string>>(Serialization.SerializeForRedisCache(new Dictionary<string, string> { ["n"] = "v" }))["n"]);
+        }
+
+        [Fact]
+        public void TimestampConvertersUseTheirFormat()
+        {
+            var utc = new UtcTimestampConverter();
+            Assert.Equal("\"2026-03-01T10:00:00Z\"", JsonConvert.SerializeObject(At, utc));
+            Assert.Equal("\"2026-03-01T10:00:00.5Z\"", JsonConvert.SerializeObject(At.AddMilliseconds(500), utc));
+            Assert.Equal("\"01/03/2026\"", JsonConvert.SerializeObject(At, new DateTimeConverter()));
+            Assert.Equal(new DateTime(2026, 3, 1), JsonConvert.DeserializeObject<DateTime>("\"01/03/2026\"", new TimestampConverter("dd/MM/yyyy")));
+        }
+
+        // ---- chart alignment ----
+
+        private static ChartDataPoint Point(long epoch) => new ChartDataPoint(At, epoch, 1, 2, 3, null, null, null, null);
+
+        [Fact]
+        public void ChartDataIsMatchedToRequestedTimesWithinTheWindow()
+        {
+            var product = new ProductWithChartData(null, DateTimeOffset.FromUnixTimeSeconds(50).UtcDateTime, new[] { Point(1000), Point(100), Point(400) });
+            var chart = new ProductChartDataEnumerator(product, 300);
+
+            chart.MoveToNextChartDataAfter(50);
+            Assert.Equal(100, chart.Current.Epoch);
+            chart.MoveToNextChartDataAfter(200);
+            Assert.Equal(400, chart.Current.Epoch);
+            chart.MoveToNextChartDataAfter(600);
+            Assert.Null(chart.Current);
+            Assert.False(chart.IsCurrentChartDataOrLackOfValid());
+            chart.MoveToNextChartDataAfter(900);
+            Assert.Equal(1000, chart.Current.Epoch);
+            chart.MoveToNextChartDataAfter(5000);
+            Assert.Null(chart.Current);
+        }
+
+        [Fact]
+        public void ChartTimesBeforeInstallationNeedNoData()
+        {
+            var chart = new ProductChartDataEnumerator(new ProductWithChartData(null, DateTimeOffset.FromUnixTimeSeconds(10000).UtcDateTime, new ChartDataPoint[0]), 300);
+            chart.MoveToNextChartDataAfter(500);
+            Assert.Null(chart.Current);
+            Assert.True(chart.IsCurrentChartDataOrLackOfValid());
+
+            Assert.Throws<ArgumentNullException>(() => new ProductChartDataEnumerator(null, 300));
+            Assert.Throws<Exception>(() => new ProductChartDataEnumerator(new ProductWithChartData(null, At, null), 300));
+        }
+
         // ---- legacy electrical configuration ----
 
         [Fact]
@@ -313,7 +596,7 @@ namespace Quanotia.Tests
         {
             var config = ElectricalConfiguration.FromJson("{'BatteryType':'Pylon_US2000A','BatteryChargeSettingsCustom':{'Voltage':52.5},'RelayNames':['pump']}");
             config.PatchLegacyBatteryInfo();
-            Assert.Equal(BatteryManufacturer.Pylon, config.BatteryManufacturer);
+            Assert.Equal(Cloud.Entities.EntityHelpers.BatteryManufacturer.Pylon, config.BatteryManufacturer);
             Assert.Equal(BatteryModel.Pylon_US2000A, config.BatteryModel);
 
             var clone = (ElectricalConfiguration)config.Clone();
@@ -321,6 +604,13 @@ namespace Quanotia.Tests
             clone.RelayNames[0] = "pool";
             Assert.Equal(52.5, config.BatteryChargeSettingsCustom.Voltage);
             Assert.Equal("pump", config.RelayNames[0]);
+        }
+
+        [Fact]
+        public void BatteryCapacityIsTakenAtFortyEightVolts()
+        {
+            Assert.Equal((WattHour)4800, UnifiedElectricalSettings.CalculateBatteryCapacityFrom(100));
+            Assert.Null(UnifiedElectricalSettings.CalculateBatteryCapacityFrom(null));
         }
 
         [Fact]

@@ -65,7 +65,7 @@ public static class EnergyFlowFactory
             gridNegativeIsImportW,
             batteryNegativeIsChargingW,
             configuredWithBatteries,
-            batterySoC0to100,
+            batterySoC0to100 / 100m,
             ctComms.GetValueOrDefault(),
             new List<EnergyFlowIssue>()
         );
