@@ -29,7 +29,9 @@ namespace Quanotia.Mobile.Installer.App
             services.AddSingleton(CrossBluetoothLE.Current.Adapter);
             services.AddSingleton<BleService>();
             // Resolving IBleService for the wrapped service would be circular: the BleService is handed in.
-            services.AddSingleton<IBleService>(x => x.GetRequiredService<BleService>());
+            services.AddSingleton<IBleService>(x => ActivatorUtilities.CreateInstance<ResilientBleService>(x, x.GetRequiredService<BleService>()));
+            services.AddSingleton<IBandReaderService, BandReaderService>();
+            services.AddSingleton<IArbitraryReaderService, ArbitraryReaderService>();
             services.AddSingleton<IAppCenterWrapper, AppCenterWrapper>();
             services.AddSingleton<IAppCenterTelemetryLogger, AppCenterTelemetryLogger>();
             services.AddSingleton<IDialogService, DialogServiceDroid>();
