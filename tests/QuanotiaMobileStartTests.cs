@@ -86,6 +86,9 @@ namespace Quanotia.Tests
             model.Veto = false;
             Assert.True(main.OnOptionsItemSelected(new UpButton()));
             main.OnBackPressed();
+            Assert.Single(app.MainPage.Navigation.NavigationStack);
+            Assert.False(main.IsFinishing);
+            main.OnBackPressed();
             Assert.True(main.IsFinishing);
         }
     }

@@ -12,5 +12,13 @@ namespace Xamarin.Forms.Platform.Android
         {
             Application.Current = application ?? throw new System.ArgumentNullException(nameof(application));
         }
+
+        // The back key goes to the Forms pages first (a navigation page pops its top page); only
+        // when none takes it does the activity finish.
+        public override void OnBackPressed()
+        {
+            if (Application.Current?.MainPage?.SendBackButtonPressed() != true)
+                base.OnBackPressed();
+        }
     }
 }
