@@ -507,6 +507,27 @@ namespace Quanotia.Tests
             Assert.Equal(SiteStatus.Offline, empty.Status);
         }
 
+        [Fact]
+        public void PublicEnergyData221CarriesBatteryModulesAndStrings()
+        {
+            var status = Status();
+            status.Battery.I = -6.5;
+            status.Battery.V = 51.2;
+            status.Battery.Batteries = new List<Battery> { new Battery { P = 1234.5678, SoC = 50 }, null };
+            status.Battery.TotalChargingEnergykWh = 12.3456;
+
+            var site = InverterSiteFactory.MakeDynamic2_21(new DynamicDataInputsDto("S1", new Telemetries(status), SiteStatus.OK));
+
+            Assert.Equal(-6.5m, site.Battery.CurrentNegativeIsChargingA);
+            Assert.Equal(51.2m, site.Battery.VoltageV);
+            Assert.Equal(2, site.Battery.NumberOfModules);
+            var module = Assert.Single(site.Battery.Modules);
+            Assert.Equal(1.235m, module.PowerNegativeIsChargingkW);
+            Assert.Equal(0.5m, module.SoC0To1);
+            Assert.Equal(1.2m, Assert.Single(site.PVs).PowerkW);
+            Assert.Equal(12.346m, site.BatteryChargeAllTimeEnergykWh);
+        }
+
         // ---- serialization settings ----
 
         private class Reading
