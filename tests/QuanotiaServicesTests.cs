@@ -934,5 +934,229 @@ namespace Quanotia.Tests
 
             Assert.Equal(expected, full);
         }
+    
+        // ---------------------------------------------------------------- charts
+
+        private ChartService Charts(SiteFixture site, Storage storage, ProductUsers users)
+            => new ChartService(site.Service, new SiteConfigurationAggregatorFactory(site.Log), site.Log, storage, users);
+
+        [Fact]
+        public async Task ChartConfigurationAndDataPointsOfSite()
+        {
+            var site = new SiteFixture();
+            site.Add("SN1", Status());
+            var storage = new Storage();
+            var day = new LocalDate(2024, 5, 1);
+            var startEpoch = day.AtMidnight().InZoneLeniently(DateTimeZoneProviders.Tzdb["Australia/Sydney"]).ToInstant().ToUnixTimeSeconds();
+            var reading = Status(pvW: 2500);
+            reading.Epoch = startEpoch + 600;
+            storage.Statuses[CloudPlatformType.Azure] = new List<SystemStatus> { reading };
+            var charts = Charts(site, storage, new ProductUsers());
+
+            var config = await charts.GetChartConfigurationForSite(SiteId, User, CancellationToken.None);
+            var points = await charts.GetChartDataPointsForSite(new ChartsSitePlotOptions { SiteId = SiteId, StartDate = "01/05/2024", EndDate = "30/05/2024" },
+                DateTimeZoneProviders.Tzdb["Australia/Sydney"], 2, User, 600, CancellationToken.None);
+
+            Assert.Equal(Tz, config.Timezone);
+            Assert.True(config.HasBattery);
+            Assert.Equal(new[] { "System", "SN1" }, points.Keys);
+            Assert.Equal(2500, points["System"].Single().Solar_P);
+            // Two days shared by one device and the site series: one day is read, from both stores.
+            Assert.Equal(startEpoch + 86400, storage.Requests.Max(r => r.End));
+            Assert.Equal(new[] { CloudPlatformType.Tuya, CloudPlatformType.Azure }, storage.Requests.Select(r => r.Platform).Distinct());
+        }
+
+        [Fact]
+        public async Task ChartsAreRefusedToACustomerWithoutAnalysis()
+        {
+            var site = new SiteFixture();
+            site.Add("SN1", Status());
+            var users = new ProductUsers();
+            users.Details.HasAnalysis = false;
+
+            await Assert.ThrowsAsync<Exception>(() => Charts(site, new Storage(), users).GetChartConfigurationForSite(SiteId, User, CancellationToken.None));
+            Assert.Throws<ArgumentException>(() => ChartService.GetStartAndEndDateEpoch("2024-05-01", "30/05/2024", DateTimeZone.Utc));
+        }
+
+        // ---------------------------------------------------------------- device settings
+
+        private class SettingsFixture
+        {
+            public readonly Logger Log = new();
+            public readonly Specs Specs = new();
+            public readonly SiteRepo Sites = new();
+            public readonly ProductDb Db = new();
+            public readonly Devices Devices = new();
+            public readonly Hub Hub = new();
+
+            public DeviceSettingsService Service => new DeviceSettingsService(Log, new Clock(), Hub, Sites, Specs, Db, Devices);
+
+            public void AddDevice(string serialNumber, string cloud = null)
+            {
+                Specs.Settings[serialNumber] = new DeviceInfoAndSettings(new RossReportedSettings(), new RossDesiredSettings(), new DeviceSettingsIntent(), null, null);
+                Devices.BySerial[serialNumber] = new DeviceFull(Guid.NewGuid(), null, "device-" + serialNumber, serialNumber, NowUtc, null, null, null, null, cloud);
+                Sites.Products.Add(new ProductInfoLightVM { Number = serialNumber });
+            }
+        }
+
+        [Fact]
+        public async Task SoftSiteLimitsGoToTheDatabaseAndTheDeviceTwin()
+        {
+            var settings = new SettingsFixture();
+            settings.AddDevice("SN1");
+            settings.Sites.Primary = "SN1";
+
+            await settings.Service.ApplyNewSiteSoftLimitsToDeviceTrustedAsync(SiteId, 3000 * Watt.Unit, null, treatNullAsUnlimited: false);
+
+            var (id, patch, intent) = settings.Devices.Patches.Single();
+            Assert.Equal(settings.Devices.BySerial["SN1"].Id, id);
+            Assert.Contains("3000", patch);
+            Assert.Contains("3000", intent);
+            var twin = settings.Hub.Desired.Single();
+            Assert.Equal((CloudPlatformType.Azure, "device-SN1"), (twin.Platform, twin.DeviceId));
+            Assert.StartsWith("{\"properties\": {\"desired\": {\"settings\": " + patch, twin.Json);
+        }
+
+        [Fact]
+        public async Task JsonPatchNeedsAccessAndReachesTuyaDevicesThroughTheirHub()
+        {
+            var settings = new SettingsFixture();
+            settings.AddDevice("SN1", "Tuya");
+            settings.Db.HasAccess = false;
+
+            await Assert.ThrowsAsync<UnauthorizedAccessException>(() => settings.Service.UpdateDesiredDeviceSettingsFromJsonPatchAsync(User, "SN1", "{\"a\":1}"));
+            settings.Db.HasAccess = true;
+            await settings.Service.UpdateDesiredDeviceSettingsFromObjectPatchAsync(User, "SN1", new { a = 1 }, updateDeviceSettings: false);
+            await settings.Service.UpdateDesiredDeviceSettingsFromJsonPatchTrustedAsync("SN1", "{\"b\":2}");
+
+            Assert.Equal(new[] { "{\"settings\": {\"a\":1} }", "{\"settings\": {\"b\":2} }" }, settings.Hub.Desired.Select(d => d.Json));
+            Assert.All(settings.Hub.Desired, d => Assert.Equal(CloudPlatformType.Tuya, d.Platform));
+            Assert.Equal("{\"b\":2}", settings.Devices.Patches.Single().Patch);
+            await Assert.ThrowsAsync<Exception>(() => settings.Service.UpdateDesiredDeviceSettingsFromJsonPatchTrustedAsync("SN9", "{}"));
+        }
+
+        [Fact]
+        public async Task RampRateFirmwareRetryResetAndAgeingMode()
+        {
+            var settings = new SettingsFixture();
+            settings.AddDevice("SN1");
+
+            Assert.Null(await settings.Service.GetPowerRateLimitForSiteTrustedAsync(SiteId));
+            await settings.Service.ResetInverterFirmwareUpdateRetries("SN1");
+            await settings.Service.EnsureInverterIsOutOfAgingMode("SN1");
+
+            Assert.Equal(("device-SN1", "reset_firmware_fetcher"), settings.Hub.Commands.Single());
+            Assert.Single(settings.Hub.Desired);
+            var error = await Assert.ThrowsAsync<Exception>(() => settings.Service.ResetInverterFirmwareUpdateRetries("SN9"));
+            Assert.Contains("No device found for product SN9.", error.Message);
+            Assert.Contains(settings.Log.Lines, l => l.StartsWith("ResetInverterFirmwareUpdateRetries failed for product SN9"));
+        }
+
+        // ---------------------------------------------------------------- operating envelopes
+
+        private static readonly DateTime MinuteUtc = new DateTime(2024, 5, 1, 10, 7, 0, DateTimeKind.Utc);
+
+        private static OperatingEnvelopeForStatusReporting Envelope(string eventId, DateTime startUtc, DateTime? reportedStartUtc = null, params BaseAboutDeviceLite[] devices)
+            => new OperatingEnvelopeForStatusReporting(eventId, startUtc, startUtc.AddHours(1), null, 1000, Guid.Empty, SiteId, null, null, null, false,
+                startUtc.AddHours(-1), reportedStartUtc, null, "Published", devices.ToList());
+
+        private static SystemStatusWithTelemetry Reading(string software, DateTime dateUtc, string activeSchedule = null, params Error[] errors)
+        {
+            var status = Status(dateUtc: dateUtc);
+            status.OuijaBoard.SoftwareVersion = software;
+            status.SystemStatusErrors = errors.ToList();
+            var device = new Quanotia.Contracts.Telemetry.RossDeviceTelemetry
+            {
+                Schedules = new Quanotia.Contracts.Telemetry.ScheduleTelemetry(activeSchedule == null ? new List<string>() : new List<string> { activeSchedule })
+            };
+            return new SystemStatusWithTelemetry(status, new RossTelemetry(device, null, null, dateUtc));
+        }
+
+        [Fact]
+        public async Task EnvelopeStartIsAcknowledgedFromTheActiveSchedule()
+        {
+            var log = new Logger();
+            var envelopes = new Envelopes();
+            var store = new StatusStore();
+            var device = new BaseAboutDeviceLite("SN1", Phase.A, PhaseRole.Standalone);
+            var start = MinuteUtc.AddMinutes(-2);
+            envelopes.Due = new List<OperatingEnvelopeForStatusReporting> { Envelope("ev.1", start, null, device) };
+            // Nothing on the first platform, so the second is read.
+            store.Statuses[(CloudPlatformType.Azure, "SN1")] = new List<SystemStatusWithTelemetry> { Reading("3.2.0", MinuteUtc.AddSeconds(-30), "ev1") };
+            var clock = new Clock { Now = Instant.FromDateTimeUtc(MinuteUtc.AddSeconds(42)) };
+
+            await new EnvelopeAcknowledgmentProcessor(log, clock, envelopes, store, TimeSpan.FromMinutes(5))
+                .CheckAndAcknowledgeEnvelopeActions(Microsoft.Extensions.Logging.Abstractions.NullLogger.Instance);
+
+            var ack = envelopes.Saved.Single();
+            Assert.Equal(("ev.1", (DateTime?)start, (DateTime?)null), (ack.EventId, ack.StartConfirmedUtc, ack.FinishConfirmedUtc));
+            Assert.Contains(log.Metrics, m => m.Name.EndsWith("Envelopes checked"));
+        }
+
+        private static async Task<OperatingEnvelopeAcknowledgment> Acknowledge(OperatingEnvelopeForStatusReporting envelope, params SystemStatusWithTelemetry[] readingPerDevice)
+        {
+            var envelopes = new Envelopes { Due = new List<OperatingEnvelopeForStatusReporting> { envelope } };
+            var store = new StatusStore();
+            for (var i = 0; i < readingPerDevice.Length; i++)
+            {
+                store.Statuses[(CloudPlatformType.Quanotia, envelope.SiteDevices[i].SerialNumber)] = new List<SystemStatusWithTelemetry> { readingPerDevice[i] };
+            }
+
+            await new EnvelopeAcknowledgmentProcessor(new Logger(), new Clock { Now = Instant.FromDateTimeUtc(MinuteUtc) }, envelopes, store, TimeSpan.Zero)
+                .CheckAndAcknowledgeEnvelopeActions(Microsoft.Extensions.Logging.Abstractions.NullLogger.Instance);
+            return envelopes.Saved.SingleOrDefault();
+        }
+
+        [Fact]
+        public async Task EnvelopeStartAndFinishAreReadFromTheDevicesLimitAlarms()
+        {
+            var device = new BaseAboutDeviceLite("SN1", Phase.A, PhaseRole.Standalone);
+            var started = new Error(SystemStatusError.Inverter, "ev-2", StatusAlarmType.ActivePowerLimitAlarmType, null, MinuteUtc.AddMinutes(-50), 1);
+            var cleared = new Error(SystemStatusError.Inverter, "ev-2", StatusAlarmType.ActivePowerLimitClearedAlarmType, null, MinuteUtc.AddMinutes(-1), 1);
+            var other = new Error(SystemStatusError.Inverter, "ev-3", StatusAlarmType.ActivePowerLimitAlarmType, null, MinuteUtc, 1);
+            var waiting = Envelope("ev-2", MinuteUtc.AddHours(-1), null, device);
+            var running = Envelope("ev-2", MinuteUtc.AddHours(-1), MinuteUtc.AddMinutes(-50), device);
+
+            Assert.Equal(MinuteUtc.AddMinutes(-50), (await Acknowledge(waiting, Reading("2.20.0", MinuteUtc, null, other, started))).StartConfirmedUtc);
+            Assert.Null(await Acknowledge(waiting, Reading("2.20.0", MinuteUtc, null, other)));
+            Assert.Equal(MinuteUtc.AddMinutes(-1), (await Acknowledge(running, Reading("2.20.0", MinuteUtc, null, cleared))).FinishConfirmedUtc);
+            // With the schedule still active the envelope has not finished; once it is gone the telemetry time stands in.
+            Assert.Null(await Acknowledge(running, Reading("3.2.0", MinuteUtc, "ev-2")));
+            Assert.Equal(MinuteUtc.AddSeconds(-5), (await Acknowledge(running, Reading("3.2.0", MinuteUtc.AddSeconds(-5)))).FinishConfirmedUtc);
+        }
+
+        [Fact]
+        public async Task MultiDeviceSiteWithoutOneCoordinatorIsCheckedOnEveryDevice()
+        {
+            var started = new Error(SystemStatusError.Inverter, "ev-4", StatusAlarmType.ActivePowerLimitAlarmType, null, MinuteUtc.AddMinutes(-3), 1);
+            var envelope = Envelope("ev-4", MinuteUtc.AddHours(-1), null,
+                new BaseAboutDeviceLite("SN1", Phase.A, PhaseRole.Worker), new BaseAboutDeviceLite("SN2", Phase.A, PhaseRole.Worker));
+
+            var ack = await Acknowledge(envelope, Reading("2.20.0", MinuteUtc), Reading("2.20.0", MinuteUtc, null, started));
+
+            Assert.Equal(MinuteUtc.AddMinutes(-3), ack.StartConfirmedUtc);
+        }
+
+        [Fact]
+        public async Task EnvelopeSiteThatFailsIsLoggedAndTheOthersAreStillChecked()
+        {
+            var log = new Logger();
+            var envelopes = new Envelopes();
+            var store = new StatusStore();
+            var started = new Error(SystemStatusError.Inverter, "ev-6", StatusAlarmType.ActivePowerLimitAlarmType, null, MinuteUtc.AddMinutes(-3), 1);
+            envelopes.Due = new List<OperatingEnvelopeForStatusReporting>
+            {
+                Envelope("ev-5", MinuteUtc.AddHours(-1), null, new BaseAboutDeviceLite("BROKEN", Phase.A, PhaseRole.Standalone)),
+                new OperatingEnvelopeForStatusReporting("ev-6", MinuteUtc.AddHours(-1), MinuteUtc, null, 1000, Guid.Empty, "SITE-2", null, null, null, false,
+                    MinuteUtc.AddHours(-2), null, null, "Published", new List<BaseAboutDeviceLite> { new BaseAboutDeviceLite("SN2", Phase.A, PhaseRole.Standalone) }),
+            };
+            store.Statuses[(CloudPlatformType.Quanotia, "SN2")] = new List<SystemStatusWithTelemetry> { Reading("2.20.0", MinuteUtc, null, started) };
+
+            await new EnvelopeAcknowledgmentProcessor(log, new Clock { Now = Instant.FromDateTimeUtc(MinuteUtc) }, envelopes, store, TimeSpan.Zero)
+                .CheckAndAcknowledgeEnvelopeActions(Microsoft.Extensions.Logging.Abstractions.NullLogger.Instance);
+
+            Assert.Equal("ev-6", envelopes.Saved.Single().EventId);
+            Assert.Equal("storage down", log.Exceptions.Single().Message);
+        }
     }
 }
