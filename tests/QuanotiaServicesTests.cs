@@ -1158,5 +1158,368 @@ namespace Quanotia.Tests
             Assert.Equal("ev-6", envelopes.Saved.Single().EventId);
             Assert.Equal("storage down", log.Exceptions.Single().Message);
         }
+    
+        // ---------------------------------------------------------------- subscriptions
+
+        private static SubscriptionStateManager StateManager(Subscriptions repository) => new SubscriptionStateManager(repository, new SiteRepo(), new ProductUsers());
+
+        [Theory]
+        [InlineData(SubscriptionState.Inactive, SubscriptionEvent.QuanotiaOnboardedEvent, SubscriptionState.QuanotiaOnboarded)]
+        [InlineData(SubscriptionState.Inactive, SubscriptionEvent.PartnerOnboardedEvent, SubscriptionState.PartnerOnboarded)]
+        [InlineData(SubscriptionState.PartnerOnboarded, SubscriptionEvent.QuanotiaOnboardedAfterPartnerEvent, SubscriptionState.Onboarded)]
+        [InlineData(SubscriptionState.QuanotiaOnboarded, SubscriptionEvent.PartnerOnboardedAfterQuanotiaEvent, SubscriptionState.Onboarded)]
+        [InlineData(SubscriptionState.Onboarded, SubscriptionEvent.ProductUserCanLoginEvent, SubscriptionState.Active)]
+        [InlineData(SubscriptionState.Active, SubscriptionEvent.QuanotiaOffboardedEvent, SubscriptionState.QuanotiaOffboarded)]
+        [InlineData(SubscriptionState.Active, SubscriptionEvent.PartnerOffboardedEvent, SubscriptionState.PartnerOffboarded)]
+        [InlineData(SubscriptionState.PartnerOffboarded, SubscriptionEvent.QuanotiaOffboardedAfterPartnerEvent, SubscriptionState.Offboarded)]
+        [InlineData(SubscriptionState.QuanotiaOffboarded, SubscriptionEvent.PartnerOffboardedAfterQuanotiaEvent, SubscriptionState.Offboarded)]
+        [InlineData(SubscriptionState.Offboarded, SubscriptionEvent.SubscriptionDeactivatedEvent, SubscriptionState.Inactive)]
+        [InlineData(SubscriptionState.Inactive, SubscriptionEvent.ProductUserCanLoginEvent, null)]
+        [InlineData(SubscriptionState.Active, SubscriptionEvent.QuanotiaOnboardedEvent, null)]
+        [InlineData(SubscriptionState.QuanotiaOnboarded, SubscriptionEvent.QuanotiaOnboardedAfterPartnerEvent, null)]
+        public async Task SubscriptionStateMachineMovesOnlyAlongItsTable(SubscriptionState before, SubscriptionEvent theEvent, SubscriptionState? after)
+        {
+            var repository = new Subscriptions();
+            repository.States[(7, SiteId)] = before;
+
+            var result = await StateManager(repository).CompleteEvent(7, SiteId, "data", theEvent);
+
+            Assert.Equal(after != null, result.Success);
+            Assert.Equal(after ?? before, repository.States[(7, SiteId)]);
+            Assert.Equal(after == null ? 0 : 1, repository.Progressed.Count);
+        }
+
+        [Fact]
+        public async Task OnboardingFromEitherSideReachesActiveAndRefusesARepeat()
+        {
+            var repository = new Subscriptions();
+            var manager = StateManager(repository);
+
+            Assert.True((await manager.CompletePartnerOnboardedEvent(7, SiteId, null)).Success);
+            Assert.True((await manager.CompleteQuanotiaOnboardedEvent(7, SiteId, null)).Success);
+            Assert.Equal(SiteId, (await manager.GetOnboarded(7)).Single().PublicSiteId);
+            Assert.True((await manager.CompleteEvent(7, SiteId, null, SubscriptionEvent.ProductUserCanLoginEvent)).Success);
+            var refused = await manager.CompletePartnerOnboardedEvent(7, SiteId, null);
+
+            Assert.Equal(new[] { SubscriptionState.PartnerOnboarded, SubscriptionState.Onboarded, SubscriptionState.Active }, repository.Progressed.Select(p => p.New));
+            Assert.False(refused.Success);
+            Assert.Equal("Unable to SetPartnerOnboarded, due to current subscription state.", refused.Message);
+            Assert.True(SubscriptionStateManager.IsSubscriptionActive(repository.States[(7, SiteId)]));
+        }
+
+        [Fact]
+        public async Task OffboardingFromEitherSideEndsOffboarded()
+        {
+            var repository = new Subscriptions();
+            repository.States[(7, SiteId)] = SubscriptionState.Active;
+            var manager = StateManager(repository);
+
+            Assert.True((await manager.CompleteQuanotiaOffboardedEvent(7, SiteId, null)).Success);
+            Assert.True((await manager.CompletePartnerOffboardedEvent(7, SiteId, null)).Success);
+            Assert.False((await manager.CompleteQuanotiaOffboardedEvent(7, SiteId, null)).Success);
+
+            Assert.Equal(SubscriptionState.Offboarded, repository.States[(7, SiteId)]);
+        }
+
+        [Fact]
+        public async Task PartnerOnboardingFiresOnceAndNeedsAKnownPartner()
+        {
+            var repository = new Subscriptions();
+            var manager = StateManager(repository);
+
+            var first = await manager.CompletePartnerOnboarding(User, "Partner", "SN1");
+            var again = await manager.CompletePartnerOnboardingTrusted(7, SiteId);
+            var unknown = await manager.CompletePartnerOnboarding(User, "Nobody", "SN1");
+
+            Assert.True(first.PartnerEventComplete);
+            Assert.Equal("PartnerOnboarded", first.ExtendedDetail.State);
+            Assert.True(again.PartnerEventComplete);
+            Assert.Single(repository.Progressed);
+            Assert.Equal("Insufficient Access.", unknown.ResultMessage);
+        }
+
+        [Fact]
+        public async Task PartnerOffboardingFiresFromActive()
+        {
+            var repository = new Subscriptions();
+            repository.States[(7, SiteId)] = SubscriptionState.Active;
+
+            var offboarding = await StateManager(repository).CompletePartnerOffboarding(User, "Partner", "SN1");
+
+            Assert.True(offboarding.PartnerEventComplete);
+            Assert.False(offboarding.FullTransitionComplete);
+            Assert.Equal(SubscriptionState.PartnerOffboarded, repository.States[(7, SiteId)]);
+        }
+
+        [Theory]
+        [InlineData(SubscriptionState.PartnerOnboarded, false, true)]
+        [InlineData(SubscriptionState.Active, true, true)]
+        [InlineData(SubscriptionState.PartnerOffboarded, true, false)]
+        [InlineData(SubscriptionState.Inactive, false, false)]
+        public async Task PartnerSeesActiveAndOnboardedFlagsOfTheState(SubscriptionState state, bool active, bool onboarded)
+        {
+            var repository = new Subscriptions();
+            repository.States[(7, SiteId)] = state;
+
+            var response = await StateManager(repository).GetStateForPartnerTrusted(7, SiteId);
+
+            Assert.Equal((active, onboarded), (response.IsActive, response.IsPartnerOnboarded));
+        }
+
+        [Fact]
+        public async Task ActivationAndDeactivationWriteTheirStateDirectly()
+        {
+            var repository = new Subscriptions();
+            var manager = StateManager(repository);
+
+            await manager.CompleteActivateSubscription(7, new List<string> { "site-a" });
+            await manager.CompleteDeactivateSubscription(7, new List<string> { "site-b" }, markAsActioned: false);
+
+            var (activated, activatedPrior) = repository.Added[0];
+            Assert.Equal(("site-a", SubscriptionState.Active), (activated.Single().InternalSiteId, activated.Single().State));
+            Assert.NotNull(activated.Single().StateActionedAtUtc);
+            Assert.True(activatedPrior);
+            Assert.Equal(SubscriptionState.Inactive, repository.Added[1].States.Single().State);
+            Assert.Null(repository.Added[1].States.Single().StateActionedAtUtc);
+        }
+
+        /// <summary>
+        /// A partner's event manager, as the host of the subscription jobs writes one: the partner
+        /// completes its own onboarding automatically and leaves offboarding to a person.
+        /// </summary>
+        private class PartnerEventManager : SubscriptionEventManager
+        {
+            public PartnerEventManager(ISubscriptionStateManager stateManager, ISubscriptionApiRepository repository, ILoggerService log)
+                : base(stateManager, repository, log)
+            {
+            }
+
+            public override string GetSubscriberName() => "Partner";
+
+            protected override SubscriptionEventProcessResult HandlePartnerCompleteOnboardingEvent(SubscriberStateProgressionDto subscription) => SubscriptionEventProcessResult.EventCompleted;
+
+            protected override SubscriptionEventProcessResult HandlePartnerCompleteOffboardingEvent(SubscriberStateProgressionDto subscription)
+                => new SubscriptionEventProcessResult(success: false, actioned: true, stateData: "email sent");
+        }
+
+        private static SubscriberStateProgressionDto Pending(string site, SubscriptionState state, long id)
+            => new SubscriberStateProgressionDto(7, site, "internal-" + site, null, null, id, state, null, NowUtc, null);
+
+        [Fact]
+        public async Task PendingSubscriptionEventsAreProcessedByState()
+        {
+            var repository = new Subscriptions();
+            var log = new Logger();
+            repository.States[(7, "A")] = SubscriptionState.QuanotiaOnboarded;
+            repository.Unactioned = new List<SubscriberStateProgressionDto>
+            {
+                Pending("A", SubscriptionState.PartnerCompletetOnboarding, 1),
+                Pending("B", SubscriptionState.Inactive, 2),
+                Pending("C", SubscriptionState.SiteActive, 3),
+                Pending("D", SubscriptionState.PartnerCompletetOffboarding, 4),
+                Pending("E", SubscriptionState.Onboarded, 5),
+            };
+
+            await new PartnerEventManager(StateManager(repository), repository, log).ProcessAsync();
+
+            Assert.Equal(SubscriptionState.Onboarded, repository.States[(7, "A")]);
+            Assert.Equal(new long[] { 2, 4 }, repository.Actioned.Select(a => a.SiteSubscriberStateId));
+            Assert.Equal("email sent", repository.Actioned[1].StateData);
+            Assert.Equal("internal-C", repository.VppAdded.Single());
+            Assert.Equal(SubscriptionState.Active, repository.Added.Single().States.Single().State);
+            Assert.Equal(4, log.Metrics.Count(m => m.Name == "Subscription Event Processed"));
+            Assert.Equal(SubscriptionState.Onboarded, log.Metrics.Single(m => m.Name == "Subscription Event Failed").Properties);
+        }
+
+        [Fact]
+        public async Task SubscriptionEventsNeedAKnownSubscriberAndSurviveAFailedDeactivation()
+        {
+            var repository = new Subscriptions();
+            var log = new Logger();
+            repository.Unactioned = new List<SubscriberStateProgressionDto> { Pending("BROKEN", SubscriptionState.SiteInactive, 1) };
+            repository.Unactioned[0].InternalSiteId = "BROKEN";
+
+            await new PartnerEventManager(StateManager(repository), repository, log).ProcessAsync();
+            repository.SubscriberIds.Clear();
+            await new PartnerEventManager(StateManager(repository), repository, log).ProcessAsync();
+
+            Assert.Equal("plant down", log.Exceptions.Single().Message);
+            Assert.Empty(repository.Added);
+            Assert.Contains("Subscriber 'Partner' not set up. Aborting", log.Lines);
+        }
+
+        // ---------------------------------------------------------------- site coordinator
+
+        private static SiteCoordinatorSiteData Candidate(string serialNumber, int manufactureSerial, bool connected = true, string role = null, bool gridTie = false, int minor = 20)
+            => new SiteCoordinatorSiteData
+            {
+                SerialNumber = serialNumber, SiteId = SiteId, IsConnected = connected, RossVersion = new Version(2, minor), Model = "SH5000",
+                ManufactureDate = new DateTime(2023, 1, 1), ManufactureSerialNumber = manufactureSerial, SiteRole = role, IsGridTie = gridTie
+            };
+
+        private static SiteCoordinatorService Coordinators(SiteFixture site) => new SiteCoordinatorService(site.Db, site.Sites, new Storage(), site.Log);
+
+        private static void StoredRoles(SiteFixture site, params string[] serialNumbers)
+            => site.Db.RoleSiteIds = serialNumbers.Select(s => new InverterRoleSiteId { SerialNumber = s, SiteId = Guid.Empty, Version = "2.20.0", DeviceId = "device-" + s }).ToList();
+
+        [Fact]
+        public async Task SiteRolesElectOneCoordinator()
+        {
+            var site = new SiteFixture();
+            site.Sites.CoordinatorSiteData = new List<SiteCoordinatorSiteData>
+            {
+                Candidate("SN2", 2), Candidate("SN1", 1), Candidate("SN3", 3, gridTie: true), Candidate("SN4", 4, minor: 10),
+            };
+            StoredRoles(site, "SN1", "SN2", "SN3", "SN4");
+
+            await Coordinators(site).SetSiteRoleBySerialNumberAsync(User, "SN2");
+
+            var roles = site.Db.SavedCoordinators.DeviceConfiguration.ToDictionary(d => d.SerialNumber, d => d.SelectedRole);
+            Assert.Equal(SiteId, site.Db.SavedCoordinators.SiteId);
+            Assert.Equal("Coordinator", roles["SN1"]);
+            Assert.Equal("Worker", roles["SN2"]);
+            Assert.Equal("GridTie", roles["SN3"]);
+            Assert.Equal("SecondaryCoordinator", roles["SN4"]);
+        }
+
+        [Fact]
+        public async Task StoredCoordinatorKeepsItsRole()
+        {
+            var site = new SiteFixture();
+            site.Sites.CoordinatorSiteData = new List<SiteCoordinatorSiteData> { Candidate("SN1", 1), Candidate("SN2", 2, role: "Coordinator") };
+            StoredRoles(site, "SN1", "SN2");
+
+            await Coordinators(site).SetSiteRoleBySerialNumberAsync(User, "SN1");
+
+            Assert.Equal("Coordinator", site.Db.SavedCoordinators.DeviceConfiguration.Single(d => d.SerialNumber == "SN2").SelectedRole);
+        }
+
+        [Theory]
+        [InlineData(false, "You cannot update products from different sites")]
+        [InlineData(true, "You cannot have a site without Coordinator")]
+        public async Task SiteRolesAreRefusedAcrossSitesOrWithoutACoordinator(bool oneSite, string error)
+        {
+            var site = new SiteFixture();
+            site.Sites.CoordinatorSiteData = new List<SiteCoordinatorSiteData> { Candidate("SN1", 1, gridTie: true), Candidate("SN2", 2, gridTie: true) };
+            StoredRoles(site, "SN1", "SN2");
+            if (!oneSite)
+            {
+                site.Db.RoleSiteIds[1].SiteId = Guid.NewGuid();
+            }
+
+            var refused = await Assert.ThrowsAsync<Exception>(() => Coordinators(site).SetSiteRoleBySerialNumberAsync(User, "SN1"));
+
+            Assert.Equal(error, refused.Message);
+            Assert.Null(site.Db.SavedCoordinators);
+        }
+
+        [Fact]
+        public async Task TwoStoredCoordinatorsCannotBeSettled()
+        {
+            var site = new SiteFixture();
+            site.Sites.CoordinatorSiteData = new List<SiteCoordinatorSiteData> { Candidate("SN1", 1, role: "Coordinator"), Candidate("SN2", 2, role: "Coordinator") };
+
+            var refused = await Assert.ThrowsAsync<Exception>(() => Coordinators(site).SetSiteRoleBySerialNumberAsync(User, "SN1"));
+
+            Assert.Equal("There can be only one Master per site", refused.Message);
+        }
+
+        [Fact]
+        public async Task CoordinatorDataIsCompletedWithTheComputerNameFromTelemetry()
+        {
+            var site = new SiteFixture();
+            site.Db.CoordinatorData = new List<SiteCoordinatorData>
+            {
+                new SiteCoordinatorData { SerialNumber = "SN1", LatestTelemetryUtc = NowUtc },
+                new SiteCoordinatorData { SerialNumber = "SN2", ComputerName = "kept" },
+            };
+            var storage = new Storage
+            {
+                Telemetry = new RossTelemetry(new Quanotia.Contracts.Telemetry.RossDeviceTelemetry
+                {
+                    OuijaBoard = new Quanotia.Contracts.Telemetry.OuijaBoardTelemetry { ComputerName = "REDB-1" }
+                }, null, null, NowUtc)
+            };
+            var service = new SiteCoordinatorService(site.Db, site.Sites, storage, site.Log);
+
+            var data = await service.GetSiteCoordinatorDataBySiteAsync(SiteId, User);
+            var configuration = new SiteCoordinatorConfiguration(SiteId, data);
+
+            Assert.Equal(new[] { "REDB-1", "kept" }, data.Select(d => d.ComputerName));
+            Assert.Same(configuration, await service.SetCoordinatorDataAsync(configuration));
+        }
+
+        // ---------------------------------------------------------------- site aggregation
+
+        [Theory]
+        [InlineData(PhaseRole.Coordinator, PhaseRole.Worker, Phase.A, "MultiSiteAllSamePhase", 500u)]
+        [InlineData(PhaseRole.Standalone, PhaseRole.Standalone, Phase.B, "MultiSiteAllDifferentPhases", 1300u)]
+        public async Task SitesOfSeveralDevicesAreAggregatedByPhase(PhaseRole firstRole, PhaseRole secondRole, Phase secondPhase, string aggregator, uint gridWatts)
+        {
+            var site = new SiteFixture();
+            site.Add("SN1", Status(gridW: 500), Phase.A, firstRole);
+            site.Add("SN2", Status(gridW: 800), secondPhase, secondRole);
+            site.Db.Totals["SN1"] = new List<TotalsDto> { Totals(site.Today, 5000, 1000, 2000, 4000, 300, null) };
+            site.Db.Totals["SN2"] = new List<TotalsDto> { Totals(site.Today, 3000, 700, 1500, 2000, 200, null, accurate: false) };
+
+            var debug = await site.Service.GetAppDashboardLiveDebugDataAsync(User, 7, SiteId);
+            var flow = await site.Service.GetSiteEnergyFlowAsync(SiteId, User);
+            var today = await site.Service.GetSiteTodayUsageAppAsync(SiteId, User);
+
+            Assert.Equal(aggregator, debug.Data.Single(r => r.RowType == "Aggregator").Id);
+            Assert.Equal(gridWatts, flow.GridWatts);
+            Assert.Equal((WattHour)8000, today.Usage);
+            Assert.Equal((WattHour)6000, today.Generation);
+            // On a shared phase the grid is the coordinator's meter alone.
+            Assert.Equal(firstRole == PhaseRole.Coordinator ? (WattHour)2000 : (WattHour)3500, today.Bought);
+            Assert.Equal(firstRole == PhaseRole.Coordinator ? (WattHour)1000 : (WattHour)1700, today.Sold);
+        }
+
+        [Theory]
+        [InlineData(PhaseRole.Worker, PhaseRole.Worker)]
+        [InlineData(PhaseRole.Coordinator, PhaseRole.Coordinator)]
+        public async Task SharedPhaseNeedsExactlyOneCoordinator(PhaseRole firstRole, PhaseRole secondRole)
+        {
+            var site = new SiteFixture();
+            site.Add("SN1", Status(), Phase.A, firstRole);
+            site.Add("SN2", Status(), Phase.A, secondRole);
+
+            var refused = await Assert.ThrowsAsync<Exception>(() => site.Service.GetSiteEnergyFlowAsync(SiteId, User));
+
+            Assert.Equal("Invalid site configuration. Must have one Coordinator per phase.", refused.Message);
+        }
+
+        [Fact]
+        public async Task TwoDevicesOnOnePhaseBesideAnotherAreUnsupported()
+        {
+            var site = new SiteFixture();
+            site.Add("SN1", Status(), Phase.A, PhaseRole.Coordinator);
+            site.Add("SN2", Status(), Phase.A, PhaseRole.Worker);
+            site.Add("SN3", Status(), Phase.B, PhaseRole.Coordinator);
+
+            var refused = await Assert.ThrowsAsync<Exception>(() => site.Service.GetSiteEnergyFlowAsync(SiteId, User));
+
+            Assert.StartsWith("Unsupported.", refused.Message);
+        }
+
+        [Fact]
+        public void DailyTotalsOfDevicesAreSummedByDate()
+        {
+            var day = new LocalDate(2024, 5, 1);
+            var devices = new List<(AllAboutDevice device, IEnumerable<TotalsDto> deviceHistories)>
+            {
+                (null, new[] { Totals(day, 100, 10, 20, 30, 5, null), Totals(day.PlusDays(1), 1, 1, 1, 1, null, null) }),
+                (null, new[] { Totals(day, 200, 20, 40, 60, null, null, accurate: false), null }),
+                (null, null),
+            };
+
+            var combined = SiteOverviewHelper.CombineDailySiteTotalsOnDifferentPhases(devices).ToDictionary(t => t.Date);
+
+            var first = combined[day];
+            Assert.Equal((300, 30, 60, 90, (int?)5, (int?)null), (first.UsageWh, first.SoldWh, first.BoughtWh, first.GenerationWh, first.BatteryChargedWh, first.BatteryDischargedWh));
+            Assert.False(first.UsageIsAccurate);
+            Assert.True(first.BatteryChargedIsAccurate);
+            Assert.Null(combined[day.PlusDays(1)].BatteryChargedWh);
+        }
     }
 }
