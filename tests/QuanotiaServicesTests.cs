@@ -649,6 +649,25 @@ namespace Quanotia.Tests
             Assert.Equal((Watt)3000, debug.PVP);
         }
 
+        [Theory]
+        [InlineData(500, 200, BackUpSupportStatus.PVAndBatteryMeetingBackupLoad)]
+        [InlineData(500, 0, BackUpSupportStatus.BatteryMeetingBackupLoad)]
+        [InlineData(500, 800, BackUpSupportStatus.PVMeetingBackupLoad)]
+        [InlineData(30, 0, BackUpSupportStatus.NoBackup)]
+        public async Task BackupHoursSayWhatCarriesTheBackupLoad(int backupW, int solarW, BackUpSupportStatus expected)
+        {
+            var site = new SiteFixture();
+            site.Add("SN1", Status(soc: 80));
+            site.Specs.Settings["SN1"] = new DeviceInfoAndSettings(new RossReportedSettings(),
+                JsonConvert.DeserializeObject<RossDesiredSettings>("{\"batteryManager\":{\"manufacturer\":\"Pylon\",\"batteryCount\":2}}"), new DeviceSettingsIntent(), null, null);
+            site.Telemetry.LastHour = new SolarAndBackupPairDto { AverageBackupP = backupW * Watt.Unit, AverageSolarP = solarW * Watt.Unit };
+
+            var backup = (await site.Service.GetSiteBatteryStatusAsync(SiteId, User, 7)).BatteryBackUp;
+
+            Assert.Equal(expected, backup.BackUpSupport);
+            Assert.Equal(expected == BackUpSupportStatus.PVMeetingBackupLoad, backup.HrsBackUp == null);
+        }
+
         [Fact]
         public async Task SiteWithoutAnyStatusHasNoLiveData()
         {
