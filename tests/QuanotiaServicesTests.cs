@@ -288,15 +288,15 @@ namespace Quanotia.Tests
             public readonly Dictionary<CloudPlatformType, List<SystemStatus>> Statuses = new();
             public readonly List<(CloudPlatformType Platform, long Start, long End)> Requests = new();
             public RossTelemetry Telemetry;
-            private CloudPlatformType platform;
-            public IStorageServiceNoRaw GetStorageRepository(CloudPlatformType cloudPlatformName = CloudPlatformType.Azure) => new Storage(this, cloudPlatformName);
-            public Storage() { }
-            private Storage(Storage shared, CloudPlatformType platform) { Shared = shared; this.platform = platform; }
-            private Storage Shared;
+            private readonly Storage shared;
+            private readonly CloudPlatformType platform;
+            public Storage() { shared = this; }
+            private Storage(Storage shared, CloudPlatformType platform) { this.shared = shared; this.platform = platform; }
+            public IStorageServiceNoRaw GetStorageRepository(CloudPlatformType cloudPlatformName = CloudPlatformType.Azure) => new Storage(shared, cloudPlatformName);
             public Task<List<SystemStatus>> GetDataInRangeAsync(string serialNumber, long startEpoch, long endEpoch)
             {
-                Shared.Requests.Add((platform, startEpoch, endEpoch));
-                return Task.FromResult(Shared.Statuses.GetValueOrDefault(platform)?.Where(s => s.Epoch >= startEpoch && s.Epoch < endEpoch).ToList() ?? new List<SystemStatus>());
+                shared.Requests.Add((platform, startEpoch, endEpoch));
+                return Task.FromResult(shared.Statuses.GetValueOrDefault(platform)?.Where(s => s.Epoch >= startEpoch && s.Epoch < endEpoch).ToList() ?? new List<SystemStatus>());
             }
             public Task<RossTelemetry> GetRossTelemetryAtAsync(string serialNumber, long epoch) => Task.FromResult(Telemetry);
             List<string> IStorageServiceNoRaw.SaveData(SystemStatus systemStatus, string rossTelemetry) => throw new NotImplementedException();
@@ -1414,16 +1414,23 @@ namespace Quanotia.Tests
         }
 
         [Theory]
-        [InlineData(false, "You cannot update products from different sites")]
-        [InlineData(true, "You cannot have a site without Coordinator")]
-        public async Task SiteRolesAreRefusedAcrossSitesOrWithoutACoordinator(bool oneSite, string error)
+        [InlineData("two sites", "You cannot update products from different sites")]
+        [InlineData("grid-tie only", "You cannot have a site without Coordinator")]
+        [InlineData("another coordinator", "You can only have one Coordinator per site")]
+        public async Task SiteRolesAreRefusedUnlessTheSiteEndsWithOneCoordinator(string setup, string error)
         {
             var site = new SiteFixture();
-            site.Sites.CoordinatorSiteData = new List<SiteCoordinatorSiteData> { Candidate("SN1", 1, gridTie: true), Candidate("SN2", 2, gridTie: true) };
-            StoredRoles(site, "SN1", "SN2");
-            if (!oneSite)
+            var gridTieOnly = setup == "grid-tie only";
+            site.Sites.CoordinatorSiteData = new List<SiteCoordinatorSiteData> { Candidate("SN1", 1, gridTie: gridTieOnly), Candidate("SN2", 2, gridTie: gridTieOnly) };
+            StoredRoles(site, "SN1", "SN2", "SN3");
+            site.Db.RoleSiteIds[2].Role = "Coordinator";
+            if (setup == "two sites")
             {
                 site.Db.RoleSiteIds[1].SiteId = Guid.NewGuid();
+            }
+            else if (gridTieOnly)
+            {
+                site.Db.RoleSiteIds[2].Role = "Worker";
             }
 
             var refused = await Assert.ThrowsAsync<Exception>(() => Coordinators(site).SetSiteRoleBySerialNumberAsync(User, "SN1"));
