@@ -288,15 +288,15 @@ namespace Quanotia.Tests
             public readonly Dictionary<CloudPlatformType, List<SystemStatus>> Statuses = new();
             public readonly List<(CloudPlatformType Platform, long Start, long End)> Requests = new();
             public RossTelemetry Telemetry;
-            private CloudPlatformType platform;
-            public IStorageServiceNoRaw GetStorageRepository(CloudPlatformType cloudPlatformName = CloudPlatformType.Azure) => new Storage(this, cloudPlatformName);
-            public Storage() { }
-            private Storage(Storage shared, CloudPlatformType platform) { Shared = shared; this.platform = platform; }
-            private Storage Shared;
+            private readonly Storage shared;
+            private readonly CloudPlatformType platform;
+            public Storage() { shared = this; }
+            private Storage(Storage shared, CloudPlatformType platform) { this.shared = shared; this.platform = platform; }
+            public IStorageServiceNoRaw GetStorageRepository(CloudPlatformType cloudPlatformName = CloudPlatformType.Azure) => new Storage(shared, cloudPlatformName);
             public Task<List<SystemStatus>> GetDataInRangeAsync(string serialNumber, long startEpoch, long endEpoch)
             {
-                Shared.Requests.Add((platform, startEpoch, endEpoch));
-                return Task.FromResult(Shared.Statuses.GetValueOrDefault(platform)?.Where(s => s.Epoch >= startEpoch && s.Epoch < endEpoch).ToList() ?? new List<SystemStatus>());
+                shared.Requests.Add((platform, startEpoch, endEpoch));
+                return Task.FromResult(shared.Statuses.GetValueOrDefault(platform)?.Where(s => s.Epoch >= startEpoch && s.Epoch < endEpoch).ToList() ?? new List<SystemStatus>());
             }
             public Task<RossTelemetry> GetRossTelemetryAtAsync(string serialNumber, long epoch) => Task.FromResult(Telemetry);
             List<string> IStorageServiceNoRaw.SaveData(SystemStatus systemStatus, string rossTelemetry) => throw new NotImplementedException();
@@ -649,6 +649,25 @@ namespace Quanotia.Tests
             Assert.Equal((Watt)3000, debug.PVP);
         }
 
+        [Theory]
+        [InlineData(500, 200, BackUpSupportStatus.PVAndBatteryMeetingBackupLoad)]
+        [InlineData(500, 0, BackUpSupportStatus.BatteryMeetingBackupLoad)]
+        [InlineData(500, 800, BackUpSupportStatus.PVMeetingBackupLoad)]
+        [InlineData(30, 0, BackUpSupportStatus.NoBackup)]
+        public async Task BackupHoursSayWhatCarriesTheBackupLoad(int backupW, int solarW, BackUpSupportStatus expected)
+        {
+            var site = new SiteFixture();
+            site.Add("SN1", Status(soc: 80));
+            site.Specs.Settings["SN1"] = new DeviceInfoAndSettings(new RossReportedSettings(),
+                JsonConvert.DeserializeObject<RossDesiredSettings>("{\"batteryManager\":{\"manufacturer\":\"Pylon\",\"batteryCount\":2}}"), new DeviceSettingsIntent(), null, null);
+            site.Telemetry.LastHour = new SolarAndBackupPairDto { AverageBackupP = backupW * Watt.Unit, AverageSolarP = solarW * Watt.Unit };
+
+            var backup = (await site.Service.GetSiteBatteryStatusAsync(SiteId, User, 7)).BatteryBackUp;
+
+            Assert.Equal(expected, backup.BackUpSupport);
+            Assert.Equal(expected == BackUpSupportStatus.PVMeetingBackupLoad, backup.HrsBackUp == null);
+        }
+
         [Fact]
         public async Task SiteWithoutAnyStatusHasNoLiveData()
         {
@@ -933,6 +952,600 @@ namespace Quanotia.Tests
             var full = await site.Service.IsUpdateSocTo100(SiteId, (decimal?)threshold, (decimal)soc, status, User);
 
             Assert.Equal(expected, full);
+        }
+    
+        // ---------------------------------------------------------------- charts
+
+        private ChartService Charts(SiteFixture site, Storage storage, ProductUsers users)
+            => new ChartService(site.Service, new SiteConfigurationAggregatorFactory(site.Log), site.Log, storage, users);
+
+        [Fact]
+        public async Task ChartConfigurationAndDataPointsOfSite()
+        {
+            var site = new SiteFixture();
+            site.Add("SN1", Status());
+            var storage = new Storage();
+            var day = new LocalDate(2024, 5, 1);
+            var startEpoch = day.AtMidnight().InZoneLeniently(DateTimeZoneProviders.Tzdb["Australia/Sydney"]).ToInstant().ToUnixTimeSeconds();
+            var reading = Status(pvW: 2500);
+            reading.Epoch = startEpoch + 600;
+            storage.Statuses[CloudPlatformType.Azure] = new List<SystemStatus> { reading };
+            var charts = Charts(site, storage, new ProductUsers());
+
+            var config = await charts.GetChartConfigurationForSite(SiteId, User, CancellationToken.None);
+            var points = await charts.GetChartDataPointsForSite(new ChartsSitePlotOptions { SiteId = SiteId, StartDate = "01/05/2024", EndDate = "30/05/2024" },
+                DateTimeZoneProviders.Tzdb["Australia/Sydney"], 2, User, 600, CancellationToken.None);
+
+            Assert.Equal(Tz, config.Timezone);
+            Assert.True(config.HasBattery);
+            Assert.Equal(new[] { "System", "SN1" }, points.Keys);
+            Assert.Equal(2500, points["System"].Single().Solar_P);
+            // Two days shared by one device and the site series: one day is read, from both stores.
+            Assert.Equal(startEpoch + 86400, storage.Requests.Max(r => r.End));
+            Assert.Equal(new[] { CloudPlatformType.Tuya, CloudPlatformType.Azure }, storage.Requests.Select(r => r.Platform).Distinct());
+        }
+
+        [Fact]
+        public async Task ChartsAreRefusedToACustomerWithoutAnalysis()
+        {
+            var site = new SiteFixture();
+            site.Add("SN1", Status());
+            var users = new ProductUsers();
+            users.Details.HasAnalysis = false;
+
+            await Assert.ThrowsAsync<Exception>(() => Charts(site, new Storage(), users).GetChartConfigurationForSite(SiteId, User, CancellationToken.None));
+            Assert.Throws<ArgumentException>(() => ChartService.GetStartAndEndDateEpoch("2024-05-01", "30/05/2024", DateTimeZone.Utc));
+        }
+
+        // ---------------------------------------------------------------- device settings
+
+        private class SettingsFixture
+        {
+            public readonly Logger Log = new();
+            public readonly Specs Specs = new();
+            public readonly SiteRepo Sites = new();
+            public readonly ProductDb Db = new();
+            public readonly Devices Devices = new();
+            public readonly Hub Hub = new();
+
+            public DeviceSettingsService Service => new DeviceSettingsService(Log, new Clock(), Hub, Sites, Specs, Db, Devices);
+
+            public void AddDevice(string serialNumber, string cloud = null)
+            {
+                Specs.Settings[serialNumber] = new DeviceInfoAndSettings(new RossReportedSettings(), new RossDesiredSettings(), new DeviceSettingsIntent(), null, null);
+                Devices.BySerial[serialNumber] = new DeviceFull(Guid.NewGuid(), null, "device-" + serialNumber, serialNumber, NowUtc, null, null, null, null, cloud);
+                Sites.Products.Add(new ProductInfoLightVM { Number = serialNumber });
+            }
+        }
+
+        [Fact]
+        public async Task SoftSiteLimitsGoToTheDatabaseAndTheDeviceTwin()
+        {
+            var settings = new SettingsFixture();
+            settings.AddDevice("SN1");
+            settings.Sites.Primary = "SN1";
+
+            await settings.Service.ApplyNewSiteSoftLimitsToDeviceTrustedAsync(SiteId, 3000 * Watt.Unit, null, treatNullAsUnlimited: false);
+
+            var (id, patch, intent) = settings.Devices.Patches.Single();
+            Assert.Equal(settings.Devices.BySerial["SN1"].Id, id);
+            Assert.Contains("3000", patch);
+            Assert.Contains("3000", intent);
+            var twin = settings.Hub.Desired.Single();
+            Assert.Equal((CloudPlatformType.Azure, "device-SN1"), (twin.Platform, twin.DeviceId));
+            Assert.StartsWith("{\"properties\": {\"desired\": {\"settings\": " + patch, twin.Json);
+        }
+
+        [Fact]
+        public async Task JsonPatchNeedsAccessAndReachesTuyaDevicesThroughTheirHub()
+        {
+            var settings = new SettingsFixture();
+            settings.AddDevice("SN1", "Tuya");
+            settings.Db.HasAccess = false;
+
+            await Assert.ThrowsAsync<UnauthorizedAccessException>(() => settings.Service.UpdateDesiredDeviceSettingsFromJsonPatchAsync(User, "SN1", "{\"a\":1}"));
+            settings.Db.HasAccess = true;
+            await settings.Service.UpdateDesiredDeviceSettingsFromObjectPatchAsync(User, "SN1", new { a = 1 }, updateDeviceSettings: false);
+            await settings.Service.UpdateDesiredDeviceSettingsFromJsonPatchTrustedAsync("SN1", "{\"b\":2}");
+
+            Assert.Equal(new[] { "{\"settings\": {\"a\":1} }", "{\"settings\": {\"b\":2} }" }, settings.Hub.Desired.Select(d => d.Json));
+            Assert.All(settings.Hub.Desired, d => Assert.Equal(CloudPlatformType.Tuya, d.Platform));
+            Assert.Equal("{\"b\":2}", settings.Devices.Patches.Single().Patch);
+            await Assert.ThrowsAsync<Exception>(() => settings.Service.UpdateDesiredDeviceSettingsFromJsonPatchTrustedAsync("SN9", "{}"));
+        }
+
+        [Fact]
+        public async Task RampRateFirmwareRetryResetAndAgeingMode()
+        {
+            var settings = new SettingsFixture();
+            settings.AddDevice("SN1");
+
+            Assert.Null(await settings.Service.GetPowerRateLimitForSiteTrustedAsync(SiteId));
+            await settings.Service.ResetInverterFirmwareUpdateRetries("SN1");
+            await settings.Service.EnsureInverterIsOutOfAgingMode("SN1");
+
+            Assert.Equal(("device-SN1", "reset_firmware_fetcher"), settings.Hub.Commands.Single());
+            Assert.Single(settings.Hub.Desired);
+            var error = await Assert.ThrowsAsync<Exception>(() => settings.Service.ResetInverterFirmwareUpdateRetries("SN9"));
+            Assert.Contains("No device found for product SN9.", error.Message);
+            Assert.Contains(settings.Log.Lines, l => l.StartsWith("ResetInverterFirmwareUpdateRetries failed for product SN9"));
+        }
+
+        // ---------------------------------------------------------------- operating envelopes
+
+        private static readonly DateTime MinuteUtc = new DateTime(2024, 5, 1, 10, 7, 0, DateTimeKind.Utc);
+
+        private static OperatingEnvelopeForStatusReporting Envelope(string eventId, DateTime startUtc, DateTime? reportedStartUtc = null, params BaseAboutDeviceLite[] devices)
+            => new OperatingEnvelopeForStatusReporting(eventId, startUtc, startUtc.AddHours(1), null, 1000, Guid.Empty, SiteId, null, null, null, false,
+                startUtc.AddHours(-1), reportedStartUtc, null, "Published", devices.ToList());
+
+        private static SystemStatusWithTelemetry Reading(string software, DateTime dateUtc, string activeSchedule = null, params Error[] errors)
+        {
+            var status = Status(dateUtc: dateUtc);
+            status.OuijaBoard.SoftwareVersion = software;
+            status.SystemStatusErrors = errors.ToList();
+            var device = new Quanotia.Contracts.Telemetry.RossDeviceTelemetry
+            {
+                Schedules = new Quanotia.Contracts.Telemetry.ScheduleTelemetry(activeSchedule == null ? new List<string>() : new List<string> { activeSchedule })
+            };
+            return new SystemStatusWithTelemetry(status, new RossTelemetry(device, null, null, dateUtc));
+        }
+
+        [Fact]
+        public async Task EnvelopeStartIsAcknowledgedFromTheActiveSchedule()
+        {
+            var log = new Logger();
+            var envelopes = new Envelopes();
+            var store = new StatusStore();
+            var device = new BaseAboutDeviceLite("SN1", Phase.A, PhaseRole.Standalone);
+            var start = MinuteUtc.AddMinutes(-2);
+            envelopes.Due = new List<OperatingEnvelopeForStatusReporting> { Envelope("ev.1", start, null, device) };
+            // Nothing on the first platform, so the second is read.
+            store.Statuses[(CloudPlatformType.Azure, "SN1")] = new List<SystemStatusWithTelemetry> { Reading("3.2.0", MinuteUtc.AddSeconds(-30), "ev1") };
+            var clock = new Clock { Now = Instant.FromDateTimeUtc(MinuteUtc.AddSeconds(42)) };
+
+            await new EnvelopeAcknowledgmentProcessor(log, clock, envelopes, store, TimeSpan.FromMinutes(5))
+                .CheckAndAcknowledgeEnvelopeActions(Microsoft.Extensions.Logging.Abstractions.NullLogger.Instance);
+
+            var ack = envelopes.Saved.Single();
+            Assert.Equal(("ev.1", (DateTime?)start, (DateTime?)null), (ack.EventId, ack.StartConfirmedUtc, ack.FinishConfirmedUtc));
+            Assert.Contains(log.Metrics, m => m.Name.EndsWith("Envelopes checked"));
+        }
+
+        private static async Task<OperatingEnvelopeAcknowledgment> Acknowledge(OperatingEnvelopeForStatusReporting envelope, params SystemStatusWithTelemetry[] readingPerDevice)
+        {
+            var envelopes = new Envelopes { Due = new List<OperatingEnvelopeForStatusReporting> { envelope } };
+            var store = new StatusStore();
+            for (var i = 0; i < readingPerDevice.Length; i++)
+            {
+                store.Statuses[(CloudPlatformType.Quanotia, envelope.SiteDevices[i].SerialNumber)] = new List<SystemStatusWithTelemetry> { readingPerDevice[i] };
+            }
+
+            await new EnvelopeAcknowledgmentProcessor(new Logger(), new Clock { Now = Instant.FromDateTimeUtc(MinuteUtc) }, envelopes, store, TimeSpan.Zero)
+                .CheckAndAcknowledgeEnvelopeActions(Microsoft.Extensions.Logging.Abstractions.NullLogger.Instance);
+            return envelopes.Saved.SingleOrDefault();
+        }
+
+        [Fact]
+        public async Task EnvelopeStartAndFinishAreReadFromTheDevicesLimitAlarms()
+        {
+            var device = new BaseAboutDeviceLite("SN1", Phase.A, PhaseRole.Standalone);
+            var started = new Error(SystemStatusError.Inverter, "ev-2", StatusAlarmType.ActivePowerLimitAlarmType, null, MinuteUtc.AddMinutes(-50), 1);
+            var cleared = new Error(SystemStatusError.Inverter, "ev-2", StatusAlarmType.ActivePowerLimitClearedAlarmType, null, MinuteUtc.AddMinutes(-1), 1);
+            var other = new Error(SystemStatusError.Inverter, "ev-3", StatusAlarmType.ActivePowerLimitAlarmType, null, MinuteUtc, 1);
+            var waiting = Envelope("ev-2", MinuteUtc.AddHours(-1), null, device);
+            var running = Envelope("ev-2", MinuteUtc.AddHours(-1), MinuteUtc.AddMinutes(-50), device);
+
+            Assert.Equal(MinuteUtc.AddMinutes(-50), (await Acknowledge(waiting, Reading("2.20.0", MinuteUtc, null, other, started))).StartConfirmedUtc);
+            Assert.Null(await Acknowledge(waiting, Reading("2.20.0", MinuteUtc, null, other)));
+            Assert.Equal(MinuteUtc.AddMinutes(-1), (await Acknowledge(running, Reading("2.20.0", MinuteUtc, null, cleared))).FinishConfirmedUtc);
+            // With the schedule still active the envelope has not finished; once it is gone the telemetry time stands in.
+            Assert.Null(await Acknowledge(running, Reading("3.2.0", MinuteUtc, "ev-2")));
+            Assert.Equal(MinuteUtc.AddSeconds(-5), (await Acknowledge(running, Reading("3.2.0", MinuteUtc.AddSeconds(-5)))).FinishConfirmedUtc);
+        }
+
+        [Fact]
+        public async Task MultiDeviceSiteWithoutOneCoordinatorIsCheckedOnEveryDevice()
+        {
+            var started = new Error(SystemStatusError.Inverter, "ev-4", StatusAlarmType.ActivePowerLimitAlarmType, null, MinuteUtc.AddMinutes(-3), 1);
+            var envelope = Envelope("ev-4", MinuteUtc.AddHours(-1), null,
+                new BaseAboutDeviceLite("SN1", Phase.A, PhaseRole.Worker), new BaseAboutDeviceLite("SN2", Phase.A, PhaseRole.Worker));
+
+            var ack = await Acknowledge(envelope, Reading("2.20.0", MinuteUtc), Reading("2.20.0", MinuteUtc, null, started));
+
+            Assert.Equal(MinuteUtc.AddMinutes(-3), ack.StartConfirmedUtc);
+        }
+
+        [Fact]
+        public async Task EnvelopeSiteThatFailsIsLoggedAndTheOthersAreStillChecked()
+        {
+            var log = new Logger();
+            var envelopes = new Envelopes();
+            var store = new StatusStore();
+            var started = new Error(SystemStatusError.Inverter, "ev-6", StatusAlarmType.ActivePowerLimitAlarmType, null, MinuteUtc.AddMinutes(-3), 1);
+            envelopes.Due = new List<OperatingEnvelopeForStatusReporting>
+            {
+                Envelope("ev-5", MinuteUtc.AddHours(-1), null, new BaseAboutDeviceLite("BROKEN", Phase.A, PhaseRole.Standalone)),
+                new OperatingEnvelopeForStatusReporting("ev-6", MinuteUtc.AddHours(-1), MinuteUtc, null, 1000, Guid.Empty, "SITE-2", null, null, null, false,
+                    MinuteUtc.AddHours(-2), null, null, "Published", new List<BaseAboutDeviceLite> { new BaseAboutDeviceLite("SN2", Phase.A, PhaseRole.Standalone) }),
+            };
+            store.Statuses[(CloudPlatformType.Quanotia, "SN2")] = new List<SystemStatusWithTelemetry> { Reading("2.20.0", MinuteUtc, null, started) };
+
+            await new EnvelopeAcknowledgmentProcessor(log, new Clock { Now = Instant.FromDateTimeUtc(MinuteUtc) }, envelopes, store, TimeSpan.Zero)
+                .CheckAndAcknowledgeEnvelopeActions(Microsoft.Extensions.Logging.Abstractions.NullLogger.Instance);
+
+            Assert.Equal("ev-6", envelopes.Saved.Single().EventId);
+            Assert.Equal("storage down", log.Exceptions.Single().Message);
+        }
+    
+        // ---------------------------------------------------------------- subscriptions
+
+        private static SubscriptionStateManager StateManager(Subscriptions repository) => new SubscriptionStateManager(repository, new SiteRepo(), new ProductUsers());
+
+        [Theory]
+        [InlineData(SubscriptionState.Inactive, SubscriptionEvent.QuanotiaOnboardedEvent, SubscriptionState.QuanotiaOnboarded)]
+        [InlineData(SubscriptionState.Inactive, SubscriptionEvent.PartnerOnboardedEvent, SubscriptionState.PartnerOnboarded)]
+        [InlineData(SubscriptionState.PartnerOnboarded, SubscriptionEvent.QuanotiaOnboardedAfterPartnerEvent, SubscriptionState.Onboarded)]
+        [InlineData(SubscriptionState.QuanotiaOnboarded, SubscriptionEvent.PartnerOnboardedAfterQuanotiaEvent, SubscriptionState.Onboarded)]
+        [InlineData(SubscriptionState.Onboarded, SubscriptionEvent.ProductUserCanLoginEvent, SubscriptionState.Active)]
+        [InlineData(SubscriptionState.Active, SubscriptionEvent.QuanotiaOffboardedEvent, SubscriptionState.QuanotiaOffboarded)]
+        [InlineData(SubscriptionState.Active, SubscriptionEvent.PartnerOffboardedEvent, SubscriptionState.PartnerOffboarded)]
+        [InlineData(SubscriptionState.PartnerOffboarded, SubscriptionEvent.QuanotiaOffboardedAfterPartnerEvent, SubscriptionState.Offboarded)]
+        [InlineData(SubscriptionState.QuanotiaOffboarded, SubscriptionEvent.PartnerOffboardedAfterQuanotiaEvent, SubscriptionState.Offboarded)]
+        [InlineData(SubscriptionState.Offboarded, SubscriptionEvent.SubscriptionDeactivatedEvent, SubscriptionState.Inactive)]
+        [InlineData(SubscriptionState.Inactive, SubscriptionEvent.ProductUserCanLoginEvent, null)]
+        [InlineData(SubscriptionState.Active, SubscriptionEvent.QuanotiaOnboardedEvent, null)]
+        [InlineData(SubscriptionState.QuanotiaOnboarded, SubscriptionEvent.QuanotiaOnboardedAfterPartnerEvent, null)]
+        public async Task SubscriptionStateMachineMovesOnlyAlongItsTable(SubscriptionState before, SubscriptionEvent theEvent, SubscriptionState? after)
+        {
+            var repository = new Subscriptions();
+            repository.States[(7, SiteId)] = before;
+
+            var result = await StateManager(repository).CompleteEvent(7, SiteId, "data", theEvent);
+
+            Assert.Equal(after != null, result.Success);
+            Assert.Equal(after ?? before, repository.States[(7, SiteId)]);
+            Assert.Equal(after == null ? 0 : 1, repository.Progressed.Count);
+        }
+
+        [Fact]
+        public async Task OnboardingFromEitherSideReachesActiveAndRefusesARepeat()
+        {
+            var repository = new Subscriptions();
+            var manager = StateManager(repository);
+
+            Assert.True((await manager.CompletePartnerOnboardedEvent(7, SiteId, null)).Success);
+            Assert.True((await manager.CompleteQuanotiaOnboardedEvent(7, SiteId, null)).Success);
+            Assert.Equal(SiteId, (await manager.GetOnboarded(7)).Single().PublicSiteId);
+            Assert.True((await manager.CompleteEvent(7, SiteId, null, SubscriptionEvent.ProductUserCanLoginEvent)).Success);
+            var refused = await manager.CompletePartnerOnboardedEvent(7, SiteId, null);
+
+            Assert.Equal(new[] { SubscriptionState.PartnerOnboarded, SubscriptionState.Onboarded, SubscriptionState.Active }, repository.Progressed.Select(p => p.New));
+            Assert.False(refused.Success);
+            Assert.Equal("Unable to SetPartnerOnboarded, due to current subscription state.", refused.Message);
+            Assert.True(SubscriptionStateManager.IsSubscriptionActive(repository.States[(7, SiteId)]));
+        }
+
+        [Fact]
+        public async Task OffboardingFromEitherSideEndsOffboarded()
+        {
+            var repository = new Subscriptions();
+            repository.States[(7, SiteId)] = SubscriptionState.Active;
+            var manager = StateManager(repository);
+
+            Assert.True((await manager.CompleteQuanotiaOffboardedEvent(7, SiteId, null)).Success);
+            Assert.True((await manager.CompletePartnerOffboardedEvent(7, SiteId, null)).Success);
+            Assert.False((await manager.CompleteQuanotiaOffboardedEvent(7, SiteId, null)).Success);
+
+            Assert.Equal(SubscriptionState.Offboarded, repository.States[(7, SiteId)]);
+        }
+
+        [Fact]
+        public async Task PartnerOnboardingFiresOnceAndNeedsAKnownPartner()
+        {
+            var repository = new Subscriptions();
+            var manager = StateManager(repository);
+
+            var first = await manager.CompletePartnerOnboarding(User, "Partner", "SN1");
+            var again = await manager.CompletePartnerOnboardingTrusted(7, SiteId);
+            var unknown = await manager.CompletePartnerOnboarding(User, "Nobody", "SN1");
+
+            Assert.True(first.PartnerEventComplete);
+            Assert.Equal("PartnerOnboarded", first.ExtendedDetail.State);
+            Assert.True(again.PartnerEventComplete);
+            Assert.Single(repository.Progressed);
+            Assert.Equal("Insufficient Access.", unknown.ResultMessage);
+        }
+
+        [Fact]
+        public async Task PartnerOffboardingFiresFromActive()
+        {
+            var repository = new Subscriptions();
+            repository.States[(7, SiteId)] = SubscriptionState.Active;
+
+            var offboarding = await StateManager(repository).CompletePartnerOffboarding(User, "Partner", "SN1");
+
+            Assert.True(offboarding.PartnerEventComplete);
+            Assert.False(offboarding.FullTransitionComplete);
+            Assert.Equal(SubscriptionState.PartnerOffboarded, repository.States[(7, SiteId)]);
+        }
+
+        [Theory]
+        [InlineData(SubscriptionState.PartnerOnboarded, false, true)]
+        [InlineData(SubscriptionState.Active, true, true)]
+        [InlineData(SubscriptionState.PartnerOffboarded, true, false)]
+        [InlineData(SubscriptionState.Inactive, false, false)]
+        public async Task PartnerSeesActiveAndOnboardedFlagsOfTheState(SubscriptionState state, bool active, bool onboarded)
+        {
+            var repository = new Subscriptions();
+            repository.States[(7, SiteId)] = state;
+
+            var response = await StateManager(repository).GetStateForPartnerTrusted(7, SiteId);
+
+            Assert.Equal((active, onboarded), (response.IsActive, response.IsPartnerOnboarded));
+        }
+
+        [Fact]
+        public async Task ActivationAndDeactivationWriteTheirStateDirectly()
+        {
+            var repository = new Subscriptions();
+            var manager = StateManager(repository);
+
+            await manager.CompleteActivateSubscription(7, new List<string> { "site-a" });
+            await manager.CompleteDeactivateSubscription(7, new List<string> { "site-b" }, markAsActioned: false);
+
+            var (activated, activatedPrior) = repository.Added[0];
+            Assert.Equal(("site-a", SubscriptionState.Active), (activated.Single().InternalSiteId, activated.Single().State));
+            Assert.NotNull(activated.Single().StateActionedAtUtc);
+            Assert.True(activatedPrior);
+            Assert.Equal(SubscriptionState.Inactive, repository.Added[1].States.Single().State);
+            Assert.Null(repository.Added[1].States.Single().StateActionedAtUtc);
+        }
+
+        /// <summary>
+        /// A partner's event manager, as the host of the subscription jobs writes one: the partner
+        /// completes its own onboarding automatically and leaves offboarding to a person.
+        /// </summary>
+        private class PartnerEventManager : SubscriptionEventManager
+        {
+            public PartnerEventManager(ISubscriptionStateManager stateManager, ISubscriptionApiRepository repository, ILoggerService log)
+                : base(stateManager, repository, log)
+            {
+            }
+
+            public override string GetSubscriberName() => "Partner";
+
+            protected override SubscriptionEventProcessResult HandlePartnerCompleteOnboardingEvent(SubscriberStateProgressionDto subscription) => SubscriptionEventProcessResult.EventCompleted;
+
+            protected override SubscriptionEventProcessResult HandlePartnerCompleteOffboardingEvent(SubscriberStateProgressionDto subscription)
+                => new SubscriptionEventProcessResult(success: false, actioned: true, stateData: "email sent");
+        }
+
+        private static SubscriberStateProgressionDto Pending(string site, SubscriptionState state, long id)
+            => new SubscriberStateProgressionDto(7, site, "internal-" + site, null, null, id, state, null, NowUtc, null);
+
+        [Fact]
+        public async Task PendingSubscriptionEventsAreProcessedByState()
+        {
+            var repository = new Subscriptions();
+            var log = new Logger();
+            repository.States[(7, "A")] = SubscriptionState.QuanotiaOnboarded;
+            repository.Unactioned = new List<SubscriberStateProgressionDto>
+            {
+                Pending("A", SubscriptionState.PartnerCompletetOnboarding, 1),
+                Pending("B", SubscriptionState.Inactive, 2),
+                Pending("C", SubscriptionState.SiteActive, 3),
+                Pending("D", SubscriptionState.PartnerCompletetOffboarding, 4),
+                Pending("E", SubscriptionState.Onboarded, 5),
+            };
+
+            await new PartnerEventManager(StateManager(repository), repository, log).ProcessAsync();
+
+            Assert.Equal(SubscriptionState.Onboarded, repository.States[(7, "A")]);
+            Assert.Equal(new long[] { 2, 4 }, repository.Actioned.Select(a => a.SiteSubscriberStateId));
+            Assert.Equal("email sent", repository.Actioned[1].StateData);
+            Assert.Equal("internal-C", repository.VppAdded.Single());
+            Assert.Equal(SubscriptionState.Active, repository.Added.Single().States.Single().State);
+            Assert.Equal(4, log.Metrics.Count(m => m.Name == "Subscription Event Processed"));
+            Assert.Equal(SubscriptionState.Onboarded, log.Metrics.Single(m => m.Name == "Subscription Event Failed").Properties);
+        }
+
+        [Fact]
+        public async Task SubscriptionEventsNeedAKnownSubscriberAndSurviveAFailedDeactivation()
+        {
+            var repository = new Subscriptions();
+            var log = new Logger();
+            repository.Unactioned = new List<SubscriberStateProgressionDto> { Pending("BROKEN", SubscriptionState.SiteInactive, 1) };
+            repository.Unactioned[0].InternalSiteId = "BROKEN";
+
+            await new PartnerEventManager(StateManager(repository), repository, log).ProcessAsync();
+            repository.SubscriberIds.Clear();
+            await new PartnerEventManager(StateManager(repository), repository, log).ProcessAsync();
+
+            Assert.Equal("plant down", log.Exceptions.Single().Message);
+            Assert.Empty(repository.Added);
+            Assert.Contains("Subscriber 'Partner' not set up. Aborting", log.Lines);
+        }
+
+        // ---------------------------------------------------------------- site coordinator
+
+        private static SiteCoordinatorSiteData Candidate(string serialNumber, int manufactureSerial, bool connected = true, string role = null, bool gridTie = false, int minor = 20)
+            => new SiteCoordinatorSiteData
+            {
+                SerialNumber = serialNumber, SiteId = SiteId, IsConnected = connected, RossVersion = new Version(2, minor), Model = "SH5000",
+                ManufactureDate = new DateTime(2023, 1, 1), ManufactureSerialNumber = manufactureSerial, SiteRole = role, IsGridTie = gridTie
+            };
+
+        private static SiteCoordinatorService Coordinators(SiteFixture site) => new SiteCoordinatorService(site.Db, site.Sites, new Storage(), site.Log);
+
+        private static void StoredRoles(SiteFixture site, params string[] serialNumbers)
+            => site.Db.RoleSiteIds = serialNumbers.Select(s => new InverterRoleSiteId { SerialNumber = s, SiteId = Guid.Empty, Version = "2.20.0", DeviceId = "device-" + s }).ToList();
+
+        [Fact]
+        public async Task SiteRolesElectOneCoordinator()
+        {
+            var site = new SiteFixture();
+            site.Sites.CoordinatorSiteData = new List<SiteCoordinatorSiteData>
+            {
+                Candidate("SN2", 2), Candidate("SN1", 1), Candidate("SN3", 3, gridTie: true), Candidate("SN4", 4, minor: 10),
+            };
+            StoredRoles(site, "SN1", "SN2", "SN3", "SN4");
+
+            await Coordinators(site).SetSiteRoleBySerialNumberAsync(User, "SN2");
+
+            var roles = site.Db.SavedCoordinators.DeviceConfiguration.ToDictionary(d => d.SerialNumber, d => d.SelectedRole);
+            Assert.Equal(SiteId, site.Db.SavedCoordinators.SiteId);
+            Assert.Equal("Coordinator", roles["SN1"]);
+            Assert.Equal("Worker", roles["SN2"]);
+            Assert.Equal("GridTie", roles["SN3"]);
+            Assert.Equal("SecondaryCoordinator", roles["SN4"]);
+        }
+
+        [Fact]
+        public async Task StoredCoordinatorKeepsItsRole()
+        {
+            var site = new SiteFixture();
+            site.Sites.CoordinatorSiteData = new List<SiteCoordinatorSiteData> { Candidate("SN1", 1), Candidate("SN2", 2, role: "Coordinator") };
+            StoredRoles(site, "SN1", "SN2");
+
+            await Coordinators(site).SetSiteRoleBySerialNumberAsync(User, "SN1");
+
+            Assert.Equal("Coordinator", site.Db.SavedCoordinators.DeviceConfiguration.Single(d => d.SerialNumber == "SN2").SelectedRole);
+        }
+
+        [Theory]
+        [InlineData("two sites", "You cannot update products from different sites")]
+        [InlineData("grid-tie only", "You cannot have a site without Coordinator")]
+        [InlineData("another coordinator", "You can only have one Coordinator per site")]
+        public async Task SiteRolesAreRefusedUnlessTheSiteEndsWithOneCoordinator(string setup, string error)
+        {
+            var site = new SiteFixture();
+            var gridTieOnly = setup == "grid-tie only";
+            site.Sites.CoordinatorSiteData = new List<SiteCoordinatorSiteData> { Candidate("SN1", 1, gridTie: gridTieOnly), Candidate("SN2", 2, gridTie: gridTieOnly) };
+            StoredRoles(site, "SN1", "SN2", "SN3");
+            site.Db.RoleSiteIds[2].Role = "Coordinator";
+            if (setup == "two sites")
+            {
+                site.Db.RoleSiteIds[1].SiteId = Guid.NewGuid();
+            }
+            else if (gridTieOnly)
+            {
+                site.Db.RoleSiteIds[2].Role = "Worker";
+            }
+
+            var refused = await Assert.ThrowsAsync<Exception>(() => Coordinators(site).SetSiteRoleBySerialNumberAsync(User, "SN1"));
+
+            Assert.Equal(error, refused.Message);
+            Assert.Null(site.Db.SavedCoordinators);
+        }
+
+        [Fact]
+        public async Task TwoStoredCoordinatorsCannotBeSettled()
+        {
+            var site = new SiteFixture();
+            site.Sites.CoordinatorSiteData = new List<SiteCoordinatorSiteData> { Candidate("SN1", 1, role: "Coordinator"), Candidate("SN2", 2, role: "Coordinator") };
+
+            var refused = await Assert.ThrowsAsync<Exception>(() => Coordinators(site).SetSiteRoleBySerialNumberAsync(User, "SN1"));
+
+            Assert.Equal("There can be only one Master per site", refused.Message);
+        }
+
+        [Fact]
+        public async Task CoordinatorDataIsCompletedWithTheComputerNameFromTelemetry()
+        {
+            var site = new SiteFixture();
+            site.Db.CoordinatorData = new List<SiteCoordinatorData>
+            {
+                new SiteCoordinatorData { SerialNumber = "SN1", LatestTelemetryUtc = NowUtc },
+                new SiteCoordinatorData { SerialNumber = "SN2", ComputerName = "kept" },
+            };
+            var storage = new Storage
+            {
+                Telemetry = new RossTelemetry(new Quanotia.Contracts.Telemetry.RossDeviceTelemetry
+                {
+                    OuijaBoard = new Quanotia.Contracts.Telemetry.OuijaBoardTelemetry { ComputerName = "REDB-1" }
+                }, null, null, NowUtc)
+            };
+            var service = new SiteCoordinatorService(site.Db, site.Sites, storage, site.Log);
+
+            var data = await service.GetSiteCoordinatorDataBySiteAsync(SiteId, User);
+            var configuration = new SiteCoordinatorConfiguration(SiteId, data);
+
+            Assert.Equal(new[] { "REDB-1", "kept" }, data.Select(d => d.ComputerName));
+            Assert.Same(configuration, await service.SetCoordinatorDataAsync(configuration));
+        }
+
+        // ---------------------------------------------------------------- site aggregation
+
+        [Theory]
+        [InlineData(PhaseRole.Coordinator, PhaseRole.Worker, Phase.A, "MultiSiteAllSamePhase", 500u)]
+        [InlineData(PhaseRole.Standalone, PhaseRole.Standalone, Phase.B, "MultiSiteAllDifferentPhases", 1300u)]
+        public async Task SitesOfSeveralDevicesAreAggregatedByPhase(PhaseRole firstRole, PhaseRole secondRole, Phase secondPhase, string aggregator, uint gridWatts)
+        {
+            var site = new SiteFixture();
+            site.Add("SN1", Status(gridW: 500), Phase.A, firstRole);
+            site.Add("SN2", Status(gridW: 800), secondPhase, secondRole);
+            site.Db.Totals["SN1"] = new List<TotalsDto> { Totals(site.Today, 5000, 1000, 2000, 4000, 300, null) };
+            site.Db.Totals["SN2"] = new List<TotalsDto> { Totals(site.Today, 3000, 700, 1500, 2000, 200, null, accurate: false) };
+
+            var debug = await site.Service.GetAppDashboardLiveDebugDataAsync(User, 7, SiteId);
+            var flow = await site.Service.GetSiteEnergyFlowAsync(SiteId, User);
+            var today = await site.Service.GetSiteTodayUsageAppAsync(SiteId, User);
+
+            Assert.Equal(aggregator, debug.Data.Single(r => r.RowType == "Aggregator").Id);
+            Assert.Equal(gridWatts, flow.GridWatts);
+            Assert.Equal((WattHour)8000, today.Usage);
+            Assert.Equal((WattHour)6000, today.Generation);
+            // On a shared phase the grid is the coordinator's meter alone.
+            Assert.Equal(firstRole == PhaseRole.Coordinator ? (WattHour)2000 : (WattHour)3500, today.Bought);
+            Assert.Equal(firstRole == PhaseRole.Coordinator ? (WattHour)1000 : (WattHour)1700, today.Sold);
+        }
+
+        [Theory]
+        [InlineData(PhaseRole.Worker, PhaseRole.Worker)]
+        [InlineData(PhaseRole.Coordinator, PhaseRole.Coordinator)]
+        public async Task SharedPhaseNeedsExactlyOneCoordinator(PhaseRole firstRole, PhaseRole secondRole)
+        {
+            var site = new SiteFixture();
+            site.Add("SN1", Status(), Phase.A, firstRole);
+            site.Add("SN2", Status(), Phase.A, secondRole);
+
+            var refused = await Assert.ThrowsAsync<Exception>(() => site.Service.GetSiteEnergyFlowAsync(SiteId, User));
+
+            Assert.Equal("Invalid site configuration. Must have one Coordinator per phase.", refused.Message);
+        }
+
+        [Fact]
+        public async Task TwoDevicesOnOnePhaseBesideAnotherAreUnsupported()
+        {
+            var site = new SiteFixture();
+            site.Add("SN1", Status(), Phase.A, PhaseRole.Coordinator);
+            site.Add("SN2", Status(), Phase.A, PhaseRole.Worker);
+            site.Add("SN3", Status(), Phase.B, PhaseRole.Coordinator);
+
+            var refused = await Assert.ThrowsAsync<Exception>(() => site.Service.GetSiteEnergyFlowAsync(SiteId, User));
+
+            Assert.StartsWith("Unsupported.", refused.Message);
+        }
+
+        [Fact]
+        public void DailyTotalsOfDevicesAreSummedByDate()
+        {
+            var day = new LocalDate(2024, 5, 1);
+            var devices = new List<(AllAboutDevice device, IEnumerable<TotalsDto> deviceHistories)>
+            {
+                (null, new[] { Totals(day, 100, 10, 20, 30, 5, null), Totals(day.PlusDays(1), 1, 1, 1, 1, null, null) }),
+                (null, new[] { Totals(day, 200, 20, 40, 60, null, null, accurate: false), null }),
+                (null, null),
+            };
+
+            var combined = SiteOverviewHelper.CombineDailySiteTotalsOnDifferentPhases(devices).ToDictionary(t => t.Date);
+
+            var first = combined[day];
+            Assert.Equal((300, 30, 60, 90, (int?)5, (int?)null), (first.UsageWh, first.SoldWh, first.BoughtWh, first.GenerationWh, first.BatteryChargedWh, first.BatteryDischargedWh));
+            Assert.False(first.UsageIsAccurate);
+            Assert.True(first.BatteryChargedIsAccurate);
+            Assert.Null(combined[day.PlusDays(1)].BatteryChargedWh);
         }
     }
 }
