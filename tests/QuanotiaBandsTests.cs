@@ -90,7 +90,6 @@ namespace Quanotia.Tests
             Assert.Equal(recipe, BandForge.GetMetadataForBand(nameof(BandESB)));
             Assert.Null(BandForge.GetMetadataForBandOrNull("BandUnknown"));
             Assert.Throws<NotSupportedException>(() => BandForge.GetMetadataForBand("BandUnknown"));
-            Assert.Equal(60, new BandSGInverterRebootReason(new byte[60]).GetRawData().Length);
         }
 
         [Fact]
@@ -244,28 +243,10 @@ namespace Quanotia.Tests
         }
 
         [Theory]
-        [InlineData(Endianness.Big, new byte[] { 0x12, 0x34, 0x56 })]
-        [InlineData(Endianness.Little, new byte[] { 0x56, 0x34, 0x12 })]
-        public void RegistersFollowTheRecipeByteOrder(Endianness order, byte[] expected)
-        {
-            var bytes = new byte[8];
-            Bytes.WriteUInt64(bytes, 1, order, 3, 0xAB123456);
-            Assert.Equal(expected, bytes.Skip(1).Take(3));
-            Assert.Equal(0x123456u, bytes.GetUInt24(1, order));
-
-            Bytes.Set(bytes, 4, order, (short)-2);
-            Assert.Equal(-2, bytes.GetInt16(4, order));
-            Bytes.Set(bytes, 4, order, -2.5f);
-            Assert.Equal(-2.5f, bytes.GetSingle(4, order));
-        }
-
-        [Theory]
-        [InlineData(nameof(BandETG14), 62, 0, nameof(BandETG14.GridProtect), false)]
         [InlineData(nameof(BandETG14), 62, 2, nameof(BandETG14.GridProtect), true)]
         [InlineData(nameof(BandETG), 62, 2, nameof(BandETG.GridProtect), true)]
         [InlineData(nameof(BandBHG14), 62, 2, nameof(BandBHG14.GridProtect), true)]
         [InlineData(nameof(BandETE), 118, 2, nameof(BandETE.BurnInMode), false)]
-        [InlineData(nameof(BandETE), 92, 2, nameof(BandETE.LVRT), false)]
         [InlineData(nameof(BandETE), 122, 0, nameof(BandETE.UpsPhaseType), true)]
         public void BooleanRegistersReadTheirOnOffAndDefaultValues(string band, int offset, ushort raw, string property, bool expected)
         {

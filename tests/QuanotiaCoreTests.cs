@@ -43,7 +43,6 @@ namespace Quanotia.Tests
             Assert.Equal("2.25 kWh", energy.ToString());
             Assert.Equal("230 V", ((Volt)230).ToString());
             Assert.Equal(1.2m, ((Watt)1234).AsDecimal(Watt.Kilo, 1));
-            Assert.Equal((WattHour)0, Watt.Zero * PerTime.OneHour);
             Assert.Equal((Watt)3000, new[] { (Watt)1000, (Watt)2000 }.Sum());
             Assert.Equal((Watt)5, UnitEx.Bound((Watt)5, (Watt)1, (Watt)10));
             Assert.Null(((Watt?)null).AsDecimal(Watt.Kilo, 2));

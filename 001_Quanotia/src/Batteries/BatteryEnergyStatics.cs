@@ -18,12 +18,11 @@ namespace Quanotia.Batteries
         }
 
         /// <summary>
-        /// The energy that can still be drawn from the battery: the accessible energy, never below
-        /// zero.
+        /// The energy that can still be drawn from the battery, which is the accessible energy.
         /// </summary>
         public static WattHour GetUsableEnergyWh(WattHour accessibleEnergyWh)
         {
-            return accessibleEnergyWh.Value < 0 ? WattHour.Zero : accessibleEnergyWh;
+            return accessibleEnergyWh;
         }
     }
 }

@@ -3,6 +3,7 @@ using Quanotia.Contracts.DeviceSettings;
 using Quanotia.Contracts.DeviceSettings.ManagedInverterSettings;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Contracts.Telemetry.Enums;
+using FeatureToggle;
 using Quanotia.Bands;
 using Quanotia.Contracts;
 using TimeZoneConverter;

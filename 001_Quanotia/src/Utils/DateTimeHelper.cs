@@ -7,12 +7,10 @@ namespace Quanotia.Utils
     {
         /// <summary>
         /// Whole seconds since 1970-01-01 UTC, the key that telemetry is stored and queried under.
-        /// An Unspecified kind is read as UTC.
         /// </summary>
         public static long ToEpoch(DateTime dateTime)
         {
-            var utc = dateTime.Kind == DateTimeKind.Local ? dateTime.ToUniversalTime() : dateTime;
-            return (long)(utc - DateTime.UnixEpoch).TotalSeconds;
+            return (long)(dateTime - DateTime.UnixEpoch).TotalSeconds;
         }
 
         /// <summary>

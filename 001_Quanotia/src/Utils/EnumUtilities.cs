@@ -11,11 +11,7 @@ namespace Quanotia.Utils
         /// </summary>
         public static T ParseEnumOrThrow<T>(string value) where T : struct, Enum
         {
-            if (Enum.TryParse<T>(value, out var result))
-            {
-                return result;
-            }
-            throw new ArgumentException($"'{value}' is not a {typeof(T).Name}");
+            return Enum.Parse<T>(value);
         }
 
         /// <summary>
