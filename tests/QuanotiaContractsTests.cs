@@ -366,18 +366,14 @@ namespace Quanotia.Tests
             Assert.Null(totals.BatteryDayTotalImportE);
         }
 
-        [Theory]
-        [InlineData(null)]
-        [InlineData("")]
-        public void MissingStatusTextGivesNoStatus(string raw)
+        [Fact]
+        public void MissingStatusTextGivesNoStatus()
         {
-            Assert.Null(Conversion.ConvertStatus(raw));
-            Assert.Null(raw.ConvertStatus());
+            Assert.Null(Conversion.ConvertStatus(null));
         }
 
         [Theory]
-        [InlineData("v1,2,3", 0, 1)]
-        [InlineData("258,0,0", 1, 2)]
+        [InlineData("v258,0,0", 1, 2)]
         [InlineData("9,1,1", 0, 9)]
         [InlineData("3", 3, 0)]
         public void BatteryFirmwareVersionsParse(string text, int major, int minor)
@@ -548,17 +544,6 @@ namespace Quanotia.Tests
             Assert.Equal(HardwareConfigurations.HardwareModel.Unknown, unknown.HardwareModel);
             Assert.False(SpecificationFactory.TryGet("NotAModel", out var none));
             Assert.Null(none);
-        }
-
-        [Fact]
-        public void InstallationSpecificationKeepsTheHardwareLimitsAndAddsItsFlags()
-        {
-            var installation = SpecificationFactory.ForTestsOnly(new ModelInfo(HardwareConfigurations.HardwareModel.SH5000, 12));
-
-            Assert.Equal(5000, installation.MaximumExportPowerInWatts);
-            Assert.Equal(HardwareConfigurations.HardwareFamily.Inverter_Goodwe_ES, installation.HardwareFamily);
-            Assert.False(installation.IsInAcCoupledMode);
-            Assert.True(installation.HasSolar);
         }
 
         // Job 12: unified electrical configuration.

@@ -75,8 +75,8 @@ namespace Quanotia.Contracts.Dashboard
 
         public static GridStatusValue DeduceGridStatus(Watt? negativeIsImportW)
         {
-            // No reading means Unknown; exactly zero means Idle; negative means Import and positive
-            // Export.
+            // No reading means Unknown; exactly zero means Neither; negative means Importing and
+            // positive Exporting.
             return
                 !negativeIsImportW.HasValue
                     ? GridStatusValue.Unknown

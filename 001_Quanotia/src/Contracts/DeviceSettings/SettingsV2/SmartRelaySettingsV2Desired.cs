@@ -108,7 +108,7 @@ namespace Quanotia.Contracts.DeviceSettings.SettingsV2
         /// <summary>
         /// Only the exact, case-sensitive strings "Relay 1" to "Relay 4" match. Any other value,
         /// including null, sets nothing, so every property stays null. A match also forces that
-        /// relay's control mode to Auto, whatever `installed` is.
+        /// relay's control mode to Automatic, whatever `installed` is.
         /// </summary>
         public SmartRelaySettingsV2Desired(string relayName, bool? installed)
         {

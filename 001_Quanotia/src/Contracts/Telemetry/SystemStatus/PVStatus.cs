@@ -61,7 +61,7 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
         public PVStatusValue Status
         {
             // NotConnected when no array is connected (or the list is empty); otherwise one
-            // Generating array, e.g. [NotGenerating, Generating], makes the whole Generating.
+            // Generating array, e.g. [Idle, Generating], makes the whole Generating.
             get => !PVs.Any(pv => pv.Status != PVStatusValue.NotConnected) ? PVStatusValue.NotConnected : PVs.Exists( pv => (pv.Status == PVStatusValue.Generating)) ? PVStatusValue.Generating : PVStatusValue.NotGenerating;
         }
 

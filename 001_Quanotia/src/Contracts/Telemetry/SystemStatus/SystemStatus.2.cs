@@ -448,7 +448,7 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
         internal static RelayWorkingMode GetRelayWorkingMode(RelayTelemetry telemetry)
         {
             // A relay with no reason is treated as Auto. Only DesiredOverride uses the relay
-            // state, mapping it to On or Off.
+            // state, mapping it to ForceON or ForceOFF.
             if (!telemetry.Reason.HasValue)
             {
                 return RelayWorkingMode.Auto;

@@ -933,7 +933,7 @@ public class ESGen2SettingsBuilder : SettingsBuilder<ESGen2SettingsReader, ESGen
     /// <inheritdoc />
     public override ICommonSettingsBuilder AddPowerMode(int mode, decimal powerInWatts)
     {
-        // Stop always forces the power to 0, whatever power was requested.
+        // Off always forces the power to 0, whatever power was requested.
         AddValue(DesiredPatch, $"v2.inverterControl.{ESGen2SettingPaths.InverterModeSettingName}", mode);
         AddValue(
             DesiredPatch,

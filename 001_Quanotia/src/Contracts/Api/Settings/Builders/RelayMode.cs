@@ -6,7 +6,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
     public enum RelayMode
     {
         /// <summary>
-        /// The numbers match Models.RelayModes one for one, so casting between the two keeps the
+        /// The numbers match RelayModes below one for one, so casting between the two keeps the
         /// meaning.
         /// </summary>
         Schedule = 0,
@@ -14,4 +14,19 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         Off = 2,
         SmartLoadControl = 3
     }
+
+    // A second copy of Models.RelayModes, the fuller one (Auto, Display) that ScheduleBuilderHelper
+    // uses: kept out of the build.
+#if false
+    /// <summary>
+    /// Must keep the same numbers as RelayMode.
+    /// </summary>
+    public enum RelayModes
+    {
+        Schedule = 0,
+        On = 1,
+        Off = 2,
+        SmartLoadControl = 3
+    }
+#endif
 }
