@@ -1,3 +1,4 @@
+using System.Reflection;
 using Android;
 using Android.App;
 using Android.Content;
@@ -33,6 +34,9 @@ namespace Quanotia.Tests
         [Fact]
         public async Task BlePermissionsRefusedThenGrantedAfterRationaleAndLocationPrompt()
         {
+            // The service keeps a grant in a static, and any start of the app gets one: begin with none.
+            typeof(BlePermissionServiceDroid).GetField("PermissionResultsCompletionSource", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, new TaskCompletionSource<bool>());
             var activity = new PermissionActivity { PermissionPromptAnswer = _ => false };
             DialogServiceDroid.Init(activity);
             BlePermissionServiceDroid.Init(activity, new DialogServiceDroid());

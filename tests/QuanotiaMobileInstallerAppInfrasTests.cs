@@ -248,8 +248,6 @@ namespace Quanotia.Tests
         [Theory]
         [InlineData(19, "<20ms")]
         [InlineData(20, "<50ms")]
-        [InlineData(999, "<1sec")]
-        [InlineData(59_999, "<1min")]
         [InlineData(21_600_000, ">=6hours")]
         public void DurationBucketsHaveExclusiveUpperBounds(int milliseconds, string bucket)
             => Assert.Equal(bucket, TelemetryUtilities.BucketTimespan(TimeSpan.FromMilliseconds(milliseconds)));

@@ -1,9 +1,8 @@
 using FreshMvvm;
 using Launcher;
-using Microsoft.Extensions.DependencyInjection;
+using Plugin.BLE;
 using Quanotia.Mobile.Installer.App;
 using Quanotia.Mobile.Installer.App.Droid;
-using Quanotia.Mobile.Installer.Contracts.Ble;
 using Xamarin.Forms;
 using Xunit;
 
@@ -55,9 +54,7 @@ namespace Quanotia.Tests
             Assert.Equal(id, FirstModel(app).StartUpRequest.Id);
             var inverter = await app.InverterFind;
             Assert.Equal(id, inverter.Name);
-            var bleService = app.Services.GetRequiredService<IBleService>();
-            Assert.Equal(inverter, bleService.CurrentTargetDevice);
-            Assert.True(bleService.HasActiveDeviceConnection);
+            Assert.Equal(inverter.Id, Assert.Single(CrossBluetoothLE.Current.Adapter.ConnectedDevices).Id);
         }
 
         [Theory]

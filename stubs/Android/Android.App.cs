@@ -32,8 +32,6 @@ namespace Android.App
 
     public enum Result
     {
-        Canceled = 0,
-        Ok = -1
     }
 
     public class Activity : Context
@@ -57,7 +55,7 @@ namespace Android.App
         /// </summary>
         public Func<string, bool> PermissionPromptAnswer { get; set; }
 
-        public void Finish()
+        internal void Finish()
         {
             IsFinishing = true;
         }
@@ -126,33 +124,26 @@ namespace Android.App
     {
         private readonly Context context;
 
-        protected AlertDialog(Context context, string title, string message,
+        protected AlertDialog(Context context, string title,
             IDictionary<int, (string Text, EventHandler<DialogClickEventArgs> Handler)> buttons)
         {
             this.context = context;
             Buttons = buttons;
             Title = title;
-            Message = message;
         }
 
         protected IDictionary<int, (string Text, EventHandler<DialogClickEventArgs> Handler)> Buttons { get; }
 
         public string Title { get; }
 
-        public string Message { get; }
-
-        public bool IsShowing { get; private set; }
-
         public void Show()
         {
-            IsShowing = true;
-            (context as Activity)?.Dialogs.Add(this);
+            ((Activity)context).Dialogs.Add(this);
         }
 
         public void Dismiss()
         {
-            IsShowing = false;
-            (context as Activity)?.Dialogs.Remove(this);
+            ((Activity)context).Dialogs.Remove(this);
         }
 
         /// <summary>
@@ -168,7 +159,7 @@ namespace Android.App
             var view = new Button(context) { Text = button.Text };
             view.Click += (sender, e) =>
             {
-                button.Handler?.Invoke(this, new DialogClickEventArgs(whichButton));
+                button.Handler(this, new DialogClickEventArgs());
                 Dismiss();
             };
             return view;
@@ -180,7 +171,6 @@ namespace Android.App
             private readonly IDictionary<int, (string Text, EventHandler<DialogClickEventArgs> Handler)> buttons =
                 new Dictionary<int, (string Text, EventHandler<DialogClickEventArgs> Handler)>();
             private string title;
-            private string message;
 
             public Builder(Context context)
             {
@@ -193,11 +183,10 @@ namespace Android.App
                 return this;
             }
 
-            public Builder SetMessage(string message)
-            {
-                this.message = message;
-                return this;
-            }
+            /// <summary>
+            /// The stand-in shows a dialog's title and buttons only.
+            /// </summary>
+            public Builder SetMessage(string message) => this;
 
             /// <summary>
             /// The stand-in has no back key or outside touch that could cancel a dialog.
@@ -216,7 +205,7 @@ namespace Android.App
                 return this;
             }
 
-            public AlertDialog Create() => new AlertDialog(context, title, message, buttons);
+            public AlertDialog Create() => new AlertDialog(context, title, buttons);
         }
     }
 
@@ -225,22 +214,21 @@ namespace Android.App
     /// </summary>
     public class TimePickerDialog : AlertDialog
     {
+        private int hourOfDay;
+        private int minute;
+
         public TimePickerDialog(Context context, IOnTimeSetListener listener, int hourOfDay, int minute, bool is24HourView)
-            : base(context, null, null, new Dictionary<int, (string Text, EventHandler<DialogClickEventArgs> Handler)>())
+            : base(context, null, new Dictionary<int, (string Text, EventHandler<DialogClickEventArgs> Handler)>())
         {
             Buttons[(int)DialogButtonType.Positive] =
-                ("OK", (sender, e) => listener.OnTimeSet(new TimePicker(context), HourOfDay, Minute));
+                ("OK", (sender, e) => listener.OnTimeSet(new TimePicker(context), this.hourOfDay, this.minute));
             UpdateTime(hourOfDay, minute);
         }
 
-        public int HourOfDay { get; private set; }
-
-        public int Minute { get; private set; }
-
         public void UpdateTime(int hourOfDay, int minute)
         {
-            HourOfDay = hourOfDay;
-            Minute = minute;
+            this.hourOfDay = hourOfDay;
+            this.minute = minute;
         }
 
         public interface IOnTimeSetListener

@@ -1,6 +1,6 @@
 // Stands in for Mono.Android's Android.Content and Android.Content.PM: contexts, intents, dialog
-// click arguments, permission results and activity flags. The context plays the system: the
-// system services it hands out and the activities it was asked to start are kept on it.
+// click arguments, permission results and activity flags. The context plays the system: it hands
+// out the system services and keeps the activities it was asked to start.
 using System;
 using System.Collections.Generic;
 using Android.Locations;
@@ -11,7 +11,7 @@ namespace Android.Content
     {
         public const string LocationService = "location";
 
-        public IDictionary<string, Java.Lang.Object> SystemServices { get; } =
+        private readonly IDictionary<string, Java.Lang.Object> systemServices =
             new Dictionary<string, Java.Lang.Object> { { LocationService, new LocationManager() } };
 
         /// <summary>
@@ -19,8 +19,7 @@ namespace Android.Content
         /// </summary>
         public IList<Intent> StartedActivities { get; } = new List<Intent>();
 
-        public Java.Lang.Object GetSystemService(string name) =>
-            SystemServices.TryGetValue(name, out var service) ? service : null;
+        public Java.Lang.Object GetSystemService(string name) => systemServices[name];
 
         public virtual void StartActivity(Intent intent)
         {
@@ -53,13 +52,10 @@ namespace Android.Content
         /// </summary>
         public Type Component { get; }
 
-        public ActivityFlags Flags { get; private set; }
-
-        public Intent AddFlags(ActivityFlags flags)
-        {
-            Flags |= flags;
-            return this;
-        }
+        /// <summary>
+        /// The stand-in host runs one task, so the task flags change nothing.
+        /// </summary>
+        public Intent AddFlags(ActivityFlags flags) => this;
     }
 
     [Flags]
@@ -72,18 +68,11 @@ namespace Android.Content
     public enum DialogButtonType
     {
         Positive = -1,
-        Negative = -2,
-        Neutral = -3
+        Negative = -2
     }
 
     public class DialogClickEventArgs : EventArgs
     {
-        public DialogClickEventArgs(int which)
-        {
-            Which = which;
-        }
-
-        public int Which { get; }
     }
 }
 

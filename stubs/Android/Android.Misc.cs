@@ -1,7 +1,7 @@
 // Stands in for the rest of Mono.Android that the installer app calls: Android.Manifest and
 // Android.Resource (the platform's permission names and ids), Android.Runtime, Android.Util,
 // Android.Text.Method, Android.Net.Uri, Android.Provider.Settings, Android.Locations and
-// Android.Bluetooth. Location services and the Bluetooth radio are switched from outside.
+// Android.Bluetooth. Location services are switched from outside.
 using System;
 using System.Collections.Generic;
 
@@ -128,12 +128,9 @@ namespace Android.Bluetooth
 {
     public class BluetoothAdapter : Java.Lang.Object
     {
-        /// <summary>
-        /// Null on a phone without Bluetooth.
-        /// </summary>
-        public static BluetoothAdapter DefaultAdapter { get; set; } = new BluetoothAdapter();
+        public static BluetoothAdapter DefaultAdapter { get; } = new BluetoothAdapter();
 
-        public bool IsEnabled { get; set; } = true;
+        public bool IsEnabled { get; private set; } = true;
 
         public bool Enable()
         {

@@ -1,5 +1,5 @@
 // Stands in for Mono.Android's Android.OS: saved-state bundles (the stand-in saves no state) and
-// the running Android version, which the host sets.
+// the running Android version, 12 (API 31).
 namespace Android.OS
 {
     public class Bundle : Java.Lang.Object
@@ -12,7 +12,6 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
-        M = 23,
         S = 31
     }
 
@@ -20,7 +19,7 @@ namespace Android.OS
     {
         public static class VERSION
         {
-            public static BuildVersionCodes SdkInt { get; set; } = BuildVersionCodes.S;
+            public static BuildVersionCodes SdkInt { get; } = BuildVersionCodes.S;
         }
     }
 }

@@ -1,6 +1,6 @@
-// Stands in for Mono.Android's Android.Views: views with their click, focus and touch events,
-// menu items and motion events. A click or touch is made by calling PerformClick, RequestFocus or
-// DispatchTouchEvent, as the system does for the user.
+// Stands in for Mono.Android's Android.Views: views with their click and focus events, menu items
+// and motion events. A click is made by calling PerformClick, as the system does for the user;
+// nothing on the stand-in takes focus or dispatches touches.
 using System;
 using Android.Content;
 using Android.Graphics.Drawables;
@@ -9,8 +9,6 @@ namespace Android.Views
 {
     public class View : Java.Lang.Object
     {
-        private IOnTouchListener touchListener;
-
         public View(Context context)
         {
             Context = context;
@@ -20,13 +18,18 @@ namespace Android.Views
 
         public Drawable Background { get; set; }
 
-        public int Right { get; set; }
-
-        public bool IsFocused { get; private set; }
+        public int Right { get; }
 
         public event EventHandler Click;
 
-        public event EventHandler<FocusChangeEventArgs> FocusChange;
+        /// <summary>
+        /// Nothing takes focus, so no focus change is ever raised.
+        /// </summary>
+        public event EventHandler<FocusChangeEventArgs> FocusChange
+        {
+            add { }
+            remove { }
+        }
 
         public bool PerformClick()
         {
@@ -34,37 +37,16 @@ namespace Android.Views
             return Click != null;
         }
 
-        public bool RequestFocus()
-        {
-            SetFocus(true);
-            return true;
-        }
-
         public void ClearFocus()
         {
-            SetFocus(false);
         }
 
         public void SetOnTouchListener(IOnTouchListener listener)
         {
-            touchListener = listener;
         }
-
-        public bool DispatchTouchEvent(MotionEvent e) => touchListener?.OnTouch(this, e) ?? false;
 
         protected virtual void OnVisibilityChanged(View changedView, ViewStates visibility)
         {
-        }
-
-        private void SetFocus(bool hasFocus)
-        {
-            if (IsFocused == hasFocus)
-            {
-                return;
-            }
-
-            IsFocused = hasFocus;
-            FocusChange?.Invoke(this, new FocusChangeEventArgs(hasFocus));
         }
 
         public interface IOnClickListener
@@ -79,11 +61,6 @@ namespace Android.Views
 
         public class FocusChangeEventArgs : EventArgs
         {
-            public FocusChangeEventArgs(bool hasFocus)
-            {
-                HasFocus = hasFocus;
-            }
-
             public bool HasFocus { get; }
         }
     }
@@ -98,9 +75,6 @@ namespace Android.Views
 
     public enum ViewStates
     {
-        Visible = 0,
-        Invisible = 4,
-        Gone = 8
     }
 
     public interface IMenuItem
@@ -110,19 +84,11 @@ namespace Android.Views
 
     public enum MotionEventActions
     {
-        Down = 0,
-        Up = 1,
-        Move = 2
+        Up = 1
     }
 
     public class MotionEvent : Java.Lang.Object
     {
-        public MotionEvent(MotionEventActions action, float rawX)
-        {
-            Action = action;
-            RawX = rawX;
-        }
-
         public MotionEventActions Action { get; }
 
         public float RawX { get; }

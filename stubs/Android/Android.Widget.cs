@@ -1,6 +1,6 @@
 // Stands in for Mono.Android's Android.Widget: text views and the edit texts, buttons and time
-// pickers built on them. Compound drawables are kept by resource id; the stand-in draws nothing, so
-// their bounds are empty.
+// pickers built on them. The stand-in draws nothing: text size and colour change nothing, and a
+// compound drawable is kept in its slot with empty bounds.
 using System.Linq;
 using Android.Content;
 using Android.Graphics;
@@ -24,21 +24,12 @@ namespace Android.Widget
 
         public ITransformationMethod TransformationMethod { get; set; }
 
-        public ComplexUnitType TextSizeUnit { get; private set; }
-
-        public float TextSize { get; private set; }
-
-        public int CurrentTextColor { get; private set; }
-
         public void SetTextSize(ComplexUnitType unit, float size)
         {
-            TextSizeUnit = unit;
-            TextSize = size;
         }
 
         public void SetTextColor(Color color)
         {
-            CurrentTextColor = color.ToArgb();
         }
 
         /// <summary>
@@ -47,7 +38,7 @@ namespace Android.Widget
         public void SetCompoundDrawablesRelativeWithIntrinsicBounds(int start, int top, int end, int bottom)
         {
             compoundDrawables = new[] { start, top, end, bottom }
-                .Select(x => x == 0 ? null : new Drawable { ResourceId = x })
+                .Select(x => x == 0 ? null : new Drawable())
                 .ToArray();
         }
 

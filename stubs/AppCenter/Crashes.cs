@@ -26,14 +26,12 @@ namespace Microsoft.AppCenter.Crashes
     {
         public string FileName { get; private set; }
 
-        public string ContentType { get; private set; }
-
         public byte[] Data { get; private set; }
 
         public static ErrorAttachmentLog AttachmentWithText(string text, string fileName) =>
             AttachmentWithBinary(Encoding.UTF8.GetBytes(text), fileName, "text/plain");
 
         public static ErrorAttachmentLog AttachmentWithBinary(byte[] data, string fileName, string contentType) =>
-            new ErrorAttachmentLog { Data = data, FileName = fileName, ContentType = contentType };
+            new ErrorAttachmentLog { Data = data, FileName = fileName };
     }
 }

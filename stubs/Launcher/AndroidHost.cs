@@ -16,7 +16,7 @@ namespace Launcher
 {
     public class AndroidHost
     {
-        public const string ActionMain = "android.intent.action.MAIN";
+        private const string ActionMain = "android.intent.action.MAIN";
 
         /// <summary>
         /// The activities started, oldest first.

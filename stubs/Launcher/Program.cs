@@ -1,9 +1,8 @@
 // Starts the installer app as Android would: dotnet run --project stubs/Launcher -- [link] [--inverter NAME]...
 using FreshMvvm;
 using Launcher;
-using Microsoft.Extensions.DependencyInjection;
+using Plugin.BLE;
 using Quanotia.Mobile.Installer.App;
-using Quanotia.Mobile.Installer.Contracts.Ble;
 
 var link = args.TakeWhile(x => x != "--inverter").FirstOrDefault();
 var inverters = args.Where((x, i) => i > 0 && args[i - 1] == "--inverter").ToArray();
@@ -28,10 +27,9 @@ if (app.InverterFind == null)
 else
 {
     var inverter = await app.InverterFind;
-    var bleService = app.Services.GetRequiredService<IBleService>();
     Console.WriteLine(inverter == null
         ? $"Find: no inverter in range carries {request.Id}"
-        : $"Find: connected to {inverter.Name} (EMS: {inverter.IsEmsInverter}, link up: {bleService.HasActiveDeviceConnection})");
+        : $"Find: connected to {inverter.Name} (EMS: {inverter.IsEmsInverter}, link up: {CrossBluetoothLE.Current.Adapter.ConnectedDevices.Any(x => x.Id == inverter.Id)})");
 }
 
 AndroidHost.Stop(main);

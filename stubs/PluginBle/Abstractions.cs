@@ -38,16 +38,13 @@ namespace Plugin.BLE.Abstractions
         public byte[] Data { get; }
     }
 
+    /// <summary>
+    /// The stand-in's links need no connect options.
+    /// </summary>
     public struct ConnectParameters
     {
         public ConnectParameters(bool autoConnect = false, bool forceBleTransport = false)
         {
-            AutoConnect = autoConnect;
-            ForceBleTransport = forceBleTransport;
         }
-
-        public bool AutoConnect { get; }
-
-        public bool ForceBleTransport { get; }
     }
 }

@@ -10,6 +10,7 @@ namespace Plugin.BLE.StandIn
 {
     public class ArbitraryReadCharacteristic : StandInCharacteristic
     {
+        private readonly IDictionary<int, byte[]> held;
         private byte[] stream = Array.Empty<byte>();
         private int chunkLength;
         private int nextIndex;
@@ -17,10 +18,8 @@ namespace Plugin.BLE.StandIn
         public ArbitraryReadCharacteristic(Guid id, IDictionary<int, byte[]> held)
             : base(id)
         {
-            Held = held;
+            this.held = held;
         }
-
-        public IDictionary<int, byte[]> Held { get; }
 
         protected override void Write(byte[] data)
         {
@@ -29,7 +28,7 @@ namespace Plugin.BLE.StandIn
             nextIndex = BinaryPrimitives.ReadInt32LittleEndian(data.AsSpan(6));
             chunkLength = mtu - 4;
 
-            var content = Held.TryGetValue(target, out var bytes) ? bytes : Array.Empty<byte>();
+            var content = held.TryGetValue(target, out var bytes) ? bytes : Array.Empty<byte>();
             stream = new byte[6 + content.Length];
             BinaryPrimitives.WriteInt32LittleEndian(stream, content.Length);
             BinaryPrimitives.WriteInt16LittleEndian(stream.AsSpan(4), mtu);
@@ -39,7 +38,7 @@ namespace Plugin.BLE.StandIn
         protected override byte[] Read()
         {
             var offset = nextIndex * chunkLength;
-            if (chunkLength <= 0 || offset >= stream.Length)
+            if (offset >= stream.Length)
             {
                 return Array.Empty<byte>();
             }

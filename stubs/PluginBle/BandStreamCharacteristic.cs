@@ -10,6 +10,7 @@ namespace Plugin.BLE.StandIn
 {
     public class BandStreamCharacteristic : StandInCharacteristic
     {
+        private readonly IDictionary<string, byte[]> held;
         private byte[] selected = Array.Empty<byte>();
         private int position;
         private int mtu;
@@ -17,15 +18,13 @@ namespace Plugin.BLE.StandIn
         public BandStreamCharacteristic(Guid id, IDictionary<string, byte[]> held)
             : base(id)
         {
-            Held = held;
+            this.held = held;
         }
-
-        public IDictionary<string, byte[]> Held { get; }
 
         protected override void Write(byte[] data)
         {
             mtu = BinaryPrimitives.ReadUInt16LittleEndian(data);
-            selected = Held.TryGetValue(Encoding.UTF8.GetString(data, 2, data.Length - 2), out var bytes)
+            selected = held.TryGetValue(Encoding.UTF8.GetString(data, 2, data.Length - 2), out var bytes)
                 ? bytes
                 : Array.Empty<byte>();
             position = 0;

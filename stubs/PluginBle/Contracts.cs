@@ -24,9 +24,9 @@ namespace Plugin.BLE.Abstractions.Contracts
 
         /// <summary>
         /// Clears DiscoveredDevices and fills it with the devices advertising one of the given
-        /// services (any device when none are given).
+        /// services.
         /// </summary>
-        Task StartScanningForDevicesAsync(Guid[] serviceUuids = null, CancellationToken cancellationToken = default);
+        Task StartScanningForDevicesAsync(Guid[] serviceUuids, CancellationToken cancellationToken = default);
 
         Task StopScanningForDevicesAsync();
 
@@ -61,8 +61,6 @@ namespace Plugin.BLE.Abstractions.Contracts
 
     public interface IService
     {
-        Guid Id { get; }
-
         /// <summary>
         /// Returns null when the service has no such characteristic.
         /// </summary>
@@ -71,8 +69,6 @@ namespace Plugin.BLE.Abstractions.Contracts
 
     public interface ICharacteristic
     {
-        Guid Id { get; }
-
         bool CanRead { get; }
 
         bool CanWrite { get; }

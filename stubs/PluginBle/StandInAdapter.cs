@@ -25,7 +25,7 @@ namespace Plugin.BLE.StandIn
 
         public ScanMode ScanMode { get; set; }
 
-        public int ScanTimeout { get; set; } = 10000;
+        public int ScanTimeout { get; set; }
 
         public IReadOnlyList<IDevice> DiscoveredDevices
         {
@@ -45,16 +45,14 @@ namespace Plugin.BLE.StandIn
         /// Every advertising device in range answers at once, so the scan ends without waiting out
         /// ScanTimeout.
         /// </summary>
-        public Task StartScanningForDevicesAsync(Guid[] serviceUuids = null, CancellationToken cancellationToken = default)
+        public Task StartScanningForDevicesAsync(Guid[] serviceUuids, CancellationToken cancellationToken = default)
         {
             IsScanning = true;
             lock (discoveredDevices)
             {
                 discoveredDevices.Clear();
                 discoveredDevices.AddRange(Devices.Where(x =>
-                    x.InRange && x.Advertising &&
-                    (serviceUuids == null || serviceUuids.Length == 0 ||
-                     x.AdvertisedServiceIds.Any(serviceUuids.Contains))));
+                    x.InRange && x.Advertising && x.AdvertisedServiceIds.Any(serviceUuids.Contains)));
             }
 
             IsScanning = false;

@@ -18,9 +18,9 @@ namespace Plugin.BLE.StandIn
             Value = value ?? Array.Empty<byte>();
         }
 
-        public Guid Id { get; }
+        internal Guid Id { get; }
 
-        public StandInService Service { get; internal set; }
+        internal StandInService Service { get; set; }
 
         public bool CanRead { get; set; } = true;
 

@@ -62,7 +62,7 @@ namespace Plugin.BLE.StandIn
 
         public IDictionary<Guid, StandInService> Services { get; } = new Dictionary<Guid, StandInService>();
 
-        public IEnumerable<Guid> AdvertisedServiceIds =>
+        internal IEnumerable<Guid> AdvertisedServiceIds =>
             AdvertisementRecords.SelectMany(x => x.Type == AdvertisementRecordType.UuidsComplete16Bit
                 ? Enumerable.Range(0, x.Data.Length / 2).Select(i =>
                     Guid.Parse($"0000{x.Data[2 * i]:X2}{x.Data[2 * i + 1]:X2}-0000-1000-8000-00805F9B34FB"))
@@ -70,7 +70,7 @@ namespace Plugin.BLE.StandIn
 
         public StandInService AddService(Guid id)
         {
-            var service = new StandInService(id, this);
+            var service = new StandInService(this);
             Services[id] = service;
             return service;
         }

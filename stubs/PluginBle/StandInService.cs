@@ -8,15 +8,12 @@ namespace Plugin.BLE.StandIn
 {
     public class StandInService : IService
     {
-        public StandInService(Guid id, StandInDevice device)
+        internal StandInService(StandInDevice device)
         {
-            Id = id;
             Device = device;
         }
 
-        public Guid Id { get; }
-
-        public StandInDevice Device { get; }
+        internal StandInDevice Device { get; }
 
         public IDictionary<Guid, StandInCharacteristic> Characteristics { get; } =
             new Dictionary<Guid, StandInCharacteristic>();

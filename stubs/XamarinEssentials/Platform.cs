@@ -1,16 +1,13 @@
 // Stands in for Xamarin.Essentials' Android Platform class, which the served (netstandard)
 // Xamarin.Essentials lacks: it takes the activity the Essentials APIs act on and the permission
-// results meant for them. Nothing in the installer app asks Essentials for a permission, so no
-// result finds a request waiting.
+// results meant for them. Nothing in the installer app calls an Essentials API that needs the
+// activity or asks Essentials for a permission, so both have nothing to do.
 namespace Xamarin.Essentials
 {
     public static class Platform
     {
-        public static global::Android.App.Activity CurrentActivity { get; private set; }
-
         public static void Init(global::Android.App.Activity activity, global::Android.OS.Bundle bundle)
         {
-            CurrentActivity = activity;
         }
 
         public static void OnRequestPermissionsResult(int requestCode, string[] permissions,

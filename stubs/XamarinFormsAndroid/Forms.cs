@@ -14,7 +14,7 @@ namespace Xamarin.Forms
     {
         public static void Init(global::Android.Content.Context activity, global::Android.OS.Bundle bundle)
         {
-            Device.PlatformServices = new AndroidPlatformServices(activity);
+            Device.PlatformServices = new AndroidPlatformServices((global::Android.App.Activity)activity);
             DependencyService.Register<ISystemResourcesProvider, ResourcesProvider>();
         }
 
@@ -25,11 +25,11 @@ namespace Xamarin.Forms
 
         private class AndroidPlatformServices : IPlatformServices
         {
-            private readonly global::Android.Content.Context context;
+            private readonly global::Android.App.Activity activity;
 
-            public AndroidPlatformServices(global::Android.Content.Context context)
+            public AndroidPlatformServices(global::Android.App.Activity activity)
             {
-                this.context = context;
+                this.activity = activity;
             }
 
             public bool IsInvokeRequired => false;
@@ -40,14 +40,7 @@ namespace Xamarin.Forms
 
             public void BeginInvokeOnMainThread(Action action)
             {
-                if (context is global::Android.App.Activity activity)
-                {
-                    activity.RunOnUiThread(action);
-                }
-                else
-                {
-                    action();
-                }
+                activity.RunOnUiThread(action);
             }
 
             public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
@@ -75,7 +68,7 @@ namespace Xamarin.Forms
 
             public void QuitApplication()
             {
-                (context as global::Android.App.Activity)?.Finish();
+                activity.Finish();
             }
 
             private static NotSupportedException NotOnStandIn() =>

@@ -1,5 +1,5 @@
 // Stands in for Xamarin.Forms.Platform.Android's FormsAppCompatActivity: the activity that hosts a
-// Xamarin.Forms application, with the tab bar and toolbar layouts it inflates.
+// Xamarin.Forms application, with the tab bar and toolbar layouts it is given (it shows no bars).
 namespace Xamarin.Forms.Platform.Android
 {
     public class FormsAppCompatActivity : global::Android.App.Activity
@@ -10,15 +10,17 @@ namespace Xamarin.Forms.Platform.Android
 
         protected void LoadApplication(Application application)
         {
-            Application.Current = application ?? throw new System.ArgumentNullException(nameof(application));
+            Application.Current = application;
         }
 
         // The back key goes to the Forms pages first (a navigation page pops its top page); only
         // when none takes it does the activity finish.
         public override void OnBackPressed()
         {
-            if (Application.Current?.MainPage?.SendBackButtonPressed() != true)
+            if (!Application.Current.MainPage.SendBackButtonPressed())
+            {
                 base.OnBackPressed();
+            }
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stands in for the renderers of Xamarin.Forms.Platform.Android that the installer app derives
-// from: each is an Android view group that SetElement joins to its Xamarin.Forms element, raising
-// OnElementChanged; the view renderers host a native control, the entry renderer an EditText.
+// from: each is an Android view group for a Xamarin.Forms element; the view renderers host a native
+// control. Nothing registers the installer app's renderers, so none is joined to an element.
 using System;
 using global::Android.Content;
 using global::Android.Views;
@@ -11,15 +11,6 @@ namespace Xamarin.Forms.Platform.Android
     public class ElementChangedEventArgs<TElement> : EventArgs
         where TElement : Element
     {
-        public ElementChangedEventArgs(TElement oldElement, TElement newElement)
-        {
-            OldElement = oldElement;
-            NewElement = newElement;
-        }
-
-        public TElement OldElement { get; }
-
-        public TElement NewElement { get; }
     }
 
     public class VisualElementRenderer<TElement> : ViewGroup
@@ -30,14 +21,7 @@ namespace Xamarin.Forms.Platform.Android
         {
         }
 
-        public TElement Element { get; private set; }
-
-        public void SetElement(TElement element)
-        {
-            var oldElement = Element;
-            Element = element;
-            OnElementChanged(new ElementChangedEventArgs<TElement>(oldElement, element));
-        }
+        public TElement Element { get; }
 
         protected virtual void OnElementChanged(ElementChangedEventArgs<TElement> e)
         {
@@ -74,15 +58,6 @@ namespace Xamarin.Forms.Platform.Android
         public EntryRenderer(Context context)
             : base(context)
         {
-        }
-
-        protected override void OnElementChanged(ElementChangedEventArgs<Entry> e)
-        {
-            base.OnElementChanged(e);
-            if (e.NewElement != null && Control == null)
-            {
-                SetNativeControl(new EditText(Context));
-            }
         }
     }
 

@@ -39,17 +39,15 @@ namespace Quanotia.Mobile.Installer.App
             services.AddSingleton<IBleContext, BleContext>();
             services.AddSingleton(x => new HttpClient(new HttpRequestTimingMiddleware(x.GetRequiredService<IAppCenterTelemetryLogger>(),
                 x.GetRequiredService<ILogger<HttpRequestTimingMiddleware>>()) { InnerHandler = x.GetRequiredService<HttpMessageHandler>() }));
-            Services = services.BuildServiceProvider();
+            var provider = services.BuildServiceProvider();
 
-            var startUpRequest = Services.GetRequiredService<NfcStartUpRequest>();
+            var startUpRequest = provider.GetRequiredService<NfcStartUpRequest>();
             MainPage = new FreshNavigationContainer(new ContentPage { BindingContext = new InstallerBaseViewModel { StartUpRequest = startUpRequest } });
             if (startUpRequest.Id != null)
             {
-                InverterFind = FindInverter(Services.GetRequiredService<IBleService>(), startUpRequest.Id);
+                InverterFind = FindInverter(provider.GetRequiredService<IBleService>(), startUpRequest.Id);
             }
         }
-
-        public IServiceProvider Services { get; }
 
         /// <summary>
         /// The find of the inverter a tag names, null without a tag. It yields the inverter it
