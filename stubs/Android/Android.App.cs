@@ -50,8 +50,7 @@ namespace Android.App
         public ISet<string> GrantedPermissions { get; } = new HashSet<string>();
 
         /// <summary>
-        /// The user's answer to a permission prompt, per permission; while null a prompt stays
-        /// unanswered.
+        /// The user's answer to a permission prompt, per permission.
         /// </summary>
         public Func<string, bool> PermissionPromptAnswer { get; set; }
 
@@ -73,11 +72,6 @@ namespace Android.App
 
         public void RequestPermissions(string[] permissions, int requestCode)
         {
-            if (PermissionPromptAnswer == null)
-            {
-                return;
-            }
-
             var results = permissions.Select(x => PermissionPromptAnswer(x) ? Permission.Granted : Permission.Denied).ToArray();
             for (var i = 0; i < permissions.Length; i++)
             {
