@@ -6,7 +6,7 @@ namespace Android.Graphics
     {
         private readonly int argb;
 
-        public Color(byte r, byte g, byte b, byte a)
+        internal Color(byte r, byte g, byte b, byte a)
         {
             argb = (a << 24) | (r << 16) | (g << 8) | b;
         }

@@ -55,7 +55,7 @@ namespace Android.Widget
 
     public class Button : TextView
     {
-        public Button(Context context)
+        internal Button(Context context)
             : base(context)
         {
         }
@@ -63,7 +63,7 @@ namespace Android.Widget
 
     public class TimePicker : View
     {
-        public TimePicker(Context context)
+        internal TimePicker(Context context)
             : base(context)
         {
         }

@@ -6,7 +6,7 @@ namespace Plugin.BLE.Abstractions.Exceptions
 {
     public class DeviceConnectionException : Exception
     {
-        public DeviceConnectionException(Guid deviceId, string deviceName, string message)
+        internal DeviceConnectionException(Guid deviceId, string deviceName, string message)
             : base(message)
         {
             DeviceId = deviceId;
@@ -20,7 +20,7 @@ namespace Plugin.BLE.Abstractions.Exceptions
 
     public class CharacteristicReadException : Exception
     {
-        public CharacteristicReadException(string message)
+        internal CharacteristicReadException(string message)
             : base(message)
         {
         }
