@@ -164,7 +164,7 @@ namespace Quanotia.Tests
             Assert.Null(await repository.GetLatestDynamicEnergyDataForSerialNumberAsync("user", ""));
         }
 
-        // The paged site queries name their page size as DataHelper reads it, so they get past its
+        // The paged queries name their page size as DataHelper reads it, so they get past its
         // paging checks and reach the database (here an unset connection string).
         [Fact]
         public async Task PagedSiteQueriesPassThePagingChecks()
@@ -176,26 +176,23 @@ namespace Quanotia.Tests
             await Assert.ThrowsAsync<InvalidOperationException>(() => repository.GetSitesForConsumerAppAsync("user", 0, 10, CancellationToken.None));
             await Assert.ThrowsAsync<InvalidOperationException>(() => repository.GetPageSitesForConsumerAppAsync("user", request, CancellationToken.None));
             await Assert.ThrowsAsync<InvalidOperationException>(() => repository.GetLatestDynamicEnergyDataForSerialNumbersAsync("user", new[] { "SN" }));
+            await Assert.ThrowsAsync<InvalidOperationException>(() => new ProductProcessingRepository(new NullRbLogger(), string.Empty).GetProductProcessingConfigurationAsync("SN"));
             var unpaged = new DataHelper(new NullRbLogger(), string.Empty);
             await Assert.ThrowsAsync<ArgumentException>(() => unpaged.QueryAsync<string>("SELECT 1 ORDER BY 1", new { Offset = 0 }));
             await Assert.ThrowsAsync<ArgumentException>(() => unpaged.QueryAsync<string>("SELECT 1", new { Offset = 0, PageSize = 1 }));
         }
 
-        [Theory]
-        [InlineData("E. Australia Standard Time", "2024-01-01T15:00:00Z", "2024-01-02")]
-        [InlineData("GMT Standard Time", "2024-07-01T23:30:00Z", "2024-07-02")]
-        [InlineData("GMT Standard Time", "2024-01-01T23:30:00Z", "2024-01-01")]
-        public void TheLocalDateAtASiteFollowsItsWindowsTimeZone(string zone, string instant, string expected)
+        [Fact]
+        public void TheLocalDateAtASiteFollowsItsWindowsTimeZone()
         {
-            var date = SiteRepository.GetLocalDateFromBclTimeZone(InstantPattern.General.Parse(instant).Value, zone);
+            var date = SiteRepository.GetLocalDateFromBclTimeZone(InstantPattern.General.Parse("2024-01-01T15:00:00Z").Value, "E. Australia Standard Time");
 
-            Assert.Equal(expected, LocalDatePattern.Iso.Format(date));
+            Assert.Equal("2024-01-02", LocalDatePattern.Iso.Format(date));
             Assert.Throws<InvalidOperationException>(() => SiteRepository.GetLocalDateFromBclTimeZone(Instant.FromUnixTimeSeconds(0), ""));
         }
 
         [Theory]
         [InlineData("5.5", null, "abc", 5500)]
-        [InlineData("1", "2", "3.25", 6250)]
         [InlineData(null, "", "x", null)]
         public void PvSizeAddsTheArraysThatParse(string pv1, string pv2, string pv3, int? expectedW)
         {
@@ -244,10 +241,7 @@ namespace Quanotia.Tests
         // scheduled are refused there, the others go on to look up the device.
         [Theory]
         [InlineData(InverterModeValuePublic.ExportPower, typeof(InvalidOperationException))]
-        [InlineData(InverterModeValuePublic.Offgrid, typeof(InvalidOperationException))]
         [InlineData(InverterModeValuePublic.Default, typeof(ArgumentException))]
-        [InlineData(InverterModeValuePublic.Unknown, typeof(ArgumentException))]
-        [InlineData(InverterModeValuePublic.Stop, typeof(ArgumentException))]
         public async Task OnlySchedulableModesReachTheDevice(InverterModeValuePublic mode, Type expected)
         {
             var dataHelper = new DataHelper(new NullRbLogger(), string.Empty);

@@ -583,7 +583,7 @@ namespace Quanotia.Tests
             public Task<IReadOnlyList<ProductDailyCacheModel>> GetNDayProductDailyCacheTrustedAsync(string serialNumber, LocalDate todayInSiteLocalTime, int days, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
             public Task<ProductAccessOverview> GetProductAccessCountAndFirstProductAsync(string userId) => throw Unused;
             public Task<List<ProductInfo>> GetQuanotiaProductsAsync(string userId) => throw Unused;
-            public Task<Watt> GetPVSizeAsync(string serialNumber) => Task.FromResult(PvSize);
+            public Task<Watt> GetPVSizeAsync(string serialNumber) => throw Unused;
             public Task<TimeZoneInfoModel> GetTimeZoneInfoAsync(string userId, string serialNumber) => throw Unused;
             public Task<IEnumerable<LoadTypeDefinitionModel>> GetLoadTypeDefinitionsAsync() => throw Unused;
             public Task<DailySiteTotalsDto> GetTodaysDailyTotalsTrustedAsync(string serialNumber, LocalDate todayInSiteLocalTime, CancellationToken cancellationToken) => throw Unused;

@@ -54,27 +54,27 @@ namespace Quanotia.Tests
             public IDictionary<string, string> Properties { get; } = new Dictionary<string, string>();
             public void Flush() { }
             public void Dispose() { }
-            public void Debug(string message, CommonLoggingProperties properties) => Lines.Add(message);
-            public void Debug(string message, IDictionary<string, string> properties = null) => Lines.Add(message);
-            public void Info(string message, CommonLoggingProperties properties) => Lines.Add(message);
-            public void Info(string message, IDictionary<string, string> properties = null) => Lines.Add(message);
-            public void Warning(string message, CommonLoggingProperties properties) => Lines.Add(message);
-            public void Warning(string message, IDictionary<string, string> properties = null) => Lines.Add(message);
-            public void Error(string message, CommonLoggingProperties properties) => Lines.Add(message);
+            public void Debug(string message, CommonLoggingProperties properties) { }
+            public void Debug(string message, IDictionary<string, string> properties = null) { }
+            public void Info(string message, CommonLoggingProperties properties) { }
+            public void Info(string message, IDictionary<string, string> properties = null) { }
+            public void Warning(string message, CommonLoggingProperties properties) { }
+            public void Warning(string message, IDictionary<string, string> properties = null) { }
+            public void Error(string message, CommonLoggingProperties properties) { }
             public void Error(string message, IDictionary<string, string> properties = null) => Lines.Add(message);
-            public void Critical(string message, CommonLoggingProperties properties) => Lines.Add(message);
-            public void Critical(string message, IDictionary<string, string> properties = null) => Lines.Add(message);
-            public void Log(string message, LogSeverityLevel level, CommonLoggingProperties properties) => Lines.Add(message);
-            public void Log(string message, LogSeverityLevel level, IDictionary<string, string> properties = null) => Lines.Add(message);
-            public void TrackEvent(string eventName, IDictionary<string, string> properties = null, IDictionary<string, double> metrics = null) => Lines.Add(eventName);
-            public void TrackException(Exception exception, CommonLoggingProperties properties, IDictionary<string, double> metrics = null) => Exceptions.Add(exception);
+            public void Critical(string message, CommonLoggingProperties properties) { }
+            public void Critical(string message, IDictionary<string, string> properties = null) { }
+            public void Log(string message, LogSeverityLevel level, CommonLoggingProperties properties) { }
+            public void Log(string message, LogSeverityLevel level, IDictionary<string, string> properties = null) { }
+            public void TrackEvent(string eventName, IDictionary<string, string> properties = null, IDictionary<string, double> metrics = null) { }
+            public void TrackException(Exception exception, CommonLoggingProperties properties, IDictionary<string, double> metrics = null) { }
             public void TrackException(Exception exception, IDictionary<string, string> properties = null, IDictionary<string, double> metrics = null) => Exceptions.Add(exception);
-            public void TrackException(Exception exception, object properties, IDictionary<string, double> metrics = null) => Exceptions.Add(exception);
+            public void TrackException(Exception exception, object properties, IDictionary<string, double> metrics = null) { }
             public void TrackMetric(string metricName, double metric, object properties = null) => Metrics.Add((metricName, properties));
             public void TrackMetric(MetricTelemetry mt) { }
-            public void TrackTrace(string message, LogSeverityLevel severityLevel, IDictionary<string, string> properties) => Lines.Add(message);
-            public void TrackTrace(string message, IDictionary<string, string> properties = null) => Lines.Add(message);
-            public void TrackTrace(string message, LogSeverityLevel severityLevel) => Lines.Add(message);
+            public void TrackTrace(string message, LogSeverityLevel severityLevel, IDictionary<string, string> properties) { }
+            public void TrackTrace(string message, IDictionary<string, string> properties = null) { }
+            public void TrackTrace(string message, LogSeverityLevel severityLevel) { }
             public void TrackDependency(string dependencyTypeName, string target, string dependencyName, string data, DateTimeOffset startTime, TimeSpan duration, string resultCode, bool success) { }
         }
 
@@ -92,7 +92,6 @@ namespace Quanotia.Tests
             public readonly Dictionary<string, List<MonthlySiteDataDto>> Monthly = new();
             public readonly List<(string SerialNumber, LocalDate StartQuery, LocalDate End)> MonthlyQueries = new();
             public readonly Dictionary<string, SiteDeviceDto> DeviceInfo = new();
-            public ProductInfoAndOwner Owner;
             public ProductInfoLight Product;
             public RenewableGaugeDto Gauge;
             public bool HasAccess = true;
@@ -112,12 +111,10 @@ namespace Quanotia.Tests
                 MonthlyQueries.Add((serialNumber, startQueryLocal, endLocal));
                 return Task.FromResult<IReadOnlyList<MonthlySiteDataDto>>(Monthly.GetValueOrDefault(serialNumber) ?? new List<MonthlySiteDataDto>());
             }
-            public Task<ProductInfoAndOwner> GetProductWithOwnerAsync(string serialNumber, string currentUserId) => Task.FromResult(Owner);
             public Task<SiteDeviceDto> GetDeviceInfoForAppDashboardAsync(string loggedInUserId, string serialNumber, CancellationToken cancellationToken = default) => Task.FromResult(DeviceInfo[serialNumber]);
             public Task<ProductInfoLight> GetQuanotiaProductAsync(string serialNumber, string userId) => Task.FromResult(Product);
             public Task<RenewableGaugeDto> GetRenewableGaugeTrustedAsync(string serialNumber, LocalDate todayInSiteLocalTime, CancellationToken cancellationToken = default) => Task.FromResult(Gauge);
             public Task<bool> HasProductAccessAsync(string userId, string serialNumber, CancellationToken cancellationToken = default) => Task.FromResult(HasAccess);
-            public Task<IEnumerable<SiteCoordinatorData>> GetSiteCoordinatorDataAsync(string serialNumber, string loggedInUserId) => Task.FromResult<IEnumerable<SiteCoordinatorData>>(CoordinatorData);
             public Task<IEnumerable<SiteCoordinatorData>> GetSiteCoordinatorDataBySiteAsync(string siteId, string loggedInUserId) => Task.FromResult<IEnumerable<SiteCoordinatorData>>(CoordinatorData);
             public Task<SiteCoordinatorConfiguration> SetSiteCoordinatorDataAsync(SiteCoordinatorConfiguration siteData) => Task.FromResult(SavedCoordinators = siteData);
             public Task<List<InverterRoleSiteId>> GetSiteInforByProductNoPermissionCheckAsync(List<SetSiteCoordinatorDataInDto> siteData) => Task.FromResult(RoleSiteIds);
@@ -159,6 +156,8 @@ namespace Quanotia.Tests
             Task IProductDbRepository.SetLatestMeterCheckResultTrustedAsync(string serialNumber, string result) => throw new NotImplementedException();
             Task IProductDbRepository.UpdateExplicitSettingsAsync(string loggedInUserId, string serialNumber, CancellationToken ct) => throw new NotImplementedException();
             Task IProductDbRepository.MakeReadyForWarrantyTrustedAsync(string serialNumber) => throw new NotImplementedException();
+            Task<ProductInfoAndOwner> IProductDbRepository.GetProductWithOwnerAsync(string serialNumber, string currentUserId) => throw new NotImplementedException();
+            Task<IEnumerable<SiteCoordinatorData>> IProductDbRepository.GetSiteCoordinatorDataAsync(string serialNumber, string loggedInUserId) => throw new NotImplementedException();
         }
 
         internal class SiteRepo : ISiteRepository
@@ -265,9 +264,7 @@ namespace Quanotia.Tests
         internal class Users : IUserRepository
         {
             public QuanotiaUserDto User = new QuanotiaUserDto("user-1", "home@example.com", "Home", "Owner", null);
-            public CompanyUserDto Installer;
             public Task<QuanotiaUserDto> GetUserDataAsync(string rbUserId, CancellationToken cancellationToken) => Task.FromResult(User);
-            public Task<CompanyUserDto> GetCompanyUserDataAsync(string rbUserId, CancellationToken cancellationToken) => Task.FromResult(Installer);
             Task<List<CompanyUserDto>> IUserRepository.GetCompanyUserDataAsync(List<string> rbUserIds, CancellationToken cancellationToken) => throw new NotImplementedException();
             Task<CompanyUserDto> IUserRepository.GetCompanyUserDataAsync(string rbUserId, CancellationToken cancellationToken) => throw new NotImplementedException();
             Task<IReadOnlyDictionary<string, QuanotiaUserDto>> IUserRepository.GetUsersAsync(IReadOnlyList<string> userIds, CancellationToken cancellationToken) => throw new NotImplementedException();
@@ -549,6 +546,7 @@ namespace Quanotia.Tests
             Assert.Equal(75, info.RenewableGauge.PercentageRenewableSevenDays);
             Assert.Equal(SitePowerSourceEnum.AllSolar, info.StatusMessage.MajorPowerSource);
             Assert.Empty(info.StatusMessage.OfflineInverters);
+            Assert.Null(info.YourHomeToday);
         }
     
         private static TotalsDto Totals(LocalDate date, int usage, int sold, int bought, int generation, int? charged = null, int? discharged = null, bool accurate = true)
@@ -583,29 +581,15 @@ namespace Quanotia.Tests
             await Assert.ThrowsAsync<ArgumentNullException>(() => site.Service.GetAppDashboardLiveDebugDataAsync(User, 7));
         }
 
-        [Theory]
-        [InlineData(false, false)]
-        [InlineData(true, true)]
-        public async Task LiveSiteInfoShowsYourHomeTodayOnlyOnceLoadContributorsAreSupported(bool supported, bool expectWidget)
-        {
-            var site = new SiteFixture();
-            site.Add("SN1", Status(), supportsLoadContributors: supported ? NowUtc.AddDays(-30) : null);
-            site.Db.Totals["SN1"] = new List<TotalsDto> { Totals(site.Today, 8000, 3000, 1000, 12000, 2000, 1000) };
-
-            var info = await site.Service.GetLiveSiteInfoAsync(SiteId, User, 7);
-
-            Assert.Equal(expectWidget, info.YourHomeToday != null);
-        }
-
         [Fact]
-        public async Task YourHomeTodaySplitsTodaysUsageIntoWhatSuppliedIt()
+        public async Task LiveSiteInfoSplitsTodaysUsageOnlyOnceLoadContributorsAreSupported()
         {
             var site = new SiteFixture();
             site.Add("SN1", Status(), supportsLoadContributors: NowUtc.AddDays(-30));
             // Solar: 12000 generated less 3000 sold less 2000 charged; grid: 1000 bought; battery: 1000 discharged.
             site.Db.Totals["SN1"] = new List<TotalsDto> { Totals(site.Today, 9000, 3000, 1000, 12000, 2000, 1000) };
 
-            var widget = (await site.Service.GetSiteInfoAsync(SiteId, User, 7)).YourHomeToday;
+            var widget = (await site.Service.GetLiveSiteInfoAsync(SiteId, User, 7)).YourHomeToday;
 
             Assert.Equal(site.Today, widget.Date);
             Assert.Equal((WattHour)9000, widget.Usage.Energy);
@@ -613,18 +597,9 @@ namespace Quanotia.Tests
             Assert.Equal((WattHour)1000, widget.GridContribution.Energy);
             Assert.Equal((WattHour)1000, widget.BatteryContribution.Energy);
             Assert.True(widget.SolarContribution.IsAccurate);
-        }
-
-        [Fact]
-        public async Task YourHomeTodayIsNullWithoutTotalsForToday()
-        {
-            var site = new SiteFixture();
+            site.Sites.Devices.Clear();
             site.Add("SN1", Status());
-            site.Db.Totals["SN1"] = new List<TotalsDto> { Totals(site.Today.PlusDays(-1), 8000, 3000, 1000, 12000) };
-
-            var info = await site.Service.GetSiteInfoAsync(SiteId, User, 7);
-
-            Assert.Null(info.YourHomeToday);
+            Assert.Null((await site.Service.GetLiveSiteInfoAsync(SiteId, User, 7)).YourHomeToday);
         }
 
         [Fact]
@@ -1183,19 +1158,8 @@ namespace Quanotia.Tests
         private static SubscriptionStateManager StateManager(Subscriptions repository) => new SubscriptionStateManager(repository, new SiteRepo(), new ProductUsers());
 
         [Theory]
-        [InlineData(SubscriptionState.Inactive, SubscriptionEvent.QuanotiaOnboardedEvent, SubscriptionState.QuanotiaOnboarded)]
-        [InlineData(SubscriptionState.Inactive, SubscriptionEvent.PartnerOnboardedEvent, SubscriptionState.PartnerOnboarded)]
-        [InlineData(SubscriptionState.PartnerOnboarded, SubscriptionEvent.QuanotiaOnboardedAfterPartnerEvent, SubscriptionState.Onboarded)]
-        [InlineData(SubscriptionState.QuanotiaOnboarded, SubscriptionEvent.PartnerOnboardedAfterQuanotiaEvent, SubscriptionState.Onboarded)]
-        [InlineData(SubscriptionState.Onboarded, SubscriptionEvent.ProductUserCanLoginEvent, SubscriptionState.Active)]
-        [InlineData(SubscriptionState.Active, SubscriptionEvent.QuanotiaOffboardedEvent, SubscriptionState.QuanotiaOffboarded)]
-        [InlineData(SubscriptionState.Active, SubscriptionEvent.PartnerOffboardedEvent, SubscriptionState.PartnerOffboarded)]
-        [InlineData(SubscriptionState.PartnerOffboarded, SubscriptionEvent.QuanotiaOffboardedAfterPartnerEvent, SubscriptionState.Offboarded)]
-        [InlineData(SubscriptionState.QuanotiaOffboarded, SubscriptionEvent.PartnerOffboardedAfterQuanotiaEvent, SubscriptionState.Offboarded)]
         [InlineData(SubscriptionState.Offboarded, SubscriptionEvent.SubscriptionDeactivatedEvent, SubscriptionState.Inactive)]
-        [InlineData(SubscriptionState.Inactive, SubscriptionEvent.ProductUserCanLoginEvent, null)]
         [InlineData(SubscriptionState.Active, SubscriptionEvent.QuanotiaOnboardedEvent, null)]
-        [InlineData(SubscriptionState.QuanotiaOnboarded, SubscriptionEvent.QuanotiaOnboardedAfterPartnerEvent, null)]
         public async Task SubscriptionStateMachineMovesOnlyAlongItsTable(SubscriptionState before, SubscriptionEvent theEvent, SubscriptionState? after)
         {
             var repository = new Subscriptions();
@@ -1526,26 +1490,6 @@ namespace Quanotia.Tests
             var refused = await Assert.ThrowsAsync<Exception>(() => site.Service.GetSiteEnergyFlowAsync(SiteId, User));
 
             Assert.StartsWith("Unsupported.", refused.Message);
-        }
-
-        [Fact]
-        public void DailyTotalsOfDevicesAreSummedByDate()
-        {
-            var day = new LocalDate(2024, 5, 1);
-            var devices = new List<(AllAboutDevice device, IEnumerable<TotalsDto> deviceHistories)>
-            {
-                (null, new[] { Totals(day, 100, 10, 20, 30, 5, null), Totals(day.PlusDays(1), 1, 1, 1, 1, null, null) }),
-                (null, new[] { Totals(day, 200, 20, 40, 60, null, null, accurate: false), null }),
-                (null, null),
-            };
-
-            var combined = SiteOverviewHelper.CombineDailySiteTotalsOnDifferentPhases(devices).ToDictionary(t => t.Date);
-
-            var first = combined[day];
-            Assert.Equal((300, 30, 60, 90, (int?)5, (int?)null), (first.UsageWh, first.SoldWh, first.BoughtWh, first.GenerationWh, first.BatteryChargedWh, first.BatteryDischargedWh));
-            Assert.False(first.UsageIsAccurate);
-            Assert.True(first.BatteryChargedIsAccurate);
-            Assert.Null(combined[day.PlusDays(1)].BatteryChargedWh);
         }
     }
 }

@@ -29,8 +29,8 @@ namespace Quanotia.Services {
 				todayTotalsPerDevice.Add((device, new[] {todayTotals}));
 			}
 
-			var today = siteAggregator.ProcessSiteNDayHistory(allAbout.PublicSiteId, todayTotalsPerDevice, 1)?
-				.FirstOrDefault(t => t != null)?.AsPublicDto();
+			var today = siteAggregator.ProcessSiteNDayHistory(allAbout.PublicSiteId, todayTotalsPerDevice, 1)
+				.FirstOrDefault()?.AsPublicDto();
 			if (today == null)
 				return null;
 

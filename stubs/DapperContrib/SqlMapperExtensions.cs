@@ -16,16 +16,16 @@ namespace Dapper.Contrib.Extensions
         /// <summary>
         /// Reads every row of the type's table.
         /// </summary>
-        public static Task<IEnumerable<T>> GetAllAsync<T>(this IDbConnection connection, IDbTransaction transaction = null, int? commandTimeout = null) where T : class
+        public static Task<IEnumerable<T>> GetAllAsync<T>(this IDbConnection connection) where T : class
         {
-            return connection.QueryAsync<T>($"SELECT * FROM {TableName(typeof(T))}", null, transaction, commandTimeout);
+            return connection.QueryAsync<T>($"SELECT * FROM {TableName(typeof(T))}");
         }
 
         /// <summary>
         /// Inserts one row, or each row of an enumerable, leaving out [Key] properties; returns the
         /// number of rows inserted.
         /// </summary>
-        public static async Task<int> InsertAsync<T>(this IDbConnection connection, T entityToInsert, IDbTransaction transaction = null, int? commandTimeout = null) where T : class
+        public static async Task<int> InsertAsync<T>(this IDbConnection connection, T entityToInsert) where T : class
         {
             var rowType = typeof(T);
             IEnumerable rows = new[] { entityToInsert };
@@ -49,7 +49,7 @@ namespace Dapper.Contrib.Extensions
             var inserted = 0;
             foreach (var row in rows)
             {
-                inserted += await connection.ExecuteAsync(sql, row, transaction, commandTimeout).ConfigureAwait(false);
+                inserted += await connection.ExecuteAsync(sql, row).ConfigureAwait(false);
             }
 
             return inserted;

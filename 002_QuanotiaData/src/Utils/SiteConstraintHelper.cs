@@ -9,7 +9,7 @@ namespace Quanotia.Data.Utils
     {
         public static string CleanScheduleId(string eventId)
         {
-            return eventId?.Replace(".", string.Empty);
+            return eventId.Replace(".", string.Empty);
         }
     }
 }
