@@ -9,7 +9,6 @@ using Dapper;
 using NodaTime.Text;
 using NodaTime;
 using Quanotia.Contracts.DeviceManagement;
-using Quanotia.Contracts.Metrics;
 using Quanotia.Contracts.Product;
 using Quanotia.Contracts.Telemetry.SystemStatus;
 using Quanotia.Contracts.ViewModels;
@@ -19,7 +18,6 @@ using Quanotia.Data.Models;
 using Quanotia.Data.Repositories;
 using Quanotia.Data.Services;
 using Quanotia.Data;
-using Quanotia.Extensions.Logging;
 using Quanotia.HardwareConfigurations;
 using Quanotia.Public.Api.Schedule;
 using Quanotia.Subscriptions;
@@ -34,15 +32,6 @@ namespace Quanotia.Tests
     // the program runs it.
     public class QuanotiaDataTests
     {
-        internal class NullRbLogger : IRbLogger
-        {
-            public void TrackTrace(string message, LogSeverityLevel severityLevel, IDictionary<string, string> properties) { }
-            public void TrackTrace(string message, IDictionary<string, string> properties) { }
-            public void TrackTrace(string message, LogSeverityLevel severityLevel) { }
-            public void TrackDependency(string dependencyTypeName, string target, string dependencyName, string data, DateTimeOffset startTime, TimeSpan duration, string resultCode, bool success) { }
-            public void TrackMetric(MetricTelemetry mt) { }
-        }
-
         /// <summary>
         /// Answers every query with the rows it was given and remembers the last query and
         /// parameters. The empty connection string makes any query that does reach SQL Server fail
@@ -52,7 +41,7 @@ namespace Quanotia.Tests
         {
             private readonly object[] rows;
 
-            public RowsDataHelper(params object[] rows) : base(new NullRbLogger(), string.Empty)
+            public RowsDataHelper(params object[] rows) : base(new QuanotiaServicesTests.Logger(), string.Empty)
             {
                 this.rows = rows;
             }
@@ -169,15 +158,15 @@ namespace Quanotia.Tests
         [Fact]
         public async Task PagedSiteQueriesPassThePagingChecks()
         {
-            var repository = new SiteRepository(Clock, new DataHelper(new NullRbLogger(), string.Empty));
+            var repository = new SiteRepository(Clock, new DataHelper(new QuanotiaServicesTests.Logger(), string.Empty));
             var request = new AppDashboardPageSiteReqDto { Keyword = "50%", Page = 1, PageSize = 20 };
 
             await Assert.ThrowsAsync<InvalidOperationException>(() => repository.GetSites("user", 2, 25));
             await Assert.ThrowsAsync<InvalidOperationException>(() => repository.GetSitesForConsumerAppAsync("user", 0, 10, CancellationToken.None));
             await Assert.ThrowsAsync<InvalidOperationException>(() => repository.GetPageSitesForConsumerAppAsync("user", request, CancellationToken.None));
             await Assert.ThrowsAsync<InvalidOperationException>(() => repository.GetLatestDynamicEnergyDataForSerialNumbersAsync("user", new[] { "SN" }));
-            await Assert.ThrowsAsync<InvalidOperationException>(() => new ProductProcessingRepository(new NullRbLogger(), string.Empty).GetProductProcessingConfigurationAsync("SN"));
-            var unpaged = new DataHelper(new NullRbLogger(), string.Empty);
+            await Assert.ThrowsAsync<InvalidOperationException>(() => new ProductProcessingRepository(new QuanotiaServicesTests.Logger(), string.Empty).GetProductProcessingConfigurationAsync("SN"));
+            var unpaged = new DataHelper(new QuanotiaServicesTests.Logger(), string.Empty);
             await Assert.ThrowsAsync<ArgumentException>(() => unpaged.QueryAsync<string>("SELECT 1 ORDER BY 1", new { Offset = 0 }));
             await Assert.ThrowsAsync<ArgumentException>(() => unpaged.QueryAsync<string>("SELECT 1", new { Offset = 0, PageSize = 1 }));
         }
@@ -244,8 +233,8 @@ namespace Quanotia.Tests
         [InlineData(InverterModeValuePublic.Default, typeof(ArgumentException))]
         public async Task OnlySchedulableModesReachTheDevice(InverterModeValuePublic mode, Type expected)
         {
-            var dataHelper = new DataHelper(new NullRbLogger(), string.Empty);
-            var repository = new ScheduleRepository(new Hubs(), new NullRbLogger(), dataHelper, new ScheduleRepositorySettings { SchedulesRemoveOlderThanHours = 24 },
+            var dataHelper = new DataHelper(new QuanotiaServicesTests.Logger(), string.Empty);
+            var repository = new ScheduleRepository(new Hubs(), new QuanotiaServicesTests.Logger(), dataHelper, new ScheduleRepositorySettings { SchedulesRemoveOlderThanHours = 24 },
                 Clock, new SpecificationRepository(dataHelper), new SiteRepository(Clock, dataHelper));
             var request = new CreateScheduleRequestBySerialNumberDto("SN", null, DateTime.UtcNow, TimeSpan.FromHours(1), new QuanotiaPowerModeDto(mode, 1000));
 
@@ -268,7 +257,7 @@ namespace Quanotia.Tests
         public async Task SubscriberStatesAreWrittenAsOneTable()
         {
             var dataHelper = new RowsDataHelper();
-            var repository = new SubscriptionApiRepository(new NullRbLogger(), Clock, dataHelper);
+            var repository = new SubscriptionApiRepository(new QuanotiaServicesTests.Logger(), Clock, dataHelper);
             var site = Guid.NewGuid();
             var actioned = new DateTime(2024, 5, 6, 7, 8, 9, DateTimeKind.Utc);
 

@@ -12,22 +12,17 @@ using Quanotia.Contracts.Api.Settings;
 using Quanotia.Contracts.Api;
 using Quanotia.Contracts.Bluetooth.MeterTest;
 using Quanotia.Contracts.DeviceSettings;
-using Quanotia.Contracts.Metrics;
 using Quanotia.Contracts.Product;
 using Quanotia.Contracts.Telemetry.SystemStatus;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Contracts.ViewModels;
 using Quanotia.Dashboard;
 using Quanotia.Data.InternalModels;
-using Quanotia.Data.Models.DOEComplianceReport;
-using Quanotia.Data.Models.OperatingEnvelope;
 using Quanotia.Data.Models;
 using Quanotia.Data.Repositories;
 using Quanotia.Data.Services;
 using Quanotia.Data;
-using Quanotia.Extensions.Logging;
 using Quanotia.MeterCheck;
-using Quanotia.Public.Api.OperatingEnvelope;
 using Quanotia.Public.Api.Schedule;
 using Quanotia.Services;
 using Quanotia.Units;
@@ -37,7 +32,7 @@ namespace Quanotia.Tests
 {
     // Part 003: the meter check. A host polls MeterCheckProcessor.ProcessWaitingMeterCheckSteps; the
     // repositories, storage, schedules and device settings it works through are handed in by the
-    // library's caller, here by the small fakes at the end of this file.
+    // library's caller, here by the small fakes at the end of this file and those of the services tests.
     public class QuanotiaMeterCheckTests
     {
         private static readonly Instant Start = Instant.FromUtc(2026, 12, 14, 12, 0, 0);
@@ -299,15 +294,17 @@ namespace Quanotia.Tests
         {
             public World()
             {
-                Processor = new MeterCheckProcessor(Logger, Clock, new Specifications(), new DeviceSettings(), Checks, Storage, new Sites(), Envelopes, Products, Schedules);
+                Specs.Settings["SN"] = new DeviceInfoAndSettings(new RossReportedSettings(), new RossDesiredSettings(), null, new InverterIdentityCard("SN", null, null, (string)null, null), null);
+                Processor = new MeterCheckProcessor(Logger, Clock, Specs, new DeviceSettings(), Checks, Storage, new QuanotiaServicesTests.SiteRepo(), Envelopes, Products, Schedules);
                 Inspector = new MeterCheckInspector(Clock, Logger, Checks, Products, Processor);
             }
 
             public FakeClock Clock { get; } = new FakeClock();
-            public Logger Logger { get; } = new Logger();
+            public QuanotiaServicesTests.Logger Logger { get; } = new QuanotiaServicesTests.Logger();
+            public QuanotiaServicesTests.Specs Specs { get; } = new QuanotiaServicesTests.Specs();
             public MeterChecks Checks { get; } = new MeterChecks();
             public Storage Storage { get; } = new Storage();
-            public Envelopes Envelopes { get; } = new Envelopes();
+            public QuanotiaServicesTests.Envelopes Envelopes { get; } = new QuanotiaServicesTests.Envelopes();
             public Products Products { get; } = new Products();
             public Schedules Schedules { get; } = new Schedules();
             public MeterCheckProcessor Processor { get; }
@@ -369,37 +366,6 @@ namespace Quanotia.Tests
                     r.RunModeScheduleId, r.StepScheduleId, r.StepStartUtc, r.StepEndUtc, r.RequestedByUserId);
         }
 
-        internal class Logger : ILoggerService
-        {
-            public List<Exception> Exceptions { get; } = new List<Exception>();
-
-            public void TrackTrace(string message, LogSeverityLevel severityLevel, IDictionary<string, string> properties) { }
-            public void TrackTrace(string message, IDictionary<string, string> properties = null) { }
-            public void TrackTrace(string message, LogSeverityLevel severityLevel) { }
-            public void TrackDependency(string dependencyTypeName, string target, string dependencyName, string data, DateTimeOffset startTime, TimeSpan duration, string resultCode, bool success) { }
-            public void TrackMetric(MetricTelemetry mt) { }
-            public void Dispose() { }
-            public IDictionary<string, string> Properties { get; } = new Dictionary<string, string>();
-            public void Flush() { }
-            public void Debug(string message, CommonLoggingProperties properties) { }
-            public void Debug(string message, IDictionary<string, string>? properties = null) { }
-            public void Info(string message, CommonLoggingProperties properties) { }
-            public void Info(string message, IDictionary<string, string>? properties = null) { }
-            public void Warning(string message, CommonLoggingProperties properties) { }
-            public void Warning(string message, IDictionary<string, string>? properties = null) { }
-            public void Error(string message, CommonLoggingProperties properties) { }
-            public void Error(string message, IDictionary<string, string>? properties = null) { }
-            public void Critical(string message, CommonLoggingProperties properties) { }
-            public void Critical(string message, IDictionary<string, string>? properties = null) { }
-            public void Log(string message, LogSeverityLevel level, CommonLoggingProperties properties) { }
-            public void Log(string message, LogSeverityLevel level, IDictionary<string, string>? properties = null) { }
-            public void TrackEvent(string eventName, IDictionary<string, string>? properties = null, IDictionary<string, double>? metrics = null) { }
-            public void TrackException(Exception exception, CommonLoggingProperties properties, IDictionary<string, double>? metrics = null) => Exceptions.Add(exception);
-            public void TrackException(Exception exception, IDictionary<string, string>? properties = null, IDictionary<string, double>? metrics = null) => Exceptions.Add(exception);
-            public void TrackException(Exception exception, object? properties, IDictionary<string, double>? metrics = null) => Exceptions.Add(exception);
-            public void TrackMetric(string metricName, double metric, object? properties = null) { }
-        }
-
         internal class Storage : IStorageRepositoryFactory, IStorageRepository
         {
             public List<SystemStatus> Statuses { get; set; } = new List<SystemStatus>();
@@ -417,26 +383,6 @@ namespace Quanotia.Tests
             public Task<RossTelemetry> GetRossTelemetryAtAsync(string serialNumber, long epoch) => throw Unused;
             public Task<string> GetRawRossTelemetryAtAsync(string serialNumber, long epoch) => throw Unused;
             public Task<SystemStatus> GetSystemStatusAtAsync(string serialNumber, long epoch) => throw Unused;
-        }
-
-        internal class Specifications : ISpecificationRepository
-        {
-            private static readonly DesiredAndReported Settings = new DesiredAndReported("{}", "{}");
-
-            public Task<HardwareFirmwareSpecification> GetSpecAsync(string userId, string serialNumber) => throw Unused;
-            public Task<InstallationSpecification> GetInstallationSpecAsync(string userId, string serialNumber) => throw Unused;
-            public Task<DashboardBannerSpecification> GetDashboardBannerAsync(string userId, string serialNumber) => throw Unused;
-            public Task<DashboardBannerSpecification> GetDashboardBannerTrustedAsync(string serialNumber) => throw Unused;
-            public Task<(ModelInfo, DesiredAndReported)> GetModelInfoAsync(string userId, string serialNumber) => throw Unused;
-            public Task<DesiredAndReportedString> GetDesiredAndReported(string serialNumber) => throw Unused;
-            public Task<InverterIdentityCard> GetIdCardAsync(string userId, string serialNumber) => throw Unused;
-            public Task<InverterIdentityCard> GetIdCardTrustedAsync(string serialNumber) => throw Unused;
-            public Task<InverterIdCardWithDisplay> GetIdCardWithDisplayTrustedAsync(string serialNumber) => throw Unused;
-            public Task<bool> CheckInverterSuitableAsWarrantyReplacementAsync(string userId, string serialNumber) => throw Unused;
-            public Task<DeviceInfoAndSettings> GetDeviceInfoAndSettings(string userId, string serialNumber, DateTime? asOf = null) => throw Unused;
-            public Task<DeviceInfoAndSettings> GetDeviceInfoAndSettingsTrustedAsync(string serialNumber, DateTime? asOf = null) => Task.FromResult(new DeviceInfoAndSettings(Settings.Reported, Settings.Desired, null, new InverterIdentityCard(serialNumber, null, null, (string)null, null), null));
-            public Task<DeviceInfoAndSettings> GetDeviceInfoAndSettingsByDeviceTrustedAsync(string deviceId, DateTime? asOf = null) => throw Unused;
-            public Task<(string, string)> GetDisplayName(string serialNumber, string loggedInUserId) => throw Unused;
         }
 
         internal class DeviceSettings : IDeviceSettingsService
@@ -474,89 +420,6 @@ namespace Quanotia.Tests
             public Task<IList<PowerModeSchedule>> GetAllPowerModeSchedulesForSerialNumberTrustedAsync(string serialNumber) => throw Unused;
             public Task UpdateScheduleEndTimeAsync(string userId, string serialNumber, string scheduleId, DateTime endTimeUtc) => Task.CompletedTask;
             public Task UpdateScheduleEndTimeTrustedAsync(string serialNumber, string scheduleId, DateTime endTimeUtc) => throw Unused;
-        }
-
-        internal class Sites : ISiteRepository
-        {
-            public Task<SiteForEnergyData> GetEnergyDataForOriginalPrimaryAsync(string userId, string publicSiteId) => throw Unused;
-            public Task<SiteForEnergyData> GetEnergyDataFromSerialNumberAsync(string userId, string serialNumber) => throw Unused;
-            public Task<SiteForDynamicEnergyData> GetLatestDynamicEnergyDataForOriginalPrimaryAsync(string userId, string publicSiteId) => throw Unused;
-            public Task<List<SiteForDynamicEnergyData>> GetLatestDynamicEnergyDataForOriginalPrimaryAsync(string userId, string[] publicSiteIds) => throw Unused;
-            public Task<(List<(string systemId, string nmi, string installationId)>, int)> GetSites(string userId, int page, int pageSize) => throw Unused;
-            public Task<IReadOnlyList<SiteSearchDto>> GetSitesForConsumerAppAsync(string userId, int page, int pageSize, CancellationToken cancellationToken) => throw Unused;
-            public Task<IReadOnlyList<SitePageSearchDto>> GetPageSitesForConsumerAppAsync(string userId, AppDashboardPageSiteReqDto request, CancellationToken cancellationToken) => throw Unused;
-            public Task<string> EnsureSiteIdTrustedAsync(string serialNumber, int installationId) => throw Unused;
-            public Task<string> GetPublicSiteIdAsync(string userId, string serialNumber, CancellationToken cancellationToken) => Task.FromResult("SITE");
-            public Task<string> GetPublicSiteIdTrustedAsync(string serialNumber, CancellationToken cancellationToken) => throw Unused;
-            public Task<bool> DoesUserHaveSiteAccessAsync(string userId, string siteSystemId, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<bool> DoesUserHaveSiteAccessAllProductsAsync(string userId, string publicSiteId, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<SiteSearchResultDto> GetSiteInfoForAppDashboardAsync(string userId, string publicSiteId, CancellationToken cancellationToken) => throw Unused;
-            public Task<SiteSearchResultDto> GetSiteInfoForAppDashboardTrustedAsync(string publicSiteId, CancellationToken cancellationToken) => throw Unused;
-            public Task<string> GetPrimaryProductForSiteAsync(string loggedInUserId, string publicSiteId, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<string> GetPrimaryProductForSiteTrustedAsync(string publicSiteId, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<List<InverterRoleSiteId>> GetInverterRolesForSiteTrustedAsync(string publicSiteId, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<List<BaseAboutDevice>> GetSiteDevicesBaseAsync(string publicSiteId, string loggedInUserId, CancellationToken cancellationToken) => throw Unused;
-            public Task<List<BaseAboutDevice>> GetSiteDevicesBaseTrustedAsync(string publicSiteId, CancellationToken cancellationToken) => throw Unused;
-            public Task<int?> GetInstallationIdTrustedAsync(string serialNumber) => throw Unused;
-            public Task<LocalDate?> GetSupportsLoadContributorsTrustedAsync(string publicSiteId) => throw Unused;
-            public Task<string> AddSiteIdTrustedAsync(string serialNumber, int installationId) => throw Unused;
-            public Task<InstallationDetails> GetInstallationDetailsTrustedAsync(int installationId, string callerName = "") => throw Unused;
-            public Task<string> GetBclTimeZoneIdForSiteAsync(string userId, string publicSiteId, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<IReadOnlyList<string>> GetActiveDevicesOnSiteAsync(string userId, string publicSiteId, CancellationToken cancellationToken) => throw Unused;
-            public Task<List<SiteProductInformationDto>> GetSiteInformationAsync(string userId, string publicSiteId, CancellationToken cancellationToken) => throw Unused;
-            public Task<LocalDate> GetLocalDateAtSiteAsync(string userId, string publicSiteId, CancellationToken cancellationToken) => throw Unused;
-            public Task<LocalDate?> GetInstallationLocalDateAtSiteAsync(string userId, string publicSiteId, CancellationToken cancellationToken) => throw Unused;
-            public Task<List<string>> GetPublicSiteIdByNmiAsync(string userId, string nmi, CancellationToken cancellationToken) => throw Unused;
-            public Task<List<string>> GetPublicSiteIdsByNmiAsync(string userId, string[] nmis, CancellationToken cancellationToken) => throw Unused;
-            public Task<string> GetNmiAsync(string id, string serialNumber, CancellationToken none) => throw Unused;
-            public Task<AddressDto> GetSiteAddressTrustedAsync(string siteSystemId) => throw Unused;
-            public Task<List<(string Serialnumber, DateTime? LatestDeviceVersionModifiedDate, string HardwareModelType, string PowerShareRole)>> GetSiteSerialNumbersAsync(string publicSiteId, string userId) => throw Unused;
-            public Task<List<SiteProductInformation>> GetSiteProductsForSnAsync(string serialNumber, string userId) => throw Unused;
-            public Task<SiteAccessOverview> GetSiteAccessCountAndFirstSiteAsync(string userId) => throw Unused;
-            public Task<SiteAccessDetails> GetSiteAccessDetailsAsync(string publicSiteId, string loggedInUserId) => throw Unused;
-            public Task<List<ProductInfoLightVM>> GetSiteProducts(string publicSiteId, string loggedInUserId) => throw Unused;
-            public Task<List<ProductInfoLightVM>> GetSiteProductsTrustedAsync(string publicSiteId) => throw Unused;
-            public Task<SiteForDynamicEnergyData> GetLatestDynamicEnergyDataForSerialNumberAsync(string userId, string serialNumber) => throw Unused;
-            public Task<List<SiteForDynamicEnergyData>> GetLatestDynamicEnergyDataForSerialNumbersAsync(string userId, string[] serialNumbers) => throw Unused;
-            public Task<List<InverterConfigurationData>> GetConfigurationsBySiteIds(string executingUserId, string[] siteIds) => throw Unused;
-            public Task<List<InverterConfigurationData>> GetConfigurationsBySerialNumbers(string executingUserId, string[] serialNumbers) => throw Unused;
-            public Task<List<InverterConfigurationData>> GetConfigurationsByNmis(string executingUserId, string[] nmis) => throw Unused;
-            public Task<SiteInfoDto> GetSiteInfoAsync(string loggedInUserId, string publicSiteId) => throw Unused;
-            public Task MergeProductsToSiteAsync(string siteId, string product) => throw Unused;
-            public Task<DateTime> GetLastConnectionTimeLocalAsync(string publicSiteId, string loggedInUserId) => throw Unused;
-            public Task<List<CollatedSiteProductInfo>> GetCollatedSitesOrProducts(string loggedInUserId) => throw Unused;
-            public Task<List<BatteryInverterInformationDto>> GetBatteryInfo(string userId, string publicSiteId) => throw Unused;
-            public Task<List<SiteCoordinatorSiteData>> GetSiteDataForSerialNumberAsync(string loggedInUserId, string serialNumber) => throw Unused;
-            public Task<List<InverterConfigurationData>> GetInverterData(string executingUserId, string[] serialNumbers) => throw Unused;
-            public Task<string> GetSiteLfdi(Guid? internalSiteId) => throw Unused;
-            public Task<SiteFeaturesDto> GetFeaturesForAppDashboardAsync(string userId, string publicSiteId) => throw Unused;
-        }
-
-        internal class Envelopes : IOperatingEnvelopeRepository
-        {
-            public List<CreateOperatingEnvelopeDto> Created { get; } = new List<CreateOperatingEnvelopeDto>();
-
-            public Task<List<SiteSubscriberConstraint>> GetSubscriberSiteConstraintsAsync(Guid siteId) => throw Unused;
-            public Task UpdateSiteConstraintsForSubscriptionAsync(Guid siteId, int subscriberId, IEnumerable<SiteSubscriberConstraint> cancelledConstraints, IEnumerable<SiteSubscriberConstraint> newConstraints) => throw Unused;
-            public Task<List<SiteForConstraintsRefresh>> GetSitesRequiringConstraintsRefreshAsync(DateTime utcNow) => throw Unused;
-            public Task<List<CreateOperatingEnvelopeResponseDto>> CreateOperatingEnvelopesAsync(string authenticatedRbUserId, List<CreateOperatingEnvelopeDto> requests, bool isNetworkLevel) => Task.FromResult(requests.Select(r => { Created.Add(r); return (CreateOperatingEnvelopeResponseDto)null; }).ToList());
-            public Task<List<CreateOperatingEnvelopeResponseDto>> CreateOperatingEnvelopesTrustedAsync(string authenticatedRbUserId, List<CreateOperatingEnvelopeDto> requests, bool isNetworkLevel) => throw Unused;
-            public Task<string> CreateOperatingEnvelopeAsync(string authenticatedRbUserId, CreateOperatingEnvelopeWithGroupRequestDto request, bool isNetworkLevel) => throw Unused;
-            public Task DeleteOperatingEnvelopeAsync(string authenticatedRbUserId, string eventId) => throw Unused;
-            public Task DeleteAllOperatingEnvelopesAsync(string productDbQuanotiaUserId) => throw Unused;
-            public Task UpdateOperatingEnvelopeEndTimeAsync(string authenticatedRbUserId, string eventId, DateTime endTimeUtc) => Task.CompletedTask;
-            public Task<List<GetOperatingEnvelopeDto>> GetOperatingEnvelopeForGroupAsync(string productDbQuanotiaUserId, string groupName, int? pastHours) => throw Unused;
-            public Task<List<GetOperatingEnvelopeDto>> GetOperatingEnvelopesForSiteAsync(string productDbQuanotiaUserId, IEnumerable<string> nmis, IEnumerable<string> siteIds, int? pastHours, string callerName = "") => throw Unused;
-            public Task<List<GetOperatingEnvelopeDto>> GetOperatingEnvelopesForEventIdAsync(string productDbQuanotiaUserId, string eventId, int? pastHours) => throw Unused;
-            public Task UpdateDOEComplianceReportRunAsync(DOEComplianceReportRun exportRun, CancellationToken cancellationToken) => throw Unused;
-            public Task<int> AddDOEComplianceReportRunAsync(string productDbQuanotiaUserId, DOEComplianceReportRun exportRun, CancellationToken cancellationToken) => throw Unused;
-            public Task<DOEComplianceReportRun?> GetAPendingDOEComplianceReportRunAsync(CancellationToken cancellationToken) => throw Unused;
-            public Task<DOEComplianceReportRun?> GetDOEComplianceReportRunAsync(string productDbQuanotiaUserId, Guid id, CancellationToken cancellationToken) => throw Unused;
-            public Task<List<DOEComplianceReportData>> GetDOEComplianceReportDataAsync(IEnumerable<string> publicSiteIds, CancellationToken cancellationToken) => throw Unused;
-            public Task<List<SiteBasics>> GetGroupSystemsAsync(string productDbQuanotiaUserId, string groupName) => throw Unused;
-            public Task UpdateGroupMembershipsAsync() => throw Unused;
-            public Task<List<OperatingEnvelopeForStatusReporting>> GetEnvelopesThatShouldHaveBeenActionedAsync(DateTime atUtc, TimeSpan gracePeriodForDeviceConfirmation) => throw Unused;
-            public Task SaveEnvelopeAcknowledgments(List<OperatingEnvelopeAcknowledgment> envelopeAcknowledgments) => throw Unused;
         }
 
         internal class Products : IProductDbRepository

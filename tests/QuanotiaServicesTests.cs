@@ -368,17 +368,19 @@ namespace Quanotia.Tests
         {
             public List<OperatingEnvelopeForStatusReporting> Due = new();
             public readonly List<OperatingEnvelopeAcknowledgment> Saved = new();
+            public readonly List<CreateOperatingEnvelopeDto> Created = new();
+            public Task<List<global::Quanotia.Public.Api.OperatingEnvelope.CreateOperatingEnvelopeResponseDto>> CreateOperatingEnvelopesAsync(string authenticatedRbUserId, List<CreateOperatingEnvelopeDto> requests, bool isNetworkLevel)
+                => Task.FromResult(requests.Select(r => { Created.Add(r); return (global::Quanotia.Public.Api.OperatingEnvelope.CreateOperatingEnvelopeResponseDto)null; }).ToList());
+            public Task UpdateOperatingEnvelopeEndTimeAsync(string authenticatedRbUserId, string eventId, DateTime endTimeUtc) => Task.CompletedTask;
             public Task<List<OperatingEnvelopeForStatusReporting>> GetEnvelopesThatShouldHaveBeenActionedAsync(DateTime currentMinuteUtc, TimeSpan gracePeriodForDeviceConfirmation) => Task.FromResult(Due);
             public Task SaveEnvelopeAcknowledgments(List<OperatingEnvelopeAcknowledgment> envelopeAcknowledgments) { Saved.AddRange(envelopeAcknowledgments); return Task.CompletedTask; }
             Task<List<SiteSubscriberConstraint>> IOperatingEnvelopeRepository.GetSubscriberSiteConstraintsAsync(Guid siteId) => throw new NotImplementedException();
             Task IOperatingEnvelopeRepository.UpdateSiteConstraintsForSubscriptionAsync(Guid siteId, int subscriberId, IEnumerable<SiteSubscriberConstraint> cancelledConstraints, IEnumerable<SiteSubscriberConstraint> newConstraints) => throw new NotImplementedException();
             Task<List<SiteForConstraintsRefresh>> IOperatingEnvelopeRepository.GetSitesRequiringConstraintsRefreshAsync(DateTime utcNow) => throw new NotImplementedException();
-            Task<List<global::Quanotia.Public.Api.OperatingEnvelope.CreateOperatingEnvelopeResponseDto>> IOperatingEnvelopeRepository.CreateOperatingEnvelopesAsync(string authenticatedRbUserId, List<CreateOperatingEnvelopeDto> requests, bool isNetworkLevel) => throw new NotImplementedException();
             Task<List<global::Quanotia.Public.Api.OperatingEnvelope.CreateOperatingEnvelopeResponseDto>> IOperatingEnvelopeRepository.CreateOperatingEnvelopesTrustedAsync(string authenticatedRbUserId, List<CreateOperatingEnvelopeDto> requests, bool isNetworkLevel) => throw new NotImplementedException();
             Task<string> IOperatingEnvelopeRepository.CreateOperatingEnvelopeAsync(string authenticatedRbUserId, global::Quanotia.Public.Api.OperatingEnvelope.CreateOperatingEnvelopeWithGroupRequestDto request, bool isNetworkLevel) => throw new NotImplementedException();
             Task IOperatingEnvelopeRepository.DeleteOperatingEnvelopeAsync(string authenticatedRbUserId, string eventId) => throw new NotImplementedException();
             Task IOperatingEnvelopeRepository.DeleteAllOperatingEnvelopesAsync(string productDbQuanotiaUserId) => throw new NotImplementedException();
-            Task IOperatingEnvelopeRepository.UpdateOperatingEnvelopeEndTimeAsync(string authenticatedRbUserId, string eventId, DateTime endTimeUtc) => throw new NotImplementedException();
             Task<List<global::Quanotia.Public.Api.OperatingEnvelope.GetOperatingEnvelopeDto>> IOperatingEnvelopeRepository.GetOperatingEnvelopeForGroupAsync(string productDbQuanotiaUserId, string groupName, int? pastHours) => throw new NotImplementedException();
             Task<List<global::Quanotia.Public.Api.OperatingEnvelope.GetOperatingEnvelopeDto>> IOperatingEnvelopeRepository.GetOperatingEnvelopesForSiteAsync(string productDbQuanotiaUserId, IEnumerable<string> nmis, IEnumerable<string> siteIds, int? pastHours, string callerName) => throw new NotImplementedException();
             Task<List<global::Quanotia.Public.Api.OperatingEnvelope.GetOperatingEnvelopeDto>> IOperatingEnvelopeRepository.GetOperatingEnvelopesForEventIdAsync(string productDbQuanotiaUserId, string eventId, int? pastHours) => throw new NotImplementedException();
