@@ -329,7 +329,7 @@ namespace Quanotia.Tests
         [Fact]
         public async Task DailyChartDebugBalancesOnlyDaysWithConsumption()
         {
-            var products = new QuanotiaMeterCheckTests.Products
+            var products = new QuanotiaServicesTests.ProductDb
             {
                 PvSize = 5000,
                 DailySiteData = new List<DailySiteDataBigDto>

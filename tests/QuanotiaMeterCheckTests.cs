@@ -3,25 +3,16 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Threading;
 using System;
-using Cloud.Entities.EntityHelpers;
 using Newtonsoft.Json.Linq;
 using NodaTime;
-using Quanotia.Contracts.Api.Dashboard;
 using Quanotia.Contracts.Api.Settings.Models;
 using Quanotia.Contracts.Api.Settings;
-using Quanotia.Contracts.Api;
 using Quanotia.Contracts.Bluetooth.MeterTest;
 using Quanotia.Contracts.DeviceSettings;
-using Quanotia.Contracts.Product;
 using Quanotia.Contracts.Telemetry.SystemStatus;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Contracts.ViewModels;
-using Quanotia.Dashboard;
-using Quanotia.Data.InternalModels;
-using Quanotia.Data.Models;
 using Quanotia.Data.Repositories;
-using Quanotia.Data.Services;
-using Quanotia.Data;
 using Quanotia.MeterCheck;
 using Quanotia.Public.Api.Schedule;
 using Quanotia.Services;
@@ -87,7 +78,7 @@ namespace Quanotia.Tests
             for (var poll = 0; poll < 6 && world.Checks.Runs[runId].EndTimeUtc == null; poll++)
             {
                 world.Clock.Now += Duration.FromSeconds(30);
-                world.Storage.Statuses = new List<SystemStatus> { Status(world.Clock.Now.ToDateTimeUtc(), -500 * poll, gridP) };
+                world.Storage.Data = new List<SystemStatus> { Status(world.Clock.Now.ToDateTimeUtc(), -500 * poll, gridP) };
                 gridP -= 400;
                 await world.Processor.ProcessWaitingMeterCheckSteps();
             }
@@ -160,7 +151,7 @@ namespace Quanotia.Tests
             var stepStart = Start.ToDateTimeUtc();
             var run = Run("ImportPower", 1, stepStart, Ramp(1, 300, -200));
             var readings = gridReadings.Split(',', StringSplitOptions.RemoveEmptyEntries).Select(double.Parse).ToList();
-            world.Storage.Statuses = readings.Select((p, i) => Status(stepStart.AddSeconds(i), -800, p)).ToList();
+            world.Storage.Data = readings.Select((p, i) => Status(stepStart.AddSeconds(i), -800, p)).ToList();
             world.Clock.Now = Instant.FromDateTimeUtc(run.StepEndUtc.Value.AddSeconds(secondsPastStepEnd));
 
             var end = await world.Processor.CheckResultsOfPreviousStep(Settings(), run);
@@ -184,7 +175,7 @@ namespace Quanotia.Tests
             var world = new World();
             var run = Run("ImportPower", 0, Start.ToDateTimeUtc());
             run.State = MeterTestStateEnum.Queued;
-            world.Storage.Statuses = new List<SystemStatus> { Status(Start.ToDateTimeUtc(), inverterP, 250) };
+            world.Storage.Data = new List<SystemStatus> { Status(Start.ToDateTimeUtc(), inverterP, 250) };
             world.Clock.Now = Instant.FromDateTimeUtc(run.StepEndUtc.Value.AddSeconds(secondsPastStepEnd));
 
             var end = await world.Processor.CheckResultsOfPreviousStep(Settings(), run);
@@ -267,7 +258,9 @@ namespace Quanotia.Tests
 
             var prerequisites = await inspector.GetAnyPrerequisiteIssuesAsync("owner", "SN");
             Assert.Equal((false, MeterTestErrorCode.NeedsNoSolarQuanotia), (prerequisites.IsHealthy, prerequisites.ErrorCode));
+            world.Products.HasAccess = false;
             await Assert.ThrowsAsync<UnauthorizedAccessException>(() => inspector.GetAnyPrerequisiteIssuesAsync("stranger", "SN"));
+            world.Products.HasAccess = true;
             Assert.Null(await inspector.GetLatestRunStatusAsync("owner", "SN"));
 
             world.Checks.Status = Status(Start.ToDateTimeUtc(), 0, 100);
@@ -275,7 +268,9 @@ namespace Quanotia.Tests
             var runId = await inspector.LineUpNewRunAsync("owner", "SN");
             await Assert.ThrowsAsync<Exception>(() => inspector.LineUpNewRunAsync("owner", "SN"));
             await Assert.ThrowsAsync<UnauthorizedAccessException>(() => inspector.GetRunStatusAsync("owner", runId + 1));
+            world.Products.HasAccess = false;
             await Assert.ThrowsAsync<UnauthorizedAccessException>(() => inspector.CancelRunAsync("stranger", runId));
+            world.Products.HasAccess = true;
             Assert.Equal(MeterTestStateEnum.Queued, (await inspector.GetLatestRunStatusAsync("owner", "SN")).State);
 
             await inspector.CancelRunAsync("owner", runId);
@@ -303,9 +298,9 @@ namespace Quanotia.Tests
             public QuanotiaServicesTests.Logger Logger { get; } = new QuanotiaServicesTests.Logger();
             public QuanotiaServicesTests.Specs Specs { get; } = new QuanotiaServicesTests.Specs();
             public MeterChecks Checks { get; } = new MeterChecks();
-            public Storage Storage { get; } = new Storage();
+            public QuanotiaServicesTests.StatusStore Storage { get; } = new QuanotiaServicesTests.StatusStore();
             public QuanotiaServicesTests.Envelopes Envelopes { get; } = new QuanotiaServicesTests.Envelopes();
-            public Products Products { get; } = new Products();
+            public QuanotiaServicesTests.ProductDb Products { get; } = new QuanotiaServicesTests.ProductDb();
             public Schedules Schedules { get; } = new Schedules();
             public MeterCheckProcessor Processor { get; }
             public MeterCheckInspector Inspector { get; }
@@ -366,25 +361,6 @@ namespace Quanotia.Tests
                     r.RunModeScheduleId, r.StepScheduleId, r.StepStartUtc, r.StepEndUtc, r.RequestedByUserId);
         }
 
-        internal class Storage : IStorageRepositoryFactory, IStorageRepository
-        {
-            public List<SystemStatus> Statuses { get; set; } = new List<SystemStatus>();
-
-            public IStorageRepository GetStorageRepository(CloudPlatformType cloudPlatformName = CloudPlatformType.Azure) => this;
-            public Task<List<string>> SaveTelemetryAsync(SystemStatus systemStatus, string rossTelemetry, string deviceTelemetry) => throw Unused;
-            public Task SaveUnknownMessage(string deviceId, DateTime recordTime, string payload) => throw Unused;
-            public Task<List<SystemStatus>> GetDataInRangeAsync(string serialNumber, long startEpoch, long endEpoch) => Task.FromResult(Statuses.ToList());
-            public Task<int> GetCountInRangeAsync(string serialNumber, long startEpoch, long endEpoch) => throw Unused;
-            public Task<List<Telemetries>> GetTelemetriesInRangeAsync(string serialNumber, long startEpoch, long endEpoch) => throw Unused;
-            public Task<List<SystemStatusWithTelemetry>> GetSystemStatusWithTelemetryInRangeAsync(string serialNumber, long startEpoch, long endEpoch) => throw Unused;
-            public Task<List<(SystemStatus, RossTelemetry)>> GetSystemStatusAndRossTelemetryInRangeAsync(string serialNumber, long startEpoch, long endEpoch) => throw Unused;
-            public Task<List<RossTelemetry>> GetRossTelemetryInRangeAsync(string serialNumber, long startEpoch, long endEpoch) => throw Unused;
-            public Task<Telemetries> GetTelemetriesAtAsync(string serialNumber, long epoch) => throw Unused;
-            public Task<RossTelemetry> GetRossTelemetryAtAsync(string serialNumber, long epoch) => throw Unused;
-            public Task<string> GetRawRossTelemetryAtAsync(string serialNumber, long epoch) => throw Unused;
-            public Task<SystemStatus> GetSystemStatusAtAsync(string serialNumber, long epoch) => throw Unused;
-        }
-
         internal class DeviceSettings : IDeviceSettingsService
         {
             public Task ApplyNewSiteSoftLimitsToDeviceAsync(string loggedInUserId, string publicSiteId, Watt? exportLimit, VoltAmps? generationLimit, bool treatNullAsUnlimited = true) => throw Unused;
@@ -420,66 +396,6 @@ namespace Quanotia.Tests
             public Task<IList<PowerModeSchedule>> GetAllPowerModeSchedulesForSerialNumberTrustedAsync(string serialNumber) => throw Unused;
             public Task UpdateScheduleEndTimeAsync(string userId, string serialNumber, string scheduleId, DateTime endTimeUtc) => Task.CompletedTask;
             public Task UpdateScheduleEndTimeTrustedAsync(string serialNumber, string scheduleId, DateTime endTimeUtc) => throw Unused;
-        }
-
-        internal class Products : IProductDbRepository
-        {
-            public string SavedMeterCheck { get; private set; }
-            public Watt PvSize { get; set; }
-            public List<DailySiteDataBigDto> DailySiteData { get; set; }
-
-            public Task<List<string>> GetAccessibleSerialNumbersAsync(string userId, int page, int pageSize) => throw Unused;
-            public Task<bool> HasProductAccessAsync(string userId, string serialNumber, CancellationToken cancellationToken = default(CancellationToken)) => Task.FromResult(userId == "owner");
-            public Task<UserType> GetUserTypeTrustedAsync(string userId) => throw Unused;
-            public Task<bool> IsSupportUserAsync(string userId) => throw Unused;
-            public Task<bool> IsNonSupportUserAsync(string userId) => throw Unused;
-            public Task<List<SiteTelemetryDto>> GetActiveSitesAsync(int page, int pageSize) => throw Unused;
-            public Task AddUpdateLatestTelemetryAsync(List<SiteTelemetryDto> data) => throw Unused;
-            public Task<SupportPortalNotesViewModel> GetSupportNotesAsync(string loggedInUserId, string serialNumber) => throw Unused;
-            public Task SetSupportNotesAsync(string loggedInUserId, string serialNumber, SupportPortalNotesViewModel supportNotes) => throw Unused;
-            public Task TransferProductOwnershipAsync(string loggedInUserId, string serialNumber, string newOwnerUserId) => throw Unused;
-            public Task AddUpdateLatestDeviceVersionAsync(List<DeviceTwinInfo> reportedInfo) => throw Unused;
-            public Task<ProductDeleteCheckDetails> GetProductDetailsForDeleteCheckTrustedAsync(string serialNumber) => throw Unused;
-            public Task DeleteInverterTrustedAsync(string serialNumber) => throw Unused;
-            public Task<List<ProductEvent>> GetProductEventsAsync(string serialNumber, ProductEventTypeCodes typeCode) => throw Unused;
-            public Task<ElectricalConfiguration> GetElectricalConfigurationRoss1Async(string loggedInUserId, string serialNumber) => throw Unused;
-            public Task<IReadOnlyList<ProductDailyCacheModel>> GetNDayProductDailyCacheTrustedAsync(string serialNumber, LocalDate todayInSiteLocalTime, int days, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<ProductAccessOverview> GetProductAccessCountAndFirstProductAsync(string userId) => throw Unused;
-            public Task<List<ProductInfo>> GetQuanotiaProductsAsync(string userId) => throw Unused;
-            public Task<Watt> GetPVSizeAsync(string serialNumber) => throw Unused;
-            public Task<TimeZoneInfoModel> GetTimeZoneInfoAsync(string userId, string serialNumber) => throw Unused;
-            public Task<IEnumerable<LoadTypeDefinitionModel>> GetLoadTypeDefinitionsAsync() => throw Unused;
-            public Task<DailySiteTotalsDto> GetTodaysDailyTotalsTrustedAsync(string serialNumber, LocalDate todayInSiteLocalTime, CancellationToken cancellationToken) => throw Unused;
-            public Task<IReadOnlyList<DailySiteTotalsDto>> GetNDayTotalsTrustedAsync(string serialNumber, LocalDate todayInSiteLocalTime, int days, CancellationToken cancellationToken) => throw Unused;
-            public Task<IReadOnlyList<TotalsDto>> GetNDayTotalsDtoTrustedAsync(string serialNumber, LocalDate todayInSiteLocalTime, int days, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<TotalsDto> GetTodayTotalsDtoTrustedAsync(string serialNumber, LocalDate todayInSiteLocalTime, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<IReadOnlyList<MonthlySiteDataDto>> GetMonthlySiteDataAsync(string userId, string serialNumber, LocalDate startDataLocal, LocalDate startQueryLocal, LocalDate endLocal, bool withPadding, CancellationToken cancellationToken) => throw Unused;
-            public Task<IReadOnlyList<DailySiteDataBigDto>> GetDailySiteDataAsync(string userId, string serialNumber, LocalDate startLocal, LocalDate endLocal, CancellationToken cancellationToken) => Task.FromResult((IReadOnlyList<DailySiteDataBigDto>)DailySiteData);
-            public Task<Watt> GetPVSize(string serialNumber) => Task.FromResult(PvSize);
-            public Task<ProductInfoAndOwner> GetProductWithOwnerAsync(string serialNumber, string currentUserId) => throw Unused;
-            public Task<SiteDeviceDto> GetDeviceInfoForAppDashboardAsync(string loggedInUserId, string serialNumber, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<ProductInfoLight> GetQuanotiaProductAsync(string serialNumber, string userId) => throw Unused;
-            public Task<List<ScheduleAuditDto>> GetActiveScheduleCreateAuditsTrustedAsync(string serialNumber) => throw Unused;
-            public Task<List<ScheduleInDbDto>> GetSchedulesAsync(string userId, string serialNumber, DateTime fromUtc, DateTime toUtc) => throw Unused;
-            public Task<int> DeleteScheduleTrustedAsync(string deletedById, string serialNumber, string scheduleId, string channel) => throw Unused;
-            public Task SaveScheduleTrustedAsync(string userId, string serialNumber, string scheduleId, ScheduleInfoDto schedule, string ianaTimeZoneId, string userNotes, string channel) => throw Unused;
-            public Task<Dictionary<ConfigurationType, AccessType>> GetProductAccessForUserAsync(ProductInfoLight product, QuanotiaUserFromDb userDetails, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<SiteAddressDto> GetSiteAddressIdsBySerialNumberAsync(string product) => throw Unused;
-            public Task<IEnumerable<SiteCoordinatorData>> GetSiteCoordinatorDataAsync(string serialNumber, string loggedInUserId) => throw Unused;
-            public Task<IEnumerable<SiteCoordinatorData>> GetSiteCoordinatorDataBySiteAsync(string siteId, string loggedInUserId) => throw Unused;
-            public Task<RenewableGaugeDto> GetRenewableGaugeTrustedAsync(string serialNumber, LocalDate todayInSiteLocalTime, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<SiteCoordinatorConfiguration> SetSiteCoordinatorDataAsync(SiteCoordinatorConfiguration siteData) => throw Unused;
-            public Task<List<InverterRoleSiteId>> GetSiteInforByProductNoPermissionCheckAsync(List<SetSiteCoordinatorDataInDto> siteData) => throw Unused;
-            public Task<int> RemoveProductFromSite(string serialNumber, string userId) => throw Unused;
-            public Task CleanUpUnusedSiteSubscriptionsAsync(string userId, string serialNumber) => throw Unused;
-            public Task SetNmiForProductAsync(string userId, string serialNumber, string nmi, bool forceFullSiteUpdate) => throw Unused;
-            public Task<DeviceTwinDiagDto> GetRossLatestDeviceTwinAsync(string loggedInUserId, string serialNumber) => throw Unused;
-            public Task<DeviceTwinDiagDto> GetRossDeviceTwinAtAsync(string loggedInUserId, string serialNumber, long epoch) => throw Unused;
-            public Task<List<DeviceTwinDiagDto>> GetRossDeviceTwinesInRangeAsync(string loggedInUserId, string serialNumber, long startEpoch, long endEpoch) => throw Unused;
-            public Task<List<CsipDnspDetailsDto>> GetCsipDnspDetailsAsync() => throw Unused;
-            public Task SetLatestMeterCheckResultTrustedAsync(string serialNumber, string result) => Task.FromResult(SavedMeterCheck = result);
-            public Task UpdateExplicitSettingsAsync(string loggedInUserId, string serialNumber, CancellationToken ct) => throw Unused;
-            public Task MakeReadyForWarrantyTrustedAsync(string serialNumber) => throw Unused;
         }
     }
 }

@@ -98,8 +98,13 @@ namespace Quanotia.Tests
             public List<SiteCoordinatorData> CoordinatorData = new();
             public List<InverterRoleSiteId> RoleSiteIds = new();
             public SiteCoordinatorConfiguration SavedCoordinators;
+            public List<DailySiteDataBigDto> DailySiteData;
+            public string SavedMeterCheck;
 
             public Task<Watt> GetPVSizeAsync(string serialNumber) => Task.FromResult(PvSize);
+            public Task<Watt> GetPVSize(string serialNumber) => Task.FromResult(PvSize);
+            public Task<IReadOnlyList<DailySiteDataBigDto>> GetDailySiteDataAsync(string userId, string serialNumber, LocalDate startLocal, LocalDate endLocal, CancellationToken cancellationToken) => Task.FromResult<IReadOnlyList<DailySiteDataBigDto>>(DailySiteData);
+            public Task SetLatestMeterCheckResultTrustedAsync(string serialNumber, string result) => Task.FromResult(SavedMeterCheck = result);
             public Task<TotalsDto> GetTodayTotalsDtoTrustedAsync(string serialNumber, LocalDate todayInSiteLocalTime, CancellationToken cancellationToken = default)
                 => Task.FromResult(Totals.GetValueOrDefault(serialNumber)?.FirstOrDefault(t => t.Date == todayInSiteLocalTime));
             public Task<IReadOnlyList<TotalsDto>> GetNDayTotalsDtoTrustedAsync(string serialNumber, LocalDate todayInSiteLocalTime, int days, CancellationToken cancellationToken = default)
@@ -138,8 +143,6 @@ namespace Quanotia.Tests
             Task<IEnumerable<LoadTypeDefinitionModel>> IProductDbRepository.GetLoadTypeDefinitionsAsync() => throw new NotImplementedException();
             Task<DailySiteTotalsDto> IProductDbRepository.GetTodaysDailyTotalsTrustedAsync(string serialNumber, LocalDate todayInSiteLocalTime, CancellationToken cancellationToken) => throw new NotImplementedException();
             Task<IReadOnlyList<DailySiteTotalsDto>> IProductDbRepository.GetNDayTotalsTrustedAsync(string serialNumber, LocalDate todayInSiteLocalTime, int days, CancellationToken cancellationToken) => throw new NotImplementedException();
-            Task<IReadOnlyList<DailySiteDataBigDto>> IProductDbRepository.GetDailySiteDataAsync(string userId, string serialNumber, LocalDate startLocal, LocalDate endLocal, CancellationToken cancellationToken) => throw new NotImplementedException();
-            Task<Watt> IProductDbRepository.GetPVSize(string serialNumber) => throw new NotImplementedException();
             Task<List<ScheduleAuditDto>> IProductDbRepository.GetActiveScheduleCreateAuditsTrustedAsync(string serialNumber) => throw new NotImplementedException();
             Task<List<ScheduleInDbDto>> IProductDbRepository.GetSchedulesAsync(string userId, string serialNumber, DateTime fromUtc, DateTime toUtc) => throw new NotImplementedException();
             Task<int> IProductDbRepository.DeleteScheduleTrustedAsync(string deletedById, string serialNumber, string scheduleId, string channel) => throw new NotImplementedException();
@@ -153,7 +156,6 @@ namespace Quanotia.Tests
             Task<DeviceTwinDiagDto> IProductDbRepository.GetRossDeviceTwinAtAsync(string loggedInUserId, string serialNumber, long epoch) => throw new NotImplementedException();
             Task<List<DeviceTwinDiagDto>> IProductDbRepository.GetRossDeviceTwinesInRangeAsync(string loggedInUserId, string serialNumber, long startEpoch, long endEpoch) => throw new NotImplementedException();
             Task<List<CsipDnspDetailsDto>> IProductDbRepository.GetCsipDnspDetailsAsync() => throw new NotImplementedException();
-            Task IProductDbRepository.SetLatestMeterCheckResultTrustedAsync(string serialNumber, string result) => throw new NotImplementedException();
             Task IProductDbRepository.UpdateExplicitSettingsAsync(string loggedInUserId, string serialNumber, CancellationToken ct) => throw new NotImplementedException();
             Task IProductDbRepository.MakeReadyForWarrantyTrustedAsync(string serialNumber) => throw new NotImplementedException();
             Task<ProductInfoAndOwner> IProductDbRepository.GetProductWithOwnerAsync(string serialNumber, string currentUserId) => throw new NotImplementedException();
@@ -396,6 +398,7 @@ namespace Quanotia.Tests
         internal class StatusStore : IStorageRepositoryFactory, IStorageRepository
         {
             public readonly Dictionary<(CloudPlatformType, string), List<SystemStatusWithTelemetry>> Statuses = new();
+            public List<SystemStatus> Data = new();
             private readonly StatusStore shared;
             private readonly CloudPlatformType platform;
             public StatusStore() { shared = this; }
@@ -406,7 +409,7 @@ namespace Quanotia.Tests
                 : Task.FromResult(shared.Statuses.GetValueOrDefault((platform, serialNumber)) ?? new List<SystemStatusWithTelemetry>());
             Task<List<string>> IStorageRepository.SaveTelemetryAsync(SystemStatus systemStatus, string rossTelemetry, string deviceTelemetry) => throw new NotImplementedException();
             Task IStorageRepository.SaveUnknownMessage(string deviceId, DateTime recordTime, string payload) => throw new NotImplementedException();
-            Task<List<SystemStatus>> IStorageRepository.GetDataInRangeAsync(string serialNumber, long startEpoch, long endEpoch) => throw new NotImplementedException();
+            public Task<List<SystemStatus>> GetDataInRangeAsync(string serialNumber, long startEpoch, long endEpoch) => Task.FromResult(shared.Data.ToList());
             Task<int> IStorageRepository.GetCountInRangeAsync(string serialNumber, long startEpoch, long endEpoch) => throw new NotImplementedException();
             Task<List<global::Quanotia.Contracts.Telemetry.Telemetries>> IStorageRepository.GetTelemetriesInRangeAsync(string serialNumber, long startEpoch, long endEpoch) => throw new NotImplementedException();
             Task<List<(SystemStatus, global::Quanotia.Contracts.Telemetry.RossTelemetry)>> IStorageRepository.GetSystemStatusAndRossTelemetryInRangeAsync(string serialNumber, long startEpoch, long endEpoch) => throw new NotImplementedException();
