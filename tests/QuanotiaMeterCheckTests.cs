@@ -294,7 +294,7 @@ namespace Quanotia.Tests
                 Inspector = new MeterCheckInspector(Clock, Logger, Checks, Products, Processor);
             }
 
-            public FakeClock Clock { get; } = new FakeClock();
+            public QuanotiaServicesTests.Clock Clock { get; } = new QuanotiaServicesTests.Clock { Now = Start };
             public QuanotiaServicesTests.Logger Logger { get; } = new QuanotiaServicesTests.Logger();
             public QuanotiaServicesTests.Specs Specs { get; } = new QuanotiaServicesTests.Specs();
             public MeterChecks Checks { get; } = new MeterChecks();
@@ -304,12 +304,6 @@ namespace Quanotia.Tests
             public Schedules Schedules { get; } = new Schedules();
             public MeterCheckProcessor Processor { get; }
             public MeterCheckInspector Inspector { get; }
-        }
-
-        internal class FakeClock : IClock
-        {
-            public Instant Now { get; set; } = Start;
-            public Instant GetCurrentInstant() => Now;
         }
 
         /// <summary>

@@ -29,13 +29,11 @@ namespace Dapper.Contrib.Extensions
         {
             var rowType = typeof(T);
             IEnumerable rows = new[] { entityToInsert };
-            if (entityToInsert is IEnumerable many && rowType != typeof(string))
+            if (entityToInsert is IEnumerable many)
             {
-                rowType = rowType.IsArray
-                    ? rowType.GetElementType()
-                    : rowType.GetInterfaces().Append(rowType)
-                        .First(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>))
-                        .GetGenericArguments()[0];
+                rowType = rowType.GetInterfaces().Append(rowType)
+                    .First(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>))
+                    .GetGenericArguments()[0];
                 rows = many;
             }
 
