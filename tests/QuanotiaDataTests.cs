@@ -6,6 +6,9 @@ using System.Threading.Tasks;
 using System.Threading;
 using System;
 using Dapper;
+using Microsoft.Extensions.Caching.Distributed;
+using Microsoft.Extensions.Caching.Memory;
+using Microsoft.Extensions.Options;
 using NodaTime.Text;
 using NodaTime;
 using Quanotia.Contracts.DeviceManagement;
@@ -15,6 +18,7 @@ using Quanotia.Contracts.ViewModels;
 using Quanotia.Dashboard.Cumulative;
 using Quanotia.Data.InternalModels;
 using Quanotia.Data.Models;
+using Quanotia.Data.Models.Telemetry;
 using Quanotia.Data.Repositories;
 using Quanotia.Data.Services;
 using Quanotia.Data;
@@ -88,6 +92,21 @@ namespace Quanotia.Tests
             var repository = new DeviceManagementRepository(new RowsDataHelper(tuples), null);
 
             Assert.Equal(expected, await repository.GetRossPairingsTrustedAsync("S1", "D1"));
+        }
+
+        // Job 5: batch reference data cached for every device of a batch is served without the
+        // database; a device that is not cached goes to it (here an unset connection string).
+        [Fact]
+        public async Task CachedBatchReferenceDataIsServedWithoutTheDatabase()
+        {
+            var cache = new MemoryDistributedCache(Options.Create(new MemoryDistributedCacheOptions()));
+            await cache.SetAsync(RepositoryCacheUtil.GetBatchReferenceDataCacheKey("D1"), new BatchReferenceData { DeviceId = "D1" }, new DistributedCacheEntryOptions());
+            var repository = new BatchTelemetryProcessorRepository(new QuanotiaServicesTests.Logger(), new BatchTelemetryProcessRepositoryConfiguration(string.Empty, 5), cache);
+
+            var data = await repository.GetBatchReferenceDataAsync(new List<DeviceAndEdgeIds> { new DeviceAndEdgeIds("E1", "D1") });
+
+            Assert.Equal("D1", data.Single().DeviceId);
+            await Assert.ThrowsAsync<InvalidOperationException>(() => repository.GetBatchReferenceDataAsync(new List<DeviceAndEdgeIds> { new DeviceAndEdgeIds("E2", "D2") }));
         }
 
         // Job 14: product and site status.
