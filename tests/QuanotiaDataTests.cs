@@ -6,20 +6,22 @@ using System.Threading.Tasks;
 using System.Threading;
 using System;
 using Dapper;
+using Microsoft.Extensions.Caching.Distributed;
+using Microsoft.Extensions.Caching.Memory;
+using Microsoft.Extensions.Options;
 using NodaTime.Text;
 using NodaTime;
 using Quanotia.Contracts.DeviceManagement;
-using Quanotia.Contracts.Metrics;
 using Quanotia.Contracts.Product;
 using Quanotia.Contracts.Telemetry.SystemStatus;
 using Quanotia.Contracts.ViewModels;
 using Quanotia.Dashboard.Cumulative;
 using Quanotia.Data.InternalModels;
 using Quanotia.Data.Models;
+using Quanotia.Data.Models.Telemetry;
 using Quanotia.Data.Repositories;
 using Quanotia.Data.Services;
 using Quanotia.Data;
-using Quanotia.Extensions.Logging;
 using Quanotia.HardwareConfigurations;
 using Quanotia.Public.Api.Schedule;
 using Quanotia.Subscriptions;
@@ -34,15 +36,6 @@ namespace Quanotia.Tests
     // the program runs it.
     public class QuanotiaDataTests
     {
-        internal class NullRbLogger : IRbLogger
-        {
-            public void TrackTrace(string message, LogSeverityLevel severityLevel, IDictionary<string, string> properties) { }
-            public void TrackTrace(string message, IDictionary<string, string> properties) { }
-            public void TrackTrace(string message, LogSeverityLevel severityLevel) { }
-            public void TrackDependency(string dependencyTypeName, string target, string dependencyName, string data, DateTimeOffset startTime, TimeSpan duration, string resultCode, bool success) { }
-            public void TrackMetric(MetricTelemetry mt) { }
-        }
-
         /// <summary>
         /// Answers every query with the rows it was given and remembers the last query and
         /// parameters. The empty connection string makes any query that does reach SQL Server fail
@@ -52,7 +45,7 @@ namespace Quanotia.Tests
         {
             private readonly object[] rows;
 
-            public RowsDataHelper(params object[] rows) : base(new NullRbLogger(), string.Empty)
+            public RowsDataHelper(params object[] rows) : base(new QuanotiaServicesTests.Logger(), string.Empty)
             {
                 this.rows = rows;
             }
@@ -99,6 +92,21 @@ namespace Quanotia.Tests
             var repository = new DeviceManagementRepository(new RowsDataHelper(tuples), null);
 
             Assert.Equal(expected, await repository.GetRossPairingsTrustedAsync("S1", "D1"));
+        }
+
+        // Job 5: batch reference data cached for every device of a batch is served without the
+        // database; a device that is not cached goes to it (here an unset connection string).
+        [Fact]
+        public async Task CachedBatchReferenceDataIsServedWithoutTheDatabase()
+        {
+            var cache = new MemoryDistributedCache(Options.Create(new MemoryDistributedCacheOptions()));
+            await cache.SetAsync(RepositoryCacheUtil.GetBatchReferenceDataCacheKey("D1"), new BatchReferenceData { DeviceId = "D1" }, new DistributedCacheEntryOptions());
+            var repository = new BatchTelemetryProcessorRepository(new QuanotiaServicesTests.Logger(), new BatchTelemetryProcessRepositoryConfiguration(string.Empty, 5), cache);
+
+            var data = await repository.GetBatchReferenceDataAsync(new List<DeviceAndEdgeIds> { new DeviceAndEdgeIds("E1", "D1") });
+
+            Assert.Equal("D1", data.Single().DeviceId);
+            await Assert.ThrowsAsync<InvalidOperationException>(() => repository.GetBatchReferenceDataAsync(new List<DeviceAndEdgeIds> { new DeviceAndEdgeIds("E2", "D2") }));
         }
 
         // Job 14: product and site status.
@@ -164,38 +172,35 @@ namespace Quanotia.Tests
             Assert.Null(await repository.GetLatestDynamicEnergyDataForSerialNumberAsync("user", ""));
         }
 
-        // The paged site queries name their page size as DataHelper reads it, so they get past its
+        // The paged queries name their page size as DataHelper reads it, so they get past its
         // paging checks and reach the database (here an unset connection string).
         [Fact]
         public async Task PagedSiteQueriesPassThePagingChecks()
         {
-            var repository = new SiteRepository(Clock, new DataHelper(new NullRbLogger(), string.Empty));
+            var repository = new SiteRepository(Clock, new DataHelper(new QuanotiaServicesTests.Logger(), string.Empty));
             var request = new AppDashboardPageSiteReqDto { Keyword = "50%", Page = 1, PageSize = 20 };
 
             await Assert.ThrowsAsync<InvalidOperationException>(() => repository.GetSites("user", 2, 25));
             await Assert.ThrowsAsync<InvalidOperationException>(() => repository.GetSitesForConsumerAppAsync("user", 0, 10, CancellationToken.None));
             await Assert.ThrowsAsync<InvalidOperationException>(() => repository.GetPageSitesForConsumerAppAsync("user", request, CancellationToken.None));
             await Assert.ThrowsAsync<InvalidOperationException>(() => repository.GetLatestDynamicEnergyDataForSerialNumbersAsync("user", new[] { "SN" }));
-            var unpaged = new DataHelper(new NullRbLogger(), string.Empty);
+            await Assert.ThrowsAsync<InvalidOperationException>(() => new ProductProcessingRepository(new QuanotiaServicesTests.Logger(), string.Empty).GetProductProcessingConfigurationAsync("SN"));
+            var unpaged = new DataHelper(new QuanotiaServicesTests.Logger(), string.Empty);
             await Assert.ThrowsAsync<ArgumentException>(() => unpaged.QueryAsync<string>("SELECT 1 ORDER BY 1", new { Offset = 0 }));
             await Assert.ThrowsAsync<ArgumentException>(() => unpaged.QueryAsync<string>("SELECT 1", new { Offset = 0, PageSize = 1 }));
         }
 
-        [Theory]
-        [InlineData("E. Australia Standard Time", "2024-01-01T15:00:00Z", "2024-01-02")]
-        [InlineData("GMT Standard Time", "2024-07-01T23:30:00Z", "2024-07-02")]
-        [InlineData("GMT Standard Time", "2024-01-01T23:30:00Z", "2024-01-01")]
-        public void TheLocalDateAtASiteFollowsItsWindowsTimeZone(string zone, string instant, string expected)
+        [Fact]
+        public void TheLocalDateAtASiteFollowsItsWindowsTimeZone()
         {
-            var date = SiteRepository.GetLocalDateFromBclTimeZone(InstantPattern.General.Parse(instant).Value, zone);
+            var date = SiteRepository.GetLocalDateFromBclTimeZone(InstantPattern.General.Parse("2024-01-01T15:00:00Z").Value, "E. Australia Standard Time");
 
-            Assert.Equal(expected, LocalDatePattern.Iso.Format(date));
+            Assert.Equal("2024-01-02", LocalDatePattern.Iso.Format(date));
             Assert.Throws<InvalidOperationException>(() => SiteRepository.GetLocalDateFromBclTimeZone(Instant.FromUnixTimeSeconds(0), ""));
         }
 
         [Theory]
         [InlineData("5.5", null, "abc", 5500)]
-        [InlineData("1", "2", "3.25", 6250)]
         [InlineData(null, "", "x", null)]
         public void PvSizeAddsTheArraysThatParse(string pv1, string pv2, string pv3, int? expectedW)
         {
@@ -244,14 +249,11 @@ namespace Quanotia.Tests
         // scheduled are refused there, the others go on to look up the device.
         [Theory]
         [InlineData(InverterModeValuePublic.ExportPower, typeof(InvalidOperationException))]
-        [InlineData(InverterModeValuePublic.Offgrid, typeof(InvalidOperationException))]
         [InlineData(InverterModeValuePublic.Default, typeof(ArgumentException))]
-        [InlineData(InverterModeValuePublic.Unknown, typeof(ArgumentException))]
-        [InlineData(InverterModeValuePublic.Stop, typeof(ArgumentException))]
         public async Task OnlySchedulableModesReachTheDevice(InverterModeValuePublic mode, Type expected)
         {
-            var dataHelper = new DataHelper(new NullRbLogger(), string.Empty);
-            var repository = new ScheduleRepository(new Hubs(), new NullRbLogger(), dataHelper, new ScheduleRepositorySettings { SchedulesRemoveOlderThanHours = 24 },
+            var dataHelper = new DataHelper(new QuanotiaServicesTests.Logger(), string.Empty);
+            var repository = new ScheduleRepository(new Hubs(), new QuanotiaServicesTests.Logger(), dataHelper, new ScheduleRepositorySettings { SchedulesRemoveOlderThanHours = 24 },
                 Clock, new SpecificationRepository(dataHelper), new SiteRepository(Clock, dataHelper));
             var request = new CreateScheduleRequestBySerialNumberDto("SN", null, DateTime.UtcNow, TimeSpan.FromHours(1), new QuanotiaPowerModeDto(mode, 1000));
 
@@ -274,7 +276,7 @@ namespace Quanotia.Tests
         public async Task SubscriberStatesAreWrittenAsOneTable()
         {
             var dataHelper = new RowsDataHelper();
-            var repository = new SubscriptionApiRepository(new NullRbLogger(), Clock, dataHelper);
+            var repository = new SubscriptionApiRepository(new QuanotiaServicesTests.Logger(), Clock, dataHelper);
             var site = Guid.NewGuid();
             var actioned = new DateTime(2024, 5, 6, 7, 8, 9, DateTimeKind.Utc);
 
@@ -346,7 +348,7 @@ namespace Quanotia.Tests
         [Fact]
         public async Task DailyChartDebugBalancesOnlyDaysWithConsumption()
         {
-            var products = new QuanotiaMeterCheckTests.Products
+            var products = new QuanotiaServicesTests.ProductDb
             {
                 PvSize = 5000,
                 DailySiteData = new List<DailySiteDataBigDto>

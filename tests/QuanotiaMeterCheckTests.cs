@@ -3,31 +3,17 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Threading;
 using System;
-using Cloud.Entities.EntityHelpers;
 using Newtonsoft.Json.Linq;
 using NodaTime;
-using Quanotia.Contracts.Api.Dashboard;
 using Quanotia.Contracts.Api.Settings.Models;
 using Quanotia.Contracts.Api.Settings;
-using Quanotia.Contracts.Api;
 using Quanotia.Contracts.Bluetooth.MeterTest;
 using Quanotia.Contracts.DeviceSettings;
-using Quanotia.Contracts.Metrics;
-using Quanotia.Contracts.Product;
 using Quanotia.Contracts.Telemetry.SystemStatus;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Contracts.ViewModels;
-using Quanotia.Dashboard;
-using Quanotia.Data.InternalModels;
-using Quanotia.Data.Models.DOEComplianceReport;
-using Quanotia.Data.Models.OperatingEnvelope;
-using Quanotia.Data.Models;
 using Quanotia.Data.Repositories;
-using Quanotia.Data.Services;
-using Quanotia.Data;
-using Quanotia.Extensions.Logging;
 using Quanotia.MeterCheck;
-using Quanotia.Public.Api.OperatingEnvelope;
 using Quanotia.Public.Api.Schedule;
 using Quanotia.Services;
 using Quanotia.Units;
@@ -37,7 +23,7 @@ namespace Quanotia.Tests
 {
     // Part 003: the meter check. A host polls MeterCheckProcessor.ProcessWaitingMeterCheckSteps; the
     // repositories, storage, schedules and device settings it works through are handed in by the
-    // library's caller, here by the small fakes at the end of this file.
+    // library's caller, here by the small fakes at the end of this file and those of the services tests.
     public class QuanotiaMeterCheckTests
     {
         private static readonly Instant Start = Instant.FromUtc(2026, 12, 14, 12, 0, 0);
@@ -92,7 +78,7 @@ namespace Quanotia.Tests
             for (var poll = 0; poll < 6 && world.Checks.Runs[runId].EndTimeUtc == null; poll++)
             {
                 world.Clock.Now += Duration.FromSeconds(30);
-                world.Storage.Statuses = new List<SystemStatus> { Status(world.Clock.Now.ToDateTimeUtc(), -500 * poll, gridP) };
+                world.Storage.Data = new List<SystemStatus> { Status(world.Clock.Now.ToDateTimeUtc(), -500 * poll, gridP) };
                 gridP -= 400;
                 await world.Processor.ProcessWaitingMeterCheckSteps();
             }
@@ -165,7 +151,7 @@ namespace Quanotia.Tests
             var stepStart = Start.ToDateTimeUtc();
             var run = Run("ImportPower", 1, stepStart, Ramp(1, 300, -200));
             var readings = gridReadings.Split(',', StringSplitOptions.RemoveEmptyEntries).Select(double.Parse).ToList();
-            world.Storage.Statuses = readings.Select((p, i) => Status(stepStart.AddSeconds(i), -800, p)).ToList();
+            world.Storage.Data = readings.Select((p, i) => Status(stepStart.AddSeconds(i), -800, p)).ToList();
             world.Clock.Now = Instant.FromDateTimeUtc(run.StepEndUtc.Value.AddSeconds(secondsPastStepEnd));
 
             var end = await world.Processor.CheckResultsOfPreviousStep(Settings(), run);
@@ -189,7 +175,7 @@ namespace Quanotia.Tests
             var world = new World();
             var run = Run("ImportPower", 0, Start.ToDateTimeUtc());
             run.State = MeterTestStateEnum.Queued;
-            world.Storage.Statuses = new List<SystemStatus> { Status(Start.ToDateTimeUtc(), inverterP, 250) };
+            world.Storage.Data = new List<SystemStatus> { Status(Start.ToDateTimeUtc(), inverterP, 250) };
             world.Clock.Now = Instant.FromDateTimeUtc(run.StepEndUtc.Value.AddSeconds(secondsPastStepEnd));
 
             var end = await world.Processor.CheckResultsOfPreviousStep(Settings(), run);
@@ -272,7 +258,9 @@ namespace Quanotia.Tests
 
             var prerequisites = await inspector.GetAnyPrerequisiteIssuesAsync("owner", "SN");
             Assert.Equal((false, MeterTestErrorCode.NeedsNoSolarQuanotia), (prerequisites.IsHealthy, prerequisites.ErrorCode));
+            world.Products.HasAccess = false;
             await Assert.ThrowsAsync<UnauthorizedAccessException>(() => inspector.GetAnyPrerequisiteIssuesAsync("stranger", "SN"));
+            world.Products.HasAccess = true;
             Assert.Null(await inspector.GetLatestRunStatusAsync("owner", "SN"));
 
             world.Checks.Status = Status(Start.ToDateTimeUtc(), 0, 100);
@@ -280,7 +268,9 @@ namespace Quanotia.Tests
             var runId = await inspector.LineUpNewRunAsync("owner", "SN");
             await Assert.ThrowsAsync<Exception>(() => inspector.LineUpNewRunAsync("owner", "SN"));
             await Assert.ThrowsAsync<UnauthorizedAccessException>(() => inspector.GetRunStatusAsync("owner", runId + 1));
+            world.Products.HasAccess = false;
             await Assert.ThrowsAsync<UnauthorizedAccessException>(() => inspector.CancelRunAsync("stranger", runId));
+            world.Products.HasAccess = true;
             Assert.Equal(MeterTestStateEnum.Queued, (await inspector.GetLatestRunStatusAsync("owner", "SN")).State);
 
             await inspector.CancelRunAsync("owner", runId);
@@ -299,25 +289,21 @@ namespace Quanotia.Tests
         {
             public World()
             {
-                Processor = new MeterCheckProcessor(Logger, Clock, new Specifications(), new DeviceSettings(), Checks, Storage, new Sites(), Envelopes, Products, Schedules);
+                Specs.Settings["SN"] = new DeviceInfoAndSettings(new RossReportedSettings(), new RossDesiredSettings(), null, new InverterIdentityCard("SN", null, null, (string)null, null), null);
+                Processor = new MeterCheckProcessor(Logger, Clock, Specs, new DeviceSettings(), Checks, Storage, new QuanotiaServicesTests.SiteRepo(), Envelopes, Products, Schedules);
                 Inspector = new MeterCheckInspector(Clock, Logger, Checks, Products, Processor);
             }
 
-            public FakeClock Clock { get; } = new FakeClock();
-            public Logger Logger { get; } = new Logger();
+            public QuanotiaServicesTests.Clock Clock { get; } = new QuanotiaServicesTests.Clock { Now = Start };
+            public QuanotiaServicesTests.Logger Logger { get; } = new QuanotiaServicesTests.Logger();
+            public QuanotiaServicesTests.Specs Specs { get; } = new QuanotiaServicesTests.Specs();
             public MeterChecks Checks { get; } = new MeterChecks();
-            public Storage Storage { get; } = new Storage();
-            public Envelopes Envelopes { get; } = new Envelopes();
-            public Products Products { get; } = new Products();
+            public QuanotiaServicesTests.StatusStore Storage { get; } = new QuanotiaServicesTests.StatusStore();
+            public QuanotiaServicesTests.Envelopes Envelopes { get; } = new QuanotiaServicesTests.Envelopes();
+            public QuanotiaServicesTests.ProductDb Products { get; } = new QuanotiaServicesTests.ProductDb();
             public Schedules Schedules { get; } = new Schedules();
             public MeterCheckProcessor Processor { get; }
             public MeterCheckInspector Inspector { get; }
-        }
-
-        internal class FakeClock : IClock
-        {
-            public Instant Now { get; set; } = Start;
-            public Instant GetCurrentInstant() => Now;
         }
 
         /// <summary>
@@ -369,76 +355,6 @@ namespace Quanotia.Tests
                     r.RunModeScheduleId, r.StepScheduleId, r.StepStartUtc, r.StepEndUtc, r.RequestedByUserId);
         }
 
-        internal class Logger : ILoggerService
-        {
-            public List<Exception> Exceptions { get; } = new List<Exception>();
-
-            public void TrackTrace(string message, LogSeverityLevel severityLevel, IDictionary<string, string> properties) { }
-            public void TrackTrace(string message, IDictionary<string, string> properties = null) { }
-            public void TrackTrace(string message, LogSeverityLevel severityLevel) { }
-            public void TrackDependency(string dependencyTypeName, string target, string dependencyName, string data, DateTimeOffset startTime, TimeSpan duration, string resultCode, bool success) { }
-            public void TrackMetric(MetricTelemetry mt) { }
-            public void Dispose() { }
-            public IDictionary<string, string> Properties { get; } = new Dictionary<string, string>();
-            public void Flush() { }
-            public void Debug(string message, CommonLoggingProperties properties) { }
-            public void Debug(string message, IDictionary<string, string>? properties = null) { }
-            public void Info(string message, CommonLoggingProperties properties) { }
-            public void Info(string message, IDictionary<string, string>? properties = null) { }
-            public void Warning(string message, CommonLoggingProperties properties) { }
-            public void Warning(string message, IDictionary<string, string>? properties = null) { }
-            public void Error(string message, CommonLoggingProperties properties) { }
-            public void Error(string message, IDictionary<string, string>? properties = null) { }
-            public void Critical(string message, CommonLoggingProperties properties) { }
-            public void Critical(string message, IDictionary<string, string>? properties = null) { }
-            public void Log(string message, LogSeverityLevel level, CommonLoggingProperties properties) { }
-            public void Log(string message, LogSeverityLevel level, IDictionary<string, string>? properties = null) { }
-            public void TrackEvent(string eventName, IDictionary<string, string>? properties = null, IDictionary<string, double>? metrics = null) { }
-            public void TrackException(Exception exception, CommonLoggingProperties properties, IDictionary<string, double>? metrics = null) => Exceptions.Add(exception);
-            public void TrackException(Exception exception, IDictionary<string, string>? properties = null, IDictionary<string, double>? metrics = null) => Exceptions.Add(exception);
-            public void TrackException(Exception exception, object? properties, IDictionary<string, double>? metrics = null) => Exceptions.Add(exception);
-            public void TrackMetric(string metricName, double metric, object? properties = null) { }
-        }
-
-        internal class Storage : IStorageRepositoryFactory, IStorageRepository
-        {
-            public List<SystemStatus> Statuses { get; set; } = new List<SystemStatus>();
-
-            public IStorageRepository GetStorageRepository(CloudPlatformType cloudPlatformName = CloudPlatformType.Azure) => this;
-            public Task<List<string>> SaveTelemetryAsync(SystemStatus systemStatus, string rossTelemetry, string deviceTelemetry) => throw Unused;
-            public Task SaveUnknownMessage(string deviceId, DateTime recordTime, string payload) => throw Unused;
-            public Task<List<SystemStatus>> GetDataInRangeAsync(string serialNumber, long startEpoch, long endEpoch) => Task.FromResult(Statuses.ToList());
-            public Task<int> GetCountInRangeAsync(string serialNumber, long startEpoch, long endEpoch) => throw Unused;
-            public Task<List<Telemetries>> GetTelemetriesInRangeAsync(string serialNumber, long startEpoch, long endEpoch) => throw Unused;
-            public Task<List<SystemStatusWithTelemetry>> GetSystemStatusWithTelemetryInRangeAsync(string serialNumber, long startEpoch, long endEpoch) => throw Unused;
-            public Task<List<(SystemStatus, RossTelemetry)>> GetSystemStatusAndRossTelemetryInRangeAsync(string serialNumber, long startEpoch, long endEpoch) => throw Unused;
-            public Task<List<RossTelemetry>> GetRossTelemetryInRangeAsync(string serialNumber, long startEpoch, long endEpoch) => throw Unused;
-            public Task<Telemetries> GetTelemetriesAtAsync(string serialNumber, long epoch) => throw Unused;
-            public Task<RossTelemetry> GetRossTelemetryAtAsync(string serialNumber, long epoch) => throw Unused;
-            public Task<string> GetRawRossTelemetryAtAsync(string serialNumber, long epoch) => throw Unused;
-            public Task<SystemStatus> GetSystemStatusAtAsync(string serialNumber, long epoch) => throw Unused;
-        }
-
-        internal class Specifications : ISpecificationRepository
-        {
-            private static readonly DesiredAndReported Settings = new DesiredAndReported("{}", "{}");
-
-            public Task<HardwareFirmwareSpecification> GetSpecAsync(string userId, string serialNumber) => throw Unused;
-            public Task<InstallationSpecification> GetInstallationSpecAsync(string userId, string serialNumber) => throw Unused;
-            public Task<DashboardBannerSpecification> GetDashboardBannerAsync(string userId, string serialNumber) => throw Unused;
-            public Task<DashboardBannerSpecification> GetDashboardBannerTrustedAsync(string serialNumber) => throw Unused;
-            public Task<(ModelInfo, DesiredAndReported)> GetModelInfoAsync(string userId, string serialNumber) => throw Unused;
-            public Task<DesiredAndReportedString> GetDesiredAndReported(string serialNumber) => throw Unused;
-            public Task<InverterIdentityCard> GetIdCardAsync(string userId, string serialNumber) => throw Unused;
-            public Task<InverterIdentityCard> GetIdCardTrustedAsync(string serialNumber) => throw Unused;
-            public Task<InverterIdCardWithDisplay> GetIdCardWithDisplayTrustedAsync(string serialNumber) => throw Unused;
-            public Task<bool> CheckInverterSuitableAsWarrantyReplacementAsync(string userId, string serialNumber) => throw Unused;
-            public Task<DeviceInfoAndSettings> GetDeviceInfoAndSettings(string userId, string serialNumber, DateTime? asOf = null) => throw Unused;
-            public Task<DeviceInfoAndSettings> GetDeviceInfoAndSettingsTrustedAsync(string serialNumber, DateTime? asOf = null) => Task.FromResult(new DeviceInfoAndSettings(Settings.Reported, Settings.Desired, null, new InverterIdentityCard(serialNumber, null, null, (string)null, null), null));
-            public Task<DeviceInfoAndSettings> GetDeviceInfoAndSettingsByDeviceTrustedAsync(string deviceId, DateTime? asOf = null) => throw Unused;
-            public Task<(string, string)> GetDisplayName(string serialNumber, string loggedInUserId) => throw Unused;
-        }
-
         internal class DeviceSettings : IDeviceSettingsService
         {
             public Task ApplyNewSiteSoftLimitsToDeviceAsync(string loggedInUserId, string publicSiteId, Watt? exportLimit, VoltAmps? generationLimit, bool treatNullAsUnlimited = true) => throw Unused;
@@ -474,149 +390,6 @@ namespace Quanotia.Tests
             public Task<IList<PowerModeSchedule>> GetAllPowerModeSchedulesForSerialNumberTrustedAsync(string serialNumber) => throw Unused;
             public Task UpdateScheduleEndTimeAsync(string userId, string serialNumber, string scheduleId, DateTime endTimeUtc) => Task.CompletedTask;
             public Task UpdateScheduleEndTimeTrustedAsync(string serialNumber, string scheduleId, DateTime endTimeUtc) => throw Unused;
-        }
-
-        internal class Sites : ISiteRepository
-        {
-            public Task<SiteForEnergyData> GetEnergyDataForOriginalPrimaryAsync(string userId, string publicSiteId) => throw Unused;
-            public Task<SiteForEnergyData> GetEnergyDataFromSerialNumberAsync(string userId, string serialNumber) => throw Unused;
-            public Task<SiteForDynamicEnergyData> GetLatestDynamicEnergyDataForOriginalPrimaryAsync(string userId, string publicSiteId) => throw Unused;
-            public Task<List<SiteForDynamicEnergyData>> GetLatestDynamicEnergyDataForOriginalPrimaryAsync(string userId, string[] publicSiteIds) => throw Unused;
-            public Task<(List<(string systemId, string nmi, string installationId)>, int)> GetSites(string userId, int page, int pageSize) => throw Unused;
-            public Task<IReadOnlyList<SiteSearchDto>> GetSitesForConsumerAppAsync(string userId, int page, int pageSize, CancellationToken cancellationToken) => throw Unused;
-            public Task<IReadOnlyList<SitePageSearchDto>> GetPageSitesForConsumerAppAsync(string userId, AppDashboardPageSiteReqDto request, CancellationToken cancellationToken) => throw Unused;
-            public Task<string> EnsureSiteIdTrustedAsync(string serialNumber, int installationId) => throw Unused;
-            public Task<string> GetPublicSiteIdAsync(string userId, string serialNumber, CancellationToken cancellationToken) => Task.FromResult("SITE");
-            public Task<string> GetPublicSiteIdTrustedAsync(string serialNumber, CancellationToken cancellationToken) => throw Unused;
-            public Task<bool> DoesUserHaveSiteAccessAsync(string userId, string siteSystemId, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<bool> DoesUserHaveSiteAccessAllProductsAsync(string userId, string publicSiteId, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<SiteSearchResultDto> GetSiteInfoForAppDashboardAsync(string userId, string publicSiteId, CancellationToken cancellationToken) => throw Unused;
-            public Task<SiteSearchResultDto> GetSiteInfoForAppDashboardTrustedAsync(string publicSiteId, CancellationToken cancellationToken) => throw Unused;
-            public Task<string> GetPrimaryProductForSiteAsync(string loggedInUserId, string publicSiteId, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<string> GetPrimaryProductForSiteTrustedAsync(string publicSiteId, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<List<InverterRoleSiteId>> GetInverterRolesForSiteTrustedAsync(string publicSiteId, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<List<BaseAboutDevice>> GetSiteDevicesBaseAsync(string publicSiteId, string loggedInUserId, CancellationToken cancellationToken) => throw Unused;
-            public Task<List<BaseAboutDevice>> GetSiteDevicesBaseTrustedAsync(string publicSiteId, CancellationToken cancellationToken) => throw Unused;
-            public Task<int?> GetInstallationIdTrustedAsync(string serialNumber) => throw Unused;
-            public Task<LocalDate?> GetSupportsLoadContributorsTrustedAsync(string publicSiteId) => throw Unused;
-            public Task<string> AddSiteIdTrustedAsync(string serialNumber, int installationId) => throw Unused;
-            public Task<InstallationDetails> GetInstallationDetailsTrustedAsync(int installationId, string callerName = "") => throw Unused;
-            public Task<string> GetBclTimeZoneIdForSiteAsync(string userId, string publicSiteId, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<IReadOnlyList<string>> GetActiveDevicesOnSiteAsync(string userId, string publicSiteId, CancellationToken cancellationToken) => throw Unused;
-            public Task<List<SiteProductInformationDto>> GetSiteInformationAsync(string userId, string publicSiteId, CancellationToken cancellationToken) => throw Unused;
-            public Task<LocalDate> GetLocalDateAtSiteAsync(string userId, string publicSiteId, CancellationToken cancellationToken) => throw Unused;
-            public Task<LocalDate?> GetInstallationLocalDateAtSiteAsync(string userId, string publicSiteId, CancellationToken cancellationToken) => throw Unused;
-            public Task<List<string>> GetPublicSiteIdByNmiAsync(string userId, string nmi, CancellationToken cancellationToken) => throw Unused;
-            public Task<List<string>> GetPublicSiteIdsByNmiAsync(string userId, string[] nmis, CancellationToken cancellationToken) => throw Unused;
-            public Task<string> GetNmiAsync(string id, string serialNumber, CancellationToken none) => throw Unused;
-            public Task<AddressDto> GetSiteAddressTrustedAsync(string siteSystemId) => throw Unused;
-            public Task<List<(string Serialnumber, DateTime? LatestDeviceVersionModifiedDate, string HardwareModelType, string PowerShareRole)>> GetSiteSerialNumbersAsync(string publicSiteId, string userId) => throw Unused;
-            public Task<List<SiteProductInformation>> GetSiteProductsForSnAsync(string serialNumber, string userId) => throw Unused;
-            public Task<SiteAccessOverview> GetSiteAccessCountAndFirstSiteAsync(string userId) => throw Unused;
-            public Task<SiteAccessDetails> GetSiteAccessDetailsAsync(string publicSiteId, string loggedInUserId) => throw Unused;
-            public Task<List<ProductInfoLightVM>> GetSiteProducts(string publicSiteId, string loggedInUserId) => throw Unused;
-            public Task<List<ProductInfoLightVM>> GetSiteProductsTrustedAsync(string publicSiteId) => throw Unused;
-            public Task<SiteForDynamicEnergyData> GetLatestDynamicEnergyDataForSerialNumberAsync(string userId, string serialNumber) => throw Unused;
-            public Task<List<SiteForDynamicEnergyData>> GetLatestDynamicEnergyDataForSerialNumbersAsync(string userId, string[] serialNumbers) => throw Unused;
-            public Task<List<InverterConfigurationData>> GetConfigurationsBySiteIds(string executingUserId, string[] siteIds) => throw Unused;
-            public Task<List<InverterConfigurationData>> GetConfigurationsBySerialNumbers(string executingUserId, string[] serialNumbers) => throw Unused;
-            public Task<List<InverterConfigurationData>> GetConfigurationsByNmis(string executingUserId, string[] nmis) => throw Unused;
-            public Task<SiteInfoDto> GetSiteInfoAsync(string loggedInUserId, string publicSiteId) => throw Unused;
-            public Task MergeProductsToSiteAsync(string siteId, string product) => throw Unused;
-            public Task<DateTime> GetLastConnectionTimeLocalAsync(string publicSiteId, string loggedInUserId) => throw Unused;
-            public Task<List<CollatedSiteProductInfo>> GetCollatedSitesOrProducts(string loggedInUserId) => throw Unused;
-            public Task<List<BatteryInverterInformationDto>> GetBatteryInfo(string userId, string publicSiteId) => throw Unused;
-            public Task<List<SiteCoordinatorSiteData>> GetSiteDataForSerialNumberAsync(string loggedInUserId, string serialNumber) => throw Unused;
-            public Task<List<InverterConfigurationData>> GetInverterData(string executingUserId, string[] serialNumbers) => throw Unused;
-            public Task<string> GetSiteLfdi(Guid? internalSiteId) => throw Unused;
-            public Task<SiteFeaturesDto> GetFeaturesForAppDashboardAsync(string userId, string publicSiteId) => throw Unused;
-        }
-
-        internal class Envelopes : IOperatingEnvelopeRepository
-        {
-            public List<CreateOperatingEnvelopeDto> Created { get; } = new List<CreateOperatingEnvelopeDto>();
-
-            public Task<List<SiteSubscriberConstraint>> GetSubscriberSiteConstraintsAsync(Guid siteId) => throw Unused;
-            public Task UpdateSiteConstraintsForSubscriptionAsync(Guid siteId, int subscriberId, IEnumerable<SiteSubscriberConstraint> cancelledConstraints, IEnumerable<SiteSubscriberConstraint> newConstraints) => throw Unused;
-            public Task<List<SiteForConstraintsRefresh>> GetSitesRequiringConstraintsRefreshAsync(DateTime utcNow) => throw Unused;
-            public Task<List<CreateOperatingEnvelopeResponseDto>> CreateOperatingEnvelopesAsync(string authenticatedRbUserId, List<CreateOperatingEnvelopeDto> requests, bool isNetworkLevel) => Task.FromResult(requests.Select(r => { Created.Add(r); return (CreateOperatingEnvelopeResponseDto)null; }).ToList());
-            public Task<List<CreateOperatingEnvelopeResponseDto>> CreateOperatingEnvelopesTrustedAsync(string authenticatedRbUserId, List<CreateOperatingEnvelopeDto> requests, bool isNetworkLevel) => throw Unused;
-            public Task<string> CreateOperatingEnvelopeAsync(string authenticatedRbUserId, CreateOperatingEnvelopeWithGroupRequestDto request, bool isNetworkLevel) => throw Unused;
-            public Task DeleteOperatingEnvelopeAsync(string authenticatedRbUserId, string eventId) => throw Unused;
-            public Task DeleteAllOperatingEnvelopesAsync(string productDbQuanotiaUserId) => throw Unused;
-            public Task UpdateOperatingEnvelopeEndTimeAsync(string authenticatedRbUserId, string eventId, DateTime endTimeUtc) => Task.CompletedTask;
-            public Task<List<GetOperatingEnvelopeDto>> GetOperatingEnvelopeForGroupAsync(string productDbQuanotiaUserId, string groupName, int? pastHours) => throw Unused;
-            public Task<List<GetOperatingEnvelopeDto>> GetOperatingEnvelopesForSiteAsync(string productDbQuanotiaUserId, IEnumerable<string> nmis, IEnumerable<string> siteIds, int? pastHours, string callerName = "") => throw Unused;
-            public Task<List<GetOperatingEnvelopeDto>> GetOperatingEnvelopesForEventIdAsync(string productDbQuanotiaUserId, string eventId, int? pastHours) => throw Unused;
-            public Task UpdateDOEComplianceReportRunAsync(DOEComplianceReportRun exportRun, CancellationToken cancellationToken) => throw Unused;
-            public Task<int> AddDOEComplianceReportRunAsync(string productDbQuanotiaUserId, DOEComplianceReportRun exportRun, CancellationToken cancellationToken) => throw Unused;
-            public Task<DOEComplianceReportRun?> GetAPendingDOEComplianceReportRunAsync(CancellationToken cancellationToken) => throw Unused;
-            public Task<DOEComplianceReportRun?> GetDOEComplianceReportRunAsync(string productDbQuanotiaUserId, Guid id, CancellationToken cancellationToken) => throw Unused;
-            public Task<List<DOEComplianceReportData>> GetDOEComplianceReportDataAsync(IEnumerable<string> publicSiteIds, CancellationToken cancellationToken) => throw Unused;
-            public Task<List<SiteBasics>> GetGroupSystemsAsync(string productDbQuanotiaUserId, string groupName) => throw Unused;
-            public Task UpdateGroupMembershipsAsync() => throw Unused;
-            public Task<List<OperatingEnvelopeForStatusReporting>> GetEnvelopesThatShouldHaveBeenActionedAsync(DateTime atUtc, TimeSpan gracePeriodForDeviceConfirmation) => throw Unused;
-            public Task SaveEnvelopeAcknowledgments(List<OperatingEnvelopeAcknowledgment> envelopeAcknowledgments) => throw Unused;
-        }
-
-        internal class Products : IProductDbRepository
-        {
-            public string SavedMeterCheck { get; private set; }
-            public Watt PvSize { get; set; }
-            public List<DailySiteDataBigDto> DailySiteData { get; set; }
-
-            public Task<List<string>> GetAccessibleSerialNumbersAsync(string userId, int page, int pageSize) => throw Unused;
-            public Task<bool> HasProductAccessAsync(string userId, string serialNumber, CancellationToken cancellationToken = default(CancellationToken)) => Task.FromResult(userId == "owner");
-            public Task<UserType> GetUserTypeTrustedAsync(string userId) => throw Unused;
-            public Task<bool> IsSupportUserAsync(string userId) => throw Unused;
-            public Task<bool> IsNonSupportUserAsync(string userId) => throw Unused;
-            public Task<List<SiteTelemetryDto>> GetActiveSitesAsync(int page, int pageSize) => throw Unused;
-            public Task AddUpdateLatestTelemetryAsync(List<SiteTelemetryDto> data) => throw Unused;
-            public Task<SupportPortalNotesViewModel> GetSupportNotesAsync(string loggedInUserId, string serialNumber) => throw Unused;
-            public Task SetSupportNotesAsync(string loggedInUserId, string serialNumber, SupportPortalNotesViewModel supportNotes) => throw Unused;
-            public Task TransferProductOwnershipAsync(string loggedInUserId, string serialNumber, string newOwnerUserId) => throw Unused;
-            public Task AddUpdateLatestDeviceVersionAsync(List<DeviceTwinInfo> reportedInfo) => throw Unused;
-            public Task<ProductDeleteCheckDetails> GetProductDetailsForDeleteCheckTrustedAsync(string serialNumber) => throw Unused;
-            public Task DeleteInverterTrustedAsync(string serialNumber) => throw Unused;
-            public Task<List<ProductEvent>> GetProductEventsAsync(string serialNumber, ProductEventTypeCodes typeCode) => throw Unused;
-            public Task<ElectricalConfiguration> GetElectricalConfigurationRoss1Async(string loggedInUserId, string serialNumber) => throw Unused;
-            public Task<IReadOnlyList<ProductDailyCacheModel>> GetNDayProductDailyCacheTrustedAsync(string serialNumber, LocalDate todayInSiteLocalTime, int days, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<ProductAccessOverview> GetProductAccessCountAndFirstProductAsync(string userId) => throw Unused;
-            public Task<List<ProductInfo>> GetQuanotiaProductsAsync(string userId) => throw Unused;
-            public Task<Watt> GetPVSizeAsync(string serialNumber) => Task.FromResult(PvSize);
-            public Task<TimeZoneInfoModel> GetTimeZoneInfoAsync(string userId, string serialNumber) => throw Unused;
-            public Task<IEnumerable<LoadTypeDefinitionModel>> GetLoadTypeDefinitionsAsync() => throw Unused;
-            public Task<DailySiteTotalsDto> GetTodaysDailyTotalsTrustedAsync(string serialNumber, LocalDate todayInSiteLocalTime, CancellationToken cancellationToken) => throw Unused;
-            public Task<IReadOnlyList<DailySiteTotalsDto>> GetNDayTotalsTrustedAsync(string serialNumber, LocalDate todayInSiteLocalTime, int days, CancellationToken cancellationToken) => throw Unused;
-            public Task<IReadOnlyList<TotalsDto>> GetNDayTotalsDtoTrustedAsync(string serialNumber, LocalDate todayInSiteLocalTime, int days, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<TotalsDto> GetTodayTotalsDtoTrustedAsync(string serialNumber, LocalDate todayInSiteLocalTime, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<IReadOnlyList<MonthlySiteDataDto>> GetMonthlySiteDataAsync(string userId, string serialNumber, LocalDate startDataLocal, LocalDate startQueryLocal, LocalDate endLocal, bool withPadding, CancellationToken cancellationToken) => throw Unused;
-            public Task<IReadOnlyList<DailySiteDataBigDto>> GetDailySiteDataAsync(string userId, string serialNumber, LocalDate startLocal, LocalDate endLocal, CancellationToken cancellationToken) => Task.FromResult((IReadOnlyList<DailySiteDataBigDto>)DailySiteData);
-            public Task<Watt> GetPVSize(string serialNumber) => Task.FromResult(PvSize);
-            public Task<ProductInfoAndOwner> GetProductWithOwnerAsync(string serialNumber, string currentUserId) => throw Unused;
-            public Task<SiteDeviceDto> GetDeviceInfoForAppDashboardAsync(string loggedInUserId, string serialNumber, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<ProductInfoLight> GetQuanotiaProductAsync(string serialNumber, string userId) => throw Unused;
-            public Task<List<ScheduleAuditDto>> GetActiveScheduleCreateAuditsTrustedAsync(string serialNumber) => throw Unused;
-            public Task<List<ScheduleInDbDto>> GetSchedulesAsync(string userId, string serialNumber, DateTime fromUtc, DateTime toUtc) => throw Unused;
-            public Task<int> DeleteScheduleTrustedAsync(string deletedById, string serialNumber, string scheduleId, string channel) => throw Unused;
-            public Task SaveScheduleTrustedAsync(string userId, string serialNumber, string scheduleId, ScheduleInfoDto schedule, string ianaTimeZoneId, string userNotes, string channel) => throw Unused;
-            public Task<Dictionary<ConfigurationType, AccessType>> GetProductAccessForUserAsync(ProductInfoLight product, QuanotiaUserFromDb userDetails, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<SiteAddressDto> GetSiteAddressIdsBySerialNumberAsync(string product) => throw Unused;
-            public Task<IEnumerable<SiteCoordinatorData>> GetSiteCoordinatorDataAsync(string serialNumber, string loggedInUserId) => throw Unused;
-            public Task<IEnumerable<SiteCoordinatorData>> GetSiteCoordinatorDataBySiteAsync(string siteId, string loggedInUserId) => throw Unused;
-            public Task<RenewableGaugeDto> GetRenewableGaugeTrustedAsync(string serialNumber, LocalDate todayInSiteLocalTime, CancellationToken cancellationToken = default(CancellationToken)) => throw Unused;
-            public Task<SiteCoordinatorConfiguration> SetSiteCoordinatorDataAsync(SiteCoordinatorConfiguration siteData) => throw Unused;
-            public Task<List<InverterRoleSiteId>> GetSiteInforByProductNoPermissionCheckAsync(List<SetSiteCoordinatorDataInDto> siteData) => throw Unused;
-            public Task<int> RemoveProductFromSite(string serialNumber, string userId) => throw Unused;
-            public Task CleanUpUnusedSiteSubscriptionsAsync(string userId, string serialNumber) => throw Unused;
-            public Task SetNmiForProductAsync(string userId, string serialNumber, string nmi, bool forceFullSiteUpdate) => throw Unused;
-            public Task<DeviceTwinDiagDto> GetRossLatestDeviceTwinAsync(string loggedInUserId, string serialNumber) => throw Unused;
-            public Task<DeviceTwinDiagDto> GetRossDeviceTwinAtAsync(string loggedInUserId, string serialNumber, long epoch) => throw Unused;
-            public Task<List<DeviceTwinDiagDto>> GetRossDeviceTwinesInRangeAsync(string loggedInUserId, string serialNumber, long startEpoch, long endEpoch) => throw Unused;
-            public Task<List<CsipDnspDetailsDto>> GetCsipDnspDetailsAsync() => throw Unused;
-            public Task SetLatestMeterCheckResultTrustedAsync(string serialNumber, string result) => Task.FromResult(SavedMeterCheck = result);
-            public Task UpdateExplicitSettingsAsync(string loggedInUserId, string serialNumber, CancellationToken ct) => throw Unused;
-            public Task MakeReadyForWarrantyTrustedAsync(string serialNumber) => throw Unused;
         }
     }
 }
