@@ -190,6 +190,33 @@ namespace Quanotia.Tests
             await Assert.ThrowsAsync<ArgumentException>(() => unpaged.QueryAsync<string>("SELECT 1", new { Offset = 0, PageSize = 1 }));
         }
 
+        /// <summary>Remembers the parameters and runs DataHelper's own query, paging checks and all.</summary>
+        internal class ParamsDataHelper : DataHelper
+        {
+            public ParamsDataHelper() : base(new QuanotiaServicesTests.Logger(), string.Empty) { }
+
+            public object LastParam { get; private set; }
+
+            public override Task<IEnumerable<T>> QueryAsync<T>(string query, object param, CancellationToken cancellationToken = default)
+            {
+                LastParam = param;
+                return base.QueryAsync<T>(query, param, cancellationToken);
+            }
+        }
+
+        // The alerts page binds a row offset under the name DataHelper reads, so page 3 of 25
+        // skips 75 rows and the query reaches the database with the paging clause appended.
+        [Fact]
+        public async Task TheAlertsPageIsPagedByRowOffset()
+        {
+            var dataHelper = new ParamsDataHelper();
+
+            await Assert.ThrowsAsync<InvalidOperationException>(() => new AlertsRepository(new QuanotiaServicesTests.Logger(), dataHelper).GetAlertsAsync(3, 25));
+
+            Assert.Equal("{ Offset = 75, PageSize = 25 }", dataHelper.LastParam.ToString());
+            Assert.Contains(SqlMapper.GetCachedSQL(), cached => cached.Item2.Contains("FROM Alert") && cached.Item2.EndsWith("DESC OFFSET @Offset ROWS FETCH NEXT @PageSize ROWS ONLY"));
+        }
+
         [Fact]
         public void TheLocalDateAtASiteFollowsItsWindowsTimeZone()
         {

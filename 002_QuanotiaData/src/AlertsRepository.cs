@@ -99,12 +99,11 @@ namespace Quanotia.Data
 
         public async Task<List<AlertModel>> GetAlertsAsync(int pageI, int pageSize)
         {
-            // PageIndex and PageSize are bound but the SQL does not use them, so all alerts are
-            // returned newest first.
+            // DataHelper appends the paging clause: Offset skips pageI whole pages, newest first.
             var data = await dataHelper.QueryAsync<AlertModel>(@"
                 SELECT Id, SerialNumber, State, MonitorCondition, MonitorConditionType FROM Alert
                 ORDER BY LastModifiedOnUtc DESC",
-                new { PageIndex = pageI, PageSize = pageSize }
+                new { Offset = pageI * pageSize, PageSize = pageSize }
                 ).ConfigureAwait(false);
             return data.ToList();
         }
