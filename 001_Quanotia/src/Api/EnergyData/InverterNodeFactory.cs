@@ -28,12 +28,11 @@ namespace Quanotia.Api.EnergyData
         {
             var systemStatus = dynamicInputs?.SystemStatus;
             var batteryModels = new List<string>();
-            // A null or non-positive batteryCount leaves the list empty. When positive,
-            // systemStatus and its Battery are dereferenced without a null check, so a count above
-            // zero with no battery status throws NullReferenceException.
+            // A null or non-positive batteryCount leaves the list empty. When positive, a missing
+            // status or battery block gives "Unknown" for the first slot.
             if (batteryCount > 0)
             {
-                batteryModels.Add(systemStatus.Battery.BatteryModel ?? "Unknown");
+                batteryModels.Add(systemStatus?.Battery?.BatteryModel ?? "Unknown");
                 if (batteryCount > 1)
                 {
                     // Only the first slot gets the reported model; every extra battery is padded
@@ -94,7 +93,7 @@ namespace Quanotia.Api.EnergyData
             var batteryModels = new List<string>();
             if (batteryCount > 0)
             {
-                batteryModels.Add(systemStatus.Battery.BatteryModel ?? "Unknown");
+                batteryModels.Add(systemStatus?.Battery?.BatteryModel ?? "Unknown");
                 if (batteryCount > 1)
                 {
                     batteryModels.AddRange(Enumerable.Range(0, batteryCount.Value - 1).Select(i => "Unknown"));
