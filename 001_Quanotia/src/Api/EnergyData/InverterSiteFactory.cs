@@ -104,14 +104,14 @@ namespace Quanotia.Api.EnergyData
             
             // Phase ids are taken from each entry's position in the original list, so the order of
             // grid.Phases fixes the published ids.
-            return grid.Phases.Select((phase, i) =>
+            return grid.Phases.Select((phase, i) => phase == null ? null :
                 GetPhase(
                     (PhaseId)i,
                     (Units.Watt?)BelowZeroOrZero(phase.P),
                     (Units.Watt?)AbsOfBelowZeroOrZero(phase.P),
                     (Units.Volt?)phase.V,
                     (Units.Ampere?)phase.I,
-                    phase.PowerFactor)).ToList();
+                    phase.PowerFactor)).Where(p => p != null).ToList();
         }
 
         /// <summary>
