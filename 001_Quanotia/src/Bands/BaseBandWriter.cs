@@ -61,7 +61,7 @@ namespace Quanotia.Bands
                 Type valueType = prop.PropertyType;
 
                 // while we're at it determine whether the type was nullable
-                if (valueType.GetGenericTypeDefinition() == typeof(Nullable<>))
+                if (valueType.IsGenericType && valueType.GetGenericTypeDefinition() == typeof(Nullable<>))
                 {
                     valueType = valueType.GetGenericArguments().FirstOrDefault();
                 }
@@ -644,7 +644,7 @@ namespace Quanotia.Bands
         protected void SetDateTime4BytesSAJ(string propertyName, ushort offsetInBytes, DateTime? value)
         {
             var name = RegisterName(propertyName);
-            if (offsetInBytes + 12 > Bytes.Length)
+            if (offsetInBytes + 8 > Bytes.Length)
             {
                 throw new OverflowException($"Target offset {offsetInBytes} + 6 is outside the safe index range of {Bytes.Length} for {GetBandName()}:{name}.");
             }
@@ -665,7 +665,7 @@ namespace Quanotia.Bands
 
             if (value != null)
             {
-                PendingWrites.Add(name, new WriteRegister(name, offsetInBytes, 12, value));
+                PendingWrites.Add(name, new WriteRegister(name, offsetInBytes, 8, value));
             }
             else
             {
