@@ -41,8 +41,8 @@ namespace Quanotia.Bands.Batteries
         public PylonAlarmState? CellTempAvgGroup1Status => NumberOfTempSensors44 < (byte)3 ? ((PylonAlarmState?)null) : new PylonAlarmState?((PylonAlarmState)GetU8(5 + NumberOfCells44));
         public PylonAlarmState? CellTempAvgGroup2Status => NumberOfTempSensors44 < (byte)4 ? ((PylonAlarmState?)null) : new PylonAlarmState?((PylonAlarmState)GetU8(6 + NumberOfCells44));
         public PylonAlarmState? CellTempAvgGroup3Status => NumberOfTempSensors44 < (byte)5 ? ((PylonAlarmState?)null) : new PylonAlarmState?((PylonAlarmState)GetU8(7 + NumberOfCells44));
-        public PylonAlarmState? MOSFETTempStatus => NumberOfTempSensors44 < (byte)2 ? ((PylonAlarmState?)null) : new PylonAlarmState?((PylonAlarmState)GetU8(8 + NumberOfCells44));
-        public PylonAlarmState? CellTempAvgGroup4Status => NumberOfTempSensors44 < (byte)6 ? ((PylonAlarmState?)null) : new PylonAlarmState?((PylonAlarmState)GetU8(9 + NumberOfCells44));
+        public PylonAlarmState? MOSFETTempStatus => NumberOfTempSensors44 < (byte)2 ? ((PylonAlarmState?)null) : new PylonAlarmState?((PylonAlarmState)GetU8(3 + NumberOfTempSensors44 + NumberOfCells44));
+        public PylonAlarmState? CellTempAvgGroup4Status => NumberOfTempSensors44 < (byte)6 ? ((PylonAlarmState?)null) : new PylonAlarmState?((PylonAlarmState)GetU8(8 + NumberOfCells44));
         public PylonAlarmState ModuleChargeCurrentStatus => (PylonAlarmState)GetU8(4 + NumberOfTempSensors44 + NumberOfCells44);
         public PylonAlarmState ModuleVoltageStatus => (PylonAlarmState)GetU8(5 + NumberOfTempSensors44 + NumberOfCells44);
         public PylonAlarmState ModuleDischargeCurrentStatus => (PylonAlarmState)GetU8(6 + NumberOfTempSensors44 + NumberOfCells44);
