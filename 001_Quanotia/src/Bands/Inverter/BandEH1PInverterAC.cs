@@ -193,7 +193,7 @@ namespace Quanotia.Bands.Inverter {
         }
         public Quanotia.Units.Celsius TempIGBT2 {
             get {
-                return GetU16<Quanotia.Units.Celsius>(74,Quanotia.Units.Celsius.Deci);
+                return GetS16<Quanotia.Units.Celsius>(74,Quanotia.Units.Celsius.Deci);
             }
         }
         public Quanotia.Units.Volt Volt2Vref {
