@@ -12,13 +12,13 @@ namespace Quanotia.Bands.Inverter {
 
         public Quanotia.Units.Volt Vac1 { get { var value = GetU16<Quanotia.Units.Volt>(0, Quanotia.Units.Volt.Deci); return value;  } }
         public Quanotia.Units.Frequency Fac1 { get { var value = GetU16<Quanotia.Units.Frequency>(2, Quanotia.Units.Frequency.Centi); return value;  } }
-        public Quanotia.Units.Watt PacL { get { var value = GetU16<Quanotia.Units.Watt>(4, Quanotia.Units.Watt.Unit); return value;  } }
+        public Quanotia.Units.Watt PacL { get { var value = GetS16<Quanotia.Units.Watt>(4, Quanotia.Units.Watt.Unit); return value;  } }
         public Quanotia.Contracts.Telemetry.InverterWorkMode ReadWorkMode { get { var value = (Quanotia.Contracts.Telemetry.InverterWorkMode)(byte)GetU16(6); return value;  } }
         public Quanotia.Contracts.Telemetry.InverterErrorMode InverterErrorMode { get { var value = (Quanotia.Contracts.Telemetry.InverterErrorMode)GetU32(8); return value;  } }
         public Quanotia.Units.Volt Line1AvgFaultValue { get { var value = GetU16<Quanotia.Units.Volt>(12, Quanotia.Units.Volt.Deci); return value;  } }
         public System.TimeSpan Line1AvgFaultTime { get { var value = GetU16(14, System.TimeSpan.FromMilliseconds(1.000000d)); return value;  } }
         public Quanotia.Units.Volt Line1VHighfaultValue { get { var value = GetU16<Quanotia.Units.Volt>(16, Quanotia.Units.Volt.Deci); return value;  } }
-        public System.TimeSpan Line1VHighfaultTime { get { var value = GetU16(18, System.TimeSpan.FromSeconds(1.000000d)); return value;  } }
+        public System.TimeSpan Line1VHighfaultTime { get { var value = GetU16(18, System.TimeSpan.FromMilliseconds(1.000000d)); return value;  } }
         public Quanotia.Units.Volt Line1VLowfaultValue { get { var value = GetU16<Quanotia.Units.Volt>(20, Quanotia.Units.Volt.Deci); return value;  } }
         public System.TimeSpan Line1VLowfaultTime { get { var value = GetU16(22, System.TimeSpan.FromMilliseconds(1.000000d)); return value;  } }
         public Quanotia.Units.Frequency Line1FHighfaultValueCom { get { var value = GetU16<Quanotia.Units.Frequency>(24, Quanotia.Units.Frequency.Centi); return value;  } }
