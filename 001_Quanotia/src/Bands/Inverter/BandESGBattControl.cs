@@ -64,7 +64,7 @@ namespace Quanotia.Bands.Inverter
         /// <summary>
         /// Battery Pack Current (-Ve Charging, +Ve Discharging)
         /// </summary>
-        public Quanotia.Units.Ampere WBMSBatCurrent { get { return GetU16<Quanotia.Units.Ampere>(14, Quanotia.Units.Ampere.Deci); } }
+        public Quanotia.Units.Ampere WBMSBatCurrent { get { return GetS16<Quanotia.Units.Ampere>(14, Quanotia.Units.Ampere.Deci); } }
 
         /// <summary>
         /// Battery SOC
