@@ -87,7 +87,7 @@ namespace Quanotia.Bands.Inverter
         public Watt PloadL2 => GetS32<Watt>(130, Watt.Unit);
         public Watt PloadL3 => GetS32<Watt>(134, Watt.Unit);
         public Watt BackUpLoadPower => GetS32<Watt>(138, Watt.Unit);
-        public Watt TotalLoadPower => GetS16<Watt>(142, Watt.Unit);
+        public Watt TotalLoadPower => GetS32<Watt>(142, Watt.Unit);
         public decimal UPSLoadPercent => GetU16(146) * (0.1M / 100);
         public Celsius InternalTemperature => GetS16<Celsius>(148, Celsius.Deci);
         public Celsius ModuleTemperature => GetS16<Celsius>(150, Celsius.Deci);
