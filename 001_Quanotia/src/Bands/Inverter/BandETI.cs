@@ -87,7 +87,7 @@ namespace Quanotia.Bands.Inverter
         /// <summary>
         /// EMS power setting, W, charge "-"/discharge "+"
         /// </summary>
-        public Watt EMSPowerSet => GetU16<Watt>(24, Watt.Unit);
+        public Watt EMSPowerSet => GetS16<Watt>(24, Watt.Unit);
 
         /// <summary>
         /// Battery BMS current limit factor
