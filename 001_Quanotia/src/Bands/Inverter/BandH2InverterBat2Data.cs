@@ -23,7 +23,7 @@ namespace Quanotia.Bands.Inverter
 		// Bat2Current BatteryP2Current (INTEGER): N1=2, I1=8, Factor=0.01, Unit=Milliampere, Flags=Generated|ReadOnly|HighResolution
 		public Quanotia.Units.Ampere Bat2Current {get => this.GetS16<Quanotia.Units.Ampere>(8, Quanotia.Units.Ampere.Centi);}
 		// Bat2SOC BatteryP2SOC (PERCENTAGE): N1=2, I1=10, Factor=0.1, Unit=NA, Flags=Generated|ReadOnly
-		public decimal Bat2SOC {get => (decimal)GetU16(10) * 0.0001M;}
+		public decimal Bat2SOC {get => (decimal)GetU16(10) * 0.1M;}
 		// Bat2Temperature BatteryP2Temperature (INTEGER): N1=2, I1=12, Factor=0.1, Unit=Celsius, Flags=Generated|ReadOnly
 		public Quanotia.Units.Celsius Bat2Temperature {get => this.GetS16<Quanotia.Units.Celsius>(12, Quanotia.Units.Celsius.Deci);}
 	}
