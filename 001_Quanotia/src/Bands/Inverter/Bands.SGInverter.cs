@@ -88,22 +88,22 @@ namespace Quanotia.Bands.Inverter
         public Quanotia.Units.Volt VoltageL3Avg => GetU16<Quanotia.Units.Volt>(34, Quanotia.Units.Volt.Deci); 
     
         /// <inheritdoc cref="Quanotia.Units.Ampere"/>
-        public Quanotia.Units.Ampere CurrentL3Max => GetU16<Quanotia.Units.Ampere>(36, Quanotia.Units.Ampere.Centi); 
+        public Quanotia.Units.Ampere CurrentL3Max => GetS16<Quanotia.Units.Ampere>(36, Quanotia.Units.Ampere.Centi); 
     
         /// <inheritdoc cref="Quanotia.Units.Ampere"/>
-        public Quanotia.Units.Ampere CurrentL3Min => GetU16<Quanotia.Units.Ampere>(38, Quanotia.Units.Ampere.Centi); 
+        public Quanotia.Units.Ampere CurrentL3Min => GetS16<Quanotia.Units.Ampere>(38, Quanotia.Units.Ampere.Centi); 
     
         /// <inheritdoc cref="Quanotia.Units.Ampere"/>
-        public Quanotia.Units.Ampere CurrentL3Avg => GetU16<Quanotia.Units.Ampere>(40, Quanotia.Units.Ampere.Centi); 
+        public Quanotia.Units.Ampere CurrentL3Avg => GetS16<Quanotia.Units.Ampere>(40, Quanotia.Units.Ampere.Centi); 
     
         /// <inheritdoc cref="Quanotia.Units.Watt"/>
-        public Quanotia.Units.Watt ActivePowerL3Max => GetU16<Quanotia.Units.Watt>(42, Quanotia.Units.Watt.Deci); 
+        public Quanotia.Units.Watt ActivePowerL3Max => GetS16<Quanotia.Units.Watt>(42, Quanotia.Units.Watt.Deci); 
     
         /// <inheritdoc cref="Quanotia.Units.Watt"/>
-        public Quanotia.Units.Watt ActivePowerL3Min => GetU16<Quanotia.Units.Watt>(44, Quanotia.Units.Watt.Deci); 
+        public Quanotia.Units.Watt ActivePowerL3Min => GetS16<Quanotia.Units.Watt>(44, Quanotia.Units.Watt.Deci); 
     
         /// <inheritdoc cref="Quanotia.Units.Watt"/>
-        public Quanotia.Units.Watt ActivePowerL3Avg => GetU16<Quanotia.Units.Watt>(46, Quanotia.Units.Watt.Deci); 
+        public Quanotia.Units.Watt ActivePowerL3Avg => GetS16<Quanotia.Units.Watt>(46, Quanotia.Units.Watt.Deci); 
     
         /// <inheritdoc cref="Quanotia.Units.VoltAmps"/>
         public Quanotia.Units.VoltAmps ApparentPowerL3Max => GetU16<Quanotia.Units.VoltAmps>(48, Quanotia.Units.VoltAmps.Deci); 
