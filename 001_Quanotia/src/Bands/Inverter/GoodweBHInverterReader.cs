@@ -399,14 +399,14 @@ namespace Quanotia.Bands.Inverter
         }
 
         /// <summary>
-        /// The value is read as milliseconds since the Unix epoch. The returned DateTime carries
+        /// The value is read as seconds since the Unix epoch. The returned DateTime carries
         /// the offset's clock time with Kind Unspecified.
         /// </summary>
         public static DateTime ConvertToEpoch(uint epoch)
         {
             try
             {
-                DateTimeOffset timeOffset = DateTimeOffset.FromUnixTimeMilliseconds(epoch);
+                DateTimeOffset timeOffset = DateTimeOffset.FromUnixTimeSeconds(epoch);
                 return timeOffset.DateTime;
             }
             catch (Exception)
@@ -417,19 +417,19 @@ namespace Quanotia.Bands.Inverter
         }
 
         /// <summary>
-        /// Inverse of ConvertToEpoch. It returns milliseconds since the Unix epoch, or 0 if
+        /// Inverse of ConvertToEpoch. It returns seconds since the Unix epoch, or 0 if
         /// conversion throws.
         /// </summary>
         public static uint ConvertFromEpoch(DateTime now)
         {
             try
             {
-                // Casting a DateTime to DateTimeOffset reads Local and Unspecified values as local
-                // time, so the Kind of the input shifts the result.
-                var time = (DateTimeOffset)now;
+                // Unspecified values are read as UTC, matching ConvertToEpoch. Local values are
+                // converted from local time.
+                var time = now.Kind == DateTimeKind.Unspecified ? new DateTimeOffset(now, TimeSpan.Zero) : (DateTimeOffset)now;
                 // The long result is narrowed to uint. In an unchecked context only the low 32
                 // bits are kept.
-                return (uint)time.ToUnixTimeMilliseconds();
+                return (uint)time.ToUnixTimeSeconds();
             }
             catch (Exception)
             {
