@@ -72,7 +72,7 @@ namespace Quanotia.Bands.Inverter
         public override bool IsGridDisconnected()
         {
             var band1 = InverterBridge.GetLatestBandDataFor<BandH2InverterRunningData1>(true);
-            return band1.InverterMode == InverterWorkModeH2.OffGrid;
+            return band1?.InverterMode == InverterWorkModeH2.OffGrid;
         }
 
         public override bool HasGroundFault()
