@@ -104,7 +104,7 @@ public class InverterTelemetryBridge : IInverterTelemetryBridge
         // appears among the latest frames.
         return !InverterBands.Where(b => !b.Value)
                              .Select(b => b.Key)
-                             .Except(GetAllLatestFrames()
+                             .Except((GetAllLatestFrames() ?? Enumerable.Empty<IDataFrame<IBand>>())
                                      .Select(f => f.Data.GetType()))
                              .Any();
     }
