@@ -67,10 +67,9 @@ namespace Quanotia.Bands.Inverter
         public override (NodaTime.Duration, Quanotia.Units.Watt)? GetTotalPVGenerationPower() => null;
 
         /// <summary>
-        /// Unlike its neighbours this throws on every call rather than returning null. Callers must
-        /// not reach it or must catch the exception.
+        /// Like its neighbours this returns null, as whether any PV is present is unknown.
         /// </summary>
-        public override bool? HasAnyPV() => throw null;
+        public override bool? HasAnyPV() => null;
 
         public override Quanotia.Units.Ampere? GetBatteryCurrentPositiveIsCharging() => null;
 
