@@ -106,14 +106,14 @@ namespace Cloud.Entities.EntityHelpers
 
             if (DateTimeUpdated != null)
             {
-                // DateTime is a value type, so this rebuild from Ticks produces the same instant
-                // but drops the Kind, leaving it Unspecified.
-                clone.DateTimeUpdated = new DateTime(DateTimeUpdated.Value.Ticks);
+                // DateTime is a value type, so this rebuild from Ticks and Kind produces the same
+                // instant with the same Kind.
+                clone.DateTimeUpdated = new DateTime(DateTimeUpdated.Value.Ticks, DateTimeUpdated.Value.Kind);
             }
 
             if (SetTime != null)
             {
-                clone.SetTime = new DateTime(SetTime.Value.Ticks);
+                clone.SetTime = new DateTime(SetTime.Value.Ticks, SetTime.Value.Kind);
             }
 
             clone.BatteryChargeSettingsAuto = (BattChargeSettings)BatteryChargeSettingsAuto?.Clone();
@@ -452,24 +452,10 @@ namespace Cloud.Entities.EntityHelpers
             {
                 return false;
             }
-            // Only the first four relay entries are compared; with fewer than four elements on
-            // either side this throws IndexOutOfRangeException, and any entries past four are
-            // ignored.
+            // Relay arrays are equal only when they have the same length and the same entries.
             if (RelayConnections != null && compareObj.RelayConnections != null)
             {
-                if (RelayConnections[0] != compareObj.RelayConnections[0])
-                {
-                    return false;
-                }
-                if (RelayConnections[1] != compareObj.RelayConnections[1])
-                {
-                    return false;
-                }
-                if (RelayConnections[2] != compareObj.RelayConnections[2])
-                {
-                    return false;
-                }
-                if (RelayConnections[3] != compareObj.RelayConnections[3])
+                if (!RelayConnections.SequenceEqual(compareObj.RelayConnections))
                 {
                     return false;
                 }
