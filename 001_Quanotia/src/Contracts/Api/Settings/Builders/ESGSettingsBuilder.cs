@@ -623,8 +623,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             TimeSpan duration,
             Units.Watt maxTestPower)
         {
-            // Removes all ended schedules before adding the meter check schedule, without bumping
-            // the schedule version here.
+            // Removes all ended schedules before adding the meter check schedule.
             RemoveSchedulesOlderThen(0);
 
             var emsBuilder = new EmsSettingsV2Desired(null,
@@ -679,6 +678,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                 builder);
             var jobj = JToken.FromObject(value, JsonSerializer.CreateDefault(QuanotiaFormattedJsonSettings));
             AddValue(DesiredPatch, "v2.schedules.schedules." + id, jobj);
+            UpdateScheduleVersion();
             return this;
         }
 
@@ -727,7 +727,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         private List<string> GetSchedulesOlderThan(int hoursOld)
         {
             var ret = new List<string>();
-            var existingSchedule = this.DeviceSettings?.Desired?.SettingsV2.ScheduleSettings?.Schedules;
+            var existingSchedule = this.DeviceSettings?.Desired?.SettingsV2?.ScheduleSettings?.Schedules;
             if (existingSchedule != null && existingSchedule.Any())
             {
                 foreach (var kvp in existingSchedule)
