@@ -1011,6 +1011,7 @@ public class ESGen2SettingsBuilder : SettingsBuilder<ESGen2SettingsReader, ESGen
         var jTokenSchedule = JToken.FromObject(schedule, serializer);
 
         AddValue(DesiredPatch, $"v2.schedules.schedules.{id}", jTokenSchedule);
+        UpdateScheduleVersion();
 
         return this;
     }
@@ -1076,7 +1077,7 @@ public class ESGen2SettingsBuilder : SettingsBuilder<ESGen2SettingsReader, ESGen
     private List<string> GetSchedulesOlderThan(int hoursOld)
     {
         var toRemove = new List<string>();
-        var schedules = DeviceSettings?.Desired?.SettingsV2.ScheduleSettings?.Schedules;
+        var schedules = DeviceSettings?.Desired?.SettingsV2?.ScheduleSettings?.Schedules;
         if (schedules != null && schedules.Any())
         {
             foreach (var kvp in schedules)
