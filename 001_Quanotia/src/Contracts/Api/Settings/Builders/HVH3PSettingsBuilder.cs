@@ -776,6 +776,8 @@ namespace Quanotia.Contracts.Api.Settings.Builders
 
             AddValue(DesiredPatch, $"v2.schedules.schedules.{id}", scheduleJson);
 
+            UpdateScheduleVersion();
+
             return this;
         }
 
@@ -841,7 +843,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         {
             var scheduleIds = new List<string>();
             ReadOnlyDictionary<string, ScheduleV2Dto> schedulesV2
-                = DeviceSettings?.Desired?.SettingsV2.ScheduleSettings?.Schedules;
+                = DeviceSettings?.Desired?.SettingsV2?.ScheduleSettings?.Schedules;
 
             if (schedulesV2 != null && schedulesV2.Any())
             {
