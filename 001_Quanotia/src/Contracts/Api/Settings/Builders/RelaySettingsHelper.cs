@@ -276,23 +276,21 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             // SmartRelaySettings rather than in per-relay schedule actions.
             if (dto.IdentityCard.HardwareConfig == "ESGen2")
             {
-                if (dto.Desired.SettingsV2.ScheduleSettings == null) { yield break; }
+                if (dto.Desired.SettingsV2?.ScheduleSettings == null) { yield break; }
                 // Only schedules with a start and an end are kept. ESGen2 schedules are never
                 // treated as recurring, so days of week are left null when mapped.
                 var schedules = dto.Desired.SettingsV2?.ScheduleSettings?.Schedules
                     ?.Where(x => x.Value != null)
                     .Where(x => CurrentOrFutureScheduleESGEN2(x.Value, utcNow))
-                    .Where(x => x.Value.DesiredScheduledSettings.SmartRelaySettings.Relay1ControlMode != null
-                                || x.Value.DesiredScheduledSettings.SmartRelaySettings.Relay2ControlMode != null
-                                || x.Value.DesiredScheduledSettings.SmartRelaySettings.Relay3ControlMode != null
-                                || x.Value.DesiredScheduledSettings.SmartRelaySettings.Relay4ControlMode != null
+                    .Where(x => x.Value.DesiredScheduledSettings.SmartRelaySettings?.Relay1ControlMode != null
+                                || x.Value.DesiredScheduledSettings.SmartRelaySettings?.Relay2ControlMode != null
+                                || x.Value.DesiredScheduledSettings.SmartRelaySettings?.Relay3ControlMode != null
+                                || x.Value.DesiredScheduledSettings.SmartRelaySettings?.Relay4ControlMode != null
                     )
                     .Where(x => IsValidUtcScheduleESGEN2(x.Value))
                     ?? new Dictionary<string, ScheduleV2Dto>();
 
                 Dictionary<int, IEnumerable<KeyValuePair<Guid, ScheduleInfoDto>>> schedulesByRelayId = new Dictionary<int, IEnumerable<KeyValuePair<Guid, ScheduleInfoDto>>>();
-
-                var scheduleList = new List<KeyValuePair<Guid, ScheduleInfoDto>>();
 
                 foreach (var schedule in schedules)
                 {
@@ -309,23 +307,21 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                         actionName: null,
                         actionParameter: 0));
 
-                    scheduleList.Add(scheduleKvp);
-
                     if ((schedule.Value.DesiredScheduledSettings.SmartRelaySettings?.Relay1ControlMode) != null)
                     {
-                        schedulesByRelayId[1] = scheduleList;
+                        AddScheduleForRelay(schedulesByRelayId, 1, scheduleKvp);
                     }
                     if ((schedule.Value.DesiredScheduledSettings.SmartRelaySettings?.Relay2ControlMode) != null)
                     {
-                        schedulesByRelayId[2] = scheduleList;
+                        AddScheduleForRelay(schedulesByRelayId, 2, scheduleKvp);
                     }
                     if ((schedule.Value.DesiredScheduledSettings.SmartRelaySettings?.Relay3ControlMode) != null)
                     {
-                        schedulesByRelayId[3] = scheduleList;
+                        AddScheduleForRelay(schedulesByRelayId, 3, scheduleKvp);
                     }
                     if ((schedule.Value.DesiredScheduledSettings.SmartRelaySettings?.Relay4ControlMode) != null)
                     {
-                        schedulesByRelayId[4] = scheduleList;
+                        AddScheduleForRelay(schedulesByRelayId, 4, scheduleKvp);
                     }
                 }
 
@@ -491,6 +487,16 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             return schedule.StartAtUtc.HasValue && schedule.EndAtUtc.HasValue;
         }
 
+        private static void AddScheduleForRelay(Dictionary<int, IEnumerable<KeyValuePair<Guid, ScheduleInfoDto>>> byRelay, int relayNumber1Based, KeyValuePair<Guid, ScheduleInfoDto> schedule)
+        {
+            if (!byRelay.TryGetValue(relayNumber1Based, out var list))
+            {
+                list = new List<KeyValuePair<Guid, ScheduleInfoDto>>();
+                byRelay[relayNumber1Based] = list;
+            }
+            ((List<KeyValuePair<Guid, ScheduleInfoDto>>)list).Add(schedule);
+        }
+
         private static SmartRelayDto MapSmartRelay(DeviceInfoAndSettings dto, DateTime utcNow)
         {
             string relayName = null;
@@ -505,7 +511,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                 mode = Map(dto.Desired.SettingsV2?.SmartRelaySettings?.Mode);
             }
             else
-            if (version.SupportsSmartLoadControl && !version.IsEmsAny)
+            if ((version?.SupportsSmartLoadControl ?? false) && !version.IsEmsAny)
             {
                 relayName = dto.Desired.SmartRelaySettings?.Name;
                 installed = dto.Desired.SmartRelaySettings?.Installed;
