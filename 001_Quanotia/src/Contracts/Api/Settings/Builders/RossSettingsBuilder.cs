@@ -80,10 +80,10 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             // New settings are numbered after the highest existing index so they never overwrite a
             // kept entry. Keys that are not numbers count as 0. For example, keys "1", "3" and "x"
             // give 3, so two new settings land at "4" and "5". With no entries they start at "1".
-            var maxManagedIndex = desired.InverterSettings.ManagedSettings
+            var maxManagedIndex = desired.InverterSettings?.ManagedSettings?
                 .Select(x => int.TryParse(x.Key, out int parsedIndex) ? parsedIndex : 0)
                 .DefaultIfEmpty(0)
-                .Max();
+                .Max() ?? 0;
 
             foreach (var setting in expectedSettings)
             {
