@@ -622,7 +622,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         private List<string> GetSchedulesOlderThan(int hoursOld)
         {
             var schedulesToClean = new List<string>();
-            var desiredSchedules = this.DeviceSettings?.Desired?.SettingsV2.ScheduleSettings?.Schedules;
+            var desiredSchedules = this.DeviceSettings?.Desired?.SettingsV2?.ScheduleSettings?.Schedules;
             if (desiredSchedules != null && desiredSchedules.Any())
             {
                 foreach (var desiredSchedule in desiredSchedules)
