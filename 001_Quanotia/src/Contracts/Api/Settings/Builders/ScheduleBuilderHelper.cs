@@ -292,7 +292,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                     scheduleIdsToRemove,
                     scheduleVersion,
                     localTimeZone,
-                    dto.Desired?.SettingsV2.SmartRelaySettings);
+                    dto.Desired?.SettingsV2?.SmartRelaySettings);
 
                 pendingUpdates.ToList().ForEach(transform => transform.Invoke(deviceSettingsPatch));
             }
