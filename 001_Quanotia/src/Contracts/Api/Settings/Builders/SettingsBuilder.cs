@@ -122,11 +122,10 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         {
             get
             {
-                // SoftwareVersion is dereferenced without a null check, so an identity card with
-                // no software version throws here.
+                // An identity card with no software version passes a null version string.
                 ModelInfo info = new ModelInfo(this.HardwareModel,
                                                this.DeviceSettings?.IdentityCard?.FirmwareVersion,
-                                               this.DeviceSettings?.IdentityCard?.SoftwareVersion.RossVersionNumber.ToString());
+                                               this.DeviceSettings?.IdentityCard?.SoftwareVersion?.RossVersionNumber?.ToString());
 
                 HardwareFirmwareSpecification hardwareFirmwareSpecification = SpecificationFactory.Get(info);
                 return hardwareFirmwareSpecification;
