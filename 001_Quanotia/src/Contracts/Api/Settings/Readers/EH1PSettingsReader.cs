@@ -212,12 +212,11 @@ namespace Quanotia.Contracts.Api.Settings.Readers
 
 		(int, int) GetSiteGenerationLimitRange(Telemetry.Enums.GoodWeSiteGenerationLimitType? limitType)
 		{
-			// Both entries of each pair come from the same minimum default, so the returned min
-			// and max are equal for every limit type.
+			// Each pair holds the minimum and maximum defaults for the limit type.
 			return limitType switch
 			{
-				Telemetry.Enums.GoodWeSiteGenerationLimitType.HardLimit => (ProductModelDefaults.MinSiteGenerationPowerHardVA.AsInt(), ProductModelDefaults.MinSiteGenerationPowerHardVA.AsInt()),
-				_ => (ProductModelDefaults.MinSiteGenerationPowerSoftVA.AsInt(), ProductModelDefaults.MinSiteGenerationPowerSoftVA.AsInt()),
+				Telemetry.Enums.GoodWeSiteGenerationLimitType.HardLimit => (ProductModelDefaults.MinSiteGenerationPowerHardVA.AsInt(), ProductModelDefaults.MaxSiteGenerationPowerHardVA.AsInt()),
+				_ => (ProductModelDefaults.MinSiteGenerationPowerSoftVA.AsInt(), ProductModelDefaults.MaxSiteGenerationPowerSoftVA.AsInt()),
 
 			};
 		}
