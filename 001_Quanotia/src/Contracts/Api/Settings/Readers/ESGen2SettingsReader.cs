@@ -849,10 +849,10 @@ namespace Quanotia.Contracts.Api.Settings.Readers
         {
             if (limitType == GoodWeSiteGenerationLimitType.HardLimit)
             {
-                return (ProductModelDefaults.MinSiteGenerationPowerHardVA.AsInt(), ProductModelDefaults.MinSiteGenerationPowerHardVA.AsInt());
+                return (ProductModelDefaults.MinSiteGenerationPowerHardVA.AsInt(), ProductModelDefaults.MaxSiteGenerationPowerHardVA.AsInt());
             }
 
-            return (ProductModelDefaults.MinSiteGenerationPowerSoftVA.AsInt(), ProductModelDefaults.MinSiteGenerationPowerSoftVA.AsInt());
+            return (ProductModelDefaults.MinSiteGenerationPowerSoftVA.AsInt(), ProductModelDefaults.MaxSiteGenerationPowerSoftVA.AsInt());
         }
 
         internal static GoodWeSiteGenerationLimitType? ParseGenerationLimitType(string value)
