@@ -271,8 +271,8 @@ namespace Quanotia.Contracts.Api.Settings.Readers
         {
             return limitType switch
             {
-                GoodWeSiteGenerationLimitType.HardLimit => (ProductModelDefaults.MinSiteGenerationPowerHardVA.AsInt(), ProductModelDefaults.MinSiteGenerationPowerHardVA.AsInt()),
-                _ => (ProductModelDefaults.MinSiteGenerationPowerSoftVA.AsInt(), ProductModelDefaults.MinSiteGenerationPowerSoftVA.AsInt())
+                GoodWeSiteGenerationLimitType.HardLimit => (ProductModelDefaults.MinSiteGenerationPowerHardVA.AsInt(), ProductModelDefaults.MaxSiteGenerationPowerHardVA.AsInt()),
+                _ => (ProductModelDefaults.MinSiteGenerationPowerSoftVA.AsInt(), ProductModelDefaults.MaxSiteGenerationPowerSoftVA.AsInt())
             };
         }
 
