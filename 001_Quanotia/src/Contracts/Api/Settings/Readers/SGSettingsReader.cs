@@ -128,7 +128,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             switch (source)
             {
                 case UniveralSettingSource.Intent:
-                    return new PowerFactorSettingsDto(DeviceSettings?.Intent.PowerFactorMinus1To1);
+                    return new PowerFactorSettingsDto(DeviceSettings?.Intent?.PowerFactorMinus1To1);
                 case UniveralSettingSource.Reported:
                     return new PowerFactorSettingsDto(ToDecimal(DeviceSettings?.Reported?.SettingsV2?.InverterSettings?.TryGetStringValue("PowerFactorSetting")));
                 default:
@@ -329,12 +329,12 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             switch (source)
             {
                 case UniveralSettingSource.Intent:
-                    return new GridProfileSettingsDto(DeviceSettings?.Intent.GridSafetyProfileId, DeviceSettings?.Intent.GridSafetyProfileCorrelationId);
+                    return new GridProfileSettingsDto(DeviceSettings?.Intent?.GridSafetyProfileId, DeviceSettings?.Intent?.GridSafetyProfileCorrelationId);
                 case UniveralSettingSource.Reported:
-                    // Reported dereferences Reported without a null check, unlike the Desired
+                    // Reported is read with the same null checks as the Desired
                     // branch.
-                    return new GridProfileSettingsDto(ToGuid(DeviceSettings?.Reported.SettingsV2?.EmsSettings?.GridProfileId),
-                        DeviceSettings?.Reported.SettingsV2?.EmsSettings?.GridProfileCorrelationId);
+                    return new GridProfileSettingsDto(ToGuid(DeviceSettings?.Reported?.SettingsV2?.EmsSettings?.GridProfileId),
+                        DeviceSettings?.Reported?.SettingsV2?.EmsSettings?.GridProfileCorrelationId);
                 default:
                     return new GridProfileSettingsDto(ToGuid(DeviceSettings?.Desired?.SettingsV2?.EmsSettings?.GridProfileId),
                         DeviceSettings?.Desired?.SettingsV2?.EmsSettings?.GridProfileCorrelationId);
@@ -369,7 +369,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             switch (source)
             {
                 case UniveralSettingSource.Intent:
-                    return DeviceSettings?.Intent.RelaySettings;
+                    return DeviceSettings?.Intent?.RelaySettings;
                 case UniveralSettingSource.Reported:
                     // This inverter exposes a single relay. When no name is stored it is called
                     // "Relay 1", and its active state is a numeric flag parsed by ToBool.
