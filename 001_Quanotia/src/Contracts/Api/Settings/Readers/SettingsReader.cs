@@ -96,9 +96,9 @@ namespace Quanotia.Contracts.Api.Settings.Readers
         {
             get
             {
-                // SoftwareVersion is dereferenced without a null check. A present identity card
-                // that has no software version throws here rather than giving null.
-                var modelInfo = new ModelInfo(HardwareModel, DeviceSettings?.IdentityCard?.FirmwareVersion, DeviceSettings?.IdentityCard?.SoftwareVersion.RossVersionNumber.ToString());
+                // A present identity card that has no software version gives null here, the same
+                // as a missing identity card.
+                var modelInfo = new ModelInfo(HardwareModel, DeviceSettings?.IdentityCard?.FirmwareVersion, DeviceSettings?.IdentityCard?.SoftwareVersion?.RossVersionNumber?.ToString());
                 var spec = SpecificationFactory.Get(modelInfo);
                 return spec;
             } 
