@@ -52,7 +52,11 @@ namespace Quanotia.Contracts.Api.Settings
         public bool Equals(SiteLimits other)
         {
             return FunctionalSiteExportLimitW == other.FunctionalSiteExportLimitW &&
-                   FunctionalSiteGenerationLimitVA == other.FunctionalSiteGenerationLimitVA;
+                   SoftSiteExportLimitW == other.SoftSiteExportLimitW &&
+                   HardSiteExportLimitW == other.HardSiteExportLimitW &&
+                   FunctionalSiteGenerationLimitVA == other.FunctionalSiteGenerationLimitVA &&
+                   SoftSiteGenerationLimitVA == other.SoftSiteGenerationLimitVA &&
+                   HardSiteGenerationLimitVA == other.HardSiteGenerationLimitVA;
         }
 
         public override int GetHashCode()
