@@ -787,18 +787,18 @@ namespace Quanotia.Contracts.Bluetooth
             var acLoadShort = BinaryPrimitives.ReadInt16LittleEndian( bytes.Slice( 16, 2 ).Span );
             var backupLoadShort = BinaryPrimitives.ReadInt16LittleEndian( bytes.Slice( 18, 2 ).Span );
 
-            // Powers come back as whole values already clamped to the int16 range. The ages are
-            // passed as plain seconds.
+            // Powers come back as whole values already clamped to the int16 range. An age of
+            // ushort.MaxValue decodes as Duration.MaxValue; other ages are plain seconds.
             return new InstallerAppSystemStatusDto( soc,
                                                     (Watt) batteryShort,
                                                     (Watt) gridShort,
                                                     (Watt) solarShort,
                                                     (Watt) acLoadShort,
                                                     (Watt) backupLoadShort,
-                                                    Duration.FromSeconds( bandBAge ),
-                                                    Duration.FromSeconds( bandCAge ),
-                                                    Duration.FromSeconds( bandDAge ),
-                                                    Duration.FromSeconds( bandEAge ) );
+                                                    bandBAge == ushort.MaxValue ? Duration.MaxValue : Duration.FromSeconds( bandBAge ),
+                                                    bandCAge == ushort.MaxValue ? Duration.MaxValue : Duration.FromSeconds( bandCAge ),
+                                                    bandDAge == ushort.MaxValue ? Duration.MaxValue : Duration.FromSeconds( bandDAge ),
+                                                    bandEAge == ushort.MaxValue ? Duration.MaxValue : Duration.FromSeconds( bandEAge ) );
         }
 
         /// <summary>
@@ -920,11 +920,11 @@ namespace Quanotia.Contracts.Bluetooth
 
         public static AvailableWifiNetworkDto DecodeWifiNetwork( ReadOnlyMemory<byte> bytes )
         {
-            // A one-byte payload is the "no SSID" form. It decodes as all zeros with a null SSID,
-            // and the remaining count byte is ignored.
+            // A one-byte payload is the "no SSID" form. It decodes with the remaining count, a null
+            // SSID and all other fields zero.
             if ( bytes.Span.Length == 1 )
             {
-                return new AvailableWifiNetworkDto( 0, 0, 0, 0, null );
+                return new AvailableWifiNetworkDto( bytes.Span[ 0 ], 0, 0, 0, null );
             }
 
             var networksRemaining = bytes.Span[ 0 ];
