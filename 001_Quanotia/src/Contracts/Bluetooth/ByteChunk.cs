@@ -76,7 +76,8 @@ namespace Quanotia.Contracts.Bluetooth
 		{
 			var hashCode = -1072477496;
 			hashCode = hashCode * -1521134295 + this.Index.GetHashCode();
-			hashCode = hashCode * -1521134295 + EqualityComparer<byte[]>.Default.GetHashCode(this.Data);
+			foreach (var b in this.Data)
+				hashCode = hashCode * -1521134295 + b;
 			return hashCode;
 		}
 		#endregion
