@@ -75,7 +75,7 @@ namespace Quanotia.Contracts.Bluetooth.MeterTest
             hashCode = hashCode * -1521134295 + this.EstimatedTimeRemaining.GetHashCode();
             hashCode = hashCode * -1521134295 + this.State.GetHashCode();
             hashCode = hashCode * -1521134295 + this.Results.GetSequenceHashCode();
-            hashCode = hashCode * -1521134295 + EqualityComparer<Instant?>.Default.GetHashCode(this.StartedUtc);
+            hashCode = hashCode * -1521134295 + EqualityComparer<long?>.Default.GetHashCode(this.StartedUtc?.ToUnixTimeSeconds());
             hashCode = hashCode * -1521134295 + this.ErrorCode.GetHashCode();
             return hashCode;
         }
