@@ -139,6 +139,7 @@ public class BatteryManagerReportedSettings : IEquatable<BatteryManagerReportedS
             && this.DisallowAutomaticHardwareStartup == other.DisallowAutomaticHardwareStartup
             && this.DisallowAutomaticSoftwareShutdown == other.DisallowAutomaticSoftwareShutdown
             && this.DisallowAutomaticInternalProtectionRecovery == other.DisallowAutomaticInternalProtectionRecovery
+            && this.CommsFailureDisconnectTimeS == other.CommsFailureDisconnectTimeS
             && this.DisableAutoChargeBelowMinSoC == other.DisableAutoChargeBelowMinSoC
             && this.AutoChargeBelowMinSoCThresholdPercent == other.AutoChargeBelowMinSoCThresholdPercent
             && this.AutoChargeBelowMinSoCPowerW == other.AutoChargeBelowMinSoCPowerW
@@ -168,6 +169,7 @@ public class BatteryManagerReportedSettings : IEquatable<BatteryManagerReportedS
             + EqualityComparer<bool?>.Default.GetHashCode(this.DisallowAutomaticSoftwareShutdown);
         hashCode = (hashCode * -1521134295)
             + EqualityComparer<bool?>.Default.GetHashCode(this.DisallowAutomaticInternalProtectionRecovery);
+        hashCode = (hashCode * -1521134295) + EqualityComparer<int?>.Default.GetHashCode(this.CommsFailureDisconnectTimeS);
         hashCode = (hashCode * -1521134295)
             + EqualityComparer<bool?>.Default.GetHashCode(this.DisableAutoChargeBelowMinSoC);
         hashCode = (hashCode * -1521134295)
