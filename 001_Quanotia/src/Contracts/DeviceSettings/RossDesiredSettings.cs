@@ -466,6 +466,7 @@ namespace Quanotia.Contracts.DeviceSettings
                    EqualityComparer<ConstraintDesiredSettings>.Default.Equals(ConstraintSettings, other.ConstraintSettings) &&
                    EqualityComparer<ConnectivityDesiredSettings>.Default.Equals(ConnectivitySettings, other.ConnectivitySettings) &&
                    EqualityComparer<RelayDesiredSettings>.Default.Equals(RelaySettings, other.RelaySettings) &&
+                   EqualityComparer<SiteDesiredSettings>.Default.Equals(SiteSettings, other.SiteSettings) &&
                    EqualityComparer<MeterTestDesiredSettings>.Default.Equals(MeterTestSettings, other.MeterTestSettings) &&
                    EqualityComparer<bool?>.Default.Equals(DredSubscribed, other.DredSubscribed) &&
                    EqualityComparer<bool?>.Default.Equals(MeasuringThirdPartyInverter, other.MeasuringThirdPartyInverter) &&
@@ -490,6 +491,7 @@ namespace Quanotia.Contracts.DeviceSettings
             hashCode = hashCode * -1521134295 + EqualityComparer<ConstraintDesiredSettings>.Default.GetHashCode(ConstraintSettings);
             hashCode = hashCode * -1521134295 + EqualityComparer<ConnectivityDesiredSettings>.Default.GetHashCode(ConnectivitySettings);
             hashCode = hashCode * -1521134295 + EqualityComparer<RelayDesiredSettings>.Default.GetHashCode(RelaySettings);
+            hashCode = hashCode * -1521134295 + EqualityComparer<SiteDesiredSettings>.Default.GetHashCode(SiteSettings);
             hashCode = hashCode * -1521134295 + EqualityComparer<MeterTestDesiredSettings>.Default.GetHashCode(MeterTestSettings);
             hashCode = hashCode * -1521134295 + EqualityComparer<bool?>.Default.GetHashCode(DredSubscribed);
             hashCode = hashCode * -1521134295 + EqualityComparer<bool?>.Default.GetHashCode(MeasuringThirdPartyInverter);
