@@ -364,7 +364,12 @@ namespace Quanotia.Contracts.DeviceSettings
             ConfigurationDifference.Add(differences, nameof(desired.MeasuringThirdPartyInverter), desired.MeasuringThirdPartyInverter, MeasuringThirdPartyInverter);
             ConfigurationDifference.Add(differences, nameof(desired.SerialPortVersion), desired.SerialPortVersion, SerialPortVersion);
 
-            differences.AddRange(this.SmartRelaySettings.GetDifferences(desired.SmartRelaySettings));
+            // A section the unit did not report counts as all null, so each desired value in it
+            // is a difference; a null desired section wants nothing.
+            if (desired.SmartRelaySettings != null)
+            {
+                differences.AddRange((this.SmartRelaySettings ?? new SmartRelaySettingsReported()).GetDifferences(desired.SmartRelaySettings));
+            }
 
             return differences;
         }
