@@ -101,7 +101,7 @@ namespace Quanotia.Contracts.DeviceSettings
             var hashCode = -1263709617;
             // Summing per-entry hashes ignores enumeration order, which matches the
             // order-insensitive Equals.
-            hashCode = hashCode * -1521134295 + Schedules.Sum(p => p.Key.GetHashCode() + p.Value.GetHashCode());
+            hashCode = hashCode * -1521134295 + (Schedules?.Aggregate(0, (acc, p) => unchecked(acc + p.Key.GetHashCode() + p.Value.GetHashCode())) ?? 0);
             hashCode = hashCode * -1521134295 + Version.GetHashCode();
             hashCode = hashCode * -1521134295 + LocalSync.GetHashCode();
             hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(IanaTimeZoneId);
