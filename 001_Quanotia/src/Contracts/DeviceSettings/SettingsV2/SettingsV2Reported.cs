@@ -250,8 +250,8 @@ namespace Quanotia.Contracts.DeviceSettings.SettingsV2
         }
 
         /// <summary>
-        /// This combines the same members as Equals: values only for the dictionary blocks, and
-        /// references for Meters and Constraints. Equal reports must keep equal hashes.
+        /// This combines the same members as Equals, hashing only the values of the dictionary
+        /// blocks. Equal reports must keep equal hashes.
         /// CorrespondingDesired has a setter and TimeZoneAliasSettings can be changed in place, so
         /// either change alters the hash of a report already used as a key.
         /// </summary>
@@ -274,18 +274,16 @@ namespace Quanotia.Contracts.DeviceSettings.SettingsV2
             hashCode = hashCode * -1521134295 + Battery2Manager.Values.GetSequenceHashCode();
             hashCode = hashCode * -1521134295 + BatteryStack.Values.GetSequenceHashCode();
             hashCode = hashCode * -1521134295 + MeterSettings.Values.GetSequenceHashCode();
-            // EqualityComparer's Default handles a null Meters or Constraints, which can occur
-            // here.
-            hashCode = hashCode * -1521134295 + EqualityComparer<ReadOnlyDictionary<string, object>>.Default.GetHashCode(Meters);
+            // Meters and Constraints can be null here, and a null block hashes as zero.
+            hashCode = hashCode * -1521134295 + (Meters == null ? 0 : Meters.Values.GetSequenceHashCode());
             hashCode = hashCode * -1521134295 + SiteSettings.Values.GetSequenceHashCode();
-            hashCode = hashCode * -1521134295 + EqualityComparer<ReadOnlyDictionary<string, object>>.Default.GetHashCode(Constraints);
+            hashCode = hashCode * -1521134295 + (Constraints == null ? 0 : Constraints.Values.GetSequenceHashCode());
             return hashCode;
         }
 
         /// <summary>
-        /// Dictionary blocks are compared by their values in enumeration order, and keys are not
-        /// compared. Meters and Constraints use the default comparer, which for ReadOnlyDictionary
-        /// compares references, so two reports each holding their own meters block are unequal.
+        /// Dictionary blocks are compared by their keys and values in enumeration order. Meters
+        /// and Constraints are equal when both are null, or both are present with equal entries.
         /// </summary>
         public bool Equals(SettingsV2Reported other)
         {
@@ -293,22 +291,22 @@ namespace Quanotia.Contracts.DeviceSettings.SettingsV2
             // number. A null and a value are unequal.
             return other != null &&
                    EqualityComparer<EmsSettingsV2Reported>.Default.Equals(EmsSettings, other.EmsSettings) &&
-                   InverterSettings.Values.SequenceEqual(other.InverterSettings.Values) &&
+                   InverterSettings.SequenceEqual(other.InverterSettings) &&
                    EqualityComparer<ScheduleSettingsV2Reported>.Default.Equals(ScheduleSettings, other.ScheduleSettings) && 
                    EqualityComparer<FirmwareSettingsV2Reported>.Default.Equals(InverterFirmwareSettings, other.InverterFirmwareSettings) && 
                    EqualityComparer<FirmwareSettingsV2Reported>.Default.Equals(CommsFirmwareSettings, other.CommsFirmwareSettings) && 
                    EqualityComparer<FirmwareSettingsV2Reported>.Default.Equals(MeterFirmwareSettings, other.MeterFirmwareSettings) &&
                    CorrespondingDesired == other.CorrespondingDesired && 
                    EqualityComparer<SmartRelaySettingsV2Reported>.Default.Equals(SmartRelaySettings, other.SmartRelaySettings) && 
-                   TimeZoneAliasSettings.Values.SequenceEqual(other.TimeZoneAliasSettings.Values) &&
-                   BatteryManager.Values.SequenceEqual(other.BatteryManager.Values) &&
-                   Battery1Manager.Values.SequenceEqual(other.Battery1Manager.Values) &&
-                   Battery2Manager.Values.SequenceEqual(other.Battery2Manager.Values) &&
-                   BatteryStack.Values.SequenceEqual(other.BatteryStack.Values) &&
-                   MeterSettings.Values.SequenceEqual(other.MeterSettings.Values) &&
-                   EqualityComparer<ReadOnlyDictionary<string, object>>.Default.Equals(Meters, other.Meters) &&
-                   SiteSettings.Values.SequenceEqual(other.SiteSettings.Values) &&
-                   EqualityComparer<ReadOnlyDictionary<string, object>>.Default.Equals(Constraints, other.Constraints);
+                   TimeZoneAliasSettings.SequenceEqual(other.TimeZoneAliasSettings) &&
+                   BatteryManager.SequenceEqual(other.BatteryManager) &&
+                   Battery1Manager.SequenceEqual(other.Battery1Manager) &&
+                   Battery2Manager.SequenceEqual(other.Battery2Manager) &&
+                   BatteryStack.SequenceEqual(other.BatteryStack) &&
+                   MeterSettings.SequenceEqual(other.MeterSettings) &&
+                   (Meters == null ? other.Meters == null : other.Meters != null && Meters.SequenceEqual(other.Meters)) &&
+                   SiteSettings.SequenceEqual(other.SiteSettings) &&
+                   (Constraints == null ? other.Constraints == null : other.Constraints != null && Constraints.SequenceEqual(other.Constraints));
         }
     }
 }
