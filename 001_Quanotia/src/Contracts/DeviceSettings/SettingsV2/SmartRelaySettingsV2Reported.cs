@@ -131,8 +131,8 @@ namespace Quanotia.Contracts.DeviceSettings.SettingsV2
         }
 
         /// <summary>
-        /// The per-relay polarity and mode fields are not compared. Two reports that differ only in
-        /// those fields are equal, and a change to them alone is not detected as a change.
+        /// The per-relay polarity and mode fields are compared as well, so a change to them alone
+        /// is detected as a change.
         /// </summary>
         public bool Equals(SmartRelaySettingsV2Reported other)
         {
@@ -150,7 +150,15 @@ namespace Quanotia.Contracts.DeviceSettings.SettingsV2
                    DailyRunTimeUseExcessPower == other.DailyRunTimeUseExcessPower &&
                    RelayActiveHigh == other.RelayActiveHigh &&
                    Mode == other.Mode &&
-                   TimeZoneAlias == other.TimeZoneAlias;
+                   TimeZoneAlias == other.TimeZoneAlias &&
+                   Relay1ActiveHigh == other.Relay1ActiveHigh &&
+                   Relay1ControlMode == other.Relay1ControlMode &&
+                   Relay2ActiveHigh == other.Relay2ActiveHigh &&
+                   Relay2ControlMode == other.Relay2ControlMode &&
+                   Relay3ActiveHigh == other.Relay3ActiveHigh &&
+                   Relay3ControlMode == other.Relay3ControlMode &&
+                   Relay4ActiveHigh == other.Relay4ActiveHigh &&
+                   Relay4ControlMode == other.Relay4ControlMode;
         }
 
         /// <summary>
@@ -176,6 +184,14 @@ namespace Quanotia.Contracts.DeviceSettings.SettingsV2
             // A null alias contributes 0. String hashes are randomised per process on .NET Core,
             // so this value is only meaningful within one process.
             hashCode = hashCode * -1521134295 + (TimeZoneAlias != null ? TimeZoneAlias.GetHashCode() : 0);
+            hashCode = hashCode * -1521134295 + Relay1ActiveHigh.GetHashCode();
+            hashCode = hashCode * -1521134295 + Relay1ControlMode.GetHashCode();
+            hashCode = hashCode * -1521134295 + Relay2ActiveHigh.GetHashCode();
+            hashCode = hashCode * -1521134295 + Relay2ControlMode.GetHashCode();
+            hashCode = hashCode * -1521134295 + Relay3ActiveHigh.GetHashCode();
+            hashCode = hashCode * -1521134295 + Relay3ControlMode.GetHashCode();
+            hashCode = hashCode * -1521134295 + Relay4ActiveHigh.GetHashCode();
+            hashCode = hashCode * -1521134295 + Relay4ControlMode.GetHashCode();
             return hashCode;
         }
     }
