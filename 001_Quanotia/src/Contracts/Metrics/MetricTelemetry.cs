@@ -35,8 +35,8 @@ namespace Quanotia.Contracts.Metrics
             // Per the parameter notes, null means a single entry and zero means no entries, so
             // zero is not always a real spread of zero.
             this.StandardDeviation = standardDeviation;
-            // The dictionary is stored by reference and Properties has no setter, so the
-            // parameterless constructor leaves it null.
+            // The dictionary is stored by reference; the parameterless constructor leaves it
+            // null until it is set.
             this.Properties = properties;
         }
 
@@ -83,6 +83,6 @@ namespace Quanotia.Contracts.Metrics
         /// <summary>
         /// Supplimentary information to be sent with the metric telemetry
         /// </summary>
-        public IDictionary<string, string> Properties { get; }
+        public IDictionary<string, string> Properties { get; set; }
     }
 }
