@@ -215,9 +215,9 @@ namespace Quanotia.Contracts.Product
             var hardware = provider.TryIdentifyDevice(HardwareType.Inverter, hardwareModel, armVersion, rossMajorVersion).FirstOrDefault();
             if (hardware == null || hardware.HardwareFamily == HardwareFamily.Unknown)
             {
-                // Second try passes the Ross major version in the ARM slot and zero for Ross; a
+                // Second try matches on model and ARM version only, passing zero for Ross; a
                 // hit here is kept even if its family is still unknown.
-                hardware = provider.TryIdentifyDevice(HardwareType.Inverter, hardwareModel, rossMajorVersion, 0).FirstOrDefault();
+                hardware = provider.TryIdentifyDevice(HardwareType.Inverter, hardwareModel, armVersion, 0).FirstOrDefault();
                 if (hardware == null)
                 {
                     // Final fallback so ToProductModelDefaults never receives null.
