@@ -38,7 +38,7 @@ namespace Quanotia.Contracts.SiteSnapshot
             //ROSS versions come in all sorts of shapes and forms.
             //We want to be able to at least introspect version numbers for comparison etc.
             //Here we try to arrive at some standard output format from such garbles as "ROSS v5,0,0 080824"
-            var rossSWVersion = ss.OuijaBoard?.SoftwareVersion?.Replace("ROSS v", "").Replace(",", ".").Replace(" ", ""); //"5.0.0080824" - nasty
+            var rossSWVersion = ss.OuijaBoard?.SoftwareVersion?.Replace("ROSS v", "").Replace(", ", ".").Replace(",", ".").Trim().Split(' ')[0]; //"5.0.0" - trailing date dropped
             if (!String.IsNullOrEmpty(rossSWVersion))
             {
                 // Only digits and dots are kept, so letters or stray symbols left after the
