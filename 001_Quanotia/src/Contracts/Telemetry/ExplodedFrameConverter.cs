@@ -22,7 +22,8 @@ namespace Quanotia.Contracts.Telemetry
 
         public override List<IDataFrame<DataBackedBand>> ReadJson(JsonReader reader, Type objectType, List<IDataFrame<DataBackedBand>> existingValue, bool hasExistingValue, JsonSerializer serializer)
         {
-            // The reader is not advanced here.
+            // The value is skipped over so the reader is positioned at its last token.
+            reader.Skip();
             return null;
         }
     }
