@@ -23,10 +23,10 @@ namespace Quanotia.Contracts.Telemetry
             if (reader.Value is DateTimeOffset)
                 return Instant.FromDateTimeOffset((DateTimeOffset)reader.Value);
 
-            // The reader has already parsed the token into a DateTime, which is handed to
-            // FromDateTimeUtc unchanged.
+            // The reader has already parsed the token into a DateTime, which is converted to
+            // universal time before being handed to FromDateTimeUtc.
             if (reader.Value is DateTime)
-                return Instant.FromDateTimeUtc((DateTime)reader.Value);
+                return Instant.FromDateTimeUtc(((DateTime)reader.Value).ToUniversalTime());
 
             var dateString = reader.Value as string;
 
