@@ -26,8 +26,8 @@ namespace Quanotia.Contracts.Telemetry.Json
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
             T result;
-            // The cast requires a string token; Enum.TryParse here is case-sensitive.
-            return Enum.TryParse<T>((string)reader.Value, out result) ? result : defaultValue;
+            // A token that is not a string yields the default; Enum.TryParse here is case-sensitive.
+            return Enum.TryParse<T>(reader.Value as string, out result) ? result : defaultValue;
         }
     }
 }
