@@ -37,7 +37,12 @@ namespace Quanotia.Contracts.Telemetry
                     return Instant.FromDateTimeOffset((DateTimeOffset)reader.Value);
 
                 if (reader.Value is DateTime)
-                    return Instant.FromDateTimeUtc((DateTime)reader.Value);
+                {
+                    var readDateTime = (DateTime)reader.Value;
+                    return Instant.FromDateTimeUtc(readDateTime.Kind == DateTimeKind.Unspecified
+                        ? DateTime.SpecifyKind(readDateTime, DateTimeKind.Utc)
+                        : readDateTime.ToUniversalTime());
+                }
 
                 // A direct cast, so a token that is neither a date nor a string, such as a number,
                 // throws here.
