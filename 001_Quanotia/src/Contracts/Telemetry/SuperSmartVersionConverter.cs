@@ -28,6 +28,11 @@ namespace Quanotia.Contracts.Telemetry
             // KeyNotFoundException. A value of -1 means that component is unset, so
             // {Major:1,Minor:2,Build:-1,Revision:-1} gives 1.2.
             var components = serializer.Deserialize<Dictionary<string, int>>(reader);
+            if (components == null)
+            {
+                return null;
+            }
+
             if (components["Build"] == -1 && components["Revision"] == -1)
             {
                 return new Version(components["Major"], components["Minor"]);
