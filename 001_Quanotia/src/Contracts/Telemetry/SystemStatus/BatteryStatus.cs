@@ -208,7 +208,7 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
             set => i = value;
         }
 
-        [SystemStatus(MinValue = -10.0, MaxValue = 10.0, LogLevel = LogLevels.LEVEL1, Role = Roles.USER,
+        [SystemStatus(MinValue = -10000.0, MaxValue = 10000.0, LogLevel = LogLevels.LEVEL1, Role = Roles.USER,
              Visibility = Visibilities.SIMPLE, Units = Watt.Abbreviation)]
         [Display(Name = "Power", Description = "Power flow in or out of the battery")]
         public double? P
