@@ -195,9 +195,13 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
             ss.DRED = (DREDStatus)this.DRED?.Clone() ?? new DREDStatus();
             ss.ACLoad = (ACLoadStatus)this.ACLoad?.Clone() ?? new ACLoadStatus();
             ss.BackupLoad = (BackupLoadStatus)this.BackupLoad?.Clone() ?? new BackupLoadStatus();
+            ss.Load = (LoadStatus)this.Load?.Clone() ?? new LoadStatus();
             ss.Grid = (GridStatus)this.Grid?.Clone() ?? new GridStatus();
             ss.GridInteractivePort = (GridInteractivePort)this.GridInteractivePort?.Clone() ?? new GridInteractivePort();
             ss.Inverter = (InverterStatus)this.Inverter?.Clone() ?? new InverterStatus();
+            // ThirdPartyInverter stays null when the original has none, since a null one means no
+            // third-party inverter.
+            ss.ThirdPartyInverter = (ThirdPartyInverterStatus)this.ThirdPartyInverter?.Clone();
             ss.PV = (PVStatus)this.PV?.Clone() ?? new PVStatus();
             ss.BatteryCabinet = (BatteryCabinetStatus)this.BatteryCabinet?.Clone() ?? new BatteryCabinetStatus();
             ss.Battery = (BatteryStatus)this.Battery?.Clone() ?? new BatteryStatus();
