@@ -37,12 +37,12 @@ namespace Quanotia.Dashboard
             BackupLoadW = RoundAbs(backupLoadW, Issues, EnergyFlowIssue.NegativeBackupLoad, EnergyFlowIssue.LowBackupLoadValueMayBeInacurrate);
             // Must run after both loads are rounded, because it compares their sum against the
             // rounded raw total.
-            BalanceLoads(aCLoadW, backupLoadW);
+            BalanceLoads(aCLoadW.Abs(), backupLoadW.Abs());
 
             PVW = RoundAbs(pVW, Issues, EnergyFlowIssue.NegativePV, EnergyFlowIssue.LowPVValueMayBeInacurrate);
             ThirdPartyW = RoundAbs(thirdPartyW, Issues, EnergyFlowIssue.Negative3rdParty, EnergyFlowIssue.LowThirdPartyWValueMayBeInacurrate);
             // Must run after both sources are rounded, for the same reason as the load balancing.
-            BalancePV(pVW, thirdPartyW);
+            BalancePV(pVW?.Abs(), thirdPartyW?.Abs());
 
             GridNegativeIsImportW = Round(gridNegativeIsImportW, Issues, EnergyFlowIssue.LowGridValueMayBeInacurrate);
 
