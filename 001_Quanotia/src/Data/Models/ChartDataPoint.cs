@@ -38,9 +38,9 @@ namespace Quanotia.Data.Models
             Date = systemStatus.Date;
             Epoch = systemStatus.Epoch;
             ACLoad_P = systemStatus.ACLoad?.P;
-            // Inverter and GridInteractivePort are read without a null check, so a status without
-            // them throws NullReferenceException.
-            Inverter_P = systemStatus.Inverter.InverterP;
+            // A status without Inverter or GridInteractivePort leaves that value null, shown as a
+            // gap.
+            Inverter_P = systemStatus.Inverter?.InverterP;
             BackupLoad = GetElectricalLoad(systemStatus.BackupLoad);
             GridLoad = GetElectricalLoad(systemStatus.Grid);
             // Solar adds PV and third-party inverter power, with a missing part counted as 0, for
@@ -53,7 +53,7 @@ namespace Quanotia.Data.Models
             // A site without a battery gets no battery series, even when the status holds battery
             // data.
             BatteryStatus = (chartConfiguration?.HasBattery ?? true) ? systemStatus.Battery : null;
-            GridInteractivePort_P = systemStatus.GridInteractivePort.P;
+            GridInteractivePort_P = systemStatus.GridInteractivePort?.P;
         }
 
         public DateTime Date { get; }
