@@ -74,7 +74,7 @@ namespace Quanotia.HardwareConfigurations
                    ConfigurationName == other.ConfigurationName &&
                    HardwareType == other.HardwareType &&
                    HardwareFamily == other.HardwareFamily &&
-                   EqualityComparer<List<HardwareModel>>.Default.Equals(SupportedModels, other.SupportedModels) &&
+                   (SupportedModels == other.SupportedModels || (SupportedModels != null && other.SupportedModels != null && SupportedModels.SequenceEqual(other.SupportedModels))) &&
                    MinFirmwareVersion == other.MinFirmwareVersion &&
                    MaxFirmwareVersion == other.MaxFirmwareVersion &&
                    DeviceBaseAddress == other.DeviceBaseAddress &&
@@ -91,7 +91,7 @@ namespace Quanotia.HardwareConfigurations
             hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(ConfigurationName);
             hashCode = hashCode * -1521134295 + HardwareType.GetHashCode();
             hashCode = hashCode * -1521134295 + HardwareFamily.GetHashCode();
-            hashCode = hashCode * -1521134295 + EqualityComparer<List<HardwareModel>>.Default.GetHashCode(SupportedModels);
+            hashCode = hashCode * -1521134295 + (SupportedModels == null ? 0 : SupportedModels.Aggregate(17, (h, m) => h * 31 + m.GetHashCode()));
             hashCode = hashCode * -1521134295 + MinFirmwareVersion.GetHashCode();
             hashCode = hashCode * -1521134295 + MaxFirmwareVersion.GetHashCode();
             hashCode = hashCode * -1521134295 + DeviceBaseAddress.GetHashCode();
