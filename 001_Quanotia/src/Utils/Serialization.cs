@@ -127,7 +127,7 @@ namespace Quanotia.Utils
 		public static T DeserializeForRedisCache<T>(this byte[] source)
 		{
 			var resultString = Encoding.Unicode.GetString(source);
-			return JsonConvert.DeserializeObject<T>(resultString);
+			return JsonConvert.DeserializeObject<T>(resultString, RedisCacheSerializerSettings);
 		}
 
     public static byte[] ToByteArray(this object instance)
