@@ -63,7 +63,7 @@ namespace Quanotia.Utils
                 // manufacture serial number to break ties.
                 var answer =  siteData.Select(p => new {
                         p.RossSerialNumber,
-                        CanBeCoordinator = CanBeCoordinatorOrWorker(p.IsConnected, p.RossVersion, p.IsGridTie),
+                        CanBeCoordinator = new RossVersion(p.RossVersion).SupportsSiteCoordinator && CanBeACoordinator(p.IsConnected, p.IsGridTie),
                         p.ManufactureDate,
                         p.ManufactureSerialNumber
                     }).Where(p => p.CanBeCoordinator)
@@ -78,7 +78,7 @@ namespace Quanotia.Utils
                     // try ignore rosss
                     answer = siteData.Select(p => new {
                             p.RossSerialNumber,
-                            CanBeCoordinator = CanBeCoordinatorOrWorker(p.IsConnected, p.IsGridTie),
+                            CanBeCoordinator = CanBeACoordinator(p.IsConnected, p.IsGridTie),
                             p.ManufactureDate,
                             p.ManufactureSerialNumber
                         }).Where(p => p.CanBeCoordinator)
