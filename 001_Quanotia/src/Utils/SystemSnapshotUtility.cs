@@ -37,6 +37,11 @@ namespace Quanotia.Utils
 
         public static string AsQuanotiaDateTimeString(this DateTimeOffset dt)
         {
+            if (dt.Offset.Minutes != 0)
+            {
+                return dt.ToString("yyyy-MM-dd HH:mm:sszzz", CultureInfo.InvariantCulture);
+            }
+
             return dt.ToString(SortableZonedDateTimePattern, CultureInfo.InvariantCulture);
         }
 
