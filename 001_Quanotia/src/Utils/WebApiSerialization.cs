@@ -121,7 +121,7 @@ namespace Quanotia.Utils
             // The bytes must be UTF-16 as written by SerializeForRedisCache, or the text decodes
             // wrongly.
             var jsonString = Encoding.Unicode.GetString(source);
-            return JsonConvert.DeserializeObject<T>(jsonString);
+            return JsonConvert.DeserializeObject<T>(jsonString, RedisCacheSerializerSettings);
         }
 
         public static byte[] ToByteArray(this object instance)
