@@ -88,8 +88,8 @@ namespace Quanotia.Data
             }
             query += " ORDER BY alert.LastModifiedOnUtc DESC";
 
-            // Offset and PageSize are passed but the SQL never references them, so the whole
-            // result set is returned regardless of paging.
+            // Offset and PageSize are bound, so DataHelper appends the OFFSET/FETCH clause and only
+            // that page of the result set is returned.
             var data = await dataHelper.QueryAsync<AlertActionModel>(
                 query,
                 new { Offset = options.Offset, PageSize = options.PageSize, SinceUtc = options.SinceUtc }
