@@ -5,6 +5,7 @@ using Quanotia.Contracts.Site;
 namespace Quanotia.Data.Models
 {
     using System;
+    using System.Globalization;
 
     /// <summary>
     /// Combines product, owner, installer and address data, and exposes that data as an
@@ -101,10 +102,10 @@ namespace Quanotia.Data.Models
                     fullAddress += ", " + Country;
                 }
 
-                // Coordinates that cannot be parsed become 0. Parsing uses the current culture, so
-                // "12,5" and "12.5" can give different results on different machines.
-                decimal latitude = decimal.TryParse(Latitude, out decimal n1) ? n1 : 0;
-                decimal longitude = decimal.TryParse(Longitude, out decimal n2) ? n2 : 0;
+                // Coordinates that cannot be parsed become 0. Parsing uses the invariant culture, so
+                // "12.5" gives the same result on every machine.
+                decimal latitude = decimal.TryParse(Latitude, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal n1) ? n1 : 0;
+                decimal longitude = decimal.TryParse(Longitude, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal n2) ? n2 : 0;
                 return new AddressDto(GooglePlaceId, latitude, longitude, AddressLineOne, AddressLineTwo, Suburb, State, Country, PostCode, fullAddress, TimeZoneId);
             }
         }
