@@ -1029,6 +1029,7 @@ namespace Quanotia.Data.Repositories
                     UpdateNullable(productRow, "BatteryMeasurementsDayMaxInputPTimestampLocal", productAggregate.BatteryMeasurementsDayMaxInputPTimestampLocal);
                     UpdateNullable(productRow, "BatteryMeasurementsDayMaxOutputP", productAggregate.BatteryMeasurementsDayMaxOutputP);
                     UpdateNullable(productRow, "BatteryMeasurementsDayMaxOutputPTimestampUtc", productAggregate.BatteryMeasurementsDayMaxOutputPTimestampUtc);
+                    UpdateNullable(productRow, "BatteryMeasurementsDayMaxOutputPTimestampLocal", productAggregate.BatteryMeasurementsDayMaxOutputPTimestampLocal);
                     UpdateNullable(productRow, "EGridTotal", productAggregate.EGridTotal);
                     UpdateNullable(productRow, "EGridTotalCalculated", productAggregate.EGridTotalCalculated);
                     UpdateNullable(productRow, "ETotalSellForToday", productAggregate.ETotalSellForToday);
@@ -1114,8 +1115,7 @@ namespace Quanotia.Data.Repositories
 
         /// <summary>
         /// Builds the table for dbo.ProductAggregateModel. The column order and types must match
-        /// that type. BatteryMeasurementsDayMaxOutputPTimestampLocal is defined here but not filled
-        /// by UpdateAggregates, so it always goes in as DBNull.
+        /// that type. UpdateAggregates fills every column defined here.
         /// </summary>
         private static DataTable GetProductAggregateParameterTable()
         {
