@@ -237,8 +237,8 @@ namespace Quanotia.Data.Repositories
         PageSize = pageSize,
       };
 
-      // Offset and PageSize are passed but the query has no OFFSET/FETCH clause, so every matching
-      // row is returned newest first.
+      // DataHelper appends the paging clause for Offset and PageSize, so one page of matching rows
+      // comes back, newest first.
       var rows = await this.dataHelper.QueryAsync<ProductForecastHistoryReportDto>(@"
                 SELECT 
                     [Id] AS [Id],
