@@ -217,7 +217,7 @@ namespace Quanotia.Data.Repositories
                 // takes the second item of the builder's priority, read after the new schedule has
                 // been added at 183. The end time stored is start plus duration, for example 10:00
                 // plus 2h gives 12:00.
-                var scheduleInfo = new ScheduleInfoDto(isNetworkLevel ? 21 : builder.GetSchedulePriority().Item2, req.StartTimeUtc, req.StartTimeUtc + req.Duration, null, null, null, MapInverterToSchedule(req.DesiredMode.InverterMode.Value), req.DesiredMode.ArgumentInWatts.Value);
+                var scheduleInfo = new ScheduleInfoDto(isNetworkLevel ? 21 : builder.GetSchedulePriority().Item2, req.StartTimeUtc, req.StartTimeUtc + req.Duration, null, null, null, MapInverterToSchedule(req.DesiredMode.InverterMode.Value), req.DesiredMode.ArgumentInWatts.GetValueOrDefault());
 
                 // The database row is written before the device is updated. If the insert throws,
                 // the error is logged and rethrown, so the device never receives a schedule that
