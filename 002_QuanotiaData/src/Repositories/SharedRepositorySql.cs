@@ -752,7 +752,7 @@ WITH AllDaysLocal as (SELECT @LocalStartTime AS [Date], 1 AS [level]
                                           on pro.QuanotiaProductSn = ins.QuanotiaProductSn
                                 -- security check removed in 2.18.2 + 2.19 because it has a significant performance impact 
                                 -- and this query is already protected by the security checks done by methods called before calling this query
-                                     JOIN dbo.Addresses adr ON adr.Id = sit.AddressId
+                                     JOIN dbo.Addresses adr ON adr.Id = Coalesce(sit.AddressId, ins.AddressId)
                                      LEFT JOIN dbo.ProductDailyCaches pdc WITH (NOLOCK)
                                                ON pdc.QuanotiaProductSn = ins.QuanotiaProductSn
                                                    -- Convert to DATETIMEOFFSET for date comparisons. --
