@@ -2317,13 +2317,17 @@ ORDER BY systemOwnerName",
                 AND installation.InstallationEndDate IS null 
                 ORDER BY SystemId";
 
-            // A query that matches nothing leaves x null, and the mapping below then throws
-            // NullReferenceException.
+            // A query that matches nothing leaves x null, and null is then returned as no data.
             var x = await dataHelper.QuerySingleOrDefaultAsync<SiteForEnergyDataInternal>(query, new
             {
                 ExecutingUserId = userId,
                 Id = id
             }).ConfigureAwait(false);
+
+            if (x == null)
+            {
+                return null;
+            }
 
             var r = new SiteForEnergyData(
                 x.SystemId
