@@ -1322,7 +1322,7 @@ WHERE sit.SystemId = @PublicSiteId";
                 , sit.Id AS InternalSiteId
                 , sst.RegistrationStartDateUtc
                 , sst.RegistrationSuccessfulUtc
-                , sbs.SiteSubscriberStateId
+                , sbs.Id AS SiteSubscriberStateId
                 , sbs.[State]
                 , sbs.StateData
                 , sbs.CreatedAtUtc AS StateCreatedAtUtc
