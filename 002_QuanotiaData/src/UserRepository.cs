@@ -52,7 +52,7 @@ namespace Quanotia.Data
 	                , REPLACE(ClaimType, 'http://schemas.xmlsoap.org/ws/2005/05/identity/claims/', '')  AS ClaimType
 	                , ClaimValue
                     FROM AspNetUserClaims
-                    WHERE ClaimType IN ('http://schemas.xmlsoap.org/ws/2005/05/identity/claims/name', 'http://schemas.xmlsoap.org/ws/2005/05/identity/claims/surname')
+                    WHERE ClaimType IN ('http://schemas.xmlsoap.org/ws/2005/05/identity/claims/name', 'http://schemas.xmlsoap.org/ws/2005/05/identity/claims/surname', 'http://schemas.xmlsoap.org/ws/2005/05/identity/claims/mobilephone')
                 ) d
                 PIVOT
                 (
@@ -64,7 +64,7 @@ namespace Quanotia.Data
                 ORDER by RbId
                 ", new { TargetUserId = userId , Offset = 0, PageSize = 1 }, cancellationToken).ConfigureAwait(false);
 
-            return queryResult.First();
+            return queryResult.FirstOrDefault();
         }
 
         /// <summary>
