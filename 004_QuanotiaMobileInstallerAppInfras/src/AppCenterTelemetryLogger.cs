@@ -50,7 +50,7 @@ namespace Quanotia.Mobile.Installer.App.Infrastructure
 
             this.appCenter.TrackEvent(
                 name,
-                propertiesWithDefaults.ToDictionary(x => x.Key, x => x.Value as string ?? x.Value.ToString()));
+                propertiesWithDefaults.ToDictionary(x => x.Key, x => x.Value as string ?? x.Value?.ToString()));
 
             using (this.BeginScope(propertiesWithDefaults))
             {
