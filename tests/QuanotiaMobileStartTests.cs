@@ -76,13 +76,13 @@ namespace Quanotia.Tests
             await app.MainPage.Navigation.PushAsync(new ContentPage { BindingContext = model });
 
             main.OnBackPressed();
-            Assert.False(main.OnOptionsItemSelected(new UpButton()));
+            Assert.True(main.OnOptionsItemSelected(new UpButton()));
             Assert.Equal(2, model.Asked);
+            Assert.Equal(2, app.MainPage.Navigation.NavigationStack.Count);
             Assert.False(main.IsFinishing);
 
             model.Veto = false;
-            Assert.True(main.OnOptionsItemSelected(new UpButton()));
-            main.OnBackPressed();
+            main.OnOptionsItemSelected(new UpButton());
             Assert.Single(app.MainPage.Navigation.NavigationStack);
             Assert.False(main.IsFinishing);
             main.OnBackPressed();

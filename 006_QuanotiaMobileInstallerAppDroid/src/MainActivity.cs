@@ -88,9 +88,10 @@ namespace Quanotia.Mobile.Installer.App.Droid
                 var model = GetCurrentPage()?.GetModel() as InstallerBaseViewModel;
                 if (model != null)
                 {
-                    // The view model decides alone; returning its result skips the base handling,
-                    // so a false result consumes the up press.
-                    return model.OnBackPressed();
+                    // The view model decides; a false result consumes the up press and keeps the
+                    // user on the page.
+                    if (!model.OnBackPressed())
+                        return true;
                 }
                 return base.OnOptionsItemSelected(item);
             }

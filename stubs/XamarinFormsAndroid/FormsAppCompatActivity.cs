@@ -22,5 +22,15 @@ namespace Xamarin.Forms.Platform.Android
                 base.OnBackPressed();
             }
         }
+
+        // The toolbar's up button goes to the Forms pages as a back press.
+        public override bool OnOptionsItemSelected(global::Android.Views.IMenuItem item)
+        {
+            if (item.ItemId == global::Android.Resource.Id.Home)
+            {
+                Application.Current.MainPage.SendBackButtonPressed();
+            }
+            return base.OnOptionsItemSelected(item);
+        }
     }
 }
