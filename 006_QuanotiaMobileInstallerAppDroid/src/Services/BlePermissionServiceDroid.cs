@@ -72,11 +72,23 @@ namespace Quanotia.Mobile.Installer.App.Droid.Services
                 return PermissionResultsCompletionSource.Task;
             }
 
+            var previousCompletionSource = PermissionResultsCompletionSource;
             PermissionResultsCompletionSource = new();
+            if (!previousCompletionSource.Task.IsCompleted)
+            {
+                // A caller still waiting on an earlier request receives the outcome of this one.
+                PermissionResultsCompletionSource.Task.ContinueWith(t =>
+                {
+                    if (t.IsFaulted)
+                        previousCompletionSource.TrySetException(t.Exception.InnerExceptions);
+                    else
+                        previousCompletionSource.TrySetResult(true);
+                });
+            }
 
             var bluetoothAdapter = BluetoothAdapter.DefaultAdapter;
             // IsEnabled == false skips devices without an adapter, where DefaultAdapter is null.
-            if (bluetoothAdapter?.IsEnabled == false)
+            if (bluetoothAdapter?.IsEnabled == false && (!IsOSVersionSOrGreater() || CurrentActivity.CheckSelfPermission(Manifest.Permission.BluetoothConnect) == Permission.Granted))
             {
                 bluetoothAdapter.Enable();
             }
