@@ -37,10 +37,10 @@ namespace Quanotia.Public.Api.EnergyData
         public decimal? GenerationSoftLimitVA { get; set; }
 
         public decimal? ExportHardLimitkW { get; set; }
-        public decimal? ExportHardLimitW => ExportHardLimitkW;
+        public decimal? ExportHardLimitW => ExportHardLimitkW * 1000m;
 
         public decimal? ExportSoftLimitkW { get; set; }
-        public decimal? ExportSoftLimitW => ExportSoftLimitkW;
+        public decimal? ExportSoftLimitW => ExportSoftLimitkW * 1000m;
 
         /// <summary>
         /// This tag marks the value as a DER register field at Level1.
