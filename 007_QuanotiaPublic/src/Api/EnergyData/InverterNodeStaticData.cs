@@ -40,9 +40,11 @@ namespace Quanotia.Public.Api.EnergyData
 
         public int BatteryCount { get; set; }
 
-        public string SoftwareVersion { get; }
+        [JsonProperty]
+        public string SoftwareVersion { get; private set; }
 
-        public string FirmwareVersion { get; }
+        [JsonProperty]
+        public string FirmwareVersion { get; private set; }
 
         [MelreRa("Battery Model")]
         public List<string> BatteryModels { get; set; }
