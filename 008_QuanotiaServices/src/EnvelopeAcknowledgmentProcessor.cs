@@ -297,7 +297,7 @@ namespace Quanotia.Services
             // For all instances if a field doesn't exist or is empty treat it as matching.
             if (envelope.MaxExportPowerW != null)
             {
-                if (status.SystemStatus.SiteLimits?.GetFunctionalGenerationLimitVA() == envelope.MaxExportPowerW)
+                if (status.SystemStatus.SiteLimits?.SoftExportLimit == envelope.MaxExportPowerW)
                 {
                     newExportCorrect = true;
                 }
@@ -409,7 +409,7 @@ namespace Quanotia.Services
             {
                 // The finish check is the inverse of the start check: a limit counts as finished
                 // once the device value no longer equals the envelope value. Here export is
-                // compared with the soft export limit, unlike the start check.
+                // compared with the soft export limit, as in the start check.
                 if (status.SystemStatus.SiteLimits?.SoftExportLimit != envelope.MaxExportPowerW)
                 {
                     newExportCorrect = true;
