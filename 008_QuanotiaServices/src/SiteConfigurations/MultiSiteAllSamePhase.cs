@@ -360,6 +360,10 @@ namespace Quanotia.Services.SiteConfigurations
             foreach (var perDateUsages in dictDatesToUsages.Select(t => t.Value))
             {
                 var date = perDateUsages.FirstOrDefault().LocalDate;
+                if (revelantDevice.MonthlySiteData?.SingleOrDefault(t => t.LocalDate == date) == null)
+                {
+                    continue;
+                }
                 // Generation, usage and battery figures are summed across devices, since each
                 // device produces or stores its own share.
                 var combinedGenerationWh = (WattHour?)perDateUsages.Sum(t => t.GenerationWh?.Value);
