@@ -377,7 +377,7 @@ namespace Quanotia.Services {
 				BatteryCapacitykWh = p.Item2.BatteryCapacitykWh,
 				BatteryCapacityWattHours = p.Item2.BatteryCapacityWattHours,
 				ModelName = p.Item2.ModelName,
-				ProductDisplayname = p.Item1,
+				ProductDisplayname = p.Item2.ProductDisplayname,
 				SerialNumber = p.Item1
 			}).ToList();
 			return returnData;
