@@ -51,10 +51,10 @@ namespace Quanotia.Services.SiteOverview
                 // the whole overview.
                 decimal siteMaximumPossiblePVOutput = siteDevices.Sum(d => d.MaximumPossiblePVOutput.Value);
                 bool isBatteryMismatchProtected = siteDevices.Any(d => d.HasBatteries && d.IsBatteryMismatchProtectionEnabled);
-                // Sorting ascending puts null timestamps first, so this picks the device that
-                // reported least recently, or null when any device has no status yet. The site is
-                // therefore only as fresh as its stalest device.
-                var lastCommunicated = siteDevices.OrderBy(s => s.DataForDashboard?.LastStatusDateUtc)
+                // Sorting descending puts null timestamps last, so this picks the device that
+                // reported most recently, or null only when no device has a status yet. The site is
+                // therefore as fresh as its freshest device.
+                var lastCommunicated = siteDevices.OrderByDescending(s => s.DataForDashboard?.LastStatusDateUtc)
                     .FirstOrDefault()?
                     .DataForDashboard?
                     .LastStatusDateUtc;
