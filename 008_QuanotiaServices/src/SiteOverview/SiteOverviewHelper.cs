@@ -166,7 +166,7 @@ namespace Quanotia.Services.SiteOverview
                     generationPairs.Add(new InverterGenerationPairDto(
                         device.SerialNumber,
                         QuanotiaSerialNumberParser.ToString(generation),
-                        device.Specification.HardwareModel.GetDisplayName().Replace("_", "-")));
+                        device.Specification?.HardwareModel.GetDisplayName().Replace("_", "-")));
                 }
             }
 
@@ -403,14 +403,12 @@ namespace Quanotia.Services.SiteOverview
 
             var hasBatterySupport = false;
             // Support is reported only when at least one entry is non-null and the final status is
-            // neither NA nor NoClock. On that path the combined SoC is cleared, so a combined SoC
-            // survives only with status NA.
+            // neither NA nor NoClock.
             if (!batteryStatuses.All(b => b == null)
                 && status != SystemStatusEnums.BatteryStatusValue.NoClock
                 && status != SystemStatusEnums.BatteryStatusValue.NA)
             {
                 hasBatterySupport = true;
-                combinedSoC = null;
             }
 
             var batteryVoltage = maxV;
