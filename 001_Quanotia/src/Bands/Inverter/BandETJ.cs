@@ -66,7 +66,7 @@ namespace Quanotia.Bands.Inverter
         /// <summary>
         /// BMS measured current
         /// </summary>
-        public Ampere WBMSBatCurrent => GetU16<Ampere>(14, Ampere.Deci);
+        public Ampere WBMSBatCurrent => GetS16<Ampere>(14, Ampere.Deci);
 
         /// <summary>
         /// BMS measured SOC(%),Conversion: DecimalValue = BMSBatVoltage * 0.01
