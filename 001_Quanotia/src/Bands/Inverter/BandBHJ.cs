@@ -34,7 +34,7 @@ namespace Quanotia.Bands.Inverter
 
         public Volt WBMSBatVoltage => GetU16<Volt>(0x0c, Volt.Deci);
 
-        public Ampere WBMSBatCurrent => GetU16<Ampere>(0x0e, Ampere.Deci);
+        public Ampere WBMSBatCurrent => GetS16<Ampere>(0x0e, Ampere.Deci);
 
         public decimal WBMSBatSOC => GetU16(0x10) * 0.01m;
 
