@@ -44,7 +44,7 @@ namespace Quanotia.Bands.Inverter
 
         public InverterETPowerMode EMSPowerMode => (InverterETPowerMode)(byte)GetU16(0x016);
 
-        public Watt EMSPowerSet => GetU16<Watt>(0x018, Watt.Unit);
+        public Watt EMSPowerSet => GetS16<Watt>(0x018, Watt.Unit);
 
         public decimal BatBMSCurrLmtCoff => GetU16(0x01a) * 0.01m;
 
