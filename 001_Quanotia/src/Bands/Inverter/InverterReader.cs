@@ -127,7 +127,7 @@ public abstract class InverterReader : IInverterReader
     {
         // Frames whose type is not IDataFrame<DataBackedBand> are dropped before conversion to
         // telemetry.
-        return InverterBridge.GetAllLatestFrames()
+        return (InverterBridge.GetAllLatestFrames() ?? Enumerable.Empty<IDataFrame<IBand>>())
                .Where(f => f is IDataFrame<DataBackedBand>)
                .Select(f => f as IDataFrame<DataBackedBand>)
                .AsTelemetry().ToList();
