@@ -6,6 +6,7 @@ using Quanotia.Bands;
 using Quanotia.Bands.Batteries;
 using Quanotia.Bands.Inverter;
 using Quanotia.Batteries;
+using Quanotia.Contracts.Batteries.PylonLV;
 using Quanotia.Contracts.Configuration;
 using Quanotia.Contracts.Telemetry;
 using Quanotia.Contracts.Telemetry.Enums;
@@ -79,6 +80,21 @@ namespace Quanotia.Tests
             Assert.Equal(1200m, inverter.Ppv1.Value);
             Assert.Equal(12.5m, inverter.IBattery1.Value);
             Assert.Throws<ArgumentException>(() => new BandESB(new byte[10]));
+        }
+
+        [Fact]
+        public void SignedValuesAlarmLayoutAndEpochTimesDecode()
+        {
+            Assert.Equal(-12.5m, Band<BandESGBattControl>((14, unchecked((ushort)-125))).WBMSBatCurrent.Value);
+
+            var alarms = new byte[BandForge.GetMetadataFor<BandModuleAlarmInfo>().LengthInBytes];
+            (alarms[2], alarms[18]) = (15, 6);
+            (alarms[23], alarms[24]) = ((byte)PylonAlarmState.BelowLimit, (byte)PylonAlarmState.AboveLimit);
+            var info = new BandModuleAlarmInfo(alarms);
+            Assert.Equal(PylonAlarmState.BelowLimit, info.CellTempAvgGroup4Status);
+            Assert.Equal(PylonAlarmState.AboveLimit, info.MOSFETTempStatus);
+
+            Assert.Equal(new DateTime(2024, 3, 15, 10, 20, 30), ConversionHelpers.ConvertToEpoch(1710498030));
         }
 
         [Fact]
