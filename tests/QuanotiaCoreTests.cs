@@ -507,6 +507,19 @@ namespace Quanotia.Tests
         }
 
         [Fact]
+        public void PublicEnergyDataSkipsMissingPhasesAndBatteryStatus()
+        {
+            var status = Status();
+            status.Grid.Phases = new List<GridPhase> { null, new GridPhase { P = 2000m } };
+            var site = InverterSiteFactory.MakeDynamic2_0(new DynamicDataInputsDto("S1", new Telemetries(status), SiteStatus.OK));
+            var phase = Assert.Single(site.Phases);
+            Assert.Equal((PhaseId.B, 2m), (phase.Id, phase.ActiveExportedPowerInstantaneouskW));
+
+            var node = InverterNodeFactory.Make2_0(new DynamicDataInputsDto("S1", null, SiteStatus.Offline), 2, "Model X", null, null);
+            Assert.Equal(new[] { "Unknown", "Unknown" }, ((InverterNodeStaticData)node.StaticData).BatteryModels);
+        }
+
+        [Fact]
         public void PublicEnergyData221CarriesBatteryModulesAndStrings()
         {
             var status = Status();
