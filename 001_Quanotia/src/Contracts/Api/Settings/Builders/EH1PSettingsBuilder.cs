@@ -733,8 +733,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             TimeSpan duration,
             Watt maxTestPower)
         {
-            // Passing 0 clears every schedule that has already ended. Those removals bump the
-            // version, but adding this schedule does not.
+            // Passing 0 clears every schedule that has already ended.
             this.RemoveSchedulesOlderThen(0);
 
             var desiredEmsSettings = new EmsSettingsV2Desired(
@@ -796,6 +795,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             var scheduleJson = Newtonsoft.Json.Linq.JToken.FromObject(schedule, JsonSerializer.CreateDefault(Serialization.QuanotiaFormattedJsonSettings));
 
             AddValue(this.DesiredPatch, $"v2.schedules.schedules.{id}", scheduleJson);
+            this.UpdateScheduleVersion();
             return this;
         }
 
@@ -897,7 +897,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         {
             var scheduleIds = new List<string>();
 
-            var schedules = this.DeviceSettings?.Desired?.SettingsV2.ScheduleSettings?.Schedules;
+            var schedules = this.DeviceSettings?.Desired?.SettingsV2?.ScheduleSettings?.Schedules;
             if (schedules != null && schedules.Any())
             {
                 foreach (var schedule in schedules)
