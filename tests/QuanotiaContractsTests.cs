@@ -131,6 +131,22 @@ namespace Quanotia.Tests
             Assert.Equal("Off", (string)schedule.SelectToken("settings.constraints.ExportLimitControlEn"));
             Assert.Equal(1000, (int)schedule.SelectToken("settings.constraints.ExportLimitControlSoftLimMax"));
             Assert.Equal(1, (int)schedule.SelectToken("settings.inverterControl.AllPowerCurveDisable"));
+            Assert.Equal(1, (int)patch.SelectToken("v2.schedules.version"));
+        }
+
+        [Theory]
+        [InlineData("SH5000_G3", 4)]
+        [InlineData("RED_H3_S5HV", 4)]
+        [InlineData("EH1P5K", 4)]
+        [InlineData("EH1P5K", 6)]
+        [InlineData("SI5000", 3)]
+        public void PowerModeScheduleCleanUpCopesWithNoDesiredV2Settings(string model, int rossMajor)
+        {
+            var schedule = new PowerModeSchedule("s1", new DateTime(2026, 3, 5, 1, 0, 0, DateTimeKind.Utc), TimeSpan.FromHours(2), new InverterModePair(InverterModeValue.ChargeBattery, 2500));
+
+            var (patch, _) = SettingsBuilderProvider.Get(Device(model, new Version(rossMajor, 1), desired: "{}"), new FixedClock()).AddPowerModeSchedule(schedule, 0).ToPatch();
+
+            Assert.NotNull(patch.SelectToken("v2.schedules.schedules.s1"));
         }
 
         [Fact]
@@ -186,6 +202,27 @@ namespace Quanotia.Tests
             Assert.False(SettingsReaderProvider.TryGet(Device("EH1P5K", new Version(5, 0)), out var reader));
             Assert.Null(reader);
             Assert.IsType<RossSettingsReader>(SettingsReaderProvider.Get(Device("EH1P5K", null, reported: "{}")));
+        }
+
+        [Fact]
+        public void DeviceWithoutSoftwareVersionStillGetsModelDefaults()
+        {
+            var device = Device("EH1P5K", null, reported: "{}");
+
+            Assert.Contains(UniversalSettingId.BatterySettings, SettingsReaderProvider.Get(device).GetSupportedUniveralSettings());
+            var (patch, _) = SettingsBuilderProvider.Get(device, new FixedClock()).AddRelaySettings(new[] { new RelaySettingsDto("Pump", true, false) }).ToPatch();
+            Assert.Contains("Pump", patch.ToString());
+        }
+
+        [Fact]
+        public void GenerationLimitRangeRunsFromMinimumToMaximumDefault()
+        {
+            var reader = SettingsReaderProvider.Get(Device("EH1P5K", new Version(4, 1)));
+
+            var range = reader.GetAS4777GoodWeSiteGenerationLimitSettings(UniveralSettingSource.Desired).LimitInVA;
+
+            Assert.Equal((reader.ProductModelDefaults.MinSiteGenerationPowerSoftVA.AsInt(), reader.ProductModelDefaults.MaxSiteGenerationPowerSoftVA.AsInt()), (range.Min, range.Max));
+            Assert.True(range.Max > range.Min);
         }
 
         // Job 3: operating envelope to schedule.
@@ -270,6 +307,24 @@ namespace Quanotia.Tests
 
             Assert.Equal(new[] { error }, errors);
             Assert.Empty(patch);
+        }
+
+        [Fact]
+        public void Gen2RelaysListOnlyTheirOwnSchedules()
+        {
+            var start = new DateTime(2026, 3, 5, 1, 0, 0, DateTimeKind.Utc);
+            var (first, second) = (Guid.NewGuid(), Guid.NewGuid());
+            string Schedule(int relay) => new JObject { ["startAtUtc"] = start, ["endAtUtc"] = start.AddHours(1),
+                ["settings"] = new JObject { ["relaySettings"] = new JObject { [$"relay{relay}ControlMode"] = 1 } } }.ToString();
+            var settings = new DesiredAndReported("{\"v2\":{\"relaySettings\":{\"relay1Installed\":true,\"relay2Installed\":true},\"schedules\":{\"version\":1,\"schedules\":{\""
+                + first + "\":" + Schedule(1) + ",\"" + second + "\":" + Schedule(2) + "}}}}", V2Reported);
+            var device = new DeviceInfoAndSettings(settings.Reported, settings.Desired, new DeviceSettingsIntent(),
+                new InverterIdentityCard("SN0001", "EH1P5K", "1.2.3", new Version(6, 1), "ESGen2"), null);
+
+            var (relays, _, _) = RelaySettingsHelper.GetSplitModel(device, start);
+
+            Assert.Equal(new[] { first.ToString() }, relays[0].Schedules.Select(s => s.Id));
+            Assert.Equal(new[] { second.ToString() }, relays[1].Schedules.Select(s => s.Id));
         }
 
         // Job 5: grid safety compatibility and differences.
