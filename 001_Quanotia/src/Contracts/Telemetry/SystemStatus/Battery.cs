@@ -58,7 +58,7 @@ public class Battery
     [Display(Name = "Current", Description = "Battery current")]
     public double? I { get; set; }
 
-    [SystemStatus(MinValue = -10, MaxValue = 10, LogLevel = LogLevels.LEVEL1, Role = Roles.USER,
+    [SystemStatus(MinValue = -10000, MaxValue = 10000, LogLevel = LogLevels.LEVEL1, Role = Roles.USER,
         Visibility = Visibilities.DETAILED, Units = "W")]
     [Display(Name = "Power", Description = "Power flow in or out of the battery (negative is charging)")]
     public double? P { get; set; }
