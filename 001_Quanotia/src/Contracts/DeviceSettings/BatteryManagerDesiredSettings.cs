@@ -341,6 +341,7 @@ namespace Quanotia.Contracts.DeviceSettings
                    EqualityComparer<bool?>.Default.Equals(DisallowAutomaticSoftwareShutdown, other.DisallowAutomaticSoftwareShutdown) &&
                    EqualityComparer<bool?>.Default.Equals(DisallowAutomaticInternalProtectionRecovery, other.DisallowAutomaticInternalProtectionRecovery) &&
                    EqualityComparer<bool?>.Default.Equals(AllowStartingWithoutInverter, other.AllowStartingWithoutInverter) &&
+                   EqualityComparer<int?>.Default.Equals(CommsFailureDisconnectTimeS, other.CommsFailureDisconnectTimeS) &&
                    EqualityComparer<int?>.Default.Equals(TotalCapacityAh, other.TotalCapacityAh) &&
                    EqualityComparer<bool?>.Default.Equals(DisableAutoChargeBelowMinSoC, other.DisableAutoChargeBelowMinSoC) &&
                    EqualityComparer<int?>.Default.Equals(AutoChargeBelowMinSoCThresholdPercent, other.AutoChargeBelowMinSoCThresholdPercent) &&
@@ -348,8 +349,8 @@ namespace Quanotia.Contracts.DeviceSettings
                    EqualityComparer<BatteryFirmwareDesiredSettings>.Default.Equals(Firmware, other.Firmware) && 
                    EqualityComparer<BatteryPlateRatingsDesiredSettings>.Default.Equals(PlateRatings, other.PlateRatings) && 
                    EqualityComparer<bool?>.Default.Equals(InterlocksEnabled, other.InterlocksEnabled) && 
-                   RemoteBatteryInterlocks.Values.SequenceEqual(other.RemoteBatteryInterlocks.Values) &&
-                   PerInterlockEnabled.Values.SequenceEqual(other.PerInterlockEnabled.Values) && 
+                   RemoteBatteryInterlocks.SequenceEqual(other.RemoteBatteryInterlocks) &&
+                   PerInterlockEnabled.SequenceEqual(other.PerInterlockEnabled) && 
                    EqualityComparer<decimal?>.Default.Equals(CurrentImbalanceLimitA, other.CurrentImbalanceLimitA) && 
                    EqualityComparer<TimeSpan?>.Default.Equals(CurrentImbalanceWindowSize, other.CurrentImbalanceWindowSize) && 
                    EqualityComparer<decimal?>.Default.Equals(CurrentImbalanceWindowPercent, other.CurrentImbalanceWindowPercent) && 
@@ -411,7 +412,7 @@ namespace Quanotia.Contracts.DeviceSettings
             hashCode = hashCode * -1521134295 + EqualityComparer<BatteryFirmwareDesiredSettings>.Default.GetHashCode(Firmware);
             hashCode = hashCode * -1521134295 + EqualityComparer<BatteryPlateRatingsDesiredSettings>.Default.GetHashCode(PlateRatings);
             hashCode = hashCode * -1521134295 + EqualityComparer<bool?>.Default.GetHashCode(InterlocksEnabled);
-            // Hashes the dictionary values in enumeration order, matching the Values.SequenceEqual
+            // Hashes the dictionary values in enumeration order, matching the SequenceEqual
             // check in Equals. Relies on the constructor having replaced a null dictionary with an
             // empty one.
             hashCode = hashCode * -1521134295 + RemoteBatteryInterlocks.Values.GetSequenceHashCode();
