@@ -178,17 +178,17 @@ namespace Quanotia.Contracts.DeviceSettings
 
         /// <summary>
         /// Lists differences in relay order 1 to 4, pairing each reported relay with the desired
-        /// relay of the same id. desired and all four reported relays must be non-null, or this
-        /// throws NullReferenceException.
+        /// relay of the same id. desired must be non-null; a reported relay that is null, as on a
+        /// parameterless instance, counts as one with every field null.
         /// </summary>
         internal IEnumerable<ConfigurationDifference> GetDifferences(RelayDesiredSettings desired)
         {
             List<ConfigurationDifference> configurationDifferences = new List<ConfigurationDifference>();
 
-            configurationDifferences.AddRange(Relay1.GetDifferences(1, desired.Relay1));
-            configurationDifferences.AddRange(Relay2.GetDifferences(2, desired.Relay2));
-            configurationDifferences.AddRange(Relay3.GetDifferences(3, desired.Relay3));
-            configurationDifferences.AddRange(Relay4.GetDifferences(4, desired.Relay4));
+            configurationDifferences.AddRange((Relay1 ?? new IndividualRelayReportedSettings()).GetDifferences(1, desired.Relay1));
+            configurationDifferences.AddRange((Relay2 ?? new IndividualRelayReportedSettings()).GetDifferences(2, desired.Relay2));
+            configurationDifferences.AddRange((Relay3 ?? new IndividualRelayReportedSettings()).GetDifferences(3, desired.Relay3));
+            configurationDifferences.AddRange((Relay4 ?? new IndividualRelayReportedSettings()).GetDifferences(4, desired.Relay4));
 
             return configurationDifferences;
         }
