@@ -562,7 +562,7 @@ namespace Quanotia.Tests
             Assert.Equal(0.46m, decoded.BatterySoC0to1);
             Assert.Equal((Watt)short.MaxValue, decoded.Battery);
             Assert.Equal((Watt)short.MinValue, decoded.Grid);
-            Assert.Equal(Duration.FromSeconds(ushort.MaxValue), decoded.BandEAge);
+            Assert.Equal(Duration.MaxValue, decoded.BandEAge);
         }
 
         [Fact]
