@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NodaTime;
 using Quanotia.Bands;
@@ -454,6 +455,17 @@ namespace Quanotia.Tests
             Assert.Equal(new Version(2, 13, 1), snapshot.RossVersion);
         }
 
+        [Theory]
+        [InlineData("ROSS v5,0,0 080824", "5.0.0")]
+        [InlineData("ROSS v2, 16", "2.16")]
+        public void SnapshotRossVersionLeavesOutTheBuildDate(string softwareVersion, string expected)
+        {
+            var status = SystemStatus.Deserialize(StatusJson);
+            status.OuijaBoard.SoftwareVersion = softwareVersion;
+
+            Assert.Equal(new Version(expected), Gen2SiteSnapshot.FromStatus(status).RossVersion);
+        }
+
         [Fact]
         public void SnapshotNeverGoesBelowZeroForTheMainCircuit()
         {
@@ -660,6 +672,15 @@ namespace Quanotia.Tests
         }
 
         [Fact]
+        public void UnreportedSmartRelaySettingsShowAsDifferences()
+        {
+            var desired = RossDesiredSettings.FromJson("{\"relaySettings\":{\"autoLoadControlEnabled\":true}}");
+
+            Assert.Empty(new RossReportedSettings().GetDifferences(RossDesiredSettings.Default).Where(d => d.SettingName == "Enabled"));
+            Assert.Single(new RossReportedSettings().GetDifferences(desired).Where(d => d.SettingName == "Enabled"));
+        }
+
+        [Fact]
         public void SiteDefaultsCompareDictionariesByContent()
         {
             SiteDesiredSettings Desired(List<string> whitelist) => new SiteDesiredSettings(
@@ -725,6 +746,15 @@ namespace Quanotia.Tests
             Assert.Equal(Duration.FromSeconds(90), frame.CreationUptime);
             Assert.Equal(bytes, Convert.FromBase64String(frame.AsTelemetry().Data));
             Assert.Equal(2, telemetry.Errors.Count(e => e.ErrorCode == ErrorCode.UnknownTelemetryBandType));
+        }
+
+        [Fact]
+        public void InstantsAreReadFromDateTimeTokensWithAnOffset()
+        {
+            var json = "\"2026-03-04T05:06:07+01:00\"";
+
+            Assert.Equal(Instant.FromUtc(2026, 3, 4, 4, 6, 7), JsonConvert.DeserializeObject<Instant>(json, new InstantConverter()));
+            Assert.Equal(Instant.FromUtc(2026, 3, 4, 4, 6, 7), JsonConvert.DeserializeObject<Instant?>(json, new NullableInstantConverter()));
         }
 
         // Job 7: system status conversion rules.
