@@ -285,6 +285,7 @@ namespace Quanotia.Tests
             var site = new List<DecideCoordinatorDto>
             {
                 Device("old-gridtie", "2.18", 2018, gridTie: true),
+                Device("old-offline", "2.18", 2017, connected: false),
                 Device("capable", "2.18", 2021),
                 Device("newer", "2.18", 2022),
             };
@@ -392,6 +393,17 @@ namespace Quanotia.Tests
             Assert.Equal(flow.PVW + (flow.BatteryNegativeIsChargingW ?? Watt.Zero) - flow.ACLoadW - flow.BackupLoadW, flow.GridNegativeIsImportW);
             Assert.Contains(EnergyFlowIssue.BalancingAdjustmentToPV, flow.Issues);
             Assert.Throws<ArgumentNullException>(() => EnergyFlowFactory.Build(""));
+        }
+
+        [Fact]
+        public void EnergyFlowBalancesLoadsAfterMakingThemPositive()
+        {
+            // A main load reported as -300 W is shown as 300 W; with 500 W of backup load the
+            // loads still add up to the 800 W of PV.
+            var (_, flow) = EnergyFlowFactory.Build("ML=-300&BL=500&PV=800&G=0&CT=1");
+
+            Assert.Equal(((Watt)300, (Watt)500), (flow.ACLoadW, flow.BackupLoadW));
+            Assert.Contains(EnergyFlowIssue.NegativeMainLoad, flow.Issues);
         }
 
         [Theory]

@@ -949,6 +949,8 @@ namespace Quanotia.Tests
             var startEpoch = day.AtMidnight().InZoneLeniently(DateTimeZoneProviders.Tzdb["Australia/Sydney"]).ToInstant().ToUnixTimeSeconds();
             var reading = Status(pvW: 2500);
             reading.Epoch = startEpoch + 600;
+            // A reading without a grid-interactive port still charts, with a gap for that value.
+            reading.GridInteractivePort = null;
             storage.Statuses[CloudPlatformType.Azure] = new List<SystemStatus> { reading };
             var charts = Charts(site, storage, new ProductUsers());
 
