@@ -1414,8 +1414,8 @@ ORDER BY systemOwnerName",
             // Latitude and longitude are stored as text; anything that does not parse becomes 0.
             decimal lat, lng;
             return new AddressDto(address.GooglePlaceId, 
-                    decimal.TryParse(address.Latitude, out lat) ? lat : 0,
-                    decimal.TryParse(address.Longitude, out lng) ? lng : 0,
+                    decimal.TryParse(address.Latitude, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out lat) ? lat : 0,
+                    decimal.TryParse(address.Longitude, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out lng) ? lng : 0,
                     address.AddressLineOne, address.AddressLineTwo, address.Suburb, address.State, address.Country, address.PostCode,
                     FormattedAddress(address),
                     address.TimeZoneId);
