@@ -83,7 +83,7 @@ namespace Quanotia.Mobile.Installer.App.Infrastructure
             // Stringify all the dictionary entries that are too long to be allowed
             // to be a property in AppCenter
             var props = propertiesWithDefaults
-                .ToDictionary(x => x.Key, x => x.Value as string ?? x.Value.ToString());
+                .ToDictionary(x => x.Key, x => x.Value as string ?? x.Value?.ToString() ?? string.Empty);
 
             // Values shorter than 250 characters stay as error properties, and anything longer
             // goes into a text attachment named after its key. For example, a 300-character stack
