@@ -123,6 +123,25 @@ namespace Quanotia.Tests
             Assert.Equal(expected, product.ProductStatus);
         }
 
+        // Coordinates are stored as text with a dot, so they read the same on a machine whose
+        // culture writes decimals with a comma.
+        [Fact]
+        public void ProductCoordinatesAreReadTheSameInEveryCulture()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var address = new ProductInfo { Latitude = "-33.8688", Longitude = "151.2093" }.InstallationAddress;
+
+                Assert.Equal((-33.8688m, 151.2093m), (address.Latitude, address.Longitude));
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+        }
+
         [Fact]
         public void SiteStatusComesFromAllItsProducts()
         {
@@ -215,6 +234,13 @@ namespace Quanotia.Tests
 
             Assert.Equal("{ Offset = 75, PageSize = 25 }", dataHelper.LastParam.ToString());
             Assert.Contains(SqlMapper.GetCachedSQL(), cached => cached.Item2.Contains("FROM Alert") && cached.Item2.EndsWith("DESC OFFSET @Offset ROWS FETCH NEXT @PageSize ROWS ONLY"));
+        }
+
+        // A user id that matches no user gives no data.
+        [Fact]
+        public async Task AnUnknownUserHasNoData()
+        {
+            Assert.Null(await new UserRepository(new RowsDataHelper()).GetUserDataAsync("nobody"));
         }
 
         [Fact]
