@@ -245,6 +245,21 @@ namespace Quanotia.Tests
             Assert.Equal(dump, Encoding.UTF8.GetString(attachment.Data));
         }
 
+        // A property without a value, such as the device id when no device is targeted, does not
+        // stop the event or the exception from being tracked.
+        [Fact]
+        public void TelemetryTracksPropertiesWithoutAValue()
+        {
+            var telemetry = Telemetry();
+            var error = new InvalidOperationException("no device");
+
+            telemetry.TrackEvent("Infras_NoValue", ("DeviceId", null));
+            telemetry.TrackException(error, ("DeviceId", null));
+
+            Assert.Null(Analytics.TrackedEvents.Single(x => x.Name == "Infras_NoValue").Properties["DeviceId"]);
+            Assert.Contains(Crashes.TrackedErrors, x => x.Exception == error);
+        }
+
         [Theory]
         [InlineData(19, "<20ms")]
         [InlineData(20, "<50ms")]
