@@ -827,8 +827,10 @@ namespace Quanotia.Tests
 
             var banner = await site.Service.GetSiteBannerInfoAsync(SiteId, User, true, CancellationToken.None);
             var products = await site.Service.GetSiteProductsWithSiteAsync(SiteId, User);
+            var withProducts = await site.Service.GetSiteBannerInfoWithProductsAsync(SiteId, User, true, CancellationToken.None);
 
             Assert.Equal("Home Owner", banner.CustomerName);
+            Assert.Equal("Garage", withProducts.Products.Single().ProductDisplayname);
             Assert.Equal("Smart Hybrid 5", banner.ModelName);
             Assert.Equal(new[] { "My System", "SN1", "SN2" }, products.Products.Select(p => p.Name));
             Assert.False(products.Products[0].IsOnline);
@@ -1462,14 +1464,31 @@ namespace Quanotia.Tests
             var debug = await site.Service.GetAppDashboardLiveDebugDataAsync(User, 7, SiteId);
             var flow = await site.Service.GetSiteEnergyFlowAsync(SiteId, User);
             var today = await site.Service.GetSiteTodayUsageAppAsync(SiteId, User);
+            var battery = await site.Service.GetSiteBatteryStatusAsync(SiteId, User, 7);
 
             Assert.Equal(aggregator, debug.Data.Single(r => r.RowType == "Aggregator").Id);
             Assert.Equal(gridWatts, flow.GridWatts);
+            Assert.Equal(0.6m, battery.SoC0to1);
             Assert.Equal((WattHour)8000, today.Usage);
             Assert.Equal((WattHour)6000, today.Generation);
             // On a shared phase the grid is the coordinator's meter alone.
             Assert.Equal(firstRole == PhaseRole.Coordinator ? (WattHour)2000 : (WattHour)3500, today.Bought);
             Assert.Equal(firstRole == PhaseRole.Coordinator ? (WattHour)1000 : (WattHour)1700, today.Sold);
+        }
+
+        [Fact]
+        public async Task MonthsWithoutTheCoordinatorsDataAreSkippedOnASharedPhase()
+        {
+            var site = new SiteFixture();
+            site.Add("SN1", Status(), Phase.A, PhaseRole.Coordinator);
+            site.Add("SN2", Status(), Phase.A, PhaseRole.Worker);
+            var thisMonth = site.Today.With(DateAdjusters.StartOfMonth);
+            site.Db.Monthly["SN1"] = new List<MonthlySiteDataDto> { Month(thisMonth, 300000, 90000, 60000, 360000) };
+            site.Db.Monthly["SN2"] = new List<MonthlySiteDataDto> { Month(thisMonth, 100000, 0, 0, 120000), Month(thisMonth.PlusMonths(-6), 200000, 0, 0, 0) };
+
+            var chart = await site.Service.GetMonthlyChartAsync(SiteId, User, CancellationToken.None);
+
+            Assert.Equal((WattHour)400000, chart.UsageLastTwelveMonths.Months.Single().Energy);
         }
 
         [Theory]
