@@ -55,11 +55,10 @@ namespace Quanotia.Services.SiteConfigurations
                 var maxInvOutput = (WattHour)siteDevices.Sum(d => d.MaximumPossiblePVOutput.Value);
 
                 bool hasBatteryMismatchProtection = siteDevices.Any(d => (d.HasBatteries) && (d.IsBatteryMismatchProtectionEnabled));
-                // Nulls sort first in OrderBy, so a device without status data would win here. The
-                // early return below handles that case. Past it, this is the oldest status time
-                // across devices, so the site looks as stale as its stalest device. The .Value
-                // read further down depends on this being set.
-                Instant? lastSiteStatusUpdate = siteDevices.OrderBy(s => s.DataForDashboard?.LastStatusDateUtc).FirstOrDefault()?.DataForDashboard?.LastStatusDateUtc;
+                // Sorting descending puts null timestamps last, so this is the newest status time
+                // across devices, or null only when no device has one, and the site is as fresh as
+                // its freshest device. The .Value read further down depends on this being set.
+                Instant? lastSiteStatusUpdate = siteDevices.OrderByDescending(s => s.DataForDashboard?.LastStatusDateUtc).FirstOrDefault()?.DataForDashboard?.LastStatusDateUtc;
                 bool hasThirdPartyMeasure = siteDevices.Any(s => s.Specification?.IsMeasuringThirdPartyInverter ?? false);
                 bool hasAcCoupledInverter = siteDevices.Any(s => s.Specification?.IsInAcCoupledMode ?? false);
                 BatteryStatus siteBatteryStatus;
