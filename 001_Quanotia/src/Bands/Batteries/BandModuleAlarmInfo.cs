@@ -35,14 +35,14 @@ namespace Quanotia.Bands.Batteries
         public PylonAlarmState Cell13VoltageStatus => (PylonAlarmState)GetU8(15);
         public PylonAlarmState Cell14VoltageStatus => (PylonAlarmState)GetU8(16);
         public PylonAlarmState Cell15VoltageStatus => (PylonAlarmState)GetU8(17);
-        public PylonAlarmState? Cell16VoltageStatus => NumberOfCells44 != (byte)16 ? ((PylonAlarmState?)null) : new PylonAlarmState?((PylonAlarmState)GetU8(18));
+        public PylonAlarmState? Cell16VoltageStatus => NumberOfCells44 != 16 ? (PylonAlarmState?)null : (PylonAlarmState)GetU8(18);
         public byte NumberOfTempSensors44 => GetU8(3 + NumberOfCells44);
-        public PylonAlarmState? TempBMSBoardStatus => NumberOfTempSensors44 < (byte)1 ? ((PylonAlarmState?)null) : new PylonAlarmState?((PylonAlarmState)GetU8(4 + NumberOfCells44));
-        public PylonAlarmState? CellTempAvgGroup1Status => NumberOfTempSensors44 < (byte)3 ? ((PylonAlarmState?)null) : new PylonAlarmState?((PylonAlarmState)GetU8(5 + NumberOfCells44));
-        public PylonAlarmState? CellTempAvgGroup2Status => NumberOfTempSensors44 < (byte)4 ? ((PylonAlarmState?)null) : new PylonAlarmState?((PylonAlarmState)GetU8(6 + NumberOfCells44));
-        public PylonAlarmState? CellTempAvgGroup3Status => NumberOfTempSensors44 < (byte)5 ? ((PylonAlarmState?)null) : new PylonAlarmState?((PylonAlarmState)GetU8(7 + NumberOfCells44));
-        public PylonAlarmState? MOSFETTempStatus => NumberOfTempSensors44 < (byte)2 ? ((PylonAlarmState?)null) : new PylonAlarmState?((PylonAlarmState)GetU8(3 + NumberOfTempSensors44 + NumberOfCells44));
-        public PylonAlarmState? CellTempAvgGroup4Status => NumberOfTempSensors44 < (byte)6 ? ((PylonAlarmState?)null) : new PylonAlarmState?((PylonAlarmState)GetU8(8 + NumberOfCells44));
+        public PylonAlarmState? TempBMSBoardStatus => NumberOfTempSensors44 < 1 ? (PylonAlarmState?)null : (PylonAlarmState)GetU8(4 + NumberOfCells44);
+        public PylonAlarmState? CellTempAvgGroup1Status => NumberOfTempSensors44 < 3 ? (PylonAlarmState?)null : (PylonAlarmState)GetU8(5 + NumberOfCells44);
+        public PylonAlarmState? CellTempAvgGroup2Status => NumberOfTempSensors44 < 4 ? (PylonAlarmState?)null : (PylonAlarmState)GetU8(6 + NumberOfCells44);
+        public PylonAlarmState? CellTempAvgGroup3Status => NumberOfTempSensors44 < 5 ? (PylonAlarmState?)null : (PylonAlarmState)GetU8(7 + NumberOfCells44);
+        public PylonAlarmState? MOSFETTempStatus => NumberOfTempSensors44 < 2 ? (PylonAlarmState?)null : (PylonAlarmState)GetU8(3 + NumberOfTempSensors44 + NumberOfCells44);
+        public PylonAlarmState? CellTempAvgGroup4Status => NumberOfTempSensors44 < 6 ? (PylonAlarmState?)null : (PylonAlarmState)GetU8(8 + NumberOfCells44);
         public PylonAlarmState ModuleChargeCurrentStatus => (PylonAlarmState)GetU8(4 + NumberOfTempSensors44 + NumberOfCells44);
         public PylonAlarmState ModuleVoltageStatus => (PylonAlarmState)GetU8(5 + NumberOfTempSensors44 + NumberOfCells44);
         public PylonAlarmState ModuleDischargeCurrentStatus => (PylonAlarmState)GetU8(6 + NumberOfTempSensors44 + NumberOfCells44);
@@ -51,6 +51,6 @@ namespace Quanotia.Bands.Batteries
         public Contracts.Batteries.PylonUS.PylonUSPackStatus3 Status3 => (Contracts.Batteries.PylonUS.PylonUSPackStatus3)GetU8(9 + NumberOfTempSensors44 + NumberOfCells44);
         public PylonPackStatus4 Status4 => (PylonPackStatus4)GetU8(10 + NumberOfTempSensors44 + NumberOfCells44);
         public PylonPackStatus5 Status5 => (PylonPackStatus5)GetU8(11 + NumberOfTempSensors44 + NumberOfCells44);
-        public ushort? Status6 => new ushort?((ushort)GetU8(12 + NumberOfTempSensors44 + NumberOfCells44));
+        public ushort? Status6 => GetU8(12 + NumberOfTempSensors44 + NumberOfCells44);
     }
 }

@@ -36,21 +36,21 @@ namespace Quanotia.Bands.Batteries
         public Volt Cell13Voltage => this.GetS16<Volt>(27, Volt.Milli);
         public Volt Cell14Voltage => this.GetS16<Volt>(29, Volt.Milli);
         public Volt Cell15Voltage => this.GetS16<Volt>(31, Volt.Milli);
-        public Volt? Cell16Voltage => NumberOfCells42 != (byte)16 ? ((Volt?)null) : new Volt?(this.GetS16<Volt>(33, Volt.Milli));
+        public Volt? Cell16Voltage => NumberOfCells42 != 16 ? (Volt?)null : this.GetS16<Volt>(33, Volt.Milli);
         public byte NumberOfTempSensors => GetU8(3 + NumberOfCells42 * 2);
-        public Celsius? TempBMSBoard => NumberOfTempSensors < (byte)1 ? ((Celsius?)null) : new Celsius?(this.GetS16<Kelvin>(4 + NumberOfCells42 * 2, Kelvin.Deci).ToCelsius());
-        public Celsius? CellTempAvgGroup1 => NumberOfTempSensors < (byte)3 ? ((Celsius?)null) : new Celsius?(this.GetS16<Kelvin>(6 + NumberOfCells42 * 2, Kelvin.Deci).ToCelsius());
-        public Celsius? CellTempAvgGroup2 => NumberOfTempSensors < (byte)4 ? ((Celsius?)null) : new Celsius?(this.GetS16<Kelvin>(8 + NumberOfCells42 * 2, Kelvin.Deci).ToCelsius());
-        public Celsius? CellTempAvgGroup3 => NumberOfTempSensors < (byte)5 ? ((Celsius?)null) : new Celsius?(this.GetS16<Kelvin>(10 + NumberOfCells42 * 2, Kelvin.Deci).ToCelsius());
-        public Celsius? CellTempAvgGroup4 => NumberOfTempSensors < (byte)6 ? ((Celsius?)null) : new Celsius?(this.GetS16<Kelvin>(12 + NumberOfCells42 * 2, Kelvin.Deci).ToCelsius());
-        public Celsius? MOSFETTemp => NumberOfTempSensors < (byte)2 ? ((Celsius?)null) : new Celsius?(this.GetS16<Kelvin>(2 + (NumberOfCells42 + NumberOfTempSensors) * 2, Kelvin.Deci).ToCelsius());
+        public Celsius? TempBMSBoard => NumberOfTempSensors < 1 ? (Celsius?)null : this.GetS16<Kelvin>(4 + NumberOfCells42 * 2, Kelvin.Deci).ToCelsius();
+        public Celsius? CellTempAvgGroup1 => NumberOfTempSensors < 3 ? (Celsius?)null : this.GetS16<Kelvin>(6 + NumberOfCells42 * 2, Kelvin.Deci).ToCelsius();
+        public Celsius? CellTempAvgGroup2 => NumberOfTempSensors < 4 ? (Celsius?)null : this.GetS16<Kelvin>(8 + NumberOfCells42 * 2, Kelvin.Deci).ToCelsius();
+        public Celsius? CellTempAvgGroup3 => NumberOfTempSensors < 5 ? (Celsius?)null : this.GetS16<Kelvin>(10 + NumberOfCells42 * 2, Kelvin.Deci).ToCelsius();
+        public Celsius? CellTempAvgGroup4 => NumberOfTempSensors < 6 ? (Celsius?)null : this.GetS16<Kelvin>(12 + NumberOfCells42 * 2, Kelvin.Deci).ToCelsius();
+        public Celsius? MOSFETTemp => NumberOfTempSensors < 2 ? (Celsius?)null : this.GetS16<Kelvin>(2 + (NumberOfCells42 + NumberOfTempSensors) * 2, Kelvin.Deci).ToCelsius();
         public Ampere ModuleCurrent => this.GetS16<Ampere>(4 + (NumberOfCells42 + NumberOfTempSensors) * 2, Ampere.Deci);
         public Volt ModuleVoltage => this.GetU16<Volt>(6 + (NumberOfCells42 + NumberOfTempSensors) * 2, Volt.Milli);
         public Capacity RemainingCapacitySmallBatt => this.GetU16<Capacity>(8 + (NumberOfCells42 + NumberOfTempSensors) * 2, Capacity.Milli);
         public PylonUserDefined UserDefined => (PylonUserDefined)GetU8(10 + (NumberOfCells42 + NumberOfTempSensors) * 2);
         public Capacity TotalCapacitySmallBatt => this.GetU16<Capacity>(11 + (NumberOfCells42 + NumberOfTempSensors) * 2, Capacity.Milli);
         public ushort CycleNumber => GetU16(13 + (NumberOfCells42 + NumberOfTempSensors) * 2);
-        public Capacity? RemainingCapacity => new Capacity?(GetU24(15 + (NumberOfCells42 + NumberOfTempSensors) * 2) * Capacity.Milli);
-        public Capacity? TotalCapacity => new Capacity?(GetU24(18 + (NumberOfCells42 + NumberOfTempSensors) * 2) * Capacity.Milli);
+        public Capacity? RemainingCapacity => GetU24(15 + (NumberOfCells42 + NumberOfTempSensors) * 2) * Capacity.Milli;
+        public Capacity? TotalCapacity => GetU24(18 + (NumberOfCells42 + NumberOfTempSensors) * 2) * Capacity.Milli;
     }
 }
