@@ -69,28 +69,28 @@ namespace Quanotia.Bands.Inverter
         public override InverterEnvironmentSettings GetInverterEnvironmentSettings()
         {
             TimestampedData<Country>? country = null;
-            TimestampedData<bool>? gridCodeSupportsOffGridInverterCharging = null;
+            TimestampedData<bool>? isShadowScanEnabled = null;
 
 
-            TimestampedData<bool>? anyBackupModeEnabled = null;
+            TimestampedData<bool>? doesSiteRequireExportLimit = null;
 
 
-            TimestampedData<Watt>? solarExportLimit = null;
+            TimestampedData<Watt>? siteExportLimitW = null;
 
 
-            TimestampedData<GoodWeSiteExportLimitType>? currentExportLimitType = null;
+            TimestampedData<GoodWeSiteExportLimitType>? siteExportLimitType = null;
 
 
-            TimestampedData<decimal>? solarExportLimitPercentage = null;
+            TimestampedData<decimal>? powerFactor = null;
 
 
-            TimestampedData<decimal>? solarExportLimitPercentageInUse = null;
+            TimestampedData<decimal>? battOfflineSOCUnderMin0to1 = null;
 
 
-            TimestampedData<UpsStdVoltType>? genericUpsStandardVoltageType = null;
+            TimestampedData<UpsStdVoltType>? upsStdVoltType = null;
 
-            return new InverterEnvironmentSettings(country, gridCodeSupportsOffGridInverterCharging, solarExportLimit, anyBackupModeEnabled, currentExportLimitType, solarExportLimitPercentage,
-                                                   solarExportLimitPercentageInUse, genericUpsStandardVoltageType);
+            return new InverterEnvironmentSettings(country, isShadowScanEnabled, siteExportLimitW, doesSiteRequireExportLimit, siteExportLimitType, powerFactor,
+                                                   battOfflineSOCUnderMin0to1, upsStdVoltType);
         }
 
         public override bool HasRequiredBatteryDataLoaded()

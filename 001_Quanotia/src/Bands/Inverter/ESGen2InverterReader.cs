@@ -61,16 +61,16 @@ public class ESGen2InverterReader : InverterReader
     public override InverterEnvironmentSettings GetInverterEnvironmentSettings()
     {
         TimestampedData<Country>? country = null;
-        TimestampedData<bool>? germanFeatures = null;
-        TimestampedData<Watt>? fixedExportLimit = null;
-        TimestampedData<bool>? dynamicExportLimit = null;
-        TimestampedData<Contracts.Telemetry.Enums.GoodWeSiteExportLimitType>? exportLimitType = null;
-        TimestampedData<decimal>? red1Reading = null;
-        TimestampedData<decimal>? red2Reading = null;
+        TimestampedData<bool>? isShadowScanEnabled = null;
+        TimestampedData<Watt>? siteExportLimitW = null;
+        TimestampedData<bool>? doesSiteRequireExportLimit = null;
+        TimestampedData<Contracts.Telemetry.Enums.GoodWeSiteExportLimitType>? siteExportLimitType = null;
+        TimestampedData<decimal>? powerFactor = null;
+        TimestampedData<decimal>? battOfflineSOCUnderMin0to1 = null;
         TimestampedData<Contracts.Telemetry.UpsStdVoltType>? upsStdVoltType = null;
 
         // Every setting is passed as null, so no environment value is reported.
-        return new InverterEnvironmentSettings(country, germanFeatures, fixedExportLimit, dynamicExportLimit, exportLimitType, red1Reading, red2Reading, upsStdVoltType);
+        return new InverterEnvironmentSettings(country, isShadowScanEnabled, siteExportLimitW, doesSiteRequireExportLimit, siteExportLimitType, powerFactor, battOfflineSOCUnderMin0to1, upsStdVoltType);
     }
 
     public override bool HasRequiredBatteryDataLoaded()

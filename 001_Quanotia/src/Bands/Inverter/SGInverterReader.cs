@@ -97,21 +97,21 @@ namespace Quanotia.Bands.Inverter
             // Every setting is left null, so callers receive an object with no values read from
             // the device.
             TimestampedData<Country>? country = null;
-            TimestampedData<bool>? solarNetwork = null;
-            TimestampedData<Watt>? batteryStandbyPower = null;
-            TimestampedData<bool>? ametekLowVoltageFaultRecloser = null;
-            TimestampedData<GoodWeSiteExportLimitType>? externalExportLimit = null;
-            TimestampedData<decimal>? exportPowerLimitPercentage = null;
-            TimestampedData<decimal>? exportPowerOffsetPercentage = null;
+            TimestampedData<bool>? isShadowScanEnabled = null;
+            TimestampedData<Watt>? siteExportLimitW = null;
+            TimestampedData<bool>? doesSiteRequireExportLimit = null;
+            TimestampedData<GoodWeSiteExportLimitType>? siteExportLimitType = null;
+            TimestampedData<decimal>? powerFactor = null;
+            TimestampedData<decimal>? battOfflineSOCUnderMin0to1 = null;
             TimestampedData<UpsStdVoltType>? upsStdVoltType = null;
             var environmentSettings = new InverterEnvironmentSettings(
                 safetyCountry: country,
-                isShadowScanEnabled: solarNetwork,
-                siteExportLimitW: batteryStandbyPower,
-                doesSiteRequireExportLimit: ametekLowVoltageFaultRecloser,
-                siteExportLimitType: externalExportLimit,
-                powerFactor: exportPowerLimitPercentage,
-                battOfflineSOCUnderMin0to1: exportPowerOffsetPercentage,
+                isShadowScanEnabled: isShadowScanEnabled,
+                siteExportLimitW: siteExportLimitW,
+                doesSiteRequireExportLimit: doesSiteRequireExportLimit,
+                siteExportLimitType: siteExportLimitType,
+                powerFactor: powerFactor,
+                battOfflineSOCUnderMin0to1: battOfflineSOCUnderMin0to1,
                 upsStdVoltType: upsStdVoltType);
             return environmentSettings;
         }
