@@ -52,18 +52,18 @@ namespace Quanotia.Bands.Inverter
 
             var inverterTime = latestFrame?.Data?.RTCTime == null ? (Instant?)null : Instant.FromDateTimeUtc(latestFrame.Data.RTCTime);
 
-            var inverterClockFrequency = latestFrame == null ? (Duration?) null : latestFrame.CreationUptime;
+            var creationUptime = latestFrame == null ? (Duration?) null : latestFrame.CreationUptime;
 
-            var ourClockFrequency = latestFrame == null ? (Instant?)null : latestFrame.TimestampUtc;
+            var frameTimestampUtc = latestFrame == null ? (Instant?)null : latestFrame.TimestampUtc;
 
             // If either side is null the subtraction gives null. Example: if the frame timestamp
             // is 10:00:05 and the RTC reads 10:00:02, the delta is 3 seconds, positive when the
             // inverter clock is behind.
-            var deltaTime = ourClockFrequency - inverterTime;
+            var deltaTime = frameTimestampUtc - inverterTime;
 
             // The tuple names are lastTime, delta and lag, but the values returned are the RTC
             // time, the frame's creation uptime and the computed offset, in that order.
-            return (inverterTime,inverterClockFrequency, deltaTime);
+            return (inverterTime,creationUptime, deltaTime);
         }
 
         public override bool HasInverterComms()
