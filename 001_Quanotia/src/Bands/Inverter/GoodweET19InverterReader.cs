@@ -42,9 +42,9 @@ namespace Quanotia.Bands.Inverter
         /// <returns>Whether the inverter is Ready for Settings, and why it isn't so.</returns>
         public override (bool Ready, string WaitingReason) IsReadyForSettings()
         {
-            var r = InverterBridge.GetLatestBandDataFor<BandETR>(includeStale: false);
-            var ee = InverterBridge.GetLatestBandDataFor<BandETI>(includeStale: false);
-            if (ee == null || r == null)
+            var frameR = InverterBridge.GetLatestBandDataFor<BandETR>(includeStale: false);
+            var frameI = InverterBridge.GetLatestBandDataFor<BandETI>(includeStale: false);
+            if (frameI == null || frameR == null)
                 return (false, "No data for bands I and/or R");
 
             return (true, null);

@@ -77,8 +77,8 @@ namespace Quanotia.Bands.Inverter
 
         public override bool HasGroundFault()
         {
-            var isAnyOffGridChannelActive = false;
-            return isAnyOffGridChannelActive;
+            var hasGroundFault = false;
+            return hasGroundFault;
         }
 
         public override TimeSpan? GetBatteryActivePeriod()

@@ -68,8 +68,8 @@ namespace Quanotia.Bands.Inverter
         {
             // Comms are judged only by whether a BandSGInverterData frame exists. Meter or other
             // bands arriving on their own do not count.
-            var bess = InverterBridge.GetLatestFrameFor<BandSGInverterData>(true);
-            return bess != null;
+            var inverterDataFrame = InverterBridge.GetLatestFrameFor<BandSGInverterData>(true);
+            return inverterDataFrame != null;
         }
 
         ///<inheritdoc />
