@@ -55,7 +55,7 @@ namespace Quanotia.Bands
         public static string PylonHVDecode(byte[] raw, int start, int length)
         {
             // Do the complex LINQ -> Enumerable -> Array -> String dance
-            return Encoding.ASCII.GetString(raw.Skip(start).Take(length).ToArray()).Trim(new char[1]);
+            return Encoding.ASCII.GetString(raw.Skip(start).Take(length).ToArray()).Trim(NUL);
         }
 
         public static byte[] PylonHVEncode(string raw, int length)
