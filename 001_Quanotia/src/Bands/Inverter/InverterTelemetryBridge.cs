@@ -31,10 +31,10 @@ public class InverterTelemetryBridge : IInverterTelemetryBridge
             var status = InverterCommsStatus.Unknown;
             // A missing, empty or unrecognised status string yields Unknown. Enum.TryParse here is
             // case-sensitive.
-            var irss = RossDeviceTelemetry.Inverter?.InverterCommsStatus;
+            var reportedStatus = RossDeviceTelemetry.Inverter?.InverterCommsStatus;
 
-            if (!string.IsNullOrEmpty(irss))
-                if (!Enum.TryParse(irss, out status))
+            if (!string.IsNullOrEmpty(reportedStatus))
+                if (!Enum.TryParse(reportedStatus, out status))
                     status = InverterCommsStatus.Unknown;
             return status;
         }
