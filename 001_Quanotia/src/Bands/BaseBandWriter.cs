@@ -415,8 +415,8 @@ namespace Quanotia.Bands
         {
             // Booleans go out as one of two caller-chosen 16-bit codes, so the duplicate check and
             // pending handling of SetU16 apply. Null clears the entry.
-            var shouldSetValue = value.HasValue ? (value.Value ? valIfTrue : valIfFalse) : (ushort?)null;
-            SetU16(propertyName, offsetInBytes, shouldSetValue);
+            var rawValue = value.HasValue ? (value.Value ? valIfTrue : valIfFalse) : (ushort?)null;
+            SetU16(propertyName, offsetInBytes, rawValue);
         }
 
         protected void SetMaskedU16(string propertyName, ushort offsetInBytes, ushort? value, ushort mask, ushort shiftLeft)
@@ -499,76 +499,76 @@ namespace Quanotia.Bands
             // The physical value is divided by the unit's step to get the raw register count, and
             // the cast drops any fraction. Example: a value of 1500 with a unit of 10 is written
             // as 150.
-            var shouldSetValue = value.HasValue ? ((ushort?)(value.Value.Value / unit.Value)) : (ushort?)null;
-            SetU16(propertyName, offsetInBytes, shouldSetValue);
+            var rawValue = value.HasValue ? ((ushort?)(value.Value.Value / unit.Value)) : (ushort?)null;
+            SetU16(propertyName, offsetInBytes, rawValue);
         }
 
         protected void SetU24<T>(string propertyName, ushort offsetInBytes, T? value, T unit) where T : struct, IUnit
         {
-            var shouldSetValue = value.HasValue ? ((uint?)(value.Value.Value / unit.Value)) : (uint?)null;
-            SetU24(propertyName, offsetInBytes, shouldSetValue);
+            var rawValue = value.HasValue ? ((uint?)(value.Value.Value / unit.Value)) : (uint?)null;
+            SetU24(propertyName, offsetInBytes, rawValue);
         }
 
         protected void SetU32<T>(string propertyName, ushort offsetInBytes, T? value, T unit) where T : struct, IUnit
         {
-            var shouldSetValue = value.HasValue ? ((uint?)(value.Value.Value / unit.Value)) : (uint?)null;
-            SetU32(propertyName, offsetInBytes, shouldSetValue);
+            var rawValue = value.HasValue ? ((uint?)(value.Value.Value / unit.Value)) : (uint?)null;
+            SetU32(propertyName, offsetInBytes, rawValue);
         }
 
         protected void SetU48<T>(string propertyName, ushort offsetInBytes, T? value, T unit) where T : struct, IUnit
         {
-            var shouldSetValue = value.HasValue ? ((ulong?)(value.Value.Value / unit.Value)) : (ulong?)null;
-            SetU48(propertyName, offsetInBytes, shouldSetValue);
+            var rawValue = value.HasValue ? ((ulong?)(value.Value.Value / unit.Value)) : (ulong?)null;
+            SetU48(propertyName, offsetInBytes, rawValue);
         }
 
         protected void SetU64<T>(string propertyName, ushort offsetInBytes, T? value, T unit) where T : struct, IUnit
         {
-            var shouldSetValue = value.HasValue ? ((ulong?)(value.Value.Value / unit.Value)) : (ulong?)null;
-            SetU64(propertyName, offsetInBytes, shouldSetValue);
+            var rawValue = value.HasValue ? ((ulong?)(value.Value.Value / unit.Value)) : (ulong?)null;
+            SetU64(propertyName, offsetInBytes, rawValue);
         }
 
         protected void SetS16<T>(string propertyName, ushort offsetInBytes, T? value, T unit) where T : struct, IUnit
         {
-            var shouldSetValue = value.HasValue ? ((short?)(value.Value.Value / unit.Value)) : (short?)null;
-            SetS16(propertyName, offsetInBytes, shouldSetValue);
+            var rawValue = value.HasValue ? ((short?)(value.Value.Value / unit.Value)) : (short?)null;
+            SetS16(propertyName, offsetInBytes, rawValue);
         }
 
         protected void SetS32<T>(string propertyName, ushort offsetInBytes, T? value, T unit) where T : struct, IUnit
         {
-            var shouldSetValue = value.HasValue ? ((int?)(value.Value.Value / unit.Value)) : (int?)null;
-            SetS32(propertyName, offsetInBytes, shouldSetValue);
+            var rawValue = value.HasValue ? ((int?)(value.Value.Value / unit.Value)) : (int?)null;
+            SetS32(propertyName, offsetInBytes, rawValue);
         }
 
         protected void SetFloat<T>(string propertyName, ushort offsetInBytes, T? value, T unit) where T : struct, IUnit
         {
-            var shouldSetValue = value.HasValue ? ((float?)(value.Value.Value / unit.Value)) : (float?)null;
-            SetFloat(propertyName, offsetInBytes, shouldSetValue);
+            var rawValue = value.HasValue ? ((float?)(value.Value.Value / unit.Value)) : (float?)null;
+            SetFloat(propertyName, offsetInBytes, rawValue);
         }
 
         protected void SetU16(string propertyName, ushort offsetInBytes, TimeSpan? value, TimeSpan unit)
         {
             // Converts a duration into a count of unit steps through whole ticks, and the
             // remainder is lost. Example: 90 seconds with a one-minute unit is written as 1.
-            var shouldSetValue = value.HasValue ? ((ushort?)(value.Value.Ticks / unit.Ticks)) : (ushort?)null;
-            SetU16(propertyName, offsetInBytes, shouldSetValue);
+            var rawValue = value.HasValue ? ((ushort?)(value.Value.Ticks / unit.Ticks)) : (ushort?)null;
+            SetU16(propertyName, offsetInBytes, rawValue);
         }
 
         protected void SetU32(string propertyName, ushort offsetInBytes, TimeSpan? value, TimeSpan unit)
         {
-            var shouldSetValue = value.HasValue ? ((uint?)(value.Value.Ticks / unit.Ticks)) : (uint?)null;
-            SetU32(propertyName, offsetInBytes, shouldSetValue);
+            var rawValue = value.HasValue ? ((uint?)(value.Value.Ticks / unit.Ticks)) : (uint?)null;
+            SetU32(propertyName, offsetInBytes, rawValue);
         }
 
         protected void SetS16(string propertyName, ushort offsetInBytes, TimeSpan? value, TimeSpan unit)
         {
-            var shouldSetValue = value.HasValue ? ((short?)(value.Value.Ticks / unit.Ticks)) : (short?)null;
-            SetS16(propertyName, offsetInBytes, shouldSetValue);
+            var rawValue = value.HasValue ? ((short?)(value.Value.Ticks / unit.Ticks)) : (short?)null;
+            SetS16(propertyName, offsetInBytes, rawValue);
         }
 
         protected void SetS32(string propertyName, ushort offsetInBytes, TimeSpan? value, TimeSpan unit)
         {
-            var shouldSetValue = value.HasValue ? ((int?)(value.Value.Ticks / unit.Ticks)) : (int?)null;
-            SetS32(propertyName, offsetInBytes, shouldSetValue);
+            var rawValue = value.HasValue ? ((int?)(value.Value.Ticks / unit.Ticks)) : (int?)null;
+            SetS32(propertyName, offsetInBytes, rawValue);
         }
 
         protected void SetDateTime(string propertyName, ushort offsetInBytes, DateTime? value)
