@@ -158,7 +158,7 @@ namespace Quanotia.Bands
             }
 
             var encoded = encoder.Invoke(value, lengthInBytes);
-            encoded.CopyTo((Array)Bytes, offsetInBytes);
+            encoded.CopyTo(Bytes, offsetInBytes);
 
             if (value == null)
             {
@@ -614,12 +614,12 @@ namespace Quanotia.Bands
             // offset from 2000, month, day, hour, minute, second. A null value zeros all six
             // words.
             var year = value != null ? ((value?.Year - 2000) ?? default) : 0;
-            var month = value != null ? (int)(value?.Month ?? default) : 0;
-            var day = value != null ? (int)(value?.Day ?? default) : 0;
+            var month = value != null ? (value?.Month ?? default) : 0;
+            var day = value != null ? (value?.Day ?? default) : 0;
 
-            var hour = value != null ? (int)(value?.Hour ?? default) : 0;
-            var minute = value != null ? (int)(value?.Minute ?? default) : 0;
-            var second = value != null ? (int)(value?.Second ?? default) : 0;
+            var hour = value != null ? (value?.Hour ?? default) : 0;
+            var minute = value != null ? (value?.Minute ?? default) : 0;
+            var second = value != null ? (value?.Second ?? default) : 0;
 
 #pragma warning disable CS0618 // Type or member is obsolete
             Quanotia.Utils.Bytes.Set(Bytes, offsetInBytes, BandRecipe.MsgEndianness, (ushort)year);
@@ -686,7 +686,7 @@ namespace Quanotia.Bands
                 throw new OverflowException($"Target offset {offsetInBytes} + {arrValue?.Length ?? 0} is outside the safe index range of {Bytes.Length} for {GetBandName()}:{name}.");
             }
 
-            arrValue?.CopyTo((Array)Bytes, offsetInBytes);
+            arrValue?.CopyTo(Bytes, offsetInBytes);
 
             if (value != null)
             {
