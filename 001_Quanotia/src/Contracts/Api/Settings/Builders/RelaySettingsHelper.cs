@@ -23,7 +23,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         {
             var (relays, smartRelay, localErrors) = RelaySettingsHelper.GetSplitModel(dto, utcNow);
 
-            var r = new List<UnifiedRelayDto>();
+            var unifiedRelays = new List<UnifiedRelayDto>();
 
             // Settings V2 devices expose only the single smart relay, numbered 1. It is omitted
             // entirely when it is not installed.
@@ -31,9 +31,9 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             {
                 if (smartRelay != null && smartRelay.Installed)
                 {
-                    var u = new UnifiedRelayDto(1, smartRelay.RelayName, smartRelay.Mode, smartRelay.Schedules, smartRelay.Installed, smartRelay.IsNormallyOpen,
+                    var unifiedRelay = new UnifiedRelayDto(1, smartRelay.RelayName, smartRelay.Mode, smartRelay.Schedules, smartRelay.Installed, smartRelay.IsNormallyOpen,
                         smartRelay.IsSmartRelayEnabled);
-                    r.Add(u);
+                    unifiedRelays.Add(unifiedRelay);
                 }
             }
             else
@@ -42,32 +42,32 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                 {
                     // A null BaseState is treated as false, so the relay is reported as normally
                     // open.
-                    var ima = !relay.BaseState.GetValueOrDefault();
-                    var amon = relay.RelayName == smartRelay.RelayName;
+                    var normallyOpen = !relay.BaseState.GetValueOrDefault();
+                    var matchesByName = relay.RelayName == smartRelay.RelayName;
                     // The nominated relay index is shifted down by one when numbering starts from
                     // two, so a nominated value of 3 with that flag compares against relay index
                     // 2. A null nominated relay makes the comparison always false.
                     int? indexOfSmartLoadControlRelay = smartRelay.NominatedRelay0Based - (smartRelay.NominatedRelayStartsFromTwo ? 1 : 0);
-                    var bagt = relay.RelayNumber0Based == indexOfSmartLoadControlRelay;
+                    var matchesByIndex = relay.RelayNumber0Based == indexOfSmartLoadControlRelay;
 
                     // A relay counts as the smart relay either by name or by nominated index. When
                     // the two tests disagree, the relay is still returned, and the mismatch is
                     // only reported as a local error.
-                    if (amon != bagt)
+                    if (matchesByName != matchesByIndex)
                     {
                         localErrors.Add(string.Format("Relay numbers do not match: {0}, {1}, {2} vs {3}", relay.RelayName, smartRelay.RelayName, relay.RelayNumber0Based, indexOfSmartLoadControlRelay));
                     }
 
                     // The smart flag is set only for the relay matched by name, and only while the
                     // smart relay feature is enabled.
-                    var frt = amon && smartRelay.IsSmartRelayEnabled;
+                    var isSmartEnabled = matchesByName && smartRelay.IsSmartRelayEnabled;
 
-                    var u = new UnifiedRelayDto(relay.RelayNumber0Based + 1, relay.RelayName, relay.Mode, relay.Schedules, relay.Installed, ima, frt);
-                    r.Add(u);
+                    var unifiedRelay = new UnifiedRelayDto(relay.RelayNumber0Based + 1, relay.RelayName, relay.Mode, relay.Schedules, relay.Installed, normallyOpen, isSmartEnabled);
+                    unifiedRelays.Add(unifiedRelay);
                 }
             }
 
-            return (r, localErrors);
+            return (unifiedRelays, localErrors);
         }
 
 
@@ -97,27 +97,27 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         /// than thrown, and messages describe each applied change.
         /// </summary>
         public static (List<string> info, List<string> errors, Dictionary<string, object> dto)
-            GetPatch(DeviceInfoAndSettings mega, IClock clock, Public.Api.Relays.RelayControlSetRequestDto request, string iANATimeZone, Duration schedulesRemoveOlderThan)
+            GetPatch(DeviceInfoAndSettings deviceInfoAndSettings, IClock clock, Public.Api.Relays.RelayControlSetRequestDto request, string iANATimeZone, Duration schedulesRemoveOlderThan)
         {
-            var serialNumber = mega.IdentityCard.SerialNumber;
+            var serialNumber = deviceInfoAndSettings.IdentityCard.SerialNumber;
 
-            var robbo = new Dictionary<string, object>();
+            var patch = new Dictionary<string, object>();
 
             var messages = new List<string>();
             var errors = new List<string>();
 
-            var (relays, _) = GetRelays(mega, clock.GetCurrentInstant().ToDateTimeUtc()); 
+            var (relays, _) = GetRelays(deviceInfoAndSettings, clock.GetCurrentInstant().ToDateTimeUtc()); 
 
             // Relay numbers in requests are 1-based. SingleOrDefault throws if two relays share a
             // number.
-            var wuo = relays.SingleOrDefault(cr => cr.RelayNumber1Based == request.RelayNumber);
-            if (wuo == null)
+            var relay = relays.SingleOrDefault(cr => cr.RelayNumber1Based == request.RelayNumber);
+            if (relay == null)
             {
                 errors.Add("Relay not found");
-                return (messages, errors, robbo);
+                return (messages, errors, patch);
             }
 
-            var settingsBuilder = Readers.SettingsBuilderProvider.Get(mega, clock);
+            var settingsBuilder = Readers.SettingsBuilderProvider.Get(deviceInfoAndSettings, clock);
 
             if (request.SetMode != null)
             {
@@ -127,10 +127,10 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                 // handling.
                 if (requestedMode != Public.Api.Relays.RelayMode.Schedule) // Setting schedule implicitly works through editing schedules
                 {
-                    if (request.SetMode == Public.Api.Relays.RelayMode.SmartLoadControl && !wuo.IsSmartEnabled)
+                    if (request.SetMode == Public.Api.Relays.RelayMode.SmartLoadControl && !relay.IsSmartEnabled)
                     {
                         errors.Add("Relay is not Smart. Unable to set SmartLoadControl mode.");
-                        return (messages, errors, robbo);
+                        return (messages, errors, patch);
                     }
 
                     if (request.AddSchedules?.Any() == true)
@@ -141,28 +141,28 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                         if (request.SetMode == Public.Api.Relays.RelayMode.LoadOn || request.SetMode == Public.Api.Relays.RelayMode.SmartLoadControl)
                         {
                             errors.Add($"Schedules provided with '{request.SetMode}' mode. This is an incompatible setup. Please provide either a non-schedule mode or schedules.");
-                            return (messages, errors, robbo);
+                            return (messages, errors, patch);
                         }
 
                         // The deletions and the mode change are written into the same patch
                         // dictionary, so they are applied together.
-                        foreach (var schedule in wuo.Schedules)
+                        foreach (var schedule in relay.Schedules)
                         {
-                            settingsBuilder.DeleteRelaySchedule(request.RelayNumber, schedule.Id, robbo);
+                            settingsBuilder.DeleteRelaySchedule(request.RelayNumber, schedule.Id, patch);
                         }
 
-                        settingsBuilder.SetRelayMode(request.RelayNumber, RelaySettingsHelper.ToRelayMode(request.SetMode.Value), robbo);
+                        settingsBuilder.SetRelayMode(request.RelayNumber, RelaySettingsHelper.ToRelayMode(request.SetMode.Value), patch);
                         messages.Add($"Set mode to {request.SetMode} and deleted all schedules.");
                     }
                     else
                     {
-                        settingsBuilder.SetRelayMode(request.RelayNumber, RelaySettingsHelper.ToRelayMode(request.SetMode.Value), robbo);
+                        settingsBuilder.SetRelayMode(request.RelayNumber, RelaySettingsHelper.ToRelayMode(request.SetMode.Value), patch);
                         messages.Add($"Set mode to {request.SetMode}.");
                     }
 
                     // After any non-Schedule mode change the method returns here, so AddSchedules
                     // and DeleteSchedules in the same request are not processed.
-                    return (messages, errors, robbo);
+                    return (messages, errors, patch);
                 }
             }
 
@@ -185,12 +185,12 @@ namespace Quanotia.Contracts.Api.Settings.Builders
 
                     // Schedule ids are compared as strings against the Guid's default ToString
                     // form.
-                    if (wuo.Schedules.Any(s => s.Id == requestedSchedule.Id.ToString()))
+                    if (relay.Schedules.Any(s => s.Id == requestedSchedule.Id.ToString()))
                     {
                         errors.Add($"Schedule '{requestedSchedule.Id}' already exists");
                         // The first failing schedule stops processing. Patch entries and messages
                         // for the schedules before it are still returned alongside the error.
-                        return (messages, errors, robbo);
+                        return (messages, errors, patch);
                     }
 
                     // Duplicates are counted against the raw input ids, so two schedules that both
@@ -198,17 +198,17 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                     if (request.AddSchedules.Count(s => s.Id == requestedSchedule.Id) > 1)
                     {
                         errors.Add($"Multiple definitions for '{requestedSchedule.Id}'.");
-                        return (messages, errors, robbo);
+                        return (messages, errors, patch);
                     }
 
-                    var humd = requestedSchedule.GetIssues(clock.GetCurrentInstant().ToDateTimeUtc());
-                    if (humd != null)
+                    var issues = requestedSchedule.GetIssues(clock.GetCurrentInstant().ToDateTimeUtc());
+                    if (issues != null)
                     {
-                        errors.Add($"Schedule '{requestedSchedule.Id}': {humd}");
+                        errors.Add($"Schedule '{requestedSchedule.Id}': {issues}");
                         return (messages, errors, null);
                     }
 
-                    settingsBuilder.AddRelaySchedule(request.RelayNumber, requestedSchedule, iANATimeZone, robbo, schedulesRemoveOlderThan);
+                    settingsBuilder.AddRelaySchedule(request.RelayNumber, requestedSchedule, iANATimeZone, patch, schedulesRemoveOlderThan);
                     messages.Add($"Added schedule {requestedSchedule.Id}");
                 }
             }
@@ -219,20 +219,20 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                 {
                     // Only schedules that are current or future, as listed by GetRelays, can be
                     // deleted. An expired schedule id is reported as not found.
-                    if (wuo.Schedules.Any(s => s.Id == scheduleId))
+                    if (relay.Schedules.Any(s => s.Id == scheduleId))
                     {
-                        settingsBuilder.DeleteRelaySchedule(request.RelayNumber, scheduleId, robbo);
+                        settingsBuilder.DeleteRelaySchedule(request.RelayNumber, scheduleId, patch);
                         messages.Add("Deleted schedule " + scheduleId);
                     }
                     else
                     {
                         errors.Add("Schedule '" + scheduleId + "' not found");
-                        return (messages, errors, robbo);
+                        return (messages, errors, patch);
                     }
                 }
             }
 
-            return (messages, errors, robbo);
+            return (messages, errors, patch);
         }
 
         public static (List<RelayDto> relays, SmartRelayDto smartLoadControl, List<string> localErrors) GetSplitModel(DeviceInfoAndSettings dto, DateTime utcNow)
@@ -249,14 +249,14 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             // ordinary relay relabelled. The match is by name, not by number.
             if (viewModel.SmartRelayOperation.IsSmartRelayEnabled && viewModel.SmartRelayOperation.Mode == RelayMode.SmartLoadControl)
             {
-                var smartsRelay = viewModel.RelayOperation.FirstOrDefault(p => p.RelayName == viewModel.SmartRelayOperation.RelayName);
-                if (smartsRelay != null)
+                var smartRelay = viewModel.RelayOperation.FirstOrDefault(p => p.RelayName == viewModel.SmartRelayOperation.RelayName);
+                if (smartRelay != null)
                 {
                     // A relay that has schedules or an explicit override keeps its own mode, so
                     // only an otherwise idle relay is shown as SmartLoadControl.
-                    if (smartsRelay.Mode != RelayMode.Schedule && smartsRelay.Override == null)
+                    if (smartRelay.Mode != RelayMode.Schedule && smartRelay.Override == null)
                     {
-                        smartsRelay.Mode = RelayMode.SmartLoadControl;
+                        smartRelay.Mode = RelayMode.SmartLoadControl;
                     }
                 }
                 else
