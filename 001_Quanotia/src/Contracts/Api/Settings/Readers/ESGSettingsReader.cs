@@ -873,19 +873,19 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             {
                 try
                 {
-                    var schl = schedule.Value;
+                    var scheduleV2 = schedule.Value;
 
-                    var twinProperties = schl.DesiredScheduledSettings.InverterControlSettings;
+                    var twinProperties = scheduleV2.DesiredScheduledSettings.InverterControlSettings;
                     var twinWorkMode = ReadInt(twinProperties, ESGSettingPaths.InverterModeSettingName);
                     var twinPowerWatts = ReadInt(twinProperties, ESGSettingPaths.InverterModePowerSettingName) ?? 0;
 
                     var scheduleInfo = new ScheduleInfoDto(
-                        schl.Priority,
-                        schl.StartAtUtc,
-                        schl.EndAtUtc,
-                        schl.StartTimeOfDay,
-                        schl.Duration,
-                        (ScheduleDays?)schl.DaysOfWeekActive,
+                        scheduleV2.Priority,
+                        scheduleV2.StartAtUtc,
+                        scheduleV2.EndAtUtc,
+                        scheduleV2.StartTimeOfDay,
+                        scheduleV2.Duration,
+                        (ScheduleDays?)scheduleV2.DaysOfWeekActive,
                         EncodeToScheduleAction(twinWorkMode is null ? InverterModeValue.Auto : FromTwinWorkMode(twinWorkMode.Value)),
                         twinPowerWatts);
                     // Indexer assignment means a repeated key overwrites the earlier entry instead
@@ -904,22 +904,22 @@ namespace Quanotia.Contracts.Api.Settings.Readers
         {
             try
             {
-                var schl = pair.Value;
+                var scheduleV2 = pair.Value;
                 // A continuous schedule needs both a start and an end. Its duration is the end
                 // minus the start, so an end earlier than the start gives a negative duration.
-                if (schl.StartAtUtc == null || schl.EndAtUtc == null)
+                if (scheduleV2.StartAtUtc == null || scheduleV2.EndAtUtc == null)
                 {
                     return null;
                 }
 
-                var twinProperties = schl.DesiredScheduledSettings.InverterControlSettings;
+                var twinProperties = scheduleV2.DesiredScheduledSettings.InverterControlSettings;
                 var twinWorkMode = ReadInt(twinProperties, ESGSettingPaths.InverterModeSettingName);
                 var powerWatts = ReadInt(twinProperties, ESGSettingPaths.InverterModePowerSettingName) ?? 0;
 
                 var scheduleInfo = new PowerModeSchedule(
                     pair.Key.ToString()!,
-                    schl.StartAtUtc.Value,
-                    schl.EndAtUtc.Value - schl.StartAtUtc.Value,
+                    scheduleV2.StartAtUtc.Value,
+                    scheduleV2.EndAtUtc.Value - scheduleV2.StartAtUtc.Value,
                     new InverterModePair(twinWorkMode is null ? InverterModeValue.Auto : FromTwinWorkMode(twinWorkMode.Value), powerWatts));
                 return scheduleInfo;
             }
@@ -933,24 +933,24 @@ namespace Quanotia.Contracts.Api.Settings.Readers
         {
             try
             {
-                var schl = pair.Value;
+                var scheduleV2 = pair.Value;
                 // A daily schedule needs its days, start time and duration. Schedules without them
                 // are left to the continuous conversion.
-                if (schl.DaysOfWeekActive == null || schl.StartTimeOfDay == null || schl.Duration == null)
+                if (scheduleV2.DaysOfWeekActive == null || scheduleV2.StartTimeOfDay == null || scheduleV2.Duration == null)
                 {
                     return null;
                 }
 
-                var twinProperties = schl.DesiredScheduledSettings.InverterControlSettings;
+                var twinProperties = scheduleV2.DesiredScheduledSettings.InverterControlSettings;
                 var twinWorkMode = ReadInt(twinProperties, ESGSettingPaths.InverterModeSettingName);
                 var powerWatts = ReadInt(twinProperties, ESGSettingPaths.InverterModePowerSettingName) ?? 0;
 
                 var scheduleInfo = new DailyPowerModeSchedule(
                     pair.Key.ToString()!,
-                    schl.StartTimeOfDay.Value,
-                    schl.Duration.Value,
-                    (ScheduleDays)schl.DaysOfWeekActive.Value,
-                    schl.TzAlias,
+                    scheduleV2.StartTimeOfDay.Value,
+                    scheduleV2.Duration.Value,
+                    (ScheduleDays)scheduleV2.DaysOfWeekActive.Value,
+                    scheduleV2.TzAlias,
                     new InverterModePair(twinWorkMode is null ? InverterModeValue.Auto : FromTwinWorkMode(twinWorkMode.Value), powerWatts));
                 return scheduleInfo;
             }
