@@ -28,8 +28,8 @@ namespace Quanotia.Contracts.Api.Settings.Builders
     {
         public const int TurnShadowScanON = 0x1001;
         public const int TurnShadowScanOFF = 0x0001;
-        public const string DualPathBattery1ManagerVection = "v2.battery1Manager.";
-        public const string DualPathBattery2ManagerVection = "v2.battery2Manager.";
+        public const string DualPathBattery1ManagerSection = "v2.battery1Manager.";
+        public const string DualPathBattery2ManagerSection = "v2.battery2Manager.";
 
         public HVH3PSettingsBuilder(DeviceInfoAndSettings deviceSettings, Instant nowInUtc)
             : base(deviceSettings, nowInUtc, new HVH3PSettingsReader(deviceSettings), new HVH3PSettingPaths())
@@ -329,7 +329,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             {
                 // Index 0 maps to battery1Manager and every later index maps to battery2Manager,
                 // so the checks above must keep the list at two packs at most.
-                var manager = i == 0 ? DualPathBattery1ManagerVection : DualPathBattery2ManagerVection;
+                var manager = i == 0 ? DualPathBattery1ManagerSection : DualPathBattery2ManagerSection;
                 var batterySetting = dualPathBatterySettings[i];
                 DualPathBatterySettings newSetting = new()
                 {
@@ -413,18 +413,18 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                     break;
                 }
 
-                var nameVection = string.Format(CultureInfo.InvariantCulture, SettingPaths.RelayNameSettingTemplate, i);
-                AddValue(DesiredPatch, nameVection, setting.Name);
+                var relayNameSetting = string.Format(CultureInfo.InvariantCulture, SettingPaths.RelayNameSettingTemplate, i);
+                AddValue(DesiredPatch, relayNameSetting, setting.Name);
 
-                var installedVection = string.Format(CultureInfo.InvariantCulture,
+                var relayInstalledSetting = string.Format(CultureInfo.InvariantCulture,
                     SettingPaths.RelayInstalledSettingTemplate, i);
-                AddValue(DesiredPatch, installedVection, setting.Installed);
+                AddValue(DesiredPatch, relayInstalledSetting, setting.Installed);
 
-                var activeVection = string.Format(CultureInfo.InvariantCulture,
+                var relayActiveSetting = string.Format(CultureInfo.InvariantCulture,
                     SettingPaths.RelayActiveSettingTemplate, i);
                 // A relay is reported active only when it is also installed. Active on an
                 // uninstalled relay is sent as "0".
-                AddValue(DesiredPatch, activeVection, setting.Installed && setting.Active ? "1" : "0");
+                AddValue(DesiredPatch, relayActiveSetting, setting.Installed && setting.Active ? "1" : "0");
             }
 
             return this;
@@ -901,25 +901,25 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                 HVH3PSettingPaths.BatteryInverterRatedMaxDischargeCurrentDefault.AsDecimal((Ampere)1m));
         }
 
-        void AddAdditionalRequiredGen3DualPathBatterySettings(string baseVection)
+        void AddAdditionalRequiredGen3DualPathBatterySettings(string basePath)
         {
-            AddValueIfNotSet(this.DesiredPatch, baseVection + "ModuleRatedMaxChargeCurrent",
+            AddValueIfNotSet(this.DesiredPatch, basePath + "ModuleRatedMaxChargeCurrent",
                 HVH3PSettingPaths.BatteryModuleRatedMaxChargeCurrentDefault.AsDecimal((Ampere)1m));
-            AddValueIfNotSet(this.DesiredPatch, baseVection + "ModuleRatedMaxDischargeCurrent",
+            AddValueIfNotSet(this.DesiredPatch, basePath + "ModuleRatedMaxDischargeCurrent",
                 HVH3PSettingPaths.BatteryModuleRatedMaxDischargeCurrentDefault.AsDecimal((Ampere)1m));
-            AddValueIfNotSet(this.DesiredPatch, baseVection + "ModuleRatedMaxChargeVoltage",
+            AddValueIfNotSet(this.DesiredPatch, basePath + "ModuleRatedMaxChargeVoltage",
                 HVH3PSettingPaths.BatteryModuleRatedMaxChargeVoltageDefault.AsDecimal((Volt)1m));
-            AddValueIfNotSet(this.DesiredPatch, baseVection + "ModuleRatedMinDischargeVoltage",
+            AddValueIfNotSet(this.DesiredPatch, basePath + "ModuleRatedMinDischargeVoltage",
                 HVH3PSettingPaths.BatteryModuleRatedMinDischargeVoltageDefault.AsDecimal((Volt)1m));
-            AddValueIfNotSet(this.DesiredPatch, baseVection + "ModuleRatedMinDischargeVoltageOffgrid",
+            AddValueIfNotSet(this.DesiredPatch, basePath + "ModuleRatedMinDischargeVoltageOffgrid",
                 HVH3PSettingPaths.BatteryModuleRatedMinDischargeVoltageOffgridDefault.AsDecimal((Volt)1m));
-            AddValueIfNotSet(this.DesiredPatch, baseVection + "ModuleRatedMinSOC",
+            AddValueIfNotSet(this.DesiredPatch, basePath + "ModuleRatedMinSOC",
                 Percentage.AsDecimal(HVH3PSettingPaths.BatteryModuleRatedMinSOCDefault, 1m));
-            AddValueIfNotSet(this.DesiredPatch, baseVection + "ModuleRatedMinSOCOffgrid",
+            AddValueIfNotSet(this.DesiredPatch, basePath + "ModuleRatedMinSOCOffgrid",
                 Percentage.AsDecimal(HVH3PSettingPaths.BatteryModuleRatedMinSOCOffgridDefault, 1m));
-            AddValueIfNotSet(this.DesiredPatch, baseVection + "InverterRatedMaxChargeCurrent",
+            AddValueIfNotSet(this.DesiredPatch, basePath + "InverterRatedMaxChargeCurrent",
                 HVH3PSettingPaths.BatteryInverterRatedMaxChargeCurrentDefault.AsDecimal((Ampere)1m));
-            AddValueIfNotSet(this.DesiredPatch, baseVection + "InverterRatedMaxDischargeCurrent",
+            AddValueIfNotSet(this.DesiredPatch, basePath + "InverterRatedMaxDischargeCurrent",
                 HVH3PSettingPaths.BatteryInverterRatedMaxDischargeCurrentDefault.AsDecimal((Ampere)1m));
         }
 

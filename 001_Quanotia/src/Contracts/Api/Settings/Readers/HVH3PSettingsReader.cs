@@ -23,8 +23,8 @@ namespace Quanotia.Contracts.Api.Settings.Readers
     /// </summary>
     public class HVH3PSettingsReader : SettingsReader
     {
-        public const string DualPathBattery1ManagerVection = "v2.battery1Manager.";
-        public const string DualPathBattery2ManagerVection = "v2.battery2Manager.";
+        public const string DualPathBattery1ManagerSection = "v2.battery1Manager.";
+        public const string DualPathBattery2ManagerSection = "v2.battery2Manager.";
 
         public HVH3PSettingsReader(DeviceInfoAndSettings deviceSettings) :  base(deviceSettings)
         {
@@ -532,13 +532,13 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             // value falls through with an empty channel list.
             if (settingValue == 1)
             {
-                BatterySettingsDto dto = this.ReadDualPathBatteryChannelSettings(isDesired, DualPathBattery1ManagerVection, minMaxes);
+                BatterySettingsDto dto = this.ReadDualPathBatteryChannelSettings(isDesired, DualPathBattery1ManagerSection, minMaxes);
                 channelList.Add(dto);
             }
             else if (settingValue > 1)
             {
-                BatterySettingsDto primaryBatteryDto = this.ReadDualPathBatteryChannelSettings(isDesired, DualPathBattery1ManagerVection, minMaxes);
-                BatterySettingsDto secondaryBatteryDto = this.ReadDualPathBatteryChannelSettings(isDesired, DualPathBattery2ManagerVection, minMaxes);
+                BatterySettingsDto primaryBatteryDto = this.ReadDualPathBatteryChannelSettings(isDesired, DualPathBattery1ManagerSection, minMaxes);
+                BatterySettingsDto secondaryBatteryDto = this.ReadDualPathBatteryChannelSettings(isDesired, DualPathBattery2ManagerSection, minMaxes);
                 channelList.Add(primaryBatteryDto);
                 channelList.Add(secondaryBatteryDto);
             }
