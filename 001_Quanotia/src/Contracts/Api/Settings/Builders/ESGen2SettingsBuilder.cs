@@ -1202,7 +1202,7 @@ public class ESGen2SettingsBuilder : SettingsBuilder<ESGen2SettingsReader, ESGen
 
     private static object ToLongOrDouble(string value)
     {
-        // LT-7507: Return as Long if required, otherwise Double
+        // Return as Long if required, otherwise Double
         if (value.IndexOf('.') == -1 && long.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out var asLong))
         {
             return asLong;

@@ -68,7 +68,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             }
             else
             {
-                // Old software version where they used a lowerlimit and an upper limit (even when geneating and importing) (ROSS-15118)
+                // Old software version where they used a lowerlimit and an upper limit (even when geneating and importing)
                 settingIds.Add(UniversalSettingId.SiteExportLimit);
             }
             // A null version compares as false, so DRED is offered only for versions greater than

@@ -524,7 +524,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                 
                 channelList.Add(dto);
                 
-                // Defaults to Auto, see defect RED-5288
+                // Defaults to Auto
                 return new DualPathBatterySettingsDto(channelList, settingValue, activeChannelIndex, batteryInfoCount);
             }
             
@@ -1079,7 +1079,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             // Software with minor version 0 gets fixed meter values instead of the stored ones.
             if (DeviceSettings?.IdentityCard?.SoftwareVersion?.RossVersionNumber?.Minor == 0)
             {
-                // Support for R211 release (defect RED-5166)
+                // Support for R211 release
                 return new MeterCommunicationInfoDto(
                     "Unavailable",
                     "6",
@@ -1094,7 +1094,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
         public override string GetSerialNumberActual()
         {
             // Serial number in Setting V2 is the user entered value.  
-            // Serial number actual is firmware capability   (defect RED-5733)
+            // Serial number actual is firmware capability
             return this.ReadString(false, HVH3PSettingPaths.SerialNumberActual);
         }
         
