@@ -342,7 +342,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         public override ICommonSettingsBuilder AddSoftSiteExportLimit(Watt? limit)
         {
             DeviceSettings.Intent.EnableSiteExportLimit = limit != null;
-            DeviceSettings.Intent.SiteExportLimitInWatts = (int?)limit?.AsInt(Watt.Unit);
+            DeviceSettings.Intent.SiteExportLimitInWatts = limit?.AsInt(Watt.Unit);
             UpdateIntentExportLimitTimestamps();
 
             // Devices that support the AS4777.2:2020 site limits receive the soft limit as an
@@ -421,7 +421,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             }
 
             DeviceSettings.Intent.EnableSiteExportLimit = enabled;
-            DeviceSettings.Intent.SiteExportLimitInWatts = (int?)power?.AsInt(Watt.Unit);
+            DeviceSettings.Intent.SiteExportLimitInWatts = power?.AsInt(Watt.Unit);
             UpdateIntentExportLimitTimestamps();
 
             AddValue(DesiredPatch, SettingPaths.EnableSiteExportLimitSetting, DeviceSettings.Intent.EnableSiteExportLimit);

@@ -424,7 +424,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                         DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.DailyRunTimeUseExcessPower,
                         DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.RelayActiveHigh,
                         DeviceSettings?.Desired?.SettingsV2?.SmartRelaySettings?.TimeZoneAlias,
-                        (int)ProductModelDefaults.MinSmartLoadControlTriggerPowerW.AsInt(), (int)ProductModelDefaults.MaxSmartLoadControlTriggerPowerW.AsInt(), null);
+                        ProductModelDefaults.MinSmartLoadControlTriggerPowerW.AsInt(), ProductModelDefaults.MaxSmartLoadControlTriggerPowerW.AsInt(), null);
             }
         }
 

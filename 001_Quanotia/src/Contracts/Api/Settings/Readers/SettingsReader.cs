@@ -290,11 +290,11 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             // with the key and the runtime type in the message.
             int? value = o switch
             {
-                bool b => (bool)o ? 1 : 0,
-                double d => (int)(double)o,
-                decimal dec => (int)(decimal)o,
-                long l => (int)(long)o,
-                int i => (int)o,
+                bool b => b ? 1 : 0,
+                double d => (int)d,
+                decimal dec => (int)dec,
+                long l => (int)l,
+                int i => i,
                 string s => int.TryParse(s, out var v) ? (int?)v : throw new Exception(String.Format("Unable to read setting '{0}', expected number but is '{1}'({2})", key, o, o.GetType())),
                 null => null,
                 _ => throw new Exception(String.Format("Unable to read setting '{0}', expected number but is '{1}'({2})", key, o, o.GetType()))
@@ -329,8 +329,8 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             // a bool is being read.
             bool? value = o switch
             {
-                bool b => (bool)o,
-                int i => (int)o switch
+                bool b => b,
+                int i => i switch
                 {
                     1 => true,
                     0 => false,
@@ -351,11 +351,11 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             // "1,5" and "1.5" may read differently from one machine to another.
             decimal? value = currentValue switch
             {
-                bool b => (bool)currentValue ? decimal.One : decimal.Zero,
-                double d => (decimal)(double)currentValue,
-                decimal dec => (decimal)currentValue,
-                long l => (decimal)(long)currentValue,
-                int i => (decimal)(int)currentValue,
+                bool b => b ? decimal.One : decimal.Zero,
+                double d => (decimal)d,
+                decimal dec => dec,
+                long l => (decimal)l,
+                int i => (decimal)i,
                 string s => decimal.TryParse(s, out var v) ? (decimal?)v : throw new Exception(String.Format("Unable to read setting '{0}', expected decimal but is '{1}'({2})", key, currentValue, currentValue.GetType())),
                 null => null,
                 _ => throw new Exception(String.Format("Unable to read setting '{0}', expected decimal but is '{1}'({2})", key, currentValue, currentValue.GetType()))
@@ -371,11 +371,11 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             object currentValue = ReadObjectByPath<object>(deviceSettings, isDesired, path);
             decimal? value = currentValue switch
             {
-                bool b => (bool)currentValue ? decimal.One : decimal.Zero,
-                double d => (decimal)(double)currentValue,
-                decimal dec => (decimal)currentValue,
-                long l => (decimal)(long)currentValue,
-                int i => (decimal)(int)currentValue,
+                bool b => b ? decimal.One : decimal.Zero,
+                double d => (decimal)d,
+                decimal dec => dec,
+                long l => (decimal)l,
+                int i => (decimal)i,
                 string s => decimal.TryParse(s, out var v) ? (decimal?)v : throw new Exception(String.Format("Unable to read setting '{0}', expected decimal but is '{1}'({2})", path, currentValue, currentValue.GetType())),
                 null => null,
                 _ => throw new Exception(String.Format("Unable to read setting '{0}', expected decimal but is '{1}'({2})", path, currentValue, currentValue.GetType()))
@@ -392,7 +392,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             // case), or it throws.
             bool? value = currentValue switch
             {
-                bool b => (bool)currentValue,
+                bool b => b,
                 double d => d > 0,
                 decimal m => m > decimal.Zero,
                 long l => l > 0,
