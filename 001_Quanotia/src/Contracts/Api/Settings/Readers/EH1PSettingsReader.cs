@@ -422,8 +422,8 @@ namespace Quanotia.Contracts.Api.Settings.Readers
 			else if (gridReferenceCt.GetValueOrDefault() == 2)
 			{
 				remainingCts.Add(new CtDto(2, CtRole.Grid, flips.IsCt2Flipped));
-				var role2 = isACCoupled ? CtRole.ThirdParty : CtRole.None;
-				remainingCts.Add(new CtDto(1, role2, flips.IsCt1Flipped));
+				var role = isACCoupled ? CtRole.ThirdParty : CtRole.None;
+				remainingCts.Add(new CtDto(1, role, flips.IsCt1Flipped));
 			}
 			else
 			{

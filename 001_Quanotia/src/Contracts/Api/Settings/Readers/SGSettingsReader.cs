@@ -836,24 +836,24 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                 return null;
             }
 
-            var desire = source == UniveralSettingSource.Desired;
+            var isDesired = source == UniveralSettingSource.Desired;
 
             switch (firmwareType)
             {
                 case FirmwareType.Software:
-                    if (desire)
+                    if (isDesired)
                     {
                         // Desired prefers the ems key and falls back to emsFirmware. Reported uses
                         // the opposite order below.
-                        return ReadStringByPath(DeviceSettings, desire, "settings/v2/ems/EMSFirmwareVersion") ?? ReadStringByPath(DeviceSettings, desire, "settings/v2/emsFirmware/version");
+                        return ReadStringByPath(DeviceSettings, isDesired, "settings/v2/ems/EMSFirmwareVersion") ?? ReadStringByPath(DeviceSettings, isDesired, "settings/v2/emsFirmware/version");
                     }
 
                     // Reported - The only way to get the Software version is get the reported settings first which has a different name.
-                    return ReadStringByPath(DeviceSettings, desire, "settings/v2/emsFirmware/version") ?? ReadStringByPath(DeviceSettings, desire, "settings/v2/ems/EMSFirmwareVersion");
+                    return ReadStringByPath(DeviceSettings, isDesired, "settings/v2/emsFirmware/version") ?? ReadStringByPath(DeviceSettings, isDesired, "settings/v2/ems/EMSFirmwareVersion");
                 case FirmwareType.Meter:
                     return GetReportedGridMeterCommunicationInfo().Firmware;
                 case FirmwareType.Inverter:
-                    return ReadStringByPath(DeviceSettings, desire, "settings/v2/inverter/InverterFirmwareVersion");
+                    return ReadStringByPath(DeviceSettings, isDesired, "settings/v2/inverter/InverterFirmwareVersion");
                 case FirmwareType.Battery:
                     return null;
             }
