@@ -314,12 +314,12 @@ namespace Quanotia.Contracts.Api.Settings.Builders
 
         private static ScheduleV2Dto MapToDeviceTwinScheduleV2(InverterScheduleItemViewModel schedule, DateTimeZone localTimeZone)
         {
-            var note = new Dictionary<string, object>();
-            var settings = new SettingsV2DesiredBase(null, null, null, note, null, null, null, null, null);
+            var inverterControlSettings = new Dictionary<string, object>();
+            var settings = new SettingsV2DesiredBase(null, null, null, inverterControlSettings, null, null, null, null, null);
 
-            note[ESGSettingPaths.InverterModeSettingName] = ESGSettingsReader.ToTwinWorkMode(MapToV2(schedule.Mode));
+            inverterControlSettings[ESGSettingPaths.InverterModeSettingName] = ESGSettingsReader.ToTwinWorkMode(MapToV2(schedule.Mode));
             // Auto always carries 0 power. Other modes pass PowerInWatts through.
-            note[ESGSettingPaths.InverterModePowerSettingName] = schedule.Mode == InverterScheduleOperationModeEnum.Auto
+            inverterControlSettings[ESGSettingPaths.InverterModePowerSettingName] = schedule.Mode == InverterScheduleOperationModeEnum.Auto
                 ? 0L
                 : schedule.PowerInWatts;
 
