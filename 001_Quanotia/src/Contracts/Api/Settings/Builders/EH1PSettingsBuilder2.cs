@@ -18,20 +18,20 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         /// </summary>
         public List<string> GetExistingOperatingEnvelopeScheduleIds(string desired)
         {
-            var d = string.IsNullOrEmpty(desired) ? null : JsonConvert.DeserializeObject<RossDesiredSettings>(desired, Utils.Serialization.QuanotiaFormattedJsonSettings);
-            var schedules = d?.SettingsV2?.ScheduleSettings?.Schedules;
+            var desiredSettings = string.IsNullOrEmpty(desired) ? null : JsonConvert.DeserializeObject<RossDesiredSettings>(desired, Utils.Serialization.QuanotiaFormattedJsonSettings);
+            var schedules = desiredSettings?.SettingsV2?.ScheduleSettings?.Schedules;
             if (schedules == null)
             {
                 return new List<string>();
             }
 
-            var s = schedules
+            var opEnvelopeSchedules = schedules
                 .Where(kvp => kvp.Value != null)
                 .Where(kvp => kvp.Value.StartAtUtc.HasValue && kvp.Value.EndAtUtc.HasValue)
                 .Where(kvp => IsOperatingEnvelopeTypeSchedule(kvp.Value))
                 .ToList();
 
-            return s.Select(s => s.Key).ToList();
+            return opEnvelopeSchedules.Select(s => s.Key).ToList();
         }
 
         public Func<ConstraintInfoDto, bool, JObject> GetFromConstraintToSchedule()

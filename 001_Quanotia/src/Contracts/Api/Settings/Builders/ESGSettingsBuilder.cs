@@ -703,8 +703,8 @@ namespace Quanotia.Contracts.Api.Settings.Builders
         {
             int scheduleVersion = this.DeviceSettings?.Desired?.SettingsV2?.ScheduleSettings?.Version ?? 0;
             // TotalHours is truncated, so 36.5 hours prunes schedules older than 36 hours.
-            var s = GetSchedulesOlderThan((int)schedulesRemoveOlderThan.TotalHours);
-            ScheduleBuilderHelper.AddRelaySchedule_GEN3(relayNumber1Based, schedule, iANATimeZone, patch, scheduleVersion, s);
+            var schedulesToRemove = GetSchedulesOlderThan((int)schedulesRemoveOlderThan.TotalHours);
+            ScheduleBuilderHelper.AddRelaySchedule_GEN3(relayNumber1Based, schedule, iANATimeZone, patch, scheduleVersion, schedulesToRemove);
         }
 
         private void RemoveSchedulesOlderThen(int hoursOld)
