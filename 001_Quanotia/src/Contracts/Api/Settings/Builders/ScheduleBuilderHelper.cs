@@ -831,7 +831,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
             var schedules = scheduleInfo.EnsureSubtree("Schedules");
             // Deleting is expressed as a null value under the id. V1 uses the capitalised
             // "Schedules" key, unlike V2's "schedules".
-            schedules[id.ToString()] = (ScheduleInfoDto)null;
+            schedules[id.ToString()] = null;
         }
 
         public static void AddRelaySchedule_ROSS(int relayNumber1Based, SetRelayScheduleDto schedule, string iANATimeZone, Dictionary<string, object> patch, List<string> idsToRemove)
@@ -842,7 +842,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
 
             foreach (var id in idsToRemove)
             {
-                schedules[id] = (ScheduleInfoDto)null;
+                schedules[id] = null;
             }
 
             schedules[schedule.Id.ToString()] = scheduleInfoDto;
@@ -873,7 +873,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                     foreach (var id in currentUserLevelScheduleIds)
                     {
                         schedules[id.ToString()] = null;
-                        changed[id.ToString()] = (ScheduleInfoDto)null;
+                        changed[id.ToString()] = null;
                     }
                 };
             }
@@ -894,7 +894,7 @@ namespace Quanotia.Contracts.Api.Settings.Builders
                     foreach (var id in currentUserLevelScheduleIds)
                     {
                         schedules[id.ToString()] = null;
-                        changed[id.ToString()] = (ScheduleInfoDto)null;
+                        changed[id.ToString()] = null;
                     }
 
                     foreach (var (id, scheduleInfoDto) in newSchedules)
