@@ -173,7 +173,7 @@ namespace Quanotia.Contracts.Telemetry
             }
             else
             {
-                (message, code) = FromEMS(other.Message, other.ErrorNumber, other.ErrorNumber, 5000, 5999);
+                (message, code) = FromEMS(other.Message, other.ErrorNumber, other.ErrorNumber, ErrorCodeOffsets.EMSNotProStart, ErrorCodeOffsets.EMSNotProEnd);
             }
 
             return new ErrorTelemetry(code, other.ErrorNumber, message, other.FirstUtc, other.LatestUtc, other.Count);
