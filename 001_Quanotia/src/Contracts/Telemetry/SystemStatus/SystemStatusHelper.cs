@@ -123,23 +123,23 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
             {
                 // Only the first comma-separated field is read; its high byte is the major version
                 // and its low byte the minor version.
-                string[] Capacity = s.Split(',');
-                short param0 = -1;
-                if (!short.TryParse(Capacity[0], out param0))
+                string[] fields = s.Split(',');
+                short firstField = -1;
+                if (!short.TryParse(fields[0], out firstField))
                 {
                     return null;   
                 }
 
                 // A first field of exactly 9 is treated as version 0.9 instead of being split into
                 // bytes.
-                if (param0 == 9)
+                if (firstField == 9)
                 {
                     return new Version(0, 9);
                 }
           
                 // For example a first field of 258 (0x0102) gives version 1.2.
-                Int16 ver_Major = (byte)(param0 >> 8);
-                Int16 ver_Minor = (byte)(param0 & 0xff);
+                Int16 ver_Major = (byte)(firstField >> 8);
+                Int16 ver_Minor = (byte)(firstField & 0xff);
 
                 return new Version(ver_Major, ver_Minor);
                 
@@ -148,10 +148,10 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
             // A bare number such as "3" becomes version 3.0.
             if (!s.Contains("."))
             {
-                int temp;
-                if (int.TryParse(s, out temp))
+                int majorVersion;
+                if (int.TryParse(s, out majorVersion))
                 {
-                    return new Version(temp, 0);
+                    return new Version(majorVersion, 0);
                 }
                 
                 return null;
