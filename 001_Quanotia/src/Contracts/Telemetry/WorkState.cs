@@ -2,9 +2,6 @@ using System;
 
 namespace Quanotia.Contracts.Telemetry
 {
-    /// <summary>
-    /// 0x8000 is cast unchecked, though it already fits in ushort.
-    /// </summary>
     [Flags]
     public enum WorkState : ushort
     {
@@ -24,9 +21,6 @@ namespace Quanotia.Contracts.Telemetry
         GridSurgeWarning = 0x1000,
         FanFailureWarning = 0x2000,
         ExternalFanFailure = 0x4000,
-        /// <summary>
-        /// The unchecked cast to ushort does not change the value, which is 32768.
-        /// </summary>
-        FailureShutdown = unchecked((ushort)0x8000)
+        FailureShutdown = 0x8000
     }
 }

@@ -78,7 +78,7 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
         /// out-of-range values unchanged.
         /// </summary>
         [Display(Name = "Temperature", Description = "Battery cabinet internal temperature")]
-        [SystemStatus(MinValue = (double)-10, MaxValue = (double)80, LogLevel = LogLevels.LEVEL2, Role = Roles.USER, Visibility = Visibilities.DETAILED, Units = "")]
+        [SystemStatus(MinValue = -10, MaxValue = 80, LogLevel = LogLevels.LEVEL2, Role = Roles.USER, Visibility = Visibilities.DETAILED, Units = "")]
         public double? Temperature { get => this._Temperature; set => this._Temperature = value; }
 
         [Display(Name = "Fan", Description = "State of the battery cabinet fans")]
@@ -128,7 +128,7 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
         /// setter does not enforce it.
         /// </summary>
         [Display(Name = "Minutes run", Description = "The number of minutes this relay has been on so far this day")]
-        [SystemStatus(MinValue = (double)0, MaxValue = (double)1440, LogLevel = LogLevels.LEVEL2, Role = Roles.USER, Visibility = Visibilities.DETAILED, Units = "")]
+        [SystemStatus(MinValue = 0, MaxValue = 1440, LogLevel = LogLevels.LEVEL2, Role = Roles.USER, Visibility = Visibilities.DETAILED, Units = "")]
         public double? DayMinutesRun { get => this._DayMinutesRun; set => this._DayMinutesRun = value; }
 
         public RelayStatus()
