@@ -596,8 +596,7 @@ namespace Quanotia.Contracts.Telemetry.SystemStatus
 
         internal static bool IsConnected(NetworkStatusEnum networkStatus)
         {
-            var status = networkStatus;
-            switch (status)
+            switch (networkStatus)
             {
                 // Connected and NoInternet count as not connected, while ConfiguredMode and
                 // ValidateFailed count as connected along with InternetAccess. Any other value is
