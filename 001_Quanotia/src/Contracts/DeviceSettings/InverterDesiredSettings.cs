@@ -278,108 +278,41 @@ namespace Quanotia.Contracts.DeviceSettings
       // dictionary.
       if (other != null && EqualityComparer<BatteryDesiredSettings>.Default.Equals(this.BatterySettings, other.BatterySettings) && EqualityComparer<InverterFirmwareDesiredSettings>.Default.Equals(this.FirmwareSettings, other.FirmwareSettings) && this.ManagedSettings.Values.SequenceEqual<ManagedInverterSettingDesired>((IEnumerable<ManagedInverterSettingDesired>) other.ManagedSettings.Values) && this.ArbitraryReaderSettings.Values.SequenceEqual<ArbitraryReaderSettingsDesired>((IEnumerable<ArbitraryReaderSettingsDesired>) other.ArbitraryReaderSettings.Values))
       {
-        bool? disableManagedSettings = this.DisableManagedSettings;
-        bool? nullable1 = other.DisableManagedSettings;
         // Each nullable is compared on both its value and HasValue, so null equals only null. Null
         // and false, or null and 0, count as different.
-        if (disableManagedSettings.GetValueOrDefault() == nullable1.GetValueOrDefault() & disableManagedSettings.HasValue == nullable1.HasValue && this.ModelName == other.ModelName)
+        if (this.DisableManagedSettings == other.DisableManagedSettings && this.ModelName == other.ModelName)
         {
-          int? safetyCountry = this.SafetyCountry;
-          int? nullable2 = other.SafetyCountry;
-          if (safetyCountry.GetValueOrDefault() == nullable2.GetValueOrDefault() & safetyCountry.HasValue == nullable2.HasValue)
+          if (this.SafetyCountry == other.SafetyCountry)
           {
-            nullable1 = this.IsShadowScanEnabled;
-            bool? nullable3 = other.IsShadowScanEnabled;
-            if (nullable1.GetValueOrDefault() == nullable3.GetValueOrDefault() & nullable1.HasValue == nullable3.HasValue)
+            if (this.IsShadowScanEnabled == other.IsShadowScanEnabled)
             {
-              InverterModeValue? workMode = this.WorkMode;
-              InverterModeValue? nullable4 = other.WorkMode;
-              if (workMode.GetValueOrDefault() == nullable4.GetValueOrDefault() & workMode.HasValue == nullable4.HasValue && EqualityComparer<Watt?>.Default.Equals(this.WorkModePowerW, other.WorkModePowerW) && EqualityComparer<Watt?>.Default.Equals(this.SiteExportLimitW, other.SiteExportLimitW))
+              if (this.WorkMode == other.WorkMode && EqualityComparer<Watt?>.Default.Equals(this.WorkModePowerW, other.WorkModePowerW) && EqualityComparer<Watt?>.Default.Equals(this.SiteExportLimitW, other.SiteExportLimitW))
               {
-                nullable3 = this.DoesSiteRequireExportLimit;
-                nullable1 = other.DoesSiteRequireExportLimit;
-                if (nullable3.GetValueOrDefault() == nullable1.GetValueOrDefault() & nullable3.HasValue == nullable1.HasValue)
+                if (this.DoesSiteRequireExportLimit == other.DoesSiteRequireExportLimit)
                 {
-                  GoodWeSiteExportLimitType? siteExportLimitType = this.SiteExportLimitType;
-                  GoodWeSiteExportLimitType? nullable5 = other.SiteExportLimitType;
-                  if (siteExportLimitType.GetValueOrDefault() == nullable5.GetValueOrDefault() & siteExportLimitType.HasValue == nullable5.HasValue)
+                  if (this.SiteExportLimitType == other.SiteExportLimitType)
                   {
-                    decimal? powerFactor = this.PowerFactor;
-                    decimal? nullable6 = other.PowerFactor;
-                    if (powerFactor.GetValueOrDefault() == nullable6.GetValueOrDefault() & powerFactor.HasValue == nullable6.HasValue)
+                    if (this.PowerFactor == other.PowerFactor)
                     {
                       // The ushort values are widened to int? before comparing, so null still
                       // compares unequal to 0.
-                      ushort? recoverTimeEe = this.RecoverTimeEE;
-                      int? nullable7;
-                      int? nullable8;
-                      if (!recoverTimeEe.HasValue)
+                      if (this.RecoverTimeEE == other.RecoverTimeEE)
                       {
-                        nullable7 = new int?();
-                        nullable8 = nullable7;
-                      }
-                      else
-                        nullable8 = new int?((int) recoverTimeEe.GetValueOrDefault());
-                      nullable2 = nullable8;
-                      ushort? nullable9 = other.RecoverTimeEE;
-                      int? nullable10;
-                      if (!nullable9.HasValue)
-                      {
-                        nullable7 = new int?();
-                        nullable10 = nullable7;
-                      }
-                      else
-                        nullable10 = new int?((int) nullable9.GetValueOrDefault());
-                      safetyCountry = nullable10;
-                      if (nullable2.GetValueOrDefault() == safetyCountry.GetValueOrDefault() & nullable2.HasValue == safetyCountry.HasValue)
-                      {
-                        nullable9 = this.BackupStartDelay;
-                        int? nullable11;
-                        if (!nullable9.HasValue)
+                        if (this.BackupStartDelay == other.BackupStartDelay && this.ArbitrarySettingRegister == other.ArbitrarySettingRegister && this.ArbitrarySettingValue == other.ArbitrarySettingValue && this.ArbitrarySettingToken == other.ArbitrarySettingToken && this.ArbitrarySettingProtocol == other.ArbitrarySettingProtocol)
                         {
-                          nullable7 = new int?();
-                          nullable11 = nullable7;
-                        }
-                        else
-                          nullable11 = new int?((int) nullable9.GetValueOrDefault());
-                        safetyCountry = nullable11;
-                        nullable9 = other.BackupStartDelay;
-                        int? nullable12;
-                        if (!nullable9.HasValue)
-                        {
-                          nullable7 = new int?();
-                          nullable12 = nullable7;
-                        }
-                        else
-                          nullable12 = new int?((int) nullable9.GetValueOrDefault());
-                        nullable2 = nullable12;
-                        if (safetyCountry.GetValueOrDefault() == nullable2.GetValueOrDefault() & safetyCountry.HasValue == nullable2.HasValue && this.ArbitrarySettingRegister == other.ArbitrarySettingRegister && this.ArbitrarySettingValue == other.ArbitrarySettingValue && this.ArbitrarySettingToken == other.ArbitrarySettingToken && this.ArbitrarySettingProtocol == other.ArbitrarySettingProtocol)
-                        {
-                          nullable1 = this.DisablePowerModeManager;
-                          bool? nullable13 = other.DisablePowerModeManager;
-                          if (nullable1.GetValueOrDefault() == nullable13.GetValueOrDefault() & nullable1.HasValue == nullable13.HasValue)
+                          if (this.DisablePowerModeManager == other.DisablePowerModeManager)
                           {
-                            nullable13 = this.DisableBMSProcessor;
-                            nullable1 = other.DisableBMSProcessor;
-                            if (nullable13.GetValueOrDefault() == nullable1.GetValueOrDefault() & nullable13.HasValue == nullable1.HasValue)
+                            if (this.DisableBMSProcessor == other.DisableBMSProcessor)
                             {
-                              Guid? gridProfileId = this.GridProfileId;
-                              Guid? nullable14 = other.GridProfileId;
                               // Guid and VoltAmps values are equal only when both are null or both
                               // hold equal values.
-                              if ((gridProfileId.HasValue == nullable14.HasValue ? (gridProfileId.HasValue ? (gridProfileId.GetValueOrDefault() == nullable14.GetValueOrDefault() ? 1 : 0) : 1) : 0) != 0 && this.GridProfileCorrelationId == other.GridProfileCorrelationId && this.RelayCheckSettings == other.RelayCheckSettings)
+                              if (this.GridProfileId == other.GridProfileId && this.GridProfileCorrelationId == other.GridProfileCorrelationId && this.RelayCheckSettings == other.RelayCheckSettings)
                               {
-                                GoodWeSiteGenerationLimitType? generationLimitType = this.GenLimitControlType;
-                                GoodWeSiteGenerationLimitType? nullable15 = other.GenLimitControlType;
-                                if (generationLimitType.GetValueOrDefault() == nullable15.GetValueOrDefault() & generationLimitType.HasValue == nullable15.HasValue)
+                                if (this.GenLimitControlType == other.GenLimitControlType)
                                 {
-                                  VoltAmps? generationLimitControlSoftLimVa = this.GenLimitControlSoftLimVA;
-                                  VoltAmps? nullable16 = other.GenLimitControlSoftLimVA;
-                                  if ((generationLimitControlSoftLimVa.HasValue == nullable16.HasValue ? (generationLimitControlSoftLimVa.HasValue ? (generationLimitControlSoftLimVa.GetValueOrDefault() == nullable16.GetValueOrDefault() ? 1 : 0) : 1) : 0) != 0)
+                                  if (this.GenLimitControlSoftLimVA == other.GenLimitControlSoftLimVA)
                                   {
-                                    nullable16 = this.GenLimitControlHardLimVA;
-                                    generationLimitControlSoftLimVa = other.GenLimitControlHardLimVA;
-                                    return nullable16.HasValue == generationLimitControlSoftLimVa.HasValue && (!nullable16.HasValue || nullable16.GetValueOrDefault() == generationLimitControlSoftLimVa.GetValueOrDefault());
+                                    return this.GenLimitControlHardLimVA == other.GenLimitControlHardLimVA;
                                   }
                                 }
                               }
