@@ -276,7 +276,7 @@ namespace Quanotia.Contracts.DeviceSettings
       // values enumerated in a different order count as unequal. The dictionaries are read without
       // a null check, so this relies on the constructor having replaced null with an empty
       // dictionary.
-      if (other != null && EqualityComparer<BatteryDesiredSettings>.Default.Equals(this.BatterySettings, other.BatterySettings) && EqualityComparer<InverterFirmwareDesiredSettings>.Default.Equals(this.FirmwareSettings, other.FirmwareSettings) && this.ManagedSettings.Values.SequenceEqual<ManagedInverterSettingDesired>((IEnumerable<ManagedInverterSettingDesired>) other.ManagedSettings.Values) && this.ArbitraryReaderSettings.Values.SequenceEqual<ArbitraryReaderSettingsDesired>((IEnumerable<ArbitraryReaderSettingsDesired>) other.ArbitraryReaderSettings.Values))
+      if (other != null && EqualityComparer<BatteryDesiredSettings>.Default.Equals(this.BatterySettings, other.BatterySettings) && EqualityComparer<InverterFirmwareDesiredSettings>.Default.Equals(this.FirmwareSettings, other.FirmwareSettings) && this.ManagedSettings.Values.SequenceEqual<ManagedInverterSettingDesired>(other.ManagedSettings.Values) && this.ArbitraryReaderSettings.Values.SequenceEqual<ArbitraryReaderSettingsDesired>(other.ArbitraryReaderSettings.Values))
       {
         // Each nullable is compared on both its value and HasValue, so null equals only null. Null
         // and false, or null and 0, count as different.
