@@ -308,21 +308,21 @@ namespace Quanotia.Contracts.Bluetooth
         {
             // Byte 0 (reading type) is not read.
             var ageOfGridStatusSeconds = BinaryPrimitives.ReadUInt16LittleEndian( bytes.Slice( 1 ) );
-            var batteryCurrentMilliAmpere = BinaryPrimitives.ReadInt32LittleEndian( bytes.Slice( 3 ) );
-            var count = BinaryPrimitives.ReadInt32LittleEndian( bytes.Slice( 7 ) );
-            var frameWindow = BinaryPrimitives.ReadInt32LittleEndian( bytes.Slice( 11 ) );
-            var valueWindow = BinaryPrimitives.ReadInt32LittleEndian( bytes.Slice( 15 ) );
+            var gridVoltageMilliVolts = BinaryPrimitives.ReadInt32LittleEndian( bytes.Slice( 3 ) );
+            var gridCurrentMilliAmps = BinaryPrimitives.ReadInt32LittleEndian( bytes.Slice( 7 ) );
+            var frequencyMilliHertz = BinaryPrimitives.ReadInt32LittleEndian( bytes.Slice( 11 ) );
+            var totalActivePowerMilliWatts = BinaryPrimitives.ReadInt32LittleEndian( bytes.Slice( 15 ) );
 
             // The int at offset 3 is grid voltage in millivolts. For example, 230500 becomes 230.5
             // V.
-            var gridVoltage = batteryCurrentMilliAmpere != Int32.MinValue
-                                  ? (Volt) ( batteryCurrentMilliAmpere * ( Volt.Milli ) )
+            var gridVoltage = gridVoltageMilliVolts != Int32.MinValue
+                                  ? (Volt) ( gridVoltageMilliVolts * ( Volt.Milli ) )
                                   : (Volt?) null;
             // Offset 7 is grid current in mA. Offset 11 is frequency in mHz (e.g. 50020 is 50.02
             // Hz). Offset 15 is power in mW.
-            var gridAmps = count != Int32.MinValue ? (Ampere) ( count * ( Ampere.Milli ) ) : (Ampere?) null;
-            var totalActivePower = valueWindow != Int32.MinValue ? (Watt) ( valueWindow * ( Watt.Milli ) ) : (Watt?) null;
-            var hertz = frameWindow != Int32.MinValue ? (Frequency) ( frameWindow * ( Frequency.Milli ) ) : (Frequency?) null;
+            var gridAmps = gridCurrentMilliAmps != Int32.MinValue ? (Ampere) ( gridCurrentMilliAmps * ( Ampere.Milli ) ) : (Ampere?) null;
+            var totalActivePower = totalActivePowerMilliWatts != Int32.MinValue ? (Watt) ( totalActivePowerMilliWatts * ( Watt.Milli ) ) : (Watt?) null;
+            var hertz = frequencyMilliHertz != Int32.MinValue ? (Frequency) ( frequencyMilliHertz * ( Frequency.Milli ) ) : (Frequency?) null;
             var ageOfGridStatus = ageOfGridStatusSeconds != ushort.MaxValue
                                       ? (Duration?) Duration.FromSeconds( ageOfGridStatusSeconds )
                                       : null;
