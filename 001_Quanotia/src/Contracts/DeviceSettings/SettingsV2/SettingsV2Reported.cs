@@ -215,7 +215,7 @@ namespace Quanotia.Contracts.DeviceSettings.SettingsV2
         /// <summary>
         /// Revision of Desired properties this Report Corresponds to: "$version" attribute is the revision number of the last Desired update when
         /// this report was generated. Provided changes to settings have some "hysteresis" (i.e. they do not take effect immediately) it is importance
-        /// to note that changes as apprent in the report settings may not actually be complete - added for BESSAU-4326 to highlight potential issue
+        /// to note that changes as apprent in the report settings may not actually be complete - a potential issue
         /// with hysteresis operation  when applying site export capacity changes.
         /// </summary>
         [JsonProperty(CorrespondingDesiredSettingsName)]
