@@ -48,8 +48,8 @@ namespace Quanotia.Contracts.Bluetooth
                 127 => true,
                 _ => null,
             };
-            string str = Encoding.UTF8.GetString(payload, 5, payload.Length - 5);
-            return new ManagedSettingsSummaryDto(maxIndex, disabled, str);
+            string settingId = Encoding.UTF8.GetString(payload, 5, payload.Length - 5);
+            return new ManagedSettingsSummaryDto(maxIndex, disabled, settingId);
         }
 
     }

@@ -50,11 +50,11 @@ namespace Quanotia.Contracts.DeviceSettings
 			BatteryFirmwareReportedSettings reported,
 			BatteryFirmwareDesiredSettings desired)
 		{
-			var x = new List<ConfigurationDifference>();
-			ConfigurationDifference.Add(x, "PylonHVBmu", desired?.PylonHVBmu, reported?.PylonHVBmu);
-			ConfigurationDifference.Add(x, "PylonHVCmu", desired?.PylonHVCmu, reported?.PylonHVCmu);
+			var differences = new List<ConfigurationDifference>();
+			ConfigurationDifference.Add(differences, "PylonHVBmu", desired?.PylonHVBmu, reported?.PylonHVBmu);
+			ConfigurationDifference.Add(differences, "PylonHVCmu", desired?.PylonHVCmu, reported?.PylonHVCmu);
 
-			return x;
+			return differences;
 		}
 	}
 }

@@ -42,12 +42,12 @@ namespace Quanotia.Contracts.DeviceSettings
                 return null;
 
             // The stored JSON is a list, so it is read as a list and reduced to one item.
-            var blah = JsonConvert.DeserializeObject<List<ExplicitSettings>>(
+            var settingsList = JsonConvert.DeserializeObject<List<ExplicitSettings>>(
                 json,
                 Serialization.SettingsIncludeNullsBlueprint);
             // Only the first entry is used; an empty list gives null and further entries are
             // ignored.
-            var first = blah.FirstOrDefault();
+            var first = settingsList.FirstOrDefault();
             return first;
         }
     }

@@ -62,9 +62,9 @@ namespace Quanotia.Contracts.DeviceSettings
             IEnumerable<KeyValuePair<Guid, ScheduleInfoDto>> extras)
         {
             var dict = Schedules.ToDictionary(s => s.Key, s => s.Value);
-            foreach (var come in extras)
+            foreach (var extra in extras)
             {
-                dict[come.Key] = come.Value;
+                dict[extra.Key] = extra.Value;
             }
 
             var newSchedules = new ScheduleDesiredSettings(dict, IanaTimeZoneId, Version, LocalSync);
