@@ -29,8 +29,7 @@ public static class UnifiedElectricalSettingsHelper
         // First() throws if no hardware profile matches the model.
         var configSupplied = settingsProvider.TryIdentifyDevice(HardwareType.Inverter, reader.HardwareModel, 0, 0);
 
-        var hardwareSettingsForSLC2K = configSupplied.First();
-        var hardwareProfile = hardwareSettingsForSLC2K;
+        var hardwareProfile = configSupplied.First();
         // The plate-rated capacity takes precedence; otherwise capacity is derived from the
         // Desired total Ah.
         WattHour? batteryCapacity = new WattHour(0);
