@@ -24,9 +24,9 @@ namespace Quanotia.Contracts.Bluetooth
 			var length = Math.Min(errors.Count() * ErrorCodePayloadSize, DefaultMtuSize - 1);
 			var payload = new byte[length];
 			var span = payload.AsSpan();
-			for (var i = 0; i < length / 2; ++i)
+			for (var i = 0; i < length / ErrorCodePayloadSize; ++i)
 			{
-				BinaryPrimitives.WriteUInt16LittleEndian(span.Slice(i * 2, ErrorCodePayloadSize), (ushort)errors[i]);
+				BinaryPrimitives.WriteUInt16LittleEndian(span.Slice(i * ErrorCodePayloadSize, ErrorCodePayloadSize), (ushort)errors[i]);
 			}
 
 			return payload;
@@ -35,9 +35,9 @@ namespace Quanotia.Contracts.Bluetooth
 		public IEnumerable<ErrorCode> Decode(ReadOnlyMemory<byte> payload)
 		{
 			// A trailing odd byte is ignored. Decoding is lazy, so it runs on enumeration.
-			for (var i = 0; i < payload.Length / 2; ++i)
+			for (var i = 0; i < payload.Length / ErrorCodePayloadSize; ++i)
 			{
-				yield return (ErrorCode)BinaryPrimitives.ReadUInt16LittleEndian(payload.Span.Slice(i * 2, ErrorCodePayloadSize));
+				yield return (ErrorCode)BinaryPrimitives.ReadUInt16LittleEndian(payload.Span.Slice(i * ErrorCodePayloadSize, ErrorCodePayloadSize));
 			}
 		}
 	}

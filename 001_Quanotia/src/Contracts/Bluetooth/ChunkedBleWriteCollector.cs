@@ -26,10 +26,10 @@ namespace Quanotia.Contracts.Bluetooth
         {
             // The 6-byte header is prepended before chunking, so it counts towards chunk 0's size
             // and chunk 0 carries that many fewer content bytes.
-            var payloadWithHeader = new byte[6 + payload.Length];
+            var payloadWithHeader = new byte[ChunkedBleWriteHeader.HeaderLength + payload.Length];
             var header = new ChunkedBleWriteHeader(payload.Length, maxTransmissionUnit);
             header.CopyTo(payloadWithHeader.AsSpan());
-            payload.CopyTo(payloadWithHeader.AsMemory(6));
+            payload.CopyTo(payloadWithHeader.AsMemory(ChunkedBleWriteHeader.HeaderLength));
 
             return GetChunkSequenceInternal(payloadWithHeader, maxTransmissionUnit);
         }
@@ -82,7 +82,7 @@ namespace Quanotia.Contracts.Bluetooth
                 }
                 // Skipping the header leaves only content bytes in the buffer, so its count can be
                 // compared with ContentLength.
-                buffer.AddRange(packet.Skip(6));
+                buffer.AddRange(packet.Skip(ChunkedBleWriteHeader.HeaderLength));
             }
             else
             {

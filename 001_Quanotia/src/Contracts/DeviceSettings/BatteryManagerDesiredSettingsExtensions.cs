@@ -37,7 +37,7 @@ namespace Quanotia.Contracts.DeviceSettings
         /// <summary>Gets the time in seconds after detecting a comms failure at which to disconnect. If not specified, default 30s.</summary>
         public static int GetCommsFailureDisconnectTimeSWithDefault(
                   this BatteryManagerDesiredSettings settings)
-                      => settings?.CommsFailureDisconnectTimeS ?? 30;
+                      => settings?.CommsFailureDisconnectTimeS ?? BatteryManagerDesiredSettings.DefaultCommsFailureDisconnectTimeS;
 
         /// <summary>Gets the time in seconds after detecting a comms failure at which to disconnect. If not specified, default 30s.</summary>
         public static NodaTime.Duration GetCommsFailureDisconnectTimeSWithDefaultAsDuration(
