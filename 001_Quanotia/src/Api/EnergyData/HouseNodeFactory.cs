@@ -18,7 +18,7 @@ namespace Quanotia.Api.EnergyData
 
             var energyNodeType = "HouseLoad";
             var staticData = new HouseNodeStaticData();
-            var dynamicData2 = new List<EnergyNodeDynamicData>();
+            var dynamicData = new List<EnergyNodeDynamicData>();
 
             // Make the dynamic data for the node
             //    - active power (P)
@@ -27,7 +27,7 @@ namespace Quanotia.Api.EnergyData
             //    - current RMS (I)
             //    - powerFactor
             //    - frequency (F)
-            dynamicData2.Add(Create(
+            dynamicData.Add(Create(
                 systemStatus?.Date.ToUniversalTime() ?? new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc),
                 (Watt?)systemStatus?.ACLoad?.P,
                 null,
@@ -36,7 +36,7 @@ namespace Quanotia.Api.EnergyData
                 null,
                 (Frequency?)systemStatus?.ACLoad?.F));
 
-            return new EnergyNode(energyNodeType, staticData, dynamicData2, null);
+            return new EnergyNode(energyNodeType, staticData, dynamicData, null);
 
         }
 
@@ -50,19 +50,18 @@ namespace Quanotia.Api.EnergyData
             Volt? voltageInstantaneousV, Ampere? currentInstantaneousA,
             decimal? powerFactorInstantaneousMinus1to1, Frequency? frequencyInstantaneousHz)
         {
-            System.DateTime timeStamp = timestampUtc;
             decimal? activeImportedPowerInstantaneousKw = activeImportedPowerInstantaneousW?.AsDecimal(Watt.Kilo, 3);
             decimal? reactiveImportedPowerInstantaneousKw = reactiveImportedPowerInstantaneousW?.AsDecimal(Watt.Kilo, 3);
 
-            decimal? voltageInstantaneousV2 = voltageInstantaneousV?.AsDecimal(Volt.Unit, 3);
-            decimal? currentInstantaneousA2 = currentInstantaneousA?.AsDecimal(Ampere.Unit, 3);
+            decimal? voltageV = voltageInstantaneousV?.AsDecimal(Volt.Unit, 3);
+            decimal? currentA = currentInstantaneousA?.AsDecimal(Ampere.Unit, 3);
             // A null power factor stays null rather than becoming 0.
-            decimal? powerFactorInstantaneousMinus1to12 = powerFactorInstantaneousMinus1to1 == null ? (decimal?)null : System.Math.Round(powerFactorInstantaneousMinus1to1.Value, 3);
-            decimal? frequencyInstantaneousHz2 = frequencyInstantaneousHz?.AsDecimal(Frequency.Unit, 3);
+            decimal? powerFactorMinus1to1 = powerFactorInstantaneousMinus1to1 == null ? (decimal?)null : System.Math.Round(powerFactorInstantaneousMinus1to1.Value, 3);
+            decimal? frequencyHz = frequencyInstantaneousHz?.AsDecimal(Frequency.Unit, 3);
 
-            return new HouseDynamicData(timeStamp, activeImportedPowerInstantaneousKw,
-                reactiveImportedPowerInstantaneousKw, voltageInstantaneousV2,
-                currentInstantaneousA2, powerFactorInstantaneousMinus1to12, frequencyInstantaneousHz2);
+            return new HouseDynamicData(timestampUtc, activeImportedPowerInstantaneousKw,
+                reactiveImportedPowerInstantaneousKw, voltageV,
+                currentA, powerFactorMinus1to1, frequencyHz);
         }
     }
 }
