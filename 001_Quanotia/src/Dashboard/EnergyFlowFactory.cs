@@ -100,7 +100,7 @@ public static class EnergyFlowFactory
         var status = input.BatteryStatus;
         var soc0to100 = (double?)input.BatterySoC0to100;
 
-        var (batteryW, batteryIssues, batterySoC0to100) = GetBattery(batteryIsConfigured, batteryPowerNegativeIsChargingW, status, soc0to100);
+        var (batteryW, batteryIssues, batterySoC0to1) = GetBattery(batteryIsConfigured, batteryPowerNegativeIsChargingW, status, soc0to100);
 
         if (batteryIssues is not null && batteryIssues.Any())
         {
@@ -138,7 +138,7 @@ public static class EnergyFlowFactory
             gridW,
             batteryW,
             input.ConfiguredWithBatteries,
-            batterySoC0to100,
+            batterySoC0to1,
             input.CtComms.GetValueOrDefault(),
             issues
         );
@@ -214,7 +214,7 @@ public static class EnergyFlowFactory
         return Build(input);
     }
 
-    static (Watt? batteryW, List<EnergyFlowIssue>? issues, decimal? soc0to100) GetBattery(bool? configuredWithBatteries, Watt? batterPowerNegativeIsChargingW, SystemStatusEnums.BatteryStatusValue? status, double? soc0to100)
+    static (Watt? batteryW, List<EnergyFlowIssue>? issues, decimal? soc0to1) GetBattery(bool? configuredWithBatteries, Watt? batterPowerNegativeIsChargingW, SystemStatusEnums.BatteryStatusValue? status, double? soc0to100)
     {
         // SoC
         decimal? batterySoC0to1 = (decimal?)(soc0to100 ?? 0) / 100m;
