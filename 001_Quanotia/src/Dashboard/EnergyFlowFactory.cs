@@ -26,7 +26,7 @@ public static class EnergyFlowFactory
 
         var qscoll = HttpUtility.ParseQueryString(queryString);
 
-        int? sf(string fullName, string alternativeName)
+        int? ParseIntParameter(string fullName, string alternativeName)
         {
             string s = qscoll[fullName] ?? qscoll[alternativeName];
             // Present values must be plain integers. int.Parse throws on anything else, including
@@ -36,23 +36,23 @@ public static class EnergyFlowFactory
         }
 
         // This is a full input, alternative names are used to save space
-        var aCLoadW = (Watt)sf("ACLoadW", "ML").GetValueOrDefault();
-        var backupLoadW = (Watt)sf("BackupLoadW", "BL").GetValueOrDefault();
+        var aCLoadW = (Watt)ParseIntParameter("ACLoadW", "ML").GetValueOrDefault();
+        var backupLoadW = (Watt)ParseIntParameter("BackupLoadW", "BL").GetValueOrDefault();
 
-        var pVW  = sf("PVW","PV") is int _pVW ? (Watt)_pVW : (Watt?)null;
+        var pVW  = ParseIntParameter("PVW","PV") is int _pVW ? (Watt)_pVW : (Watt?)null;
         // This value is never null on this path, because a missing parameter becomes 0.
-        Watt? thirdPartyW = (Watt)sf("ThirdPartyW", "TP").GetValueOrDefault();
-        var gridNegativeIsImportW = sf("gridNegativeIsImportW", "G") is int _gridNegativeIsImportW ? (Watt)_gridNegativeIsImportW : (Watt?)null;
-        var batteryNegativeIsChargingW = sf("batteryNegativeIsChargingW", "B") is int _batteryNegativeIsChargingW ? (Watt)_batteryNegativeIsChargingW : (Watt?)null;
+        Watt? thirdPartyW = (Watt)ParseIntParameter("ThirdPartyW", "TP").GetValueOrDefault();
+        var gridNegativeIsImportW = ParseIntParameter("gridNegativeIsImportW", "G") is int _gridNegativeIsImportW ? (Watt)_gridNegativeIsImportW : (Watt?)null;
+        var batteryNegativeIsChargingW = ParseIntParameter("batteryNegativeIsChargingW", "B") is int _batteryNegativeIsChargingW ? (Watt)_batteryNegativeIsChargingW : (Watt?)null;
 
         // The mere presence of an SoC parameter means batteries are configured. When it is absent
         // this is false, not null.
-        var configuredWithBatteries = (bool?)sf("soc0to1", "SOC").HasValue;
-        decimal? batterySoC0to100 = sf("soc0to1", "SOC") is int _soc0to1 ? _soc0to1 : null;
+        var configuredWithBatteries = (bool?)ParseIntParameter("soc0to1", "SOC").HasValue;
+        decimal? batterySoC0to100 = ParseIntParameter("soc0to1", "SOC") is int _soc0to1 ? _soc0to1 : null;
 
         // Any positive value means the CT is communicating. When the parameter is absent, the
         // GetValueOrDefault call below turns it into false.
-        var ctComms = sf("CtComms", "CT") is int _ctComms ? _ctComms > 0 : (bool?)null;
+        var ctComms = ParseIntParameter("CtComms", "CT") is int _ctComms ? _ctComms > 0 : (bool?)null;
 
 
         // Query-string input is taken as already coherent. It skips the sculpting steps, starts
