@@ -202,7 +202,7 @@ namespace Quanotia.Dashboard
         {
             // A non-zero reading under 100 W is flagged as possibly inaccurate, then still
             // rounded, often to zero.
-            if (IsValid(watt))
+            if (IsLowButNonZero(watt))
             {
                 issues.Add(ifLowValue);
             }
@@ -223,6 +223,6 @@ namespace Quanotia.Dashboard
         /// True only for a non-zero magnitude under 100 W; null, zero and readings of 100 W or more
         /// give false.
         /// </summary>
-        internal static bool IsValid(Watt? power) => power.HasValue && power.Value.Abs() > 0 && power.Value.Abs() < PowerConsideredIdleW;
+        internal static bool IsLowButNonZero(Watt? power) => power.HasValue && power.Value.Abs() > 0 && power.Value.Abs() < PowerConsideredIdleW;
     }
 }
