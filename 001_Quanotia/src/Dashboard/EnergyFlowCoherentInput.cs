@@ -206,7 +206,7 @@ namespace Quanotia.Dashboard
             {
                 issues.Add(ifLowValue);
             }
-            return RoundNearestHundred((Watt)watt.Value);
+            return RoundNearestHundred(watt);
         }
 
         private static Watt? Round(Watt? watt, List<EnergyFlowIssue> issues, EnergyFlowIssue ifLowValue)

@@ -72,10 +72,10 @@ namespace Quanotia.Utils
             return errors.Select(e =>
                 new ErrorData(
                     (ErrorCode)(e.ErrorCode.HasValue ? (int)e.ErrorCode : 0),
-                    (string)e.Description,
+                    e.Description,
                     e.FirstUtc.WithoutMillis(),
                     e.LatestUtc.WithoutMillis(),
-                    (ulong)(e.Count ?? 1))).ToList();
+                    e.Count ?? 1)).ToList();
         }
 
         /// <summary>

@@ -19,8 +19,8 @@ namespace Quanotia.Api.EnergyData
         public DynamicDataInputsDto(string publicSiteId, Telemetries telemetries, SiteStatus siteStatus)
             : base(telemetries?.SystemStatus)
         {
-            // The cast does not change the value; publicSiteId is stored as given, null included.
-            this.PublicSiteId = publicSiteId as string;
+            // publicSiteId is stored as given, null included.
+            this.PublicSiteId = publicSiteId;
             this.SiteStatus = siteStatus;
         }
     }
