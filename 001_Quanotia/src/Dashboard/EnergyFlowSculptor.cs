@@ -176,6 +176,6 @@ namespace Quanotia.Dashboard
         /// <summary>
         /// Symmetric: argument order does not matter, and exactly 600 W is not big.
         /// </summary>
-        internal static bool IsBigAdjustment(Watt power, Watt power2) => Math.Abs((power - power2).AsDouble()) > 600;
+        internal static bool IsBigAdjustment(Watt power, Watt power2) => Math.Abs((power - power2).AsDouble()) > EnergyFlowCoherentInput.SignificantImbalanceThreshold;
     }
 }

@@ -93,7 +93,7 @@ namespace Quanotia.Api.EnergyData
                 // non-negative magnitude. Example: P = -1500 W gives export 0 kW and import 1.5
                 // kW.
                 phases.Add(GetPhase(
-                    (PhaseId)0,
+                    PhaseId.A,
                     (Units.Watt?)BelowZeroOrZero((decimal?)grid?.P),
                     (Units.Watt?)AbsOfBelowZeroOrZero((decimal?)grid?.P),
                     (Units.Volt?)grid?.V,
