@@ -73,23 +73,23 @@ namespace Quanotia.Devices.Inverter.GoodweET
 
         public override InverterEnvironmentSettings GetInverterEnvironmentSettings()
         {
-            var f = InverterBridge.GetLatestFrameFor<BandETB>();
-            var e = InverterBridge.GetLatestFrameFor<BandETE>();
-            var i = InverterBridge.GetLatestFrameFor<BandETI>();
-            var fr = InverterBridge.GetLatestFrameFor<BandETF>();
-            var g = InverterBridge.GetLatestFrameFor<BandETG14>();
+            var frameB = InverterBridge.GetLatestFrameFor<BandETB>();
+            var frameE = InverterBridge.GetLatestFrameFor<BandETE>();
+            var frameI = InverterBridge.GetLatestFrameFor<BandETI>();
+            var frameF = InverterBridge.GetLatestFrameFor<BandETF>();
+            var frameG14 = InverterBridge.GetLatestFrameFor<BandETG14>();
 
             // Each value keeps its own frame's timestamp, and a band with no frame yields null for
             // its entries instead of failing. The fifth argument is always null for this model.
             return new InverterEnvironmentSettings(
-                f?.ToTimestampedData(f.Data.SafetyCountry),
-                e?.ToTimestampedData(e.Data.EnableMPPT4Shadow),
-                i?.ToTimestampedData(i.Data.FeedPowerPara),
-                i?.ToTimestampedData(i.Data.FeedPowerEnable),
+                frameB?.ToTimestampedData(frameB.Data.SafetyCountry),
+                frameE?.ToTimestampedData(frameE.Data.EnableMPPT4Shadow),
+                frameI?.ToTimestampedData(frameI.Data.FeedPowerPara),
+                frameI?.ToTimestampedData(frameI.Data.FeedPowerEnable),
                 null,
-                g?.ToTimestampedData(g.Data.FixedPowerFactor),
-                fr?.ToTimestampedData(fr.Data.BattOfflineSOCUnderMin),
-                e?.ToTimestampedData(e.Data.UpsStdVoltType)
+                frameG14?.ToTimestampedData(frameG14.Data.FixedPowerFactor),
+                frameF?.ToTimestampedData(frameF.Data.BattOfflineSOCUnderMin),
+                frameE?.ToTimestampedData(frameE.Data.UpsStdVoltType)
             );
         }
     }
