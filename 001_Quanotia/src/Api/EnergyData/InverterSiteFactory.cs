@@ -192,7 +192,7 @@ namespace Quanotia.Api.EnergyData
         /// even though SystemStatus is read null-safely.
         /// </summary>
         public static InverterSiteDynamicData MakeDynamic2_0(DynamicDataInputsDto inputs) {
-            var intToDecimal = 1000;
+            var whPerKWh = 1000;
             var systemStatus = inputs?.SystemStatus;
 
             var battery = SystemStatusHelper.GetBatterySummary(systemStatus);
@@ -220,9 +220,9 @@ namespace Quanotia.Api.EnergyData
             // converts them back to kWh at three decimals. Example: 12.3456 kWh becomes 12345.6 Wh
             // and is published as 12.346 kWh.
             var pvAllTimeEnergyWh = (WattHour?)(AllNullPresevingSum(new[] { systemStatus?.PV?.AllTimeTotalE, systemStatus?.ThirdPartyInverter?.AllTimeTotalE }) * 1000);
-            var exportAllTimeEnergyWh = (WattHour?)((decimal?)systemStatus?.Grid?.AllTimeTotalExportE * intToDecimal);
-            var importAllTimeEnergyWh = (WattHour?)((decimal?)systemStatus?.Grid?.AllTimeTotalImportE * intToDecimal);
-            var loadAllTimeEnergyWh = (WattHour?)((decimal?)systemStatus?.Load?.AllTimeTotalE * intToDecimal);
+            var exportAllTimeEnergyWh = (WattHour?)((decimal?)systemStatus?.Grid?.AllTimeTotalExportE * whPerKWh);
+            var importAllTimeEnergyWh = (WattHour?)((decimal?)systemStatus?.Grid?.AllTimeTotalImportE * whPerKWh);
+            var loadAllTimeEnergyWh = (WattHour?)((decimal?)systemStatus?.Load?.AllTimeTotalE * whPerKWh);
             
             var status = inputs.SiteStatus;
 
@@ -298,7 +298,7 @@ namespace Quanotia.Api.EnergyData
         /// Battery power here comes from GetBatteryData rather than the battery summary.
         /// </summary>
         public static InverterSiteDynamicData2_19 MakeDynamic2_19(DynamicDataInputsDto inputs) {
-            var intToDecimal = 1000;
+            var whPerKWh = 1000;
             var systemStatus = inputs?.SystemStatus;
             // Null string entries are dropped. A null current, voltage or power inside a string is
             // published as 0, not null. String power is in kilowatts to three decimals.
@@ -319,9 +319,9 @@ namespace Quanotia.Api.EnergyData
             var batteryPowerNegativeIsChargingW = pvBattery;
 
             var pvAllTimeEnergyWh = (WattHour?)(AllNullPresevingSum(new[] { systemStatus?.PV?.AllTimeTotalE, systemStatus?.ThirdPartyInverter?.AllTimeTotalE }) * 1000);
-            var exportAllTimeEnergyWh = (WattHour?)((decimal?)systemStatus?.Grid?.AllTimeTotalExportE * intToDecimal);
-            var importAllTimeEnergyWh = (WattHour?)((decimal?)systemStatus?.Grid?.AllTimeTotalImportE * intToDecimal);
-            var loadAllTimeEnergyWh = (WattHour?)((decimal?)systemStatus?.Load?.AllTimeTotalE * intToDecimal);
+            var exportAllTimeEnergyWh = (WattHour?)((decimal?)systemStatus?.Grid?.AllTimeTotalExportE * whPerKWh);
+            var importAllTimeEnergyWh = (WattHour?)((decimal?)systemStatus?.Grid?.AllTimeTotalImportE * whPerKWh);
+            var loadAllTimeEnergyWh = (WattHour?)((decimal?)systemStatus?.Load?.AllTimeTotalE * whPerKWh);
             var status = inputs.SiteStatus;
 
             return MakeDynamicData2_19(
@@ -382,7 +382,7 @@ namespace Quanotia.Api.EnergyData
         /// Extends the 2.19 dynamic data with lifetime battery charge and discharge energy.
         /// </summary>
         public static InverterSiteDynamicData2_21 MakeDynamic2_21(DynamicDataInputsDto inputs) {
-            var intToDecimal = 1000;
+            var whPerKWh = 1000;
             var systemStatus = inputs?.SystemStatus;
             // Null strings are skipped, and missing current, voltage or power become 0.
             var pvs = systemStatus?.PV?.PVs
@@ -404,13 +404,13 @@ namespace Quanotia.Api.EnergyData
             var batteryPowerNegativeIsChargingW = pvBattery;
 
             var pvAllTimeEnergyWh = (WattHour?)(AllNullPresevingSum(new[] { systemStatus?.PV?.AllTimeTotalE, systemStatus?.ThirdPartyInverter?.AllTimeTotalE }) * 1000);
-            var exportAllTimeEnergyWh = (WattHour?)((decimal?)systemStatus?.Grid?.AllTimeTotalExportE * intToDecimal);
-            var importAllTimeEnergyWh = (WattHour?)((decimal?)systemStatus?.Grid?.AllTimeTotalImportE * intToDecimal);
-            var loadAllTimeEnergyWh = (WattHour?)((decimal?)systemStatus?.Load?.AllTimeTotalE * intToDecimal);
+            var exportAllTimeEnergyWh = (WattHour?)((decimal?)systemStatus?.Grid?.AllTimeTotalExportE * whPerKWh);
+            var importAllTimeEnergyWh = (WattHour?)((decimal?)systemStatus?.Grid?.AllTimeTotalImportE * whPerKWh);
+            var loadAllTimeEnergyWh = (WattHour?)((decimal?)systemStatus?.Load?.AllTimeTotalE * whPerKWh);
             // Battery totals are in kWh and are scaled to Wh like the other lifetime energies;
             // they stay null when the battery block is missing.
-            var batteryChargeAllTimeEnergyWh = (WattHour?)(systemStatus?.Battery?.TotalChargingEnergykWh * intToDecimal);
-            var batteryDischargeAllTimeEnergyWh = (WattHour?)(systemStatus?.Battery?.TotalDischargingEnergykWh * intToDecimal);
+            var batteryChargeAllTimeEnergyWh = (WattHour?)(systemStatus?.Battery?.TotalChargingEnergykWh * whPerKWh);
+            var batteryDischargeAllTimeEnergyWh = (WattHour?)(systemStatus?.Battery?.TotalDischargingEnergykWh * whPerKWh);
             var status = inputs.SiteStatus;
 
             return MakeDynamicData2_21(
