@@ -467,7 +467,7 @@ namespace Quanotia.Data.Repositories
             var fullPatch = "{\"properties\": {\"desired\": {\"settings\": " + builder.ToPatchString().Item1 + " }}}";
 
             // Sends back a desired property reported containing the timestamp, do this last to avoid
-            // concurrent writes losing information. This Twin nuance was learnt in FRONT-6565
+            // concurrent writes losing information. This is a Twin nuance.
             await this.dtService.UpdateDesiredPropertiesAsync(azureDeviceId, fullPatch).ConfigureAwait(false);
         }
 
@@ -477,7 +477,7 @@ namespace Quanotia.Data.Repositories
             var fullPatch = "{\"settings\": " + builder.ToPatchString().Item1 + " }";
 
             // Sends back a desired property reported containing the timestamp, do this last to avoid
-            // concurrent writes losing information. This Twin nuance was learnt in FRONT-6565
+            // concurrent writes losing information. This is a Twin nuance.
             await this.tuyaService.UpdateDesiredPropertiesAsync(azureDeviceId, fullPatch).ConfigureAwait(false);
         }
 

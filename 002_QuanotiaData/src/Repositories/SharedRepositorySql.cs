@@ -8,53 +8,53 @@ namespace Quanotia.Data.Repositories
 	public static class SharedRepositorySql
 	{
 		/// <summary>
-		/// Represents a maximum expected daily consumption value (in kWh). Set in Story #53060. <br />
+		/// Represents a maximum expected daily consumption value (in kWh). <br />
 		/// Currently 4 Land Rovers with an average maximum possible consumption of 20kWh each, then doubled for safety.
 		/// </summary>
 		public const int MaxExpectedDailyConsumptionKwh = 240;
 
 		/// <summary>
 		/// Represents a maximum expected daily consumption value…<br />
-		/// …as a string (in kWh). Set in Story #53060. <br />
+		/// …as a string (in kWh). <br />
 		/// Currently 4 Land Rovers with an average maximum possible consumption of 20kWh each, then doubled for safety.
 		/// </summary>
 		public const string MaxExpectedDailyConsumptionKwhString = "240";
 
 		/// <summary>
-		/// Represents a maximum expected daily export value (in kWh). Set in Story #53075. <br />
+		/// Represents a maximum expected daily export value (in kWh). <br />
 		/// A new Quanotia system can export a maximum of 6kW. Doubled then for safety.
 		/// </summary>
 		public const int MaxExpectedDailyExportKwh = 144;
 
 		/// <summary>
 		/// Represents a maximum expected daily export value…<br />
-		/// …as a string (in kWh). Set in Story #53075. <br />
+		/// …as a string (in kWh). <br />
 		/// A new Quanotia system can export a maximum of 6kW. Doubled then for safety.
 		/// </summary>
 		public const string MaxExpectedDailyExportKwhString = "144";
 
 		/// <summary>
-		/// Represents a maximum expected daily import value (in kWh). Set in Story #53070. <br />
+		/// Represents a maximum expected daily import value (in kWh). <br />
 		/// Four Land Rovers charge max @ 10kWh each = 40kWh capped. Ten Teslas charge max @ 10kWh each = 100kWh capped. New baseline 40x each = 240kWh + 4 other houses = 290kWh (no change).
 		/// </summary>
 		public const int MaxExpectedDailyImportKwh = 240;
 
 		/// <summary>
 		/// Represents a maximum expected daily import value…<br />
-		/// …as a string (in kWh). Set in Story #53070. <br />
+		/// …as a string (in kWh). <br />
 		/// Four Land Rovers charge max @ 10kWh each = 40kWh capped. Ten Teslas charge max @ 10kWh each = 100kWh capped. New baseline 40x each = 240kWh + 4 other houses = 290kWh (no change).
 		/// </summary>
 		public const string MaxExpectedDailyImportKwhString = "240";
 
 		/// <summary>
-		/// Represents a maximum expected daily generation value (in kWh). Set in Story #53070. <br />
+		/// Represents a maximum expected daily generation value (in kWh). <br />
 		/// A new Quanotia system can generate a maximum of 6kW. Doubled then for safety.
 		/// </summary>
 		public const int MaxExpectedDailySolarGenerationKwh = 144;
 
 		/// <summary>
 		/// Represents a maximum expected daily generation value…<br />
-		/// …as a string (in kWh). Set in Story #53070. <br />
+		/// …as a string (in kWh). <br />
 		/// A new Quanotia system can generate a maximum of 6kW. Doubled then for safety.
 		/// </summary>
 		public const string MaxExpectedDailySolarGenerationKwhString = "144";
@@ -66,7 +66,7 @@ namespace Quanotia.Data.Repositories
 
 		/// <summary>
 		/// Represents a maximum expected daily battery charge value (in kWh). </br>
-		/// as a string (in kWh). Set in Story #64210.
+		/// as a string (in kWh).
 		/// </summary>
 		public const string MaxExpectedDailyBatteryChargeKwhString = "100";
 
@@ -78,7 +78,7 @@ namespace Quanotia.Data.Repositories
 
 		/// <summary>
 		/// Represents a maximum expected daily battery discharge value…<br />
-		/// …as a string (in kWh). Set in Story #64210.
+		/// …as a string (in kWh).
 		/// </summary>
 		public const string MaxExpectedDailyBatterDischargeKwhString = "100";
 
