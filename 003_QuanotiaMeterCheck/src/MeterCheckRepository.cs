@@ -51,31 +51,31 @@ namespace Quanotia.MeterCheck
         {
             if (settings == null || !nextSettingUpdateUtc.HasValue || nextSettingUpdateUtc < DateTime.UtcNow)
             {
-                var settingDictionary = await dataHelper.QueryAllAsync<(string Name, string Value)>(
+                var settingRows = await dataHelper.QueryAllAsync<(string Name, string Value)>(
                     @"
                     SELECT [Name], [Value]
                     FROM dbo.MeterCheckSettings;
                 ").ConfigureAwait(false);
 
                 this.settings = new MeterCheckSettings(
-                    initialPowerRateW: GetIntOrDefault(settingDictionary, "InitialPowerRateW", 500),
-                    initialPowerThresholdW: GetIntOrDefault(settingDictionary, "InitialPowerThresholdW", 200),
-                    minNumberOfRamps: GetIntOrDefault(settingDictionary, "MinNumberOfRamps", 3),
-                    maxNumberOfRamps: GetIntOrDefault(settingDictionary, "MaxNumberOfRamps", 5),
-                    stepStartDelaySec: GetIntOrDefault(settingDictionary, "StepStartDelaySec", 0),
-                    initialStepPeriodSec: GetIntOrDefault(settingDictionary, "InitialStepPeriodSec", 20),
-                    stepPeriodSec: GetIntOrDefault(settingDictionary, "StepPeriodSec", 15),
-                    stepDelaySec: GetIntOrDefault(settingDictionary, "StepDelaySec", 5),
-                    stepPowerRateW: GetIntOrDefault(settingDictionary, "StepPowerRateW", 500),
-                    testBufferPeriodSec: GetIntOrDefault(settingDictionary, "TestBufferPeriodSec", 30),
-                    passThreshold0To1: GetDecimalOrDefault(settingDictionary, "PassThreshold0To1", 0.5m),
-                    thirdPartyThresholdW: GetIntOrDefault(settingDictionary, "ThirdPartyThresholdW", 150)
+                    initialPowerRateW: GetIntOrDefault(settingRows, "InitialPowerRateW", 500),
+                    initialPowerThresholdW: GetIntOrDefault(settingRows, "InitialPowerThresholdW", 200),
+                    minNumberOfRamps: GetIntOrDefault(settingRows, "MinNumberOfRamps", 3),
+                    maxNumberOfRamps: GetIntOrDefault(settingRows, "MaxNumberOfRamps", 5),
+                    stepStartDelaySec: GetIntOrDefault(settingRows, "StepStartDelaySec", 0),
+                    initialStepPeriodSec: GetIntOrDefault(settingRows, "InitialStepPeriodSec", 20),
+                    stepPeriodSec: GetIntOrDefault(settingRows, "StepPeriodSec", 15),
+                    stepDelaySec: GetIntOrDefault(settingRows, "StepDelaySec", 5),
+                    stepPowerRateW: GetIntOrDefault(settingRows, "StepPowerRateW", 500),
+                    testBufferPeriodSec: GetIntOrDefault(settingRows, "TestBufferPeriodSec", 30),
+                    passThreshold0To1: GetDecimalOrDefault(settingRows, "PassThreshold0To1", 0.5m),
+                    thirdPartyThresholdW: GetIntOrDefault(settingRows, "ThirdPartyThresholdW", 150)
                 );
 
                 // The cache lifetime is read from the same table, defaulting to 15 minutes. For
                 // example, a value of "5" reloads five minutes after this load, and "abc" falls
                 // back to 15.
-                this.nextSettingUpdateUtc = DateTime.UtcNow.AddMinutes(GetIntOrDefault(settingDictionary, "SettingCacheMinutes", 15));
+                this.nextSettingUpdateUtc = DateTime.UtcNow.AddMinutes(GetIntOrDefault(settingRows, "SettingCacheMinutes", 15));
             }
 
             return settings;
@@ -299,7 +299,7 @@ namespace Quanotia.MeterCheck
                 NowUtc = nowUtc
             };
 
-            var mcRun = await dataHelper.QueryAsync<MeterCheckRun>(
+            var mcRuns = await dataHelper.QueryAsync<MeterCheckRun>(
                 $@"
                 SELECT
                   McRunId
@@ -325,7 +325,7 @@ namespace Quanotia.MeterCheck
                 AND (StepEndUtc <= @{nameof(nextStepWheres.NowUtc)} OR CancelRequested = 1);
             ", nextStepWheres).ConfigureAwait(false);
 
-            return mcRun;
+            return mcRuns;
         }
 
         /// <summary>
@@ -387,7 +387,7 @@ namespace Quanotia.MeterCheck
         {
             var param = new {sn = serialNumber };
 
-            var rs = await dataHelper.QueryAsync<(
+            var rows = await dataHelper.QueryAsync<(
                 string DesiredDeviceSettings,
                 string ReportedDeviceSettings,
                 string DeviceTwinId,
@@ -404,16 +404,16 @@ namespace Quanotia.MeterCheck
             ", param).ConfigureAwait(false);
 
             // The list is built once so the count and the reads below see the same rows.
-            var l = rs?.ToList();
-            var result = (l?.Count ?? 0) switch
+            var rowList = rows?.ToList();
+            var result = (rowList?.Count ?? 0) switch
             {
                 0 => new DeviceTwinDiagDto("No records found"),
                 1 => new DeviceTwinDiagDto(
-                        l.First().DeviceTwinId,
-                        l.First().LastModifiedOnUtc,
+                        rowList.First().DeviceTwinId,
+                        rowList.First().LastModifiedOnUtc,
                         new DesiredAndReportedDiag(
-                            Newtonsoft.Json.Linq.JObject.Parse(l.First().DesiredDeviceSettings),
-                            Newtonsoft.Json.Linq.JObject.Parse(l.First().ReportedDeviceSettings)),
+                            Newtonsoft.Json.Linq.JObject.Parse(rowList.First().DesiredDeviceSettings),
+                            Newtonsoft.Json.Linq.JObject.Parse(rowList.First().ReportedDeviceSettings)),
                         (string)null),
                 _ => new DeviceTwinDiagDto("More than one records found in db"),
             };
