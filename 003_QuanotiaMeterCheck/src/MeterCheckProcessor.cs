@@ -679,7 +679,7 @@ namespace Quanotia.MeterCheck
             var previousWhichHaveActuallyBeenTested = mcRun.GetStepResults().Where(r => r.StepState != MeterTestStateEnum.Running);
             var testedCount = previousWhichHaveActuallyBeenTested.Count();
             var passedCount = previousWhichHaveActuallyBeenTested.Count(r => r.StepPassed ?? false);
-            var failedUseBidirectionalCountCount = previousWhichHaveActuallyBeenTested.Count(r => r.StepIssue == MeterCheckIssue.WrongCtDirection);
+            var wrongCtDirectionCount = previousWhichHaveActuallyBeenTested.Count(r => r.StepIssue == MeterCheckIssue.WrongCtDirection);
 
             // server logic to stop test if done
             if (passedCount >= settings.MinNumberOfRamps) // check for pass minimum
@@ -693,7 +693,7 @@ namespace Quanotia.MeterCheck
                 var result = new MeterCheckPhaseResult(phase, TestPhaseResultEnum.Pass, TestPhaseResultEnum.Pass);
                 mcRun.AddPhaseResult(result);
             }
-            else if (failedUseBidirectionalCountCount >= settings.MinNumberOfRamps) // check for min fail with wrong direction
+            else if (wrongCtDirectionCount >= settings.MinNumberOfRamps) // check for min fail with wrong direction
             {
                 // A consistently reversed CT still ends the run as Passed. The polarity verdict is
                 // carried in the phase result.
@@ -913,11 +913,11 @@ namespace Quanotia.MeterCheck
         /// </summary>
         private DateTime GetNextSecondUtc()
         { 
-            var nowTicks = this.clock.GetCurrentInstant().ToDateTimeUtc();
-            nowTicks = nowTicks.AddSeconds(1); // add a little buffer between test and operational schedules, they were getting mixed up 
-            var startTicks = new DateTime(year: nowTicks.Year, month: nowTicks.Month, day: nowTicks.Day,
-                hour: nowTicks.Hour, minute: nowTicks.Minute, second: nowTicks.Second, kind: DateTimeKind.Utc);
-            return startTicks;
+            var utcTime = this.clock.GetCurrentInstant().ToDateTimeUtc();
+            utcTime = utcTime.AddSeconds(1); // add a little buffer between test and operational schedules, they were getting mixed up 
+            var nextSecond = new DateTime(year: utcTime.Year, month: utcTime.Month, day: utcTime.Day,
+                hour: utcTime.Hour, minute: utcTime.Minute, second: utcTime.Second, kind: DateTimeKind.Utc);
+            return nextSecond;
         }
 
         private static string MapInverterToSchedule(InverterModeValue val)
