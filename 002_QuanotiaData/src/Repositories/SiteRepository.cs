@@ -1781,7 +1781,7 @@ ORDER BY systemOwnerName",
 
                 var products = productsRaw.ToList();
 
-                var retunData = new SiteInfoDto()
+                var siteInfo = new SiteInfoDto()
                 {
                     Address = products.Count > 0 ? products.First().Address : null,
                     Nmi = products.Count > 0 ? products.First().Nmi : null,
@@ -1789,7 +1789,7 @@ ORDER BY systemOwnerName",
                     Products = products.Select(x => x.Product).ToList()
                 };
 
-                return retunData;
+                return siteInfo;
             }
             catch (Exception)
             {
@@ -2224,25 +2224,25 @@ ORDER BY systemOwnerName",
         /// "Town", "QLD", "4000", "AU" gives "1 Main St, Town, QLD, 4000, AU ".
         /// </summary>
         string FormattedAddress(Address address) => 
-            $@"{dhd(address.AddressLineOne)}{dhd(address.AddressLineTwo, true)}{dhd(address.Suburb)}{dhd(address.State)}{dhd(address.PostCode)}{dhd(address.Country, true)}";
+            $@"{FormatAddressPart(address.AddressLineOne)}{FormatAddressPart(address.AddressLineTwo, true)}{FormatAddressPart(address.Suburb)}{FormatAddressPart(address.State)}{FormatAddressPart(address.PostCode)}{FormatAddressPart(address.Country, true)}";
 
         /// <summary>
         /// Blank or whitespace parts become empty; others get ", " after them, or a single space
         /// when noComma is set.
         /// </summary>
-        internal static string dhd(string apart, bool noComma = false)
+        internal static string FormatAddressPart(string part, bool noComma = false)
         {
-            if (string.IsNullOrWhiteSpace(apart))
+            if (string.IsNullOrWhiteSpace(part))
             {
                 return "";
             }
             else if (noComma)
             {
-                return apart + " ";
+                return part + " ";
             }
             else
             {
-                return apart + ", ";
+                return part + ", ";
             }
         }
 
