@@ -235,7 +235,7 @@ namespace Quanotia.Data.Models
         /// <returns></returns>
         public static bool IsDeenergizeMode(InverterModeValue? inverterMode, RossVersion rossVersion = null)
         {
-            var VPP_PASSIVE_MODE = false;
+            var isDeenergized = false;
             if (inverterMode == null)
             {
                 // No mode is treated as Off, which is neither deenergised mode, so the result is
@@ -247,7 +247,7 @@ namespace Quanotia.Data.Models
                 // Without version information either SIOFF or SF_STANDBY counts as deenergised.
                 if (inverterMode == InverterModeValue.SIOFF || inverterMode == InverterModeValue.SF_STANDBY)
                 {
-                    VPP_PASSIVE_MODE = true;
+                    isDeenergized = true;
                 }
             }
             else
@@ -257,19 +257,19 @@ namespace Quanotia.Data.Models
                 {
                     if (inverterMode == InverterModeValue.SF_STANDBY)
                     {
-                        VPP_PASSIVE_MODE = true;
+                        isDeenergized = true;
                     }
                 }
                 else
                 {
                     if (inverterMode == InverterModeValue.SIOFF)
                     {
-                        VPP_PASSIVE_MODE = true;
+                        isDeenergized = true;
                     }
                 }
             }
 
-            return VPP_PASSIVE_MODE;
+            return isDeenergized;
         }
     }
 }

@@ -104,8 +104,8 @@ namespace Quanotia.Data.Models
 
                 // Coordinates that cannot be parsed become 0. Parsing uses the invariant culture, so
                 // "12.5" gives the same result on every machine.
-                decimal latitude = decimal.TryParse(Latitude, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal n1) ? n1 : 0;
-                decimal longitude = decimal.TryParse(Longitude, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal n2) ? n2 : 0;
+                decimal latitude = decimal.TryParse(Latitude, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal parsedLatitude) ? parsedLatitude : 0;
+                decimal longitude = decimal.TryParse(Longitude, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal parsedLongitude) ? parsedLongitude : 0;
                 return new AddressDto(GooglePlaceId, latitude, longitude, AddressLineOne, AddressLineTwo, Suburb, State, Country, PostCode, fullAddress, TimeZoneId);
             }
         }
