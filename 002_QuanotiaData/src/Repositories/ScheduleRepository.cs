@@ -206,10 +206,10 @@ namespace Quanotia.Data.Repositories
 
             // Nullable Value throws InvalidOperationException when the start time or duration is
             // missing. The device gets 0 W when ArgumentInWatts is null.
-            var s = new PowerModeSchedule(scheduleId.ToString(), req.StartTimeUtc.Value, req.Duration.Value, new InverterModePair(mode, req.DesiredMode.ArgumentInWatts.GetValueOrDefault()));
+            var powerModeSchedule = new PowerModeSchedule(scheduleId.ToString(), req.StartTimeUtc.Value, req.Duration.Value, new InverterModePair(mode, req.DesiredMode.ArgumentInWatts.GetValueOrDefault()));
             // The configured SchedulesRemoveOlderThanHours is passed to the builder along with the
             // new schedule.
-            builder.AddPowerModeSchedule(s, this.removeOlderThan);
+            builder.AddPowerModeSchedule(powerModeSchedule, this.removeOlderThan);
 
 			try
             {
@@ -322,8 +322,8 @@ namespace Quanotia.Data.Repositories
             var (absoluteSchedules, _) = await this.GetAllSchedulesForSiteOriginalPrimary(userId, siteId).ConfigureAwait(false);
             // A missing id surfaces as KeyNotFoundException, after the site access check has
             // passed.
-            var valueTuple = absoluteSchedules.FirstOrDefault(x => x.ScheduleId == scheduleId);
-            var schedule = valueTuple ?? throw new KeyNotFoundException("Schedule not found");
+            var matchingSchedule = absoluteSchedules.FirstOrDefault(x => x.ScheduleId == scheduleId);
+            var schedule = matchingSchedule ?? throw new KeyNotFoundException("Schedule not found");
             return schedule;
         }
 
