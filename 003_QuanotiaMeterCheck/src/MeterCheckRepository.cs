@@ -414,7 +414,7 @@ namespace Quanotia.MeterCheck
                         new DesiredAndReportedDiag(
                             Newtonsoft.Json.Linq.JObject.Parse(rowList.First().DesiredDeviceSettings),
                             Newtonsoft.Json.Linq.JObject.Parse(rowList.First().ReportedDeviceSettings)),
-                        (string)null),
+                        null),
                 _ => new DeviceTwinDiagDto("More than one records found in db"),
             };
     return result;

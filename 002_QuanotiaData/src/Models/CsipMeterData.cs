@@ -103,7 +103,7 @@ namespace Quanotia.Data.Models
             decimal? voltageGrid = (decimal?) systemStatus.Grid?.V;
             decimal? frequencygrid = (decimal?) systemStatus.Grid?.F;
             decimal? powerGrid = (decimal?) systemStatus.Grid?.P;
-            decimal? reactivePowerGrid = (decimal?) systemStatus.Grid?.Q;
+            decimal? reactivePowerGrid = systemStatus.Grid?.Q;
 
             // Site totals are only filled from phases when at least one total is missing; present
             // totals are never overwritten.
