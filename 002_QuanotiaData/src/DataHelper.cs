@@ -95,14 +95,14 @@ namespace Quanotia.Data
             // Paging is switched on by the presence of both "Offset" and "PageSize" members on the
             // parameter object, not by their values; the property lookup is exact-case, and the
             // dictionary lookup uses whatever comparer the object carries.
-            var pageIndexParameter = DoesParameterExist(param, "Offset");
-            var pageSizeParameter = DoesParameterExist(param, "PageSize");
+            var hasOffsetParameter = DoesParameterExist(param, "Offset");
+            var hasPageSizeParameter = DoesParameterExist(param, "PageSize");
 
-            if (pageIndexParameter || pageSizeParameter)
+            if (hasOffsetParameter || hasPageSizeParameter)
             {
                 // Supplying only one of the two is rejected rather than silently ignored, so a
                 // caller cannot believe a query is paged when it is not.
-                if (!pageSizeParameter || !pageIndexParameter)
+                if (!hasPageSizeParameter || !hasOffsetParameter)
                 {
                     throw new ArgumentException("Missing OFFSET or PAGESIZE parameter", nameof(param));
                 }
