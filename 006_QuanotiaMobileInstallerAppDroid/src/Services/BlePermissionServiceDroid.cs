@@ -133,7 +133,7 @@ namespace Quanotia.Mobile.Installer.App.Droid.Services
 
         static bool IsOSVersionSOrGreater()
         {
-            return (int)Build.VERSION.SdkInt >= 31;
+            return Build.VERSION.SdkInt >= BuildVersionCodes.S;
         }
 
         /// <summary>
