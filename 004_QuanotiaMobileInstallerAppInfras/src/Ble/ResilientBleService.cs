@@ -148,7 +148,7 @@ namespace Quanotia.Mobile.Installer.App.Infrastructure.Ble
             await AssertActiveBleConnection(context, cancellationToken).ConfigureAwait(true);
             try
             {
-                var r = await BleRetryPolicyWithReconnection(cancellationToken).ExecuteAsync(async (ctx, ct) =>
+                return await BleRetryPolicyWithReconnection(cancellationToken).ExecuteAsync(async (ctx, ct) =>
                 {
                     var stopwatch = Stopwatch.StartNew();
                     try
@@ -174,7 +174,6 @@ namespace Quanotia.Mobile.Installer.App.Infrastructure.Ble
                         throw;
                     }
                 }, context, cancellationToken).ConfigureAwait(false);
-                return r;
             }
             catch(OperationCanceledException)
             {
