@@ -459,7 +459,7 @@ namespace Quanotia.Mobile.Installer.App.Infrastructure.Ble
                     AddErrorToContext(context, e);
                     // Only a disconnect supplies its own operation name. Every other handled
                     // exception type gets an empty string.
-                    var operationName = e is BleDeviceDisconnectedException bd ? bd.Operation : e is BleServiceNotFoundException bxe ? nameof(BleServiceNotFoundException) : string.Empty;
+                    var operationName = e is BleDeviceDisconnectedException disconnectedException ? disconnectedException.Operation : e is BleServiceNotFoundException ? nameof(BleServiceNotFoundException) : string.Empty;
                     try
                     {
                         // Goes through the Context overload, so the reconnect gets the 30 s
