@@ -146,10 +146,10 @@ namespace Quanotia.Mobile.Installer.App.Infrastructure
                         x.Type == AdvertisementRecordType.UuidsComplete128Bit)
                     ?.Data;
 
-            Span<byte> invalid = new byte[16];
+            Span<byte> guidBytes = new byte[16];
             if (serviceId == null)
             {
-                return invalid;
+                return guidBytes;
             }
 
             // An 18-byte record has two extra leading bytes; only the trailing 16 form the id.
@@ -159,29 +159,29 @@ namespace Quanotia.Mobile.Installer.App.Infrastructure
             }
             else if (serviceId.Length != 16)
             {
-                return invalid;
+                return guidBytes;
             }
 
             // Guid.ToByteArray stores its first three fields little-endian, so bytes 0-3, 4-5 and
             // 6-7 are reversed here. Bytes 8-15 are copied in order.
-            invalid[0] = serviceId[3];
-            invalid[1] = serviceId[2];
-            invalid[2] = serviceId[1];
-            invalid[3] = serviceId[0];
-            invalid[4] = serviceId[5];
-            invalid[5] = serviceId[4];
-            invalid[6] = serviceId[7];
-            invalid[7] = serviceId[6];
-            invalid[8] = serviceId[8];
-            invalid[9] = serviceId[9];
-            invalid[10] = serviceId[10];
-            invalid[11] = serviceId[11];
-            invalid[12] = serviceId[12];
-            invalid[13] = serviceId[13];
-            invalid[14] = serviceId[14];
-            invalid[15] = serviceId[15];
+            guidBytes[0] = serviceId[3];
+            guidBytes[1] = serviceId[2];
+            guidBytes[2] = serviceId[1];
+            guidBytes[3] = serviceId[0];
+            guidBytes[4] = serviceId[5];
+            guidBytes[5] = serviceId[4];
+            guidBytes[6] = serviceId[7];
+            guidBytes[7] = serviceId[6];
+            guidBytes[8] = serviceId[8];
+            guidBytes[9] = serviceId[9];
+            guidBytes[10] = serviceId[10];
+            guidBytes[11] = serviceId[11];
+            guidBytes[12] = serviceId[12];
+            guidBytes[13] = serviceId[13];
+            guidBytes[14] = serviceId[14];
+            guidBytes[15] = serviceId[15];
 
-            return invalid;
+            return guidBytes;
         }
 
         private static bool IsEmsInverter(IDevice device)
