@@ -120,19 +120,18 @@ namespace Quanotia.Mobile.Installer.App.Infrastructure
                         ?.Data;
             }
 
-            byte[]? realData = serviceId;
             Span<byte> invalid = new byte[2];
-            if (realData == null)
+            if (serviceId == null)
             {
                 return invalid;
             }
 
-            if (realData.Length != 2)
+            if (serviceId.Length != 2)
             {
                 return invalid;
             }
 
-            return realData.AsSpan();
+            return serviceId.AsSpan();
         }
 
         /// <summary>
