@@ -66,13 +66,13 @@ namespace Quanotia.Mobile.Installer.Contracts.Ble
         /// <exception cref="BleConnectFailureException">Thrown when attempting to connect to device and failing.</exception>
         public static async Task<AcCoupledReadTransferDto> ReadAcCoupledModeAsync(this IBleService ble, CancellationToken cancellationToken = default(CancellationToken))
         {
-            var characteristic = await ble.ReadAsync(
+            var bytes = await ble.ReadAsync(
                 BleCatalogue.ConfigurationService.Id,
                 BleCatalogue.ConfigurationService.AcCoupledMode,
                 cancellationToken);
 
             // AC-coupled mode uses its own binary decoding rather than JSON.
-            return BleByteEncoding.DecodeAcCoupledRead(characteristic);
+            return BleByteEncoding.DecodeAcCoupledRead(bytes);
         }
 
         /// <summary>
