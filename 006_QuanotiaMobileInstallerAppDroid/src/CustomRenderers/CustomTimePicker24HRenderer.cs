@@ -101,9 +101,9 @@ namespace Quanotia.Mobile.Installer.App.Droid.CustomRenderers
 
         private void SetStyle()
         {
-            Android.Graphics.Color hex = Xamarin.Forms.Color.FromHex("#607D8B").ToAndroid();
+            Android.Graphics.Color textColor = Xamarin.Forms.Color.FromHex("#607D8B").ToAndroid();
             Control.SetTextSize(ComplexUnitType.Sp, 35);
-            Control.SetTextColor(hex);
+            Control.SetTextColor(textColor);
         }
     }
 }
