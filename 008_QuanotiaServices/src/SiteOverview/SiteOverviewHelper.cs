@@ -19,7 +19,7 @@ namespace Quanotia.Services.SiteOverview
 {
     public static class SiteOverviewHelper
     {
-        public const int AcceptableImbalanceWh = 100;
+        public const int HundredPercent = 100;
         public const int IdlePowerThresholdInW = 49;
 
         /// <summary>
@@ -202,7 +202,6 @@ namespace Quanotia.Services.SiteOverview
         public static decimal? GetRenewablePercentageOnDifferentPhases(string publicSiteId, List<ProductWithDailyCache> productsWithDailies, ILoggerService logger)
         {
             // The constant is 100, so the capped result below is a percentage from 0 to 100.
-            var acceptableImbalance = AcceptableImbalanceWh;
             try
             {
                 var generationTotalAcrossDevices =
@@ -222,7 +221,7 @@ namespace Quanotia.Services.SiteOverview
                     // generation and 10000 import give 30000 / 40000 * 100 = 75. If this
                     // overflows, the exception is logged and val stays null, so the method returns
                     // null.
-                    val = generationTotalAcrossDevices / (generationTotalAcrossDevices + importTotalAcrossDevices) * AcceptableImbalanceWh;
+                    val = generationTotalAcrossDevices / (generationTotalAcrossDevices + importTotalAcrossDevices) * HundredPercent;
                 }
                 catch (OverflowException ex)
                 {
@@ -230,8 +229,8 @@ namespace Quanotia.Services.SiteOverview
                 }
 
                 // The result is clamped to at most 100. A negative share becomes null.
-                if (val > acceptableImbalance)
-                    return acceptableImbalance;
+                if (val > HundredPercent)
+                    return HundredPercent;
                 if (val < 0)
                     return null;
                 return val;
@@ -275,8 +274,8 @@ namespace Quanotia.Services.SiteOverview
 
                 // The result is clamped to 100, and a negative value gives null, as in the
                 // different-phase version.
-                if (val > AcceptableImbalanceWh)
-                    return AcceptableImbalanceWh;
+                if (val > HundredPercent)
+                    return HundredPercent;
                 if (val < 0)
                     return null;
                 return val;
@@ -341,20 +340,20 @@ namespace Quanotia.Services.SiteOverview
             var sumRemainingCapacity = !batteryStatuses.All(p => p?.RemainingCapacity == null) ? batteryStatuses.Sum(p => p?.RemainingCapacity) : null;
             // Each SoC is a percentage divided by 100 and weighted by rated capacity. For example,
             // 50% of 10000 Wh adds 5000.
-            var sumWeightedSoC = !batteryStatuses.All(p => p?.RatedCapacity == null) ? batteryStatuses.Sum(p => p?.SoC / AcceptableImbalanceWh * p?.RatedCapacity) : null;
+            var sumWeightedSoC = !batteryStatuses.All(p => p?.RatedCapacity == null) ? batteryStatuses.Sum(p => p?.SoC / HundredPercent * p?.RatedCapacity) : null;
             Double? combinedSoC = null;
             if (sumWeightedSoC != null && sumRatedCapacity != null && sumRatedCapacity > 0)
             {
                 // Capacity-weighted average SoC. For example, 50% of 10000 Wh and 100% of 5000 Wh
                 // give 10000 / 15000 * 100 ≈ 66.7. The result is clamped to 0 to 100.
-                combinedSoC = (sumWeightedSoC / sumRatedCapacity) * AcceptableImbalanceWh;
+                combinedSoC = (sumWeightedSoC / sumRatedCapacity) * HundredPercent;
                 if (combinedSoC < 0)
                 {
                     combinedSoC = 0;
                 }
-                else if (combinedSoC > AcceptableImbalanceWh)
+                else if (combinedSoC > HundredPercent)
                 {
-                    combinedSoC = AcceptableImbalanceWh;
+                    combinedSoC = HundredPercent;
                 }
             }
             var sumDayTotalInputE = !batteryStatuses.All(p => p?.DayTotalInputE == null) ? batteryStatuses.Sum(p => p?.DayTotalInputE) : null;
@@ -727,7 +726,7 @@ namespace Quanotia.Services.SiteOverview
             bool isOnline = siteFlow.IsOnline;
             Instant dateLastStatusReceivedUtc = siteFlow.DateLastStatusReceivedUtc;
             // SoC is a percentage divided by 100, so 75 becomes 0.75. A missing SoC gives 0.
-            return new BatteryStatusDto(publicSiteId, isOnline, dateLastStatusReceivedUtc, Convert.ToDecimal(allAboutSiteOverview.DataForDashboard?.BatterySummary?.SoC ?? 0) / AcceptableImbalanceWh, siteFlow.HasBatteries ? siteFlow.BatteryStatus?.ToString() : "No Battery", batteryBackUps, siteFlow.HasBatteries, batteryDisablements, allAboutSiteOverview.DataForDashboard?.BmsVersionMismatch == true);
+            return new BatteryStatusDto(publicSiteId, isOnline, dateLastStatusReceivedUtc, Convert.ToDecimal(allAboutSiteOverview.DataForDashboard?.BatterySummary?.SoC ?? 0) / HundredPercent, siteFlow.HasBatteries ? siteFlow.BatteryStatus?.ToString() : "No Battery", batteryBackUps, siteFlow.HasBatteries, batteryDisablements, allAboutSiteOverview.DataForDashboard?.BmsVersionMismatch == true);
         }
 
         public static ElectricalLoad CombineElectricalLoads(List<ElectricalLoad> loads)
