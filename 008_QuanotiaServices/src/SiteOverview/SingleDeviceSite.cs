@@ -85,7 +85,7 @@ namespace Quanotia.Services.SiteOverview
                 allAboutSiteOverview.PublicSiteId,
                 siteFlow.IsOnline,
                 siteFlow.DateLastStatusReceivedUtc,
-                Convert.ToDecimal(allAboutSiteOverview.DataForDashboard?.BatterySummary?.SoC ?? 0) / 100,
+                Convert.ToDecimal(allAboutSiteOverview.DataForDashboard?.BatterySummary?.SoC ?? 0) / SiteOverviewHelper.HundredPercent,
                 siteFlow.HasBatteries ? siteFlow.BatteryStatus?.ToString() : "No Battery",
                 dashboardDevice.BatteryBackUp,
                 siteFlow.HasBatteries,

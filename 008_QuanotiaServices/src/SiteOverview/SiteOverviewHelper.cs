@@ -265,7 +265,7 @@ namespace Quanotia.Services.SiteOverview
                 {
                     // The percentage is converted to an int with Convert.ToInt32, which rounds
                     // rather than truncates. Overflow is logged and leaves val null.
-                    val = Convert.ToInt32(generationTotalAcrossDevices / (importSharedEnergyTotal + generationTotalAcrossDevices) * 100);
+                    val = Convert.ToInt32(generationTotalAcrossDevices / (importSharedEnergyTotal + generationTotalAcrossDevices) * HundredPercent);
                 }
                 catch (OverflowException ex)
                 {
