@@ -217,9 +217,8 @@ namespace Quanotia.Services
             // With no energy last week the change stays 0 instead of dividing by zero.
             if (lastWeek > 0)
             {
-                // AcceptableImbalanceWh is 100, so the constant doubles as the percent factor. For
-                // example, 1200 Wh this week against 1000 Wh last week gives 20.
-                weekOnWeek = ((currentWeek - lastWeek) / lastWeek) * Helper.AcceptableImbalanceWh;
+                // For example, 1200 Wh this week against 1000 Wh last week gives 20.
+                weekOnWeek = ((currentWeek - lastWeek) / lastWeek) * Helper.ToPercent;
             }
 
             var history = new SevenDayHistoryDto(publicSiteId, currentWeek, weekOnWeek, thisWeekWithToday, foreGroundColor);
