@@ -395,7 +395,7 @@ namespace Quanotia.Services
 
             var dataForDashboard = DataForDashboard.Make(systemStatus);
 
-            var device2 = new AllAboutDevice(
+            var allAboutDevice = new AllAboutDevice(
                 device.SerialNumber,
                 dataForDashboard,
                 device,
@@ -410,7 +410,7 @@ namespace Quanotia.Services
                 currentEnergyInBatteryWh,
                 hoursOnBatteryBackUp);
 
-            return device2;
+            return allAboutDevice;
         }
 
         internal static async Task<BatteryBackUpDto> ComputeHoursOnBackupAsync(
