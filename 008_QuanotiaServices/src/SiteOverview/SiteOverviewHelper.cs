@@ -89,18 +89,18 @@ namespace Quanotia.Services.SiteOverview
         /// <returns>the major power source</returns>
         public static SitePowerSourceEnum GetMajorPowerSourceNow(EnergyFlowDto data)
         {
-            var total = data.Solar.Sources.Sum(x => x.Watts);
+            var solar = data.Solar.Sources.Sum(x => x.Watts);
             // Grid power counts as a source only while the grid status string is exactly "Buying".
             // Battery power counts only while the status is Draining. In every other state that
             // source is treated as 0 W.
             var grid = (data.GridStatus == "Buying" ? (Watt)data.GridWatts : Watt.Zero).AsInt();
             var battery = (data.BatteryStatus == SystemStatusEnums.BatteryStatusValue.Discharging.ToString() ? (Watt)data.BatteryWatts : Watt.Zero).AsInt();
 
-            // The first tuple field holds the power of each source, whatever its name. The order
+            // The first tuple field holds the power of each source. The order
             // of this list decides ties in the mixed case below.
-            var sources = new List<(int grid, SitePowerSourceEnum source)>
+            var sources = new List<(int power, SitePowerSourceEnum source)>
             {
-                (total, SitePowerSourceEnum.MostlySolar),
+                (solar, SitePowerSourceEnum.MostlySolar),
                 (grid, SitePowerSourceEnum.MostlyGrid),
                 (battery, SitePowerSourceEnum.MostlyBattery)
             };
@@ -109,22 +109,22 @@ namespace Quanotia.Services.SiteOverview
             SitePowerSourceEnum majorSource;
             // A source counts as active only above 49 W. When exactly one source is active, it is
             // returned as the pure source. When none is active, the result is NA.
-            if (total > IdlePowerThresholdInW && grid <= IdlePowerThresholdInW && battery <= IdlePowerThresholdInW)
+            if (solar > IdlePowerThresholdInW && grid <= IdlePowerThresholdInW && battery <= IdlePowerThresholdInW)
                 //*Solar and !Grid and !Battery
             {
                 majorSource = SitePowerSourceEnum.AllSolar;
             }
-            else if (total <= IdlePowerThresholdInW && grid > IdlePowerThresholdInW && battery <= IdlePowerThresholdInW)
+            else if (solar <= IdlePowerThresholdInW && grid > IdlePowerThresholdInW && battery <= IdlePowerThresholdInW)
                 //!Solar and *Grid and !Battery
             {
                 majorSource = SitePowerSourceEnum.AllGrid;
             }
-            else if (total <= IdlePowerThresholdInW && grid <= IdlePowerThresholdInW && battery > IdlePowerThresholdInW)
+            else if (solar <= IdlePowerThresholdInW && grid <= IdlePowerThresholdInW && battery > IdlePowerThresholdInW)
                 //!Solar and !Grid and *Battery
             {
                 majorSource = SitePowerSourceEnum.AllBattery;
             }
-            else if (total <= IdlePowerThresholdInW && (grid <= IdlePowerThresholdInW && battery <= IdlePowerThresholdInW))
+            else if (solar <= IdlePowerThresholdInW && (grid <= IdlePowerThresholdInW && battery <= IdlePowerThresholdInW))
                 //!Solar and !Grid and !Battery
             {
                 majorSource = SitePowerSourceEnum.Idle;
@@ -134,7 +134,7 @@ namespace Quanotia.Services.SiteOverview
                 // Two or more sources are active, so the largest wins as a "Mixed" value.
                 // OrderByDescending is stable, so equal powers resolve in list order: solar, then
                 // grid, then battery.
-                var largestSource = sources.OrderByDescending(s => s.grid).First();
+                var largestSource = sources.OrderByDescending(s => s.power).First();
                 majorSource = largestSource.source;
             }
 
@@ -317,9 +317,9 @@ namespace Quanotia.Services.SiteOverview
         public static (BatteryStatus, bool) CombineBatteryStatuses(List<BatteryStatus> batteryStatuses)
         {
             // Each aggregate is null only when every entry lacks the value. Otherwise Max and Sum
-            // skip nulls. The power sum P is held in sumV.
+            // skip nulls.
             var maxV = !batteryStatuses.All(b => b?.V == null) ? batteryStatuses.Max(b => b?.V) : null;
-            var sumV = !batteryStatuses.All(b => b?.P == null) ? batteryStatuses.Sum(b => b?.P) : null;
+            var sumP = !batteryStatuses.All(b => b?.P == null) ? batteryStatuses.Sum(b => b?.P) : null;
             var sumCapacity = (double?)null;
             if (!batteryStatuses.All(b => b?.Capacity == null))
             {
@@ -379,17 +379,17 @@ namespace Quanotia.Services.SiteOverview
                     status = SystemStatusEnums.BatteryStatusValue.NoClock;
                     // With a NoClock battery, power, voltage and SoC are blanked for the whole
                     // site.
-                    sumV = null;
+                    sumP = null;
                     maxV = null;
                     combinedSoC = null;
                 }
                 else
                 {
-                    if (sumV > 0)
+                    if (sumP > 0)
                     {
                         status = SystemStatusEnums.BatteryStatusValue.Discharging;
                     }
-                    else if (sumV < 0)
+                    else if (sumP < 0)
                     {
                         status = SystemStatusEnums.BatteryStatusValue.Charging;
                     }
@@ -412,7 +412,7 @@ namespace Quanotia.Services.SiteOverview
 
             var batteryVoltage = maxV;
             Double? batteryCurrent = null;
-            var batteryPower = sumV;
+            var batteryPower = sumP;
             var soc = combinedSoC;
             Double? ratedPower = null;
             var capacity = sumCapacity;
