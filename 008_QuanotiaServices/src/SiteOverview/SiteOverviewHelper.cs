@@ -422,7 +422,6 @@ namespace Quanotia.Services.SiteOverview
             Int64? runtimeAvailable = null;
             Double? remainingCapacityAh = null;
             Int64? timestamp = null;
-            var status1 = status;
             Boolean? timeSyncEnabled = null;
             // Individual battery lists of all entries are flattened, skipping null entries and
             // entries without a list.
@@ -435,7 +434,7 @@ namespace Quanotia.Services.SiteOverview
             var ratedCapacityWh = sumRatedCapacity;
             Double? btcCumulativeActiveEnergyExported = null;
             Double? btcCumulativeActiveEnergyImported = null;
-            var combinedBatteryStatus = new BatteryStatus(batteryVoltage, batteryCurrent, batteryPower, soc, ratedPower, capacity, dayTotalInputE, dayTotalOutputE, batteryPercent, runtimeAvailable, remainingCapacityAh, timestamp, status1, timeSyncEnabled, null, null, null, null, batteries, capacityPercentage, soh, mismatchedTimeMinutes, disabledReason, remainingCapacity, ratedCapacityWh, btcCumulativeActiveEnergyExported, btcCumulativeActiveEnergyImported, BatteryVoltageType.LV, null);
+            var combinedBatteryStatus = new BatteryStatus(batteryVoltage, batteryCurrent, batteryPower, soc, ratedPower, capacity, dayTotalInputE, dayTotalOutputE, batteryPercent, runtimeAvailable, remainingCapacityAh, timestamp, status, timeSyncEnabled, null, null, null, null, batteries, capacityPercentage, soh, mismatchedTimeMinutes, disabledReason, remainingCapacity, ratedCapacityWh, btcCumulativeActiveEnergyExported, btcCumulativeActiveEnergyImported, BatteryVoltageType.LV, null);
 
             return (combinedBatteryStatus, hasBatterySupport);
         }
