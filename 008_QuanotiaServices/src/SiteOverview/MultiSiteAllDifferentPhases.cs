@@ -39,8 +39,8 @@ namespace Quanotia.Services.SiteOverview
 
             try
             {
-                bool hasSolar = siteDevices.Any(d => d.Specification?.SupportsConnectedPV ?? false);
-                bool hasACCoupledSolar = siteDevices.Any(d => d.HasSolar);
+                bool hasConnectedPV = siteDevices.Any(d => d.Specification?.SupportsConnectedPV ?? false);
+                bool hasSolar = siteDevices.Any(d => d.HasSolar);
                 bool hasBattery = siteDevices.Any(d => d.HasBatteries);
                 // Earliest date among battery devices, so the site claims load contributor support
                 // from the first device that had it. Null when there are no batteries.
@@ -95,9 +95,9 @@ namespace Quanotia.Services.SiteOverview
                                         fakedData,
                                         siteDevices,
                                         siteDevices.FirstOrDefault().TodaysDateInLocalTime,
-                                        hasSolar,
+                                        hasConnectedPV,
                                         (WattHour)siteMaximumPossiblePVOutput,
-                                        hasACCoupledSolar,
+                                        hasSolar,
                                         hasBattery,
                                         isBatteryMismatchProtected,
                                         supportsLoadContributorsSince,
@@ -176,9 +176,9 @@ namespace Quanotia.Services.SiteOverview
                     dataForDashboard,
                     siteDevices,
                     siteDevices.FirstOrDefault().TodaysDateInLocalTime,
-                    hasSolar,
+                    hasConnectedPV,
                     (WattHour)siteMaximumPossiblePVOutput,
-                    hasACCoupledSolar,
+                    hasSolar,
                     hasBattery,
                     isBatteryMismatchProtected,
                     supportsLoadContributorsSince,
@@ -308,8 +308,8 @@ namespace Quanotia.Services.SiteOverview
 
                         var gridPortW = deviceEnumerators.Sum(e => e.Current?.GridInteractivePort_P);
 
-                        var pvW = (Watt?)AC_W;
-                        var acLoadData = SiteOverviewHelper.CombineACLoadStatuses(pvW,
+                        var inverterW = (Watt?)AC_W;
+                        var acLoadData = SiteOverviewHelper.CombineACLoadStatuses(inverterW,
                             null,
                             combinedGridLoadData.Watt,
                             combinedBackupLoadData.Watt);
@@ -347,8 +347,8 @@ namespace Quanotia.Services.SiteOverview
                         { "EndEpoch", endEpoch.ToString() }
                     };
                     // Report the exceptions but continue producing the data as we can still give the customer some information.
-                    var tagged = failures.First();
-                    logger.Warning($"Isuses when producing chart for {publicSiteId} from {startEpoch} to {endEpoch}, failed points: {failures.Count}, first failure at {tagged.epoch}: {tagged.exception.GetBaseException().Message}",
+                    var firstFailure = failures.First();
+                    logger.Warning($"Isuses when producing chart for {publicSiteId} from {startEpoch} to {endEpoch}, failed points: {failures.Count}, first failure at {firstFailure.epoch}: {firstFailure.exception.GetBaseException().Message}",
                         tags);
                 }
                 catch (Exception exception)
@@ -389,39 +389,39 @@ namespace Quanotia.Services.SiteOverview
             }
 
             List<MonthlySiteDataDto> combinedMonthlySiteDataDto = new List<MonthlySiteDataDto>();
-            foreach (var monthlySiteDataDtos1 in monthlySiteDataDtos.Select(t => t.Value))
+            foreach (var sameMonthDtos in monthlySiteDataDtos.Select(t => t.Value))
             {
                 combinedMonthlySiteDataDto.Add(
                 new MonthlySiteDataDto(
-                    monthlySiteDataDtos1.FirstOrDefault().LocalDate,
-                    (WattHour?)monthlySiteDataDtos1.Sum(t => t.GenerationWh?.Value),
-                    (WattHour)monthlySiteDataDtos1.Sum(t => t.SoldWh.Value),
-                    (WattHour)monthlySiteDataDtos1.Sum(t => t.BoughtWh.Value),
-                    (WattHour)monthlySiteDataDtos1.Sum(t => t.UsageWh.Value),
-                    (WattHour?)monthlySiteDataDtos1.Sum(t => t.BatteryChargedWh?.Value),
-                    (WattHour?)monthlySiteDataDtos1.Sum(t => t.BatteryDischargedWh?.Value),
-                    (WattHour)monthlySiteDataDtos1.Sum(t => t.AverageDailyGenerationWh.Value),
-                    (WattHour)monthlySiteDataDtos1.Sum(t => t.AverageDailySoldWh.Value),
-                    (WattHour)monthlySiteDataDtos1.Sum(t => t.AverageDailyBoughtWh.Value),
-                    (WattHour)monthlySiteDataDtos1.Sum(t => t.AverageDailyUsageWh.Value),
-                    monthlySiteDataDtos1.Sum(t => t.MaxDailyGenerationWh),
-                    monthlySiteDataDtos1.Sum(t => t.MaxDailySoldWh),
-                    monthlySiteDataDtos1.Sum(t => t.MaxDailyBoughtWh),
-                    monthlySiteDataDtos1.Sum(t => t.MaxDailyUsageWh),
-                    monthlySiteDataDtos1.Sum(t => t.MinDailyGenerationWh),
-                    monthlySiteDataDtos1.Sum(t => t.MinDailySoldWh),
-                    monthlySiteDataDtos1.Sum(t => t.MinDailyBoughtWh),
-                    monthlySiteDataDtos1.Sum(t => t.MinDailyUsageWh),
-                    monthlySiteDataDtos1.Sum(t => t.GenerationAdjustedCount),
-                    monthlySiteDataDtos1.Sum(t => t.SoldAdjustedCount),
-                    monthlySiteDataDtos1.Sum(t => t.BoughtAdjustedCount),
-                    monthlySiteDataDtos1.Sum(t => t.UsageAdjustedCount),
-                    monthlySiteDataDtos1.Sum(t => t.BatteryChargedAdjustedCount),
-                    monthlySiteDataDtos1.Sum(t => t.BatteryDischargedAdjustedCount),
-                    monthlySiteDataDtos1.Min(t => t.DaysInMonth),
-                    monthlySiteDataDtos1.Min(t => t.DaysWithData),
-                    monthlySiteDataDtos1.Max(t => t.FirstDayWithData),
-                    monthlySiteDataDtos1.Min(t => t.LastDayWithData)));
+                    sameMonthDtos.FirstOrDefault().LocalDate,
+                    (WattHour?)sameMonthDtos.Sum(t => t.GenerationWh?.Value),
+                    (WattHour)sameMonthDtos.Sum(t => t.SoldWh.Value),
+                    (WattHour)sameMonthDtos.Sum(t => t.BoughtWh.Value),
+                    (WattHour)sameMonthDtos.Sum(t => t.UsageWh.Value),
+                    (WattHour?)sameMonthDtos.Sum(t => t.BatteryChargedWh?.Value),
+                    (WattHour?)sameMonthDtos.Sum(t => t.BatteryDischargedWh?.Value),
+                    (WattHour)sameMonthDtos.Sum(t => t.AverageDailyGenerationWh.Value),
+                    (WattHour)sameMonthDtos.Sum(t => t.AverageDailySoldWh.Value),
+                    (WattHour)sameMonthDtos.Sum(t => t.AverageDailyBoughtWh.Value),
+                    (WattHour)sameMonthDtos.Sum(t => t.AverageDailyUsageWh.Value),
+                    sameMonthDtos.Sum(t => t.MaxDailyGenerationWh),
+                    sameMonthDtos.Sum(t => t.MaxDailySoldWh),
+                    sameMonthDtos.Sum(t => t.MaxDailyBoughtWh),
+                    sameMonthDtos.Sum(t => t.MaxDailyUsageWh),
+                    sameMonthDtos.Sum(t => t.MinDailyGenerationWh),
+                    sameMonthDtos.Sum(t => t.MinDailySoldWh),
+                    sameMonthDtos.Sum(t => t.MinDailyBoughtWh),
+                    sameMonthDtos.Sum(t => t.MinDailyUsageWh),
+                    sameMonthDtos.Sum(t => t.GenerationAdjustedCount),
+                    sameMonthDtos.Sum(t => t.SoldAdjustedCount),
+                    sameMonthDtos.Sum(t => t.BoughtAdjustedCount),
+                    sameMonthDtos.Sum(t => t.UsageAdjustedCount),
+                    sameMonthDtos.Sum(t => t.BatteryChargedAdjustedCount),
+                    sameMonthDtos.Sum(t => t.BatteryDischargedAdjustedCount),
+                    sameMonthDtos.Min(t => t.DaysInMonth),
+                    sameMonthDtos.Min(t => t.DaysWithData),
+                    sameMonthDtos.Max(t => t.FirstDayWithData),
+                    sameMonthDtos.Min(t => t.LastDayWithData)));
             }
 
             return combinedMonthlySiteDataDto;
