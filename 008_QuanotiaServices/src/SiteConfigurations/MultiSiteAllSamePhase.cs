@@ -39,7 +39,7 @@ namespace Quanotia.Services.SiteConfigurations
             {
                 // Exactly one device must have the OnlyPhase role. None or several makes Single
                 // throw; the catch below then logs it and returns null for the whole overview.
-                var firstDevice = siteDevices.Single(d => d.PhaseRole == PhaseRole.Coordinator);
+                var coordinatorDevice = siteDevices.Single(d => d.PhaseRole == PhaseRole.Coordinator);
 
                 var hasConnectedPV = siteDevices.Any((d) => d.Specification?.SupportsConnectedPV ?? false);
                 var hasSolar = siteDevices.Any((d) => d.HasSolar);
@@ -101,7 +101,7 @@ namespace Quanotia.Services.SiteConfigurations
                 var pvStatuses = SiteOverviewHelper.CombinePVStatuses(siteDevices.Select(d => d.DataForDashboard).ToList());
                 var dayTotals = SiteOverviewHelper.CombineDayTotalsOnSamePhase(siteDevices);
                 var systemMode = SiteOverviewHelper.CombineBackupLoadStatuses(siteDevices.Select(d => d.DataForDashboard).ToList());
-                var uaob = SiteOverviewHelper.CombineOuijaBoardDetails(siteDevices.Select(d => d.DataForDashboard).ToList());
+                var ouijaBoardDetails = SiteOverviewHelper.CombineOuijaBoardDetails(siteDevices.Select(d => d.DataForDashboard).ToList());
                 var acStatues = SiteOverviewHelper.CombineACLoadStatuses(inverterStatuses.Item4,
                                                                         thirdPartyInverterStatuses.Item1,
                                                                         gridStatues.Item1,
@@ -109,7 +109,7 @@ namespace Quanotia.Services.SiteConfigurations
 
                 // The export limit is a site-wide setting, so it comes only from the OnlyPhase
                 // device and is never summed.
-                int? siteExportValue = firstDevice.DataForDashboard.SiteExportLimitW;
+                int? siteExportValue = coordinatorDevice.DataForDashboard.SiteExportLimitW;
                 var offline = SiteOverviewHelper.IsOffline(lastSiteStatusUpdate);
                 // The site counts as offline when its oldest status update is stale. When offline,
                 // or when a battery site reports Partial or Low, every live figure is zeroed
@@ -154,16 +154,16 @@ namespace Quanotia.Services.SiteConfigurations
                                             thirdPartyInverterStatuses.Item1,
                                             pvStatuses.Item1,
                                             siteBatteryStatus,
-                                            uaob.Item1,
-                                            uaob.Item2,
-                                            uaob.Item3,
+                                            ouijaBoardDetails.Item1,
+                                            ouijaBoardDetails.Item2,
+                                            ouijaBoardDetails.Item3,
                                             wasBatterySignalMissing,
                                             dayTotals);
 
                 return new AllAboutSiteOverview(publicSiteId,
                                                 dataContainer,
                                                 deviceDetails: siteDevices,
-                                                todaysDateInLocalTime: firstDevice.TodaysDateInLocalTime,
+                                                todaysDateInLocalTime: coordinatorDevice.TodaysDateInLocalTime,
                                                 hasSupportForConnectedPV: hasConnectedPV,
                                                 maximumPossiblePVOutput: maxInvOutput,
                                                 hasSolar,
@@ -286,12 +286,12 @@ namespace Quanotia.Services.SiteConfigurations
                         // When not every device has usable data, the point can still show the grid
                         // from the OnlyPhase device. Solar, inverter, load and battery are left
                         // null so partial sums never appear as site totals.
-                        var lackOfChartData = enumerators.SingleOrDefault(e => e.BaseAboutDevice.PhaseRole == PhaseRole.Coordinator);
+                        var coordinatorChartData = enumerators.SingleOrDefault(e => e.BaseAboutDevice.PhaseRole == PhaseRole.Coordinator);
 
-                        if (lackOfChartData?.IsCurrentChartDataOrLackOfValid() ?? false)
+                        if (coordinatorChartData?.IsCurrentChartDataOrLackOfValid() ?? false)
                         {
-                            var chartDate = (DateTime)lackOfChartData.Current?.Date;
-                            var GridLoad = lackOfChartData.Current?.GridLoad;
+                            var chartDate = (DateTime)coordinatorChartData.Current?.Date;
+                            var GridLoad = coordinatorChartData.Current?.GridLoad;
                             var chartData = new ChartDataPoint(chartDate, currentEpochTime, null, null, null, null, GridLoad, null, null);
                             chartPoints.Add(chartData);
                         }
