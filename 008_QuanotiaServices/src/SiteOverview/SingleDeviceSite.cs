@@ -39,7 +39,7 @@ namespace Quanotia.Services.SiteOverview
             var hasSolar = allAboutDevice.HasSolar;
             var hasBatteries = allAboutDevice.HasBatteries;
             var supportsLoadContribution = allAboutDevice.SupportsLoadContributorsSince;
-            var ddForAccordian = allAboutDevice.DataForDashboard;
+            var dataForDashboard = allAboutDevice.DataForDashboard;
             var maximumPossiblePvOutput = allAboutDevice.MaximumPossiblePVOutput;
             var isBatteryMismatchProtectionEnabled = allAboutDevice.IsBatteryMismatchProtectionEnabled;
 
@@ -47,7 +47,7 @@ namespace Quanotia.Services.SiteOverview
             var isInAcCoupledMode = allAboutDevice.Specification?.IsInAcCoupledMode ?? false;
             var allAboutSite = new AllAboutSiteOverview(
                 publicSiteId,
-                ddForAccordian ,
+                dataForDashboard,
                 siteDevices,
                 allAboutDevice.TodaysDateInLocalTime,
                 supportsConnectedPv,
