@@ -32,9 +32,9 @@ namespace Quanotia.Services.SiteOverview
             // Only a null list returns null; an empty list yields a null device and the next lines
             // throw.
             var allAboutDevice = siteDevices.FirstOrDefault();
-            // When the specification is absent or not of this hardware type, connected PV is
-            // assumed supported rather than unsupported.
-            var supportsConnectedPv = ((Quanotia.Contracts.Product.HardwareFirmwareSpecification)allAboutDevice.Specification)?.SupportsConnectedPV ?? true;
+            // When the specification is absent, connected PV is assumed supported rather than
+            // unsupported.
+            var supportsConnectedPv = allAboutDevice.Specification?.SupportsConnectedPV ?? true;
 
             var hasSolar = allAboutDevice.HasSolar;
             var hasBatteries = allAboutDevice.HasBatteries;
