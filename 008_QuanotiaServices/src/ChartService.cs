@@ -176,7 +176,7 @@ namespace Quanotia.Services
         public async Task<ProductWithChartData> GetProductWithChartDataTrustedAsync(ChartMetricConfiguration chartConfig, AllAboutDevice device, long startEpoch, long endEpoch)
         {
             // Process dates in 24 hour chunks to avoid large requests to DB
-            IEnumerable<SystemStatus> productSS;
+            IEnumerable<SystemStatus> systemStatuses;
             try
             {
                 var secondsInDay = 86400;
@@ -206,7 +206,7 @@ namespace Quanotia.Services
                 // are sorted by epoch. Readings that appear in both stores, or on a chunk
                 // boundary, are kept as duplicates. The sort is deferred and runs when the
                 // sequence is enumerated.
-                productSS = result.SelectMany(r => r).OrderBy(s => s.Epoch);
+                systemStatuses = result.SelectMany(r => r).OrderBy(s => s.Epoch);
             }
             catch (Exception ex)
             {
@@ -217,7 +217,7 @@ namespace Quanotia.Services
                 throw;
             }
 
-            var chartDataPoints = productSS.Select(s => new ChartDataPoint(s, chartConfig));
+            var chartDataPoints = systemStatuses.Select(s => new ChartDataPoint(s, chartConfig));
 
             // The installation date is read from FirstSiteDeviceDto, so that object must not be
             // null for any device.
@@ -269,11 +269,11 @@ namespace Quanotia.Services
             }
             else
             {
-                var tmz = siteOverview.DataForDashboard.TimeZone;
+                var timeZone = siteOverview.DataForDashboard.TimeZone;
                 var hasBatteries = siteOverview.HasBatteries;
                 var hasSolar = siteOverview.HasSolar;
 
-                return new ChartMetricConfiguration(timezone: tmz, hasBattery: hasBatteries, hasSolar: hasSolar);
+                return new ChartMetricConfiguration(timezone: timeZone, hasBattery: hasBatteries, hasSolar: hasSolar);
             }            
         }
     }
