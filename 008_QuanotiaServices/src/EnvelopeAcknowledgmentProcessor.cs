@@ -176,8 +176,8 @@ namespace Quanotia.Services
             {
                 // Phases are taken per device, not distinct, so a phase shared by several devices
                 // is checked again; the first confirmation found ends the loop.
-                var devices = productSystemStatuses.Select(p => p.BaseAboutDevice.Phase);
-                foreach (Phase phase in devices)
+                var devicePhases = productSystemStatuses.Select(p => p.BaseAboutDevice.Phase);
+                foreach (Phase phase in devicePhases)
                 {
                     var coordinators = productSystemStatuses.Where(p => p.BaseAboutDevice.Phase == phase && p.BaseAboutDevice.PhaseRole == PhaseRole.Coordinator);
                     // On a multi-device site, only the one coordinator of a phase is trusted to
