@@ -69,7 +69,7 @@ namespace Quanotia.Services
 
             // Devices without a manufacture serial are left out of the decision but still get a
             // role below.
-            var siteDataT = siteData
+            var coordinatorCandidates = siteData
                             .Where(p => p.ManufactureSerialNumber != null)
                             .Select(p => new DecideCoordinatorDto
                             {
@@ -83,7 +83,7 @@ namespace Quanotia.Services
                                 IsGridTie = p.IsGridTie
                             }
                             ).ToList();
-            var coordinator = SiteCoordinatorHelper.DecideCoordinator(siteDataT);
+            var coordinator = SiteCoordinatorHelper.DecideCoordinator(coordinatorCandidates);
             // Every device gets a role. The chosen one becomes coordinator, a device that can be
             // either becomes worker, and otherwise grid-tie devices become dedicated and the rest
             // secondaryCoordinator.
