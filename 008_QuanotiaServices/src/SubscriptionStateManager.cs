@@ -370,9 +370,9 @@ namespace Quanotia.Services
         public async Task CompleteDeactivateSubscription(int subscriberId, List<string> internalSiteIds, bool markAsActioned = true)
         {
             // An empty list produces no rows and is still passed to the repository.
-            List<SubscriberStateProgressionDto> activatedStates = internalSiteIds.Select(s => new SubscriberStateProgressionDto(subscriberId, string.Empty, s, null, null, null,
+            List<SubscriberStateProgressionDto> deactivatedStates = internalSiteIds.Select(s => new SubscriberStateProgressionDto(subscriberId, string.Empty, s, null, null, null,
                 SubscriptionState.Inactive, null, DateTime.UtcNow, markAsActioned ? (DateTime?)DateTime.UtcNow : null)).ToList();
-            await AddStates(activatedStates, true).ConfigureAwait(false);
+            await AddStates(deactivatedStates, true).ConfigureAwait(false);
         }
 
         /// <summary>
