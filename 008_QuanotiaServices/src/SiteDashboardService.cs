@@ -413,8 +413,8 @@ namespace Quanotia.Services {
 				IsSelected = true
 			};
 			result.Products = new List<SiteProduct>();
-			//if the userId is null, we cannot continue. This causes 
-			//#91730 when the user is already logged-out from the web
+			//if the userId is null, we cannot continue. This happens
+			//when the user is already logged-out from the web
 			if (string.IsNullOrEmpty(userId))
 				return result; 
 

@@ -124,7 +124,7 @@ namespace Quanotia.Services.SiteOverview
                 // Largest non-null export limit across devices. Null when no device reports one.
                 var siteExportLimitW = siteDevices.Max(d => d.DataForDashboard.SiteExportLimitW);
                 bool offline = SiteOverviewHelper.IsOffline(lastCommunicated);
-                // SI-4177 - If a site has no data, battery_status gets updated to Disabled, so until that runs just assume batteries are all on now.
+                // If a site has no data, battery_status gets updated to Disabled, so until that runs just assume batteries are all on now.
 
                 if (offline || finalBattery.Status == SystemStatusEnums.BatteryStatusValue.Disabled ||
                     finalBattery.Status == SystemStatusEnums.BatteryStatusValue.Maintenance)

@@ -11,7 +11,7 @@ namespace Quanotia.Public.Api.OperatingEnvelope
         /// </summary>
         OldUnreported = 0,
         /// <summary>
-        /// This state was introduced as part of Ticket ENX-99 in order to add more flexibility to the operating envelope process.
+        /// This state was introduced in order to add more flexibility to the operating envelope process.
         /// This state means an envelope has been inserted into Quanotia D/B but as yet no Job has been created.
         /// (Initially New was named Sheduled. this has caused confusion)
         /// </summary>
@@ -35,7 +35,7 @@ namespace Quanotia.Public.Api.OperatingEnvelope
         /// <summary>
         /// This state means the envelope has been superseded by a new envelope in the same time period and This envelope was SUPERSEDED
         /// but this envelope wasn't able to be acked because it had already been reported by the ORG job
-        /// see ENX-728 Involving problems this created, see also "when to supersede envelopes. Sep 9 2024
+        /// see also "when to supersede envelopes. Sep 9 2024
         /// </summary>
         SupersededPriorToStart = 6,
         /// <summary>
@@ -45,7 +45,7 @@ namespace Quanotia.Public.Api.OperatingEnvelope
         FutureSupersede = 7,
         /// <summary>
         /// This envelope state means an envelope has been superseded by a new envelope in the same time period and the ORG job has started
-        /// (In theory anyway because the supersed call is called by the ORG library You can't be 100% sure the job has started. ENX-728)
+        /// (In theory anyway because the supersed call is called by the ORG library You can't be 100% sure the job has started.)
         /// However as the envelope has already been reported to retail 2/4 and the message is in flight we can not make another message
         /// to indicate this envelope is cancelled or superseded. As a result a new envelope shall be calculated to cover the time
         /// period so you won't see envelopes just stop, whatever the message was, they always get a new Cancel or operating envelope
