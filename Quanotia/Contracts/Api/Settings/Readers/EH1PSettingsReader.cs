@@ -94,7 +94,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
 		public override ShadowScanSettingsDto GetShadowScanSettings(UniveralSettingSource source = UniveralSettingSource.Desired) => source switch
 		{
 			UniveralSettingSource.Reported => new ShadowScanSettingsDto(IsShadowScanTurnedOn(ReadInt(false, EH1PSettingPaths.ShadowScan))),
-			UniveralSettingSource.Intent => new ShadowScanSettingsDto(DeviceSettings?.Intent.EnableShadowScan),
+			UniveralSettingSource.Intent => new ShadowScanSettingsDto(DeviceSettings?.Intent?.EnableShadowScan),
 			_ => new ShadowScanSettingsDto(IsShadowScanTurnedOn(ReadInt(true, EH1PSettingPaths.ShadowScan))),
 		};
 
@@ -106,7 +106,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
 
 		public override PowerFactorSettingsDto GetPowerFactor(UniveralSettingSource source = UniveralSettingSource.Desired) => new PowerFactorSettingsDto(source switch
 		{
-			UniveralSettingSource.Intent => DeviceSettings?.Intent.PowerFactorMinus1To1,
+			UniveralSettingSource.Intent => DeviceSettings?.Intent?.PowerFactorMinus1To1,
 			UniveralSettingSource.Reported => ReadDecimal(false, ESGSettingPaths.PowerFactorMinus1To1),
 			_ => ReadDecimal(true, ESGSettingPaths.PowerFactorMinus1To1),
 		});
@@ -270,7 +270,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
 
 		public override GridProfileSettingsDto GetGridProfileSettings(UniveralSettingSource source) => source switch
 		{
-			UniveralSettingSource.Intent => new GridProfileSettingsDto(DeviceSettings?.Intent.GridSafetyProfileId, DeviceSettings?.Intent.GridSafetyProfileCorrelationId, null),
+			UniveralSettingSource.Intent => new GridProfileSettingsDto(DeviceSettings?.Intent?.GridSafetyProfileId, DeviceSettings?.Intent?.GridSafetyProfileCorrelationId, null),
 			UniveralSettingSource.Reported => new GridProfileSettingsDto(ToGuid(DeviceSettings?.Reported.SettingsV2?.EmsSettings?.GridProfileId), DeviceSettings?.Reported.SettingsV2?.EmsSettings?.GridProfileCorrelationId, null),
 			_ => new GridProfileSettingsDto(ToGuid(DeviceSettings?.Desired?.SettingsV2?.EmsSettings?.GridProfileId), DeviceSettings?.Desired?.SettingsV2?.EmsSettings?.GridProfileCorrelationId, null),
 		};
@@ -578,7 +578,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
 			),
 			UniveralSettingSource.Intent => new ACCoupledSettingsDto
 			(
-				DeviceSettings?.Intent.EnableACCoupledMode
+				DeviceSettings?.Intent?.EnableACCoupledMode
 			),
 			_ => new ACCoupledSettingsDto
 			(
@@ -592,7 +592,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
 		/// </summary>
 		public override List<RelaySettingsDto> GetRelaySettings(UniveralSettingSource source) => source switch
 		{
-			UniveralSettingSource.Intent => DeviceSettings?.Intent.RelaySettings,
+			UniveralSettingSource.Intent => DeviceSettings?.Intent?.RelaySettings,
 			UniveralSettingSource.Reported => new List<RelaySettingsDto>
 			{
 				new RelaySettingsDto(
