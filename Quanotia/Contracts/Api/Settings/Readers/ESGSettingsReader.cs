@@ -102,7 +102,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                 case UniveralSettingSource.Reported:
                     return new ShadowScanSettingsDto(ReadBool(false, ESGSettingPaths.ShadowScan));
                 case UniveralSettingSource.Intent:
-                    return new ShadowScanSettingsDto(DeviceSettings?.Intent.EnableShadowScan);
+                    return new ShadowScanSettingsDto(DeviceSettings?.Intent?.EnableShadowScan);
                 default:
                     return new ShadowScanSettingsDto(ReadBool(true, ESGSettingPaths.ShadowScan));
             }
@@ -115,7 +115,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             switch (source)
             {
                 case UniveralSettingSource.Intent:
-                    powerFactor = DeviceSettings?.Intent.PowerFactorMinus1To1;
+                    powerFactor = DeviceSettings?.Intent?.PowerFactorMinus1To1;
                     break;
                 case UniveralSettingSource.Reported:
                     powerFactor = ReadDecimal(false, ESGSettingPaths.PowerFactorMinus1To1);
@@ -256,7 +256,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
         {
             var settings = source switch
             {
-                UniveralSettingSource.Intent => new GridProfileSettingsDto(DeviceSettings?.Intent.GridSafetyProfileId, DeviceSettings?.Intent.GridSafetyProfileCorrelationId),
+                UniveralSettingSource.Intent => new GridProfileSettingsDto(DeviceSettings?.Intent?.GridSafetyProfileId, DeviceSettings?.Intent?.GridSafetyProfileCorrelationId),
                 UniveralSettingSource.Reported => new GridProfileSettingsDto(ToGuid(DeviceSettings?.Reported.SettingsV2?.EmsSettings?.GridProfileId),
                     DeviceSettings?.Reported.SettingsV2?.EmsSettings?.GridProfileCorrelationId),
                 _ => new GridProfileSettingsDto(ToGuid(DeviceSettings?.Desired?.SettingsV2?.EmsSettings?.GridProfileId),
@@ -343,7 +343,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                 case UniveralSettingSource.Reported:
                     return new ACCoupledSettingsDto(ReadBool(false, ESGSettingPaths.ACCoupledOnOff));
                 case UniveralSettingSource.Intent:
-                    return new ACCoupledSettingsDto(DeviceSettings?.Intent.EnableACCoupledMode);
+                    return new ACCoupledSettingsDto(DeviceSettings?.Intent?.EnableACCoupledMode);
                 default:
                     return new ACCoupledSettingsDto(ReadBool(true, ESGSettingPaths.ACCoupledOnOff));
             }
@@ -355,7 +355,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             // when no name is stored, and its polarity is parsed from the inverter setting text.
             return source switch
             {
-                UniveralSettingSource.Intent => DeviceSettings?.Intent.RelaySettings,
+                UniveralSettingSource.Intent => DeviceSettings?.Intent?.RelaySettings,
                 UniveralSettingSource.Reported => new List<RelaySettingsDto>()
                 {
                     new RelaySettingsDto(DeviceSettings?.Reported?.SettingsV2?.EmsSettings?.Relay1Name ?? "Relay 1",
