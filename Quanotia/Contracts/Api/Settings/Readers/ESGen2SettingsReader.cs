@@ -93,14 +93,14 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             var enablement = source == UniveralSettingSource.Reported ?
                  new ShadowScanSettingsDto(ReadBool(isDesired: false, setting: ESGen2SettingPaths.ShadowScan))
                 : source == UniveralSettingSource.Intent ?
-                     new ShadowScanSettingsDto(DeviceSettings?.Intent.EnableShadowScan)
+                     new ShadowScanSettingsDto(DeviceSettings?.Intent?.EnableShadowScan)
                      : new ShadowScanSettingsDto(ReadBool(isDesired: true, setting: ESGen2SettingPaths.ShadowScan));
             return enablement;
         }
 
         public override PowerFactorSettingsDto GetPowerFactor(UniveralSettingSource source = UniveralSettingSource.Desired)
         {
-            var powerFactor = source == UniveralSettingSource.Intent ? DeviceSettings?.Intent.PowerFactorMinus1To1 : 
+            var powerFactor = source == UniveralSettingSource.Intent ? DeviceSettings?.Intent?.PowerFactorMinus1To1 : 
                               source == UniveralSettingSource.Reported ? ReadDecimal(isDesired: false, setting: ESGen2SettingPaths.PowerFactorMinus1To1) : ReadDecimal(isDesired: true, setting: ESGen2SettingPaths.PowerFactorMinus1To1);
 
             return new PowerFactorSettingsDto(powerFactor);
@@ -231,8 +231,8 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             return source switch
             {
                 UniveralSettingSource.Intent => new GridProfileSettingsDto(
-                    DeviceSettings?.Intent.GridSafetyProfileId,
-                    DeviceSettings?.Intent.GridSafetyProfileCorrelationId,
+                    DeviceSettings?.Intent?.GridSafetyProfileId,
+                    DeviceSettings?.Intent?.GridSafetyProfileCorrelationId,
                     (int?)null),
                 UniveralSettingSource.Reported => new GridProfileSettingsDto(
                     ParseGridProfileId(DeviceSettings?.Reported.SettingsV2?.EmsSettings?.GridProfileId),
@@ -344,7 +344,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             var ACCoupledSettings = source == UniveralSettingSource.Reported ?
                 new ACCoupledSettingsDto(ReadBool(isDesired: false, setting: ESGen2SettingPaths.ACCoupledOnOff))
                 : source == UniveralSettingSource.Intent ?
-                    new ACCoupledSettingsDto(DeviceSettings?.Intent.EnableACCoupledMode)
+                    new ACCoupledSettingsDto(DeviceSettings?.Intent?.EnableACCoupledMode)
                     : new ACCoupledSettingsDto(ReadBool(isDesired: true, setting: ESGen2SettingPaths.ACCoupledOnOff));
             return ACCoupledSettings;
         }
@@ -353,7 +353,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
         {
             // Reported data carries no installed flag, so each relay is shown as installed. Intent
             // returns the stored list as it is, which may be null.
-            return source == UniveralSettingSource.Intent ? DeviceSettings?.Intent.RelaySettings
+            return source == UniveralSettingSource.Intent ? DeviceSettings?.Intent?.RelaySettings
                 : source == UniveralSettingSource.Reported ? new List<RelaySettingsDto>()
                 {
                     new RelaySettingsDto(
