@@ -110,7 +110,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             var result = source switch
             {
                 UniveralSettingSource.Reported => new ShadowScanSettingsDto(IsShadowScanTurnedOn(this.ReadInt(false, HVH3PSettingPaths.ShadowScan))),
-                UniveralSettingSource.Intent => new ShadowScanSettingsDto(this.DeviceSettings?.Intent.EnableShadowScan),
+                UniveralSettingSource.Intent => new ShadowScanSettingsDto(this.DeviceSettings?.Intent?.EnableShadowScan),
                 _ => new ShadowScanSettingsDto(IsShadowScanTurnedOn(this.ReadInt(true, HVH3PSettingPaths.ShadowScan))),
             };
 
@@ -133,7 +133,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
         {
             var value = source switch
             {
-                UniveralSettingSource.Intent  => this.DeviceSettings?.Intent.PowerFactorMinus1To1,
+                UniveralSettingSource.Intent  => this.DeviceSettings?.Intent?.PowerFactorMinus1To1,
                 UniveralSettingSource.Reported => ReadDecimal(false, HVH3PSettingPaths.PowerFactorMinus1To1),
                 _ => ReadDecimal(true, HVH3PSettingPaths.PowerFactorMinus1To1)
             };
@@ -317,8 +317,8 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             {
                 UniveralSettingSource.Intent => new GridProfileSettingsDto
                 (
-                    this.DeviceSettings?.Intent.GridSafetyProfileId,
-                    this.DeviceSettings?.Intent.GridSafetyProfileCorrelationId, default(int?)
+                    this.DeviceSettings?.Intent?.GridSafetyProfileId,
+                    this.DeviceSettings?.Intent?.GridSafetyProfileCorrelationId, default(int?)
                 ),
                 UniveralSettingSource.Reported => new GridProfileSettingsDto
                 (
@@ -598,7 +598,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             var value = source switch
             {
                 UniveralSettingSource.Reported => new ACCoupledSettingsDto(this.ReadBool(false, HVH3PSettingPaths.ACCoupledOnOff)),
-                UniveralSettingSource.Intent => new ACCoupledSettingsDto(this.DeviceSettings?.Intent.EnableACCoupledMode),
+                UniveralSettingSource.Intent => new ACCoupledSettingsDto(this.DeviceSettings?.Intent?.EnableACCoupledMode),
                 _ => new ACCoupledSettingsDto(this.ReadBool(true, HVH3PSettingPaths.ACCoupledOnOff)),
             };
 
@@ -609,7 +609,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
         {
             var relays = source switch
             {
-                UniveralSettingSource.Intent => this.DeviceSettings?.Intent.RelaySettings,
+                UniveralSettingSource.Intent => this.DeviceSettings?.Intent?.RelaySettings,
                 UniveralSettingSource.Reported => new List<RelaySettingsDto>
                 {
                     new RelaySettingsDto(
