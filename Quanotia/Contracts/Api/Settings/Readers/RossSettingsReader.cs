@@ -122,7 +122,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             {
                 UniveralSettingSource.Reported => new ShadowScanSettingsDto(DeviceSettings?.Reported?.InverterSettings?
                     .IsShadowScanEnabled),
-                UniveralSettingSource.Intent => new ShadowScanSettingsDto(DeviceSettings?.Intent.EnableShadowScan),
+                UniveralSettingSource.Intent => new ShadowScanSettingsDto(DeviceSettings?.Intent?.EnableShadowScan),
                 _ => new ShadowScanSettingsDto(DeviceSettings?.Desired?.InverterSettings?
                     .IsShadowScanEnabled),
             };
@@ -133,7 +133,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             return source switch
             {
                 UniveralSettingSource.Reported => new ACCoupledSettingsDto(DeviceSettings?.Reported?.MeasuringThirdPartyInverter),
-                UniveralSettingSource.Intent => new ACCoupledSettingsDto(DeviceSettings?.Intent.EnableACCoupledMode),
+                UniveralSettingSource.Intent => new ACCoupledSettingsDto(DeviceSettings?.Intent?.EnableACCoupledMode),
                 _ => new ACCoupledSettingsDto(DeviceSettings?.Desired?.MeasuringThirdPartyInverter),
             };
         }
@@ -318,7 +318,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
         {
             var dto = source switch
             {
-                UniveralSettingSource.Intent => new GridProfileSettingsDto(DeviceSettings?.Intent.GridSafetyProfileId, DeviceSettings?.Intent.GridSafetyProfileCorrelationId, null),
+                UniveralSettingSource.Intent => new GridProfileSettingsDto(DeviceSettings?.Intent?.GridSafetyProfileId, DeviceSettings?.Intent?.GridSafetyProfileCorrelationId, null),
                 UniveralSettingSource.Reported => new GridProfileSettingsDto(DeviceSettings?.Reported.InverterSettings.GridProfileId, DeviceSettings?.Reported.InverterSettings.GridProfileCorrelationId, DeviceSettings?.Reported.InverterSettings.SafetyCountry),
                 _ => new GridProfileSettingsDto(DeviceSettings?.Desired.InverterSettings.GridProfileId, DeviceSettings?.Desired.InverterSettings.GridProfileCorrelationId, DeviceSettings?.Desired.InverterSettings.SafetyCountry)
             };
@@ -341,16 +341,16 @@ namespace Quanotia.Contracts.Api.Settings.Readers
             // total capacity in Ah. Intent passes null for both.
             var batterySettingsDto = source switch
             {
-                UniveralSettingSource.Intent => new BatterySettingsDto(DeviceSettings?.Intent.BatteryManufacturer,
+                UniveralSettingSource.Intent => new BatterySettingsDto(DeviceSettings?.Intent?.BatteryManufacturer,
                     new MinMaxValueDto(ProductModelDefaults.MinimumBatteryCount,
-                        ProductModelDefaults.MaximumBatteryCount, DeviceSettings?.Intent.BatteryCount), 
+                        ProductModelDefaults.MaximumBatteryCount, DeviceSettings?.Intent?.BatteryCount), 
                     new MinMaxValueDto(ProductModelDefaults.MinimumMaxChargeCurrentAmpere,
-                        ProductModelDefaults.MaximumMaxChargeCurrentAmpere, DeviceSettings?.Intent.BatteryMaxChargeCurrent), 
+                        ProductModelDefaults.MaximumMaxChargeCurrentAmpere, DeviceSettings?.Intent?.BatteryMaxChargeCurrent), 
                     null, //inv max charge voltage
                     new MinMaxValueDto(ProductModelDefaults.MinimumMaxDischargeCurrentAmpere,
-                        ProductModelDefaults.MaximumMaxDischargeCurrentAmpere, DeviceSettings?.Intent.BatteryMaxDischargeCurrent),
-                    new MinMaxValueDto(minOnGrid, maxOnGrid, DeviceSettings?.Intent.BatteryMinSoc),
-                    new MinMaxValueDto(minOffGrid, maxOffGrid, DeviceSettings?.Intent.BatteryMinOffgridSoc),
+                        ProductModelDefaults.MaximumMaxDischargeCurrentAmpere, DeviceSettings?.Intent?.BatteryMaxDischargeCurrent),
+                    new MinMaxValueDto(minOnGrid, maxOnGrid, DeviceSettings?.Intent?.BatteryMinSoc),
+                    new MinMaxValueDto(minOffGrid, maxOffGrid, DeviceSettings?.Intent?.BatteryMinOffgridSoc),
                     null,
                     null, false),
 
@@ -403,7 +403,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                 case UniveralSettingSource.Intent:
                     // Intent is returned as stored, so it may hold a different number of relays
                     // than the fixed set built below.
-                    return DeviceSettings?.Intent.RelaySettings;
+                    return DeviceSettings?.Intent?.RelaySettings;
 
                 case UniveralSettingSource.Reported:
                     // Relay 1 appears only when the model allows it to be configured, so the list
