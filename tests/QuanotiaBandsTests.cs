@@ -80,6 +80,7 @@ namespace Quanotia.Tests
             Assert.Equal(1200m, inverter.Ppv1.Value);
             Assert.Equal(12.5m, inverter.IBattery1.Value);
             Assert.Throws<ArgumentException>(() => new BandESB(new byte[10]));
+            Assert.Equal(TimeSpan.FromSeconds(5), Band<BandESFConrtySpecific>((14, 5)).Line1AvgFaultTime);
         }
 
         [Fact]

@@ -16,7 +16,7 @@ namespace Quanotia.Bands.Inverter {
         public Quanotia.Contracts.Telemetry.InverterWorkMode ReadWorkMode { get { var value = (Quanotia.Contracts.Telemetry.InverterWorkMode)(byte)GetU16(6); return value;  } }
         public Quanotia.Contracts.Telemetry.InverterErrorMode InverterErrorMode { get { var value = (Quanotia.Contracts.Telemetry.InverterErrorMode)GetU32(8); return value;  } }
         public Quanotia.Units.Volt Line1AvgFaultValue { get { var value = GetU16<Quanotia.Units.Volt>(12, Quanotia.Units.Volt.Deci); return value;  } }
-        public System.TimeSpan Line1AvgFaultTime { get { var value = GetU16(14, System.TimeSpan.FromMilliseconds(1.000000d)); return value;  } }
+        public System.TimeSpan Line1AvgFaultTime { get { var value = GetU16(14, System.TimeSpan.FromSeconds(1.000000d)); return value;  } }
         public Quanotia.Units.Volt Line1VHighfaultValue { get { var value = GetU16<Quanotia.Units.Volt>(16, Quanotia.Units.Volt.Deci); return value;  } }
         public System.TimeSpan Line1VHighfaultTime { get { var value = GetU16(18, System.TimeSpan.FromMilliseconds(1.000000d)); return value;  } }
         public Quanotia.Units.Volt Line1VLowfaultValue { get { var value = GetU16<Quanotia.Units.Volt>(20, Quanotia.Units.Volt.Deci); return value;  } }
