@@ -81,6 +81,7 @@ namespace Quanotia.Tests
             Assert.Equal(12.5m, inverter.IBattery1.Value);
             Assert.Throws<ArgumentException>(() => new BandESB(new byte[10]));
             Assert.Equal(TimeSpan.FromSeconds(5), Band<BandESFConrtySpecific>((14, 5)).Line1AvgFaultTime);
+            Assert.Equal(3, Band<BandESN>((2, 3)).ErrLogCurrentPage);
         }
 
         [Fact]

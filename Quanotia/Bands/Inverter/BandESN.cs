@@ -52,9 +52,9 @@ namespace Quanotia.Bands.Inverter
         /// <summary>
         /// Error Code For Display On LCD
         /// </summary>
-        public bool ErrLogCurrentPage
+        public ushort ErrLogCurrentPage
         {
-            get => GetBool(GetU16(2), 63, 0, false);
+            get => GetU16(2);
         }
         #endregion
     }
