@@ -82,6 +82,8 @@ namespace Quanotia.Tests
             Assert.Throws<ArgumentException>(() => new BandESB(new byte[10]));
             Assert.Equal(TimeSpan.FromSeconds(5), Band<BandESFConrtySpecific>((14, 5)).Line1AvgFaultTime);
             Assert.Equal(3, Band<BandESN>((2, 3)).ErrLogCurrentPage);
+            var energy = Band<BandESPTotalEnergy>((2, 1), (4, 1234), (46, 1234));
+            Assert.Equal((667700m, 12340m), (energy.ActiveETtotalSell_R.Value, energy.ActiveEtotalBuy_Total.Value));
         }
 
         [Fact]

@@ -188,7 +188,7 @@ namespace Quanotia.Bands
                 case nameof(BandESNMeterSettings):
                     return new BandMetadata(typeof(BandESNMeterSettings), s => DataBackedBand.CreateBand<BandESNMeterSettings>(s), (f, i) => f.RehydrateFrameFor<BandESNMeterSettings>(i), 0, BandReadMethod.ModbusRegister, "0001", 0, 47015, 44, 2, Endianness.Big, true, true, NodaTime.Duration.FromSeconds(2000), NodaTime.Duration.FromSeconds(2000), NodaTime.Duration.FromSeconds(1000));
                 case nameof(BandESPTotalEnergy):
-                    return new BandMetadata(typeof(BandESPTotalEnergy), s => DataBackedBand.CreateBand<BandESPTotalEnergy>(s), (f, i) => f.RehydrateFrameFor<BandESPTotalEnergy>(i), 0, BandReadMethod.ModbusRegister, "0001", 0, 47400, 44, 2, Endianness.Big, true, true, NodaTime.Duration.FromSeconds(2000), NodaTime.Duration.FromSeconds(2000), NodaTime.Duration.FromSeconds(1000));
+                    return new BandMetadata(typeof(BandESPTotalEnergy), s => DataBackedBand.CreateBand<BandESPTotalEnergy>(s), (f, i) => f.RehydrateFrameFor<BandESPTotalEnergy>(i), 0, BandReadMethod.ModbusRegister, "0001", 0, 47400, 48, 2, Endianness.Big, true, true, NodaTime.Duration.FromSeconds(2000), NodaTime.Duration.FromSeconds(2000), NodaTime.Duration.FromSeconds(1000));
                 case nameof(BandESRHWFeedPower):
                     return new BandMetadata(typeof(BandESRHWFeedPower), s => DataBackedBand.CreateBand<BandESRHWFeedPower>(s), (f, i) => f.RehydrateFrameFor<BandESRHWFeedPower>(i), 0, BandReadMethod.ModbusRegister, "0001", 0, 29958, 2, 2, Endianness.Big, true, true, NodaTime.Duration.FromSeconds(2000), NodaTime.Duration.FromSeconds(2000), NodaTime.Duration.FromSeconds(1000));
                 case nameof(BandGridSafetyB):

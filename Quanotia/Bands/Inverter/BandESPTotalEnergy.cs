@@ -9,13 +9,13 @@ namespace Quanotia.Bands.Inverter {
         public BandESPTotalEnergy(byte[] bytes) : base(bytes, BandForge.GetMetadataFor<BandESPTotalEnergy>()) {}
         public BandESPTotalEnergy(string encodedBytes) : base(encodedBytes, BandForge.GetMetadataFor<BandESPTotalEnergy>()) {}
 
-        public Quanotia.Units.WattHour ActiveETtotalSell_R { get { var value = (Quanotia.Units.WattHour)GetU8(0); return value;  } }
-        public Quanotia.Units.WattHour ActiveETtotalSell_S { get { var value = (Quanotia.Units.WattHour)GetU8(6); return value;  } }
-        public Quanotia.Units.WattHour ActiveETtotalSell_T { get { var value = (Quanotia.Units.WattHour)GetU8(12); return value;  } }
-        public Quanotia.Units.WattHour ActiveETtotalSell_Total { get { var value = (Quanotia.Units.WattHour)GetU8(18); return value;  } }
-        public Quanotia.Units.WattHour ActiveEtotalBuy_R { get { var value = (Quanotia.Units.WattHour)GetU8(24); return value;  } }
-        public Quanotia.Units.WattHour ActiveEtotalBuy_S { get { var value = (Quanotia.Units.WattHour)GetU8(30); return value;  } }
-        public Quanotia.Units.WattHour ActiveEtotalBuy_T { get { var value = (Quanotia.Units.WattHour)GetU8(36); return value;  } }
-        public Quanotia.Units.WattHour ActiveEtotalBuy_Total { get { var value = (Quanotia.Units.WattHour)GetU8(42); return value;  } }
+        public Quanotia.Units.WattHour ActiveETtotalSell_R { get { var value = GetU48<Quanotia.Units.WattHour>(0, 0.01M * Quanotia.Units.WattHour.Kilo); return value;  } }
+        public Quanotia.Units.WattHour ActiveETtotalSell_S { get { var value = GetU48<Quanotia.Units.WattHour>(6, 0.01M * Quanotia.Units.WattHour.Kilo); return value;  } }
+        public Quanotia.Units.WattHour ActiveETtotalSell_T { get { var value = GetU48<Quanotia.Units.WattHour>(12, 0.01M * Quanotia.Units.WattHour.Kilo); return value;  } }
+        public Quanotia.Units.WattHour ActiveETtotalSell_Total { get { var value = GetU48<Quanotia.Units.WattHour>(18, 0.01M * Quanotia.Units.WattHour.Kilo); return value;  } }
+        public Quanotia.Units.WattHour ActiveEtotalBuy_R { get { var value = GetU48<Quanotia.Units.WattHour>(24, 0.01M * Quanotia.Units.WattHour.Kilo); return value;  } }
+        public Quanotia.Units.WattHour ActiveEtotalBuy_S { get { var value = GetU48<Quanotia.Units.WattHour>(30, 0.01M * Quanotia.Units.WattHour.Kilo); return value;  } }
+        public Quanotia.Units.WattHour ActiveEtotalBuy_T { get { var value = GetU48<Quanotia.Units.WattHour>(36, 0.01M * Quanotia.Units.WattHour.Kilo); return value;  } }
+        public Quanotia.Units.WattHour ActiveEtotalBuy_Total { get { var value = GetU48<Quanotia.Units.WattHour>(42, 0.01M * Quanotia.Units.WattHour.Kilo); return value;  } }
     }
 }
