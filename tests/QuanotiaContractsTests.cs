@@ -474,6 +474,7 @@ namespace Quanotia.Tests
 
             Assert.Equal((WattHour)0, Gen2SiteSnapshot.FromStatus(status).Circuits.First(c => c.Name == Gen2SiteSnapshot.MAIN_CIRCUIT_NAME).DayTotalEnergyWh);
             Assert.Throws<ArgumentNullException>(() => Gen2SiteSnapshot.FromStatus(null));
+            Assert.Null(Gen2SiteSnapshot.OrNull(null));
         }
 
         // Job 9: energy flow DTOs.

@@ -293,11 +293,12 @@ namespace Quanotia.Contracts.SiteSnapshot
         }
 
         /// <summary>
-        /// Builds a snapshot just as FromStatus does, so a null report throws here too.
+        /// Builds a snapshot just as FromStatus does, but a null report gives null instead of
+        /// throwing.
         /// </summary>
         public static IRbSmartHybridSnapshot OrNull(Telemetry.SystemStatus.SystemStatus ss)
         {
-            return new Gen2SiteSnapshot(ss);
+            return ss == null ? null : new Gen2SiteSnapshot(ss);
         }
 
         private static List<IError> GetErrors(Telemetry.SystemStatus.SystemStatus ss)
