@@ -226,6 +226,19 @@ namespace Quanotia.Tests
             Assert.True(range.Max > range.Min);
         }
 
+        [Theory]
+        [InlineData("EH1P5K", 6)]
+        public void HardGenerationLimitIsReadIntoSiteLimits(string model, int rossMajor)
+        {
+            var reader = SettingsReaderProvider.Get(Device(model, new Version(rossMajor, 1),
+                desired: "{\"v2\":{\"constraints\":{\"GenLimitControlEn\":\"HardLimit\",\"GenLimitControlHardLimMax\":4000}}}"));
+
+            var limits = reader.GetSiteLimits();
+
+            Assert.Equal((VoltAmps)4000, limits.HardSiteGenerationLimitVA);
+            Assert.Null(limits.SoftSiteGenerationLimitVA);
+        }
+
         // Job 3: operating envelope to schedule.
         [Fact]
         public void EnvelopeBecomesAScheduleThatIsFoundAgain()

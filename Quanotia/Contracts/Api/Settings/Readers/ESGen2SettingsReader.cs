@@ -206,11 +206,11 @@ namespace Quanotia.Contracts.Api.Settings.Readers
 
             var (min, max) = GetGenerationLimitRange(limitType);
 
-            // Only a soft generation limit has a stored value path. For a hard limit the value is
-            // always null here.
+            // A soft limit is stored at its soft maximum and a hard limit at its hard maximum. Any
+            // other type has no stored value path.
             var limitPath = limitType == GoodWeSiteGenerationLimitType.SoftLimit
                 ? (V2Setting?)ESGen2SettingPaths.GenLimitSoftMax
-                : null;
+                : limitType == GoodWeSiteGenerationLimitType.HardLimit ? ESGen2SettingPaths.GenLimitHardMax : null;
 
             return source switch
             {
