@@ -227,6 +227,7 @@ namespace Quanotia.Tests
         }
 
         [Theory]
+        [InlineData("RED_H3_S5HV", 4)]
         [InlineData("EH1P5K", 6)]
         public void HardGenerationLimitIsReadIntoSiteLimits(string model, int rossMajor)
         {

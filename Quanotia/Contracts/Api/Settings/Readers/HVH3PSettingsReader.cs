@@ -236,11 +236,11 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                 
             (int min, int max) = GetMinMaxForLimitGeneration(siteGenerationLimitType);
 
-            // Only the soft generation limit has a stored value. Hard or no-limit leaves the value
-            // null.
+            // Soft and hard limits each have a stored value. No-limit leaves the value null.
             V2Setting? writePath = siteGenerationLimitType switch
             {
                 GoodWeSiteGenerationLimitType.SoftLimit => HVH3PSettingPaths.GenLimitSoftMax,
+                GoodWeSiteGenerationLimitType.HardLimit => HVH3PSettingPaths.GenLimitHardMax,
                 _ => null
             };
 
