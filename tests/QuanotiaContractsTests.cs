@@ -228,6 +228,7 @@ namespace Quanotia.Tests
 
         [Theory]
         [InlineData("RED_H3_S5HV", 4)]
+        [InlineData("SH5000_G3", 4)]
         [InlineData("EH1P5K", 6)]
         public void HardGenerationLimitIsReadIntoSiteLimits(string model, int rossMajor)
         {

@@ -228,11 +228,12 @@ namespace Quanotia.Contracts.Api.Settings.Readers
 
             (int minPowerVA, int maxPowerVA) = GetGenerationLimitRange(limitType);
 
-            // Only a soft generation limit has a power path, so a hard limit reads a null power
-            // from the device states.
+            // Soft and hard generation limits each have a power path; any other type reads a null
+            // power from the device states.
             var powerPath = limitType switch
             {
                 GoodWeSiteGenerationLimitType.SoftLimit => ESGSettingPaths.GenLimitSoftMax,
+                GoodWeSiteGenerationLimitType.HardLimit => ESGSettingPaths.GenLimitHardMax,
                 _ => (V2Setting?)null
             };
 
