@@ -227,6 +227,7 @@ namespace Quanotia.Tests
         }
 
         [Theory]
+        [InlineData("EH1P5K", 4)]
         [InlineData("RED_H3_S5HV", 4)]
         [InlineData("SH5000_G3", 4)]
         [InlineData("EH1P5K", 6)]

@@ -194,11 +194,12 @@ namespace Quanotia.Contracts.Api.Settings.Readers
 
 			var (minVA, maxVA) = GetSiteGenerationLimitRange(limitType);
 
-			// Only a soft limit has a register to read, so Desired and Reported carry a null value
-			// for hard and no-limit types.
+			// Soft and hard limits each have a register to read, so Desired and Reported carry a
+			// null value only for the no-limit type.
 			V2Setting? setting = limitType switch
 			{
 				Telemetry.Enums.GoodWeSiteGenerationLimitType.SoftLimit => ESGSettingPaths.GenLimitSoftMax,
+				Telemetry.Enums.GoodWeSiteGenerationLimitType.HardLimit => ESGSettingPaths.GenLimitHardMax,
 				_ => null
 			};
 
