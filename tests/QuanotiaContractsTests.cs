@@ -242,6 +242,18 @@ namespace Quanotia.Tests
             Assert.Null(limits.SoftSiteGenerationLimitVA);
         }
 
+        [Fact]
+        public void RossGenerationLimitIsReadFromItsOwnSource()
+        {
+            var settings = new DesiredAndReported("{\"inverter\":{\"GenLimitControlType\":\"HardLimit\",\"GenLimitControlSoftLimVA\":2000,\"GenLimitControlHardLimVA\":4000}}", "{}");
+            var intent = new DeviceSettingsIntent { SiteGenerationLimitType = Contracts.Telemetry.Enums.GoodWeSiteGenerationLimitType.SoftLimit, GenerationSoftLimitVA = (VoltAmps)3000 };
+            var reader = new RossSettingsReader(new DeviceInfoAndSettings(settings.Reported, settings.Desired, intent,
+                new InverterIdentityCard("SN0001", "EH1P5K", "1.2.3", new Version(2, 1), null), null));
+
+            Assert.Equal(3000, reader.GetAS4777GoodWeSiteGenerationLimitSettings(UniveralSettingSource.Intent).LimitInVA.Value);
+            Assert.Equal(4000, reader.GetAS4777GoodWeSiteGenerationLimitSettings(UniveralSettingSource.Desired).LimitInVA.Value);
+        }
+
         // Job 3: operating envelope to schedule.
         [Fact]
         public void EnvelopeBecomesAScheduleThatIsFoundAgain()

@@ -287,24 +287,25 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                 _ => DeviceSettings?.Desired?.InverterSettings.GenLimitControlType
             };
             
-            // The VA value is always read from the soft generation limit field, whichever limit
-            // type is set.
+            // The intent holds only the soft generation limit. Reported and Desired give the hard
+            // limit field for a hard limit type and the soft field for any other type.
             var (softLimitMin, softLimitMax) = GetSoftHardTypeAndLimits(limitType);
+            var isHardLimit = limitType == GoodWeSiteGenerationLimitType.HardLimit;
 
             var goodWeSiteGenerationLimitSettingsDto = source switch
             {
                 UniveralSettingSource.Intent => new GetAS4777_2_2020_GoodWeSiteGenerationLimitSettingsDto(
                     limitType,
                     new MinMaxValueDto(softLimitMin,
-                        softLimitMax, DeviceSettings?.Reported?.InverterSettings?.GenLimitControlSoftLimVA is not null ? DeviceSettings.Reported.InverterSettings.GenLimitControlSoftLimVA.Value.AsInt() : null)),
+                        softLimitMax, DeviceSettings?.Intent?.GenerationSoftLimitVA is not null ? DeviceSettings.Intent.GenerationSoftLimitVA.Value.AsInt() : null)),
                 UniveralSettingSource.Reported => new GetAS4777_2_2020_GoodWeSiteGenerationLimitSettingsDto(
                     limitType,
                     new MinMaxValueDto(softLimitMin,
-                        softLimitMax, DeviceSettings?.Reported?.InverterSettings?.GenLimitControlSoftLimVA is not null ? DeviceSettings.Reported.InverterSettings.GenLimitControlSoftLimVA.Value.AsInt() : null)),
+                        softLimitMax, (isHardLimit ? DeviceSettings?.Reported?.InverterSettings?.GenLimitControlHardLimVA : DeviceSettings?.Reported?.InverterSettings?.GenLimitControlSoftLimVA)?.AsInt())),
                 _ => new GetAS4777_2_2020_GoodWeSiteGenerationLimitSettingsDto(
                     limitType,
                     new MinMaxValueDto(softLimitMin,
-                        softLimitMax, DeviceSettings?.Desired?.InverterSettings?.GenLimitControlSoftLimVA is not null? DeviceSettings.Desired.InverterSettings.GenLimitControlSoftLimVA.Value.AsInt() : null))
+                        softLimitMax, (isHardLimit ? DeviceSettings?.Desired?.InverterSettings?.GenLimitControlHardLimVA : DeviceSettings?.Desired?.InverterSettings?.GenLimitControlSoftLimVA)?.AsInt()))
             };
 
             return goodWeSiteGenerationLimitSettingsDto;
