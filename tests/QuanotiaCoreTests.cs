@@ -595,6 +595,7 @@ namespace Quanotia.Tests
             var utc = new UtcTimestampConverter();
             Assert.Equal("\"2026-03-01T10:00:00Z\"", JsonConvert.SerializeObject(At, utc));
             Assert.Equal("\"2026-03-01T10:00:00.5Z\"", JsonConvert.SerializeObject(At.AddMilliseconds(500), utc));
+            Assert.Equal("\"2026-03-01T10:00:00Z\"", JsonConvert.SerializeObject(At.ToLocalTime(), utc));
             Assert.Equal("\"01/03/2026\"", JsonConvert.SerializeObject(At, new DateTimeConverter()));
             Assert.Equal(new DateTime(2026, 3, 1), JsonConvert.DeserializeObject<DateTime>("\"01/03/2026\"", new TimestampConverter("dd/MM/yyyy")));
         }

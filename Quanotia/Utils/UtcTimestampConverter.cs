@@ -11,5 +11,14 @@ namespace Quanotia.Utils
         public UtcTimestampConverter() : base("yyyy-MM-ddTHH:mm:ss.FFFFFFFZ")
         {
         }
+
+        /// <summary>
+        /// A local time is turned into UTC before it is written, so the literal Z marks the right
+        /// instant. UTC and unspecified times are written as they are.
+        /// </summary>
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+        {
+            base.WriteJson(writer, value is DateTime { Kind: DateTimeKind.Local } local ? local.ToUniversalTime() : value, serializer);
+        }
     }
 }
