@@ -226,6 +226,34 @@ namespace Quanotia.Tests
             Assert.True(range.Max > range.Min);
         }
 
+        [Theory]
+        [InlineData("EH1P5K", 4)]
+        [InlineData("RED_H3_S5HV", 4)]
+        [InlineData("SH5000_G3", 4)]
+        [InlineData("EH1P5K", 6)]
+        public void HardGenerationLimitIsReadIntoSiteLimits(string model, int rossMajor)
+        {
+            var reader = SettingsReaderProvider.Get(Device(model, new Version(rossMajor, 1),
+                desired: "{\"v2\":{\"constraints\":{\"GenLimitControlEn\":\"HardLimit\",\"GenLimitControlHardLimMax\":4000}}}"));
+
+            var limits = reader.GetSiteLimits();
+
+            Assert.Equal((VoltAmps)4000, limits.HardSiteGenerationLimitVA);
+            Assert.Null(limits.SoftSiteGenerationLimitVA);
+        }
+
+        [Fact]
+        public void RossGenerationLimitIsReadFromItsOwnSource()
+        {
+            var settings = new DesiredAndReported("{\"inverter\":{\"GenLimitControlType\":\"HardLimit\",\"GenLimitControlSoftLimVA\":2000,\"GenLimitControlHardLimVA\":4000}}", "{}");
+            var intent = new DeviceSettingsIntent { SiteGenerationLimitType = Contracts.Telemetry.Enums.GoodWeSiteGenerationLimitType.SoftLimit, GenerationSoftLimitVA = (VoltAmps)3000 };
+            var reader = new RossSettingsReader(new DeviceInfoAndSettings(settings.Reported, settings.Desired, intent,
+                new InverterIdentityCard("SN0001", "EH1P5K", "1.2.3", new Version(2, 1), null), null));
+
+            Assert.Equal(3000, reader.GetAS4777GoodWeSiteGenerationLimitSettings(UniveralSettingSource.Intent).LimitInVA.Value);
+            Assert.Equal(4000, reader.GetAS4777GoodWeSiteGenerationLimitSettings(UniveralSettingSource.Desired).LimitInVA.Value);
+        }
+
         // Job 3: operating envelope to schedule.
         [Fact]
         public void EnvelopeBecomesAScheduleThatIsFoundAgain()
@@ -474,6 +502,7 @@ namespace Quanotia.Tests
 
             Assert.Equal((WattHour)0, Gen2SiteSnapshot.FromStatus(status).Circuits.First(c => c.Name == Gen2SiteSnapshot.MAIN_CIRCUIT_NAME).DayTotalEnergyWh);
             Assert.Throws<ArgumentNullException>(() => Gen2SiteSnapshot.FromStatus(null));
+            Assert.Null(Gen2SiteSnapshot.OrNull(null));
         }
 
         // Job 9: energy flow DTOs.
