@@ -81,6 +81,7 @@ namespace Quanotia.Tests
         [InlineData("S1,S1,D1", PairingStatus.ValidPairing)]
         [InlineData("S1,-,-", PairingStatus.DeviceIdDoesNotExist)]
         [InlineData("S1,S1,D2;-,S3,D1", PairingStatus.SerialNumberAlreadyPaired)]
+        [InlineData("S1,S1,D2", PairingStatus.SerialNumberAlreadyPaired)]
         [InlineData("S1,-,-;-,S2,D1", PairingStatus.NotPaired)]
         public async Task RossPairingIsReadFromTheMatchingRows(string rows, PairingStatus expected)
         {

@@ -639,15 +639,14 @@ namespace Quanotia.Data.Repositories
         /// <summary>
         /// Evaluated top to bottom, so the first matching rule wins. Item1 is the serial confirmed
         /// by the security or product source, Item2 the device's serial, and Item3 its DeviceId.
-        /// Example: rows ("S1","S1","D2") and (null,"S3","D1") with serialNumber "S1" and deviceId
-        /// "D1" give SerialNumberAlreadyPaired. The first row alone with deviceId "D2" gives
-        /// ValidPairing.
+        /// Example: rows ("S1","S1","D2") with serialNumber "S1" and deviceId "D1" give
+        /// SerialNumberAlreadyPaired. The same rows with deviceId "D2" give ValidPairing.
         /// </summary>
         private PairingStatus RossPairingToPairingStatus(string serialNumber, string deviceId, IEnumerable<(string, string, string)> dbDetails)
             => dbDetails is null || !dbDetails.Any(d => d.Item1 == serialNumber) ? PairingStatus.SerialNumberDoesNotExist
                 : dbDetails.Any(d => d.Item3 == deviceId && d.Item2 == serialNumber) ? PairingStatus.ValidPairing
-                : !dbDetails.Any(d => d.Item3 == deviceId) ? PairingStatus.DeviceIdDoesNotExist
                 : dbDetails.Any(d => d.Item3 != deviceId && d.Item2 == serialNumber) ? PairingStatus.SerialNumberAlreadyPaired
+                : !dbDetails.Any(d => d.Item3 == deviceId) ? PairingStatus.DeviceIdDoesNotExist
                 : PairingStatus.NotPaired;
 
         /// <summary>
