@@ -250,9 +250,13 @@ namespace Quanotia.Data
                 bulkCopy.DestinationTableName = tableName;
                 bulkCopy.EnableStreaming = true;
                 // Columns are added by property name in reflection order and default to string
-                // type; SqlBulkCopy maps them to the destination by position unless mappings are
-                // added.
+                // type; each is mapped to the destination column of the same name, so the
+                // destination's column order does not matter.
                 var tempTable = BuildDataTable(insertData);
+                foreach (DataColumn column in tempTable.Columns)
+                {
+                    bulkCopy.ColumnMappings.Add(column.ColumnName, column.ColumnName);
+                }
                 await bulkCopy.WriteToServerAsync(tempTable).ConfigureAwait(false);
             }
         }
