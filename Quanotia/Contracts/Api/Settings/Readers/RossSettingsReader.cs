@@ -297,7 +297,7 @@ namespace Quanotia.Contracts.Api.Settings.Readers
                 UniveralSettingSource.Intent => new GetAS4777_2_2020_GoodWeSiteGenerationLimitSettingsDto(
                     limitType,
                     new MinMaxValueDto(softLimitMin,
-                        softLimitMax, DeviceSettings?.Intent?.GenerationSoftLimitVA is not null ? DeviceSettings.Intent.GenerationSoftLimitVA.Value.AsInt() : null)),
+                        softLimitMax, DeviceSettings?.Intent?.GenerationSoftLimitVA?.AsInt())),
                 UniveralSettingSource.Reported => new GetAS4777_2_2020_GoodWeSiteGenerationLimitSettingsDto(
                     limitType,
                     new MinMaxValueDto(softLimitMin,
